@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Only holds fields. Start, the click handler and OnDestroy have empty bodies.
+/// </summary>
+public class GGCustomRenderer : MonoBehaviour
+{
+    RawImage rawImage;
+    public Texture defaultTexture;
+    public string unitId;
+
+    void Start()
+    {
+
+    }
+
+    public void onClickFloatAd()
+    {
+    }
+
+    void OnDestroy()
+    {
+
+    }
+
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PvPResultData
+{
+    public PvPResult PvPResult;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class ReferralInfo
+{
+    public string referId;
+    public ReferralRewardInfo referralRewardInfo;
+}

@@ -1,0 +1,97 @@
+using MatchSimulation;
+using UnityEngine;
+
+/// <summary>
+/// Slog sweep: uses the shared hit trigger with a shot number and the base miss check.
+/// </summary>
+public class SlogSweepShot : ShotBase
+{
+    public float timeRequiredToReachClimax, deltaPositionFromFinalPosition;
+    public Transform highSlogSweepAnimPerfectBatPosition;
+    public Transform lowSlogSweepAnimPerfectBatPosition;
+    public Transform hitBallAtPosition;
+
+    Vector3 parameter;
+    public Animator an;
+    Vector3 finalPositionPercentage;
+    Transform currentBallPosition;
+
+    void Awake()
+    {
+        // Runs only during the pre-compiling pass.
+        if (SwitchingCoroutine.instance.IsPreCompiling) Precompilation();
+    }
+
+    void Precompilation()
+    {
+        // Gets the handle of each public instance method declared here so its code is ready before
+        // the first shot.
+        var methods = typeof(SlogSweepShot).GetMethods(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.FlattenHierarchy);
+        for (int i = 0; i < methods.Length; i++)
+        {
+            methods[i].MethodHandle.GetFunctionPointer();
+        }
+    }
+
+    public override float canHitBallScore(BallChar bc, Vector3 direction)
+    {
+        // Refreshes wontHitFinally with the base rule; the score is separate.
+        base.rehreshWontHitFinally();
+
+        Vector3 direction2 = direction;
+        // Mirrors the swipe's x for left-handers.
+        if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
+            direction2.x = -direction2.x;
+        }
+        // Cosine match, 1 perfect and -1 opposite.
+        return Vector3.Dot(shotSwipeDirection.normalized, direction2.normalized);
+    }
+
+    public override void setAnimationParameter()
+    {
+        Vector3 hitBallAtPositionMirrored = hitBallAtPosition.position;
+        if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
+            // Mirrors the hit point about the batsman's x position.
+            hitBallAtPositionMirrored -= BattingManager.bm.actual.position;
+            hitBallAtPositionMirrored.x = -hitBallAtPositionMirrored.x;
+            hitBallAtPositionMirrored += BattingManager.bm.actual.position;
+        }
+
+
+        // Blend fraction per axis between the high pose (0) and the low pose (1).
+        parameter = VectorMath.divideValues(hitBallAtPositionMirrored - highSlogSweepAnimPerfectBatPosition.position, lowSlogSweepAnimPerfectBatPosition.position - highSlogSweepAnimPerfectBatPosition.position);
+        an = Match.mmd.currentInnings.battingTeam.currentBatsman.animator;
+        an.SetFloat(AnHash.xPosition, parameter.x);
+        an.SetFloat(AnHash.yPosition, parameter.y);
+    }
+
+    public override void hitball(Animator batsmanAnimator) {
+        // Seconds left is the remaining z distance over ball speed.
+        float animationTimeRemoved = (BallDeliverer.bd.finalBallPosition.position.z - deltaPositionFromFinalPosition - BallInformationHolder.ballInfo.myTransform.position.z) / BallInformationHolder.ballInfo.ballchar.speed;
+        animationSpeedRequiredToHit = timeRequiredToReachClimax / animationTimeRemoved;
+
+        // Speed is climax time over time left, floored at 0.7.
+        if (animationSpeedRequiredToHit > 0.7f) {
+            batsmanAnimator.speed = animationSpeedRequiredToHit;
+        } else {
+            batsmanAnimator.speed = 0.7f;
+        }
+
+        // The shot number picks the clip under the shared hit trigger.
+        batsmanAnimator.SetInteger(AnHash.hitShotNumber, shotNumber);
+        SetShotTrigger(batsmanAnimator, AnHash.hitShot);
+
+    }
+
+    public override bool canBeUsedToHitInDirection(Vector3 direction)
+    {
+
+        Vector3 direction2 = direction;
+        if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
+            direction2.x = -direction2.x;
+        }
+        // Always accepted; the mirrored direction is not used.
+        return true;
+    }
+
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using MEC;
+using Script.SwitchingCoroutine;
+using i2.loc;
+
+public class SwitchingCoroutine : MonoBehaviour
+{
+    public static SwitchingCoroutine instance;
+    void Awake()
+    {
+        // Each Awake overwrites instance, so with several copies the last one to wake wins.
+        instance = this;
+    }
+    [Header("Coroutines")]
+    public bool Switch_To_MEC;
+    [Header("PreCompilation")]
+    public bool IsPreCompiling;
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+[System.Serializable]
+public class SeriesTeams
+{
+    public string teamA;
+    public string teamB;
+}
+
+[System.Serializable]
+public class WTCConfig
+{
+    public string teamA;
+    public string teamB;
+    public string seriesName;
+    public int seriesIndex;
+    public int defautlMatchesIndex;
+    public int defautlOverIndex;
+    public WTCConfig(string teamA, string teamB, string seriesName, int seriesIndex, int defautlMatchesIndex, int defautlOverIndex)
+    {
+        this.teamA = teamA;
+        this.teamB = teamB;
+        this.seriesName = seriesName;
+        this.seriesIndex = seriesIndex;
+        this.defautlMatchesIndex = defautlMatchesIndex;
+        this.defautlOverIndex = defautlOverIndex;
+    }
+}
+[System.Serializable]
+public class WTCMatch
+{
+    public bool isCompleted;
+    public bool isLocked;
+    public bool isActive;
+    public bool isMatchWon;
+    public bool isMatchTie;
+    public bool isMatchDraw;
+    public string result;
+    /// <summary>
+    /// rrInfoA belongs to the series' teamA and rrInfoB to teamB, matched by team name.
+    /// </summary>
+    public RunRateInfo rrInfoA;
+    public RunRateInfo rrInfoB;
+    public string winningTeam;
+    /// <summary>
+    /// Team A is checked first, so if both series teams share a name, team A's figures are always
+    /// returned.
+    /// </summary>
+    public RunRateInfo getNetRunRateInfoForTeam(string teamName,WTCSeries series)
+    {
+        if (series.teamA.teamName == teamName)
+        {
+            return this.rrInfoA;
+        }
+        if (series.teamB.teamName == teamName)
+        {
+           return this.rrInfoB;
+        }
+        // A name matching neither series team is not an exception; it is logged and null is
+        // returned, so callers must null-check.
+        MyDebug._logError("NO SUCH TEAM IN THIS MATCH");
+        return null;
+    }
+}
