@@ -21,6 +21,16 @@ public static class CanvasGroupExtensions
     {
         Timing.RunCoroutine(utility.LerpAlpha(1, 0, canvasGroup, Math.Abs(inTime) < Mathf.Epsilon ? .5f : inTime));
     }
+
+    public static void Show(this GameObject gameObject)
+    {
+        gameObject.SetActive(true);
+    }
+
+    public static void Hide(this GameObject gameObject)
+    {
+        gameObject.SetActive(false);
+    }
 }
 
 public class UtilityCoroutines

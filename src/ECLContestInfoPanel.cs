@@ -1,12 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using MEC;
 using UnityEngine.Serialization;
-using Soomla;
 
 public class ECLContestInfoPanel : MonoBehaviour
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ReliableNetcode;
 using System;
 using System.Runtime.CompilerServices;
 using Facebook.Unity;
-using Google.Protobuf;
 
 /// <summary>
 /// Single-instance HUD for the batting side: score, flag, two message lines and a wickets-left bar,

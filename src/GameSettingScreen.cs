@@ -1,5 +1,4 @@
 using UnityEngine;
-using CurvedUI;
 using UnityEngine.EventSystems;
 
 public class GameSettingScreen : MonoBehaviour

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Lean.Pool;
-using Mkey;
 using UnityEngine.SceneManagement;
-using Evrovel.Utils;
-using Evrovel;
 
 public class MyMath {
     /// <summary>

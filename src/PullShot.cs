@@ -1,4 +1,3 @@
-using MatchSimulation;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using MatchSimulation;
 using UnityEngine;
 
 /// <summary>

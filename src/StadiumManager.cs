@@ -1,4 +1,3 @@
-using ProBuilder2.Common;
 using UnityEngine;
 
 [System.Serializable]

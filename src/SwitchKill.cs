@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using Newtonsoft.Json.Linq;
-using TeamUtility.IO;
 using UnityEngine.UI;
 public class SwitchKill : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using MEC;
-using Script.SwitchingCoroutine;
-using i2.loc;
 
 public class SwitchingCoroutine : MonoBehaviour
 {

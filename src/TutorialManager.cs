@@ -1,20 +1,11 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MideVia;
-using crictime;
 using UnityEngine.SocialPlatforms;
-using CodeStage.AdvancedFPSCounter;
 using UnityEngine.Events;
-using CodeStage.AdvancedFPSCounter.Labels;
-using ExitGames.Client.Photon;
-using EnumHolder;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Psn;
-using Playniax.Ignition.All;
 using DG.Tweening;
-using Code.Dialog;
 using System.Linq;
 using System;
 

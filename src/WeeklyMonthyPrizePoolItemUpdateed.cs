@@ -1,4 +1,3 @@
-using highstEXT;
 using UnityEngine;
 using UnityEngine.UI;
 

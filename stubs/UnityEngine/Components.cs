@@ -1,0 +1,1660 @@
+// Stand-in for the Unity engine's animation, audio, camera, rendering, particle, light and physics components, Physics, LayerMask, the legacy GUI and Gizmos, QualitySettings, SystemInfo and Handheld: plain stored values read against the game clock; nothing is drawn, played, animated or simulated.
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    // ---------------- animation ----------------
+
+    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public enum AnimatorRecorderMode { Offline = 0, Playback = 1, Record = 2 }
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+
+    public class AnimatorControllerParameter
+    {
+        public string name = "";
+        public AnimatorControllerParameterType type;
+        public float defaultFloat;
+        public int defaultInt;
+        public bool defaultBool;
+        public int nameHash { get { return Animator.StringToHash(name); } }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string stateName;
+        internal int stateHash;
+        int fullHash, shortHash;
+        float normTime, stateLength, stateSpeed;
+
+        internal AnimatorStateInfo(string name, int hash, float normalizedTime, float length, float speed)
+        {
+            stateName = name;
+            stateHash = hash;
+            string shortName = name == null ? null : name.Substring(name.LastIndexOf('.') + 1);
+            fullHash = name == null ? hash : Animator.StringToHash(name.Contains(".") ? name : "Base Layer." + name);
+            shortHash = shortName == null ? hash : Animator.StringToHash(shortName);
+            normTime = normalizedTime;
+            stateLength = length;
+            stateSpeed = speed;
+        }
+
+        // A name matches the state by its full path or its short name ("Layer.State" matches a state played as "State", and the other way round).
+        public bool IsName(string name)
+        {
+            if (name == null) return false;
+            if (stateName == null)
+            {
+                if (stateHash == 0) return false;
+                return Animator.StringToHash(name) == stateHash || Animator.StringToHash(name.Substring(name.LastIndexOf('.') + 1)) == stateHash;
+            }
+            return Animator.NamesMatch(stateName, name);
+        }
+        public bool IsTag(string tag) { return false; }
+        public int fullPathHash { get { return fullHash; } }
+        public int shortNameHash { get { return shortHash; } }
+        public int nameHash { get { return fullHash; } }
+        public int tagHash { get { return 0; } }
+        public float normalizedTime { get { return normTime; } }
+        public float length { get { return stateLength; } }
+        public float speed { get { return stateSpeed; } }
+        public float speedMultiplier { get { return 1f; } }
+        public bool loop { get { return false; } }
+    }
+
+    public struct AnimatorTransitionInfo
+    {
+        public bool IsName(string name) { return false; }
+        public bool IsUserName(string name) { return false; }
+        public int fullPathHash { get { return 0; } }
+        public int nameHash { get { return 0; } }
+        public float normalizedTime { get { return 0f; } }
+        public float duration { get { return 0f; } }
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
+        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips = new AnimationClip[0];
+        public RuntimeAnimatorController() { name = ""; }
+    }
+
+    // Parameters are stored by their hash (a name and its StringToHash id are the same parameter); Play and CrossFade set each layer's
+    // current state, whose normalized time runs with the game clock times speed over the state's clip length (a nominal 1 s unless the
+    // controller holds a clip of that name). No controller graph runs: triggers stay set until ResetTrigger. The recorder keeps the
+    // parameter changes made while recording and plays them back at playbackTime.
+    public class Animator : Behaviour
+    {
+        static readonly ConcurrentDictionary<int, string> hashNames = new ConcurrentDictionary<int, string>();
+
+        class LayerState
+        {
+            public string Name;
+            public int Hash;
+            public float Time;
+            public float Weight;
+        }
+        struct Sample { public float Time; public int Hash; public float Value; }
+
+        readonly Dictionary<int, float> values = new Dictionary<int, float>();
+        readonly Dictionary<int, AnimatorControllerParameterType> types = new Dictionary<int, AnimatorControllerParameterType>();
+        readonly List<int> order = new List<int>();
+        readonly List<LayerState> layers = new List<LayerState> { new LayerState { Weight = 1f } };
+        readonly List<KeyValuePair<string, StateMachineBehaviour>> behaviours = new List<KeyValuePair<string, StateMachineBehaviour>>();
+        readonly List<Sample> recorded = new List<Sample>();
+        readonly Dictionary<int, float> lastRecorded = new Dictionary<int, float>();
+
+        float animatorSpeed = 1f;
+        float lastSync;
+        bool running;
+        bool initialized;
+        bool recording, playingBack;
+        float recordStartClock, recordLength = -1f, playbackPosition;
+
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public bool applyRootMotion;
+        public AnimatorCullingMode cullingMode;
+        public AnimatorUpdateMode updateMode;
+        public bool keepAnimatorControllerStateOnDisable;
+        public bool fireEvents = true;
+        public bool logWarnings = true;
+        public bool stabilizeFeet;
+
+        public Animator() { }
+
+        public static int StringToHash(string name)
+        {
+            int h = (int)Crc32.Compute(Encoding.UTF8.GetBytes(name ?? ""));
+            hashNames.TryAdd(h, name ?? "");
+            return h;
+        }
+        static string NameOf(int hash) { return hashNames.TryGetValue(hash, out var n) ? n : null; }
+
+        internal static bool NamesMatch(string current, string asked)
+        {
+            if (current == asked) return true;
+            int ci = current.LastIndexOf('.'), ai = asked.LastIndexOf('.');
+            if (current.Substring(ci + 1) != asked.Substring(ai + 1)) return false;
+            return ci < 0 || ai < 0;
+        }
+
+        // ---- the clock ----
+        float Clock() { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time; }
+        void Sync()
+        {
+            float now = Clock();
+            if (running && !playingBack)
+            {
+                float dt = (now - lastSync) * animatorSpeed;
+                if (dt != 0f) foreach (var l in layers) l.Time += dt;
+            }
+            lastSync = now;
+        }
+        void OnEnable() { lastSync = Clock(); running = true; initialized = true; }
+        void OnDisable() { Sync(); running = false; }
+
+        LayerState Layer(int index)
+        {
+            if (index < 0) index = 0;
+            while (layers.Count <= index) layers.Add(new LayerState { Weight = layers.Count == 0 ? 1f : 0f });
+            return layers[index];
+        }
+        float StateLength(string stateName)
+        {
+            if (stateName != null && runtimeAnimatorController != null && runtimeAnimatorController.animationClips != null)
+                foreach (var clip in runtimeAnimatorController.animationClips)
+                    if (clip != null && clip.name != null && NamesMatch(stateName, clip.name)) return clip.length > 0f ? clip.length : 1f;
+            return 1f;
+        }
+        AnimatorStateInfo Info(LayerState l)
+        {
+            float len = StateLength(l.Name);
+            return new AnimatorStateInfo(l.Name, l.Hash, len > 0f ? l.Time / len : 0f, len, 1f);
+        }
+
+        public float speed { get { return animatorSpeed; } set { Sync(); animatorSpeed = value; } }
+        public bool isInitialized { get { return initialized; } }
+        public bool hasBoundPlayables { get { return false; } }
+        public bool isHuman { get { return false; } }
+        public bool hasRootMotion { get { return false; } }
+        public float humanScale { get { return 1f; } }
+        public Vector3 deltaPosition { get { return Vector3.zero; } }
+        public Quaternion deltaRotation { get { return Quaternion.identity; } }
+        public Vector3 rootPosition { get { return transform.position; } set { transform.position = value; } }
+        public Quaternion rootRotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public Vector3 velocity { get { return Vector3.zero; } }
+        public int layerCount { get { return Math.Max(1, layers.Count); } }
+        public string GetLayerName(int layerIndex) { return layerIndex == 0 ? "Base Layer" : "Layer " + layerIndex; }
+        public int GetLayerIndex(string layerName)
+        {
+            if (layerName == "Base Layer") return 0;
+            return layerName != null && layerName.StartsWith("Layer ") && int.TryParse(layerName.Substring(6), out int i) ? i : -1;
+        }
+        public float GetLayerWeight(int layerIndex) { return Layer(layerIndex).Weight; }
+        public void SetLayerWeight(int layerIndex, float weight) { Layer(layerIndex).Weight = weight; }
+
+        // ---- states ----
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Sync(); return Info(Layer(layerIndex)); }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
+        public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return default(AnimatorTransitionInfo); }
+        public bool IsInTransition(int layerIndex) { return false; }
+        public bool HasState(int layerIndex, int stateID)
+        {
+            var l = Layer(layerIndex);
+            var info = Info(l);
+            if (stateID != 0 && (stateID == l.Hash || stateID == info.fullPathHash || stateID == info.shortNameHash)) return true;
+            if (runtimeAnimatorController != null && runtimeAnimatorController.animationClips != null)
+                foreach (var clip in runtimeAnimatorController.animationClips)
+                    if (clip != null && StringToHash(clip.name) == stateID) return true;
+            return false;
+        }
+
+        void Enter(int layerIndex, string stateName, int hash, float seconds, bool restart)
+        {
+            Sync();
+            var l = Layer(layerIndex);
+            bool same = stateName != null && l.Name != null ? NamesMatch(l.Name, stateName) : hash == l.Hash && hash != 0;
+            if (same && !restart && float.IsNegativeInfinity(seconds)) return;
+            AnimatorStateInfo old = Info(l);
+            if (!same && (l.Name != null || l.Hash != 0)) Notify(old, l.Name, layerIndex, false);
+            if (!same) { l.Name = stateName; l.Hash = hash; l.Time = 0f; }
+            if (!float.IsNegativeInfinity(seconds)) l.Time = seconds;
+            else if (restart) l.Time = 0f;
+            if (!same) Notify(Info(l), l.Name, layerIndex, true);
+        }
+        void EnterNormalized(int layerIndex, string stateName, int hash, float normalizedTime)
+        {
+            float seconds = float.IsNegativeInfinity(normalizedTime) ? normalizedTime : normalizedTime * StateLength(stateName);
+            Enter(layerIndex, stateName, hash, seconds, false);
+        }
+
+        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
+        public void Play(string stateName, int layer, float normalizedTime) { EnterNormalized(layer, stateName, StringToHash(stateName), normalizedTime); }
+        public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
+        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
+        public void Play(int stateNameHash, int layer, float normalizedTime) { EnterNormalized(layer, NameOf(stateNameHash), stateNameHash, normalizedTime); }
+        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) { Enter(layer, stateName, StringToHash(stateName), fixedTime, false); }
+        public void PlayInFixedTime(int stateNameHash, int layer = -1, float fixedTime = float.NegativeInfinity) { Enter(layer, NameOf(stateNameHash), stateNameHash, fixedTime, false); }
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
+        {
+            EnterNormalized(layer, stateName, StringToHash(stateName), normalizedTimeOffset);
+        }
+        public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
+        {
+            EnterNormalized(layer, NameOf(stateHashName), stateHashName, normalizedTimeOffset);
+        }
+        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
+        {
+            Enter(layer, stateName, StringToHash(stateName), fixedTimeOffset, false);
+        }
+        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
+        {
+            Enter(layer, NameOf(stateHashName), stateHashName, fixedTimeOffset, false);
+        }
+
+        // Advances every layer's state by deltaTime seconds at the animator's speed.
+        public void Update(float deltaTime)
+        {
+            Sync();
+            foreach (var l in layers) l.Time += deltaTime * animatorSpeed;
+        }
+        public void Rebind()
+        {
+            Sync();
+            foreach (var l in layers) { l.Name = null; l.Hash = 0; l.Time = 0f; }
+        }
+        public void WriteDefaultValues() { }
+        public void ApplyBuiltinRootMotion() { }
+
+        // ---- state machine behaviours (what the controller asset would hold) ----
+        // Stand-in only: attaches a behaviour to the named state (null: every state); it hears OnStateEnter/OnStateExit when Play or CrossFade changes state.
+        public void AddStateBehaviour(string stateName, StateMachineBehaviour behaviour)
+        {
+            if (behaviour != null) behaviours.Add(new KeyValuePair<string, StateMachineBehaviour>(stateName, behaviour));
+        }
+        public T GetBehaviour<T>() where T : StateMachineBehaviour { return behaviours.Select(b => b.Value).OfType<T>().FirstOrDefault(); }
+        public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return behaviours.Select(b => b.Value).OfType<T>().ToArray(); }
+        void Notify(AnimatorStateInfo info, string stateName, int layerIndex, bool enter)
+        {
+            foreach (var b in behaviours.ToArray())
+            {
+                if (b.Key != null && (stateName == null || !NamesMatch(stateName, b.Key))) continue;
+                if (!b.Value) continue;
+                if (enter) b.Value.OnStateEnter(this, info, layerIndex < 0 ? 0 : layerIndex);
+                else b.Value.OnStateExit(this, info, layerIndex < 0 ? 0 : layerIndex);
+            }
+        }
+
+        // ---- parameters ----
+        void SetValue(int id, float value, AnimatorControllerParameterType type)
+        {
+            if (!types.ContainsKey(id)) order.Add(id);
+            types[id] = type;
+            values[id] = value;
+            if (recording && (!lastRecorded.TryGetValue(id, out float last) || last != value))
+            {
+                recorded.Add(new Sample { Time = Clock() - recordStartClock, Hash = id, Value = value });
+                lastRecorded[id] = value;
+            }
+        }
+        float GetValue(int id)
+        {
+            if (playingBack)
+                for (int i = recorded.Count - 1; i >= 0; i--)
+                    if (recorded[i].Hash == id && recorded[i].Time <= playbackPosition + 1e-5f) return recorded[i].Value;
+            return values.TryGetValue(id, out float v) ? v : 0f;
+        }
+
+        public void SetFloat(string name, float value) { SetValue(StringToHash(name), value, AnimatorControllerParameterType.Float); }
+        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(StringToHash(name), value, dampTime, deltaTime); }
+        public void SetFloat(int id, float value) { SetValue(id, value, AnimatorControllerParameterType.Float); }
+        public void SetFloat(int id, float value, float dampTime, float deltaTime)
+        {
+            float current = GetValue(id);
+            float k = dampTime > 0f ? Math.Min(1f, deltaTime / dampTime) : 1f;
+            SetValue(id, current + (value - current) * k, AnimatorControllerParameterType.Float);
+        }
+        public float GetFloat(string name) { return GetValue(StringToHash(name)); }
+        public float GetFloat(int id) { return GetValue(id); }
+        public void SetInteger(string name, int value) { SetValue(StringToHash(name), value, AnimatorControllerParameterType.Int); }
+        public void SetInteger(int id, int value) { SetValue(id, value, AnimatorControllerParameterType.Int); }
+        public int GetInteger(string name) { return (int)GetValue(StringToHash(name)); }
+        public int GetInteger(int id) { return (int)GetValue(id); }
+        public void SetBool(string name, bool value) { SetValue(StringToHash(name), value ? 1f : 0f, AnimatorControllerParameterType.Bool); }
+        public void SetBool(int id, bool value) { SetValue(id, value ? 1f : 0f, AnimatorControllerParameterType.Bool); }
+        public bool GetBool(string name) { return GetValue(StringToHash(name)) != 0f; }
+        public bool GetBool(int id) { return GetValue(id) != 0f; }
+        public void SetTrigger(string name) { SetValue(StringToHash(name), 1f, AnimatorControllerParameterType.Trigger); }
+        public void SetTrigger(int id) { SetValue(id, 1f, AnimatorControllerParameterType.Trigger); }
+        public void ResetTrigger(string name) { SetValue(StringToHash(name), 0f, AnimatorControllerParameterType.Trigger); }
+        public void ResetTrigger(int id) { SetValue(id, 0f, AnimatorControllerParameterType.Trigger); }
+
+        public int parameterCount { get { return order.Count; } }
+        public AnimatorControllerParameter[] parameters { get { return order.Select(MakeParameter).ToArray(); } }
+        public AnimatorControllerParameter GetParameter(int index) { return MakeParameter(order[index]); }
+        AnimatorControllerParameter MakeParameter(int id)
+        {
+            float v = values[id];
+            return new AnimatorControllerParameter { name = NameOf(id) ?? id.ToString(), type = types[id], defaultFloat = v, defaultInt = (int)v, defaultBool = v != 0f };
+        }
+
+        // ---- recorder ----
+        public AnimatorRecorderMode recorderMode { get { return playingBack ? AnimatorRecorderMode.Playback : recording ? AnimatorRecorderMode.Record : AnimatorRecorderMode.Offline; } }
+        public float recorderStartTime { get { return recordLength >= 0f || recording ? 0f : -1f; } }
+        public float recorderStopTime { get { return recording ? Clock() - recordStartClock : recordLength; } }
+        public float playbackTime
+        {
+            get { return playingBack ? playbackPosition : -1f; }
+            set { playbackPosition = Math.Max(0f, recordLength >= 0f ? Math.Min(value, recordLength) : value); }
+        }
+        public void StartRecording(int frameCount)
+        {
+            recorded.Clear();
+            lastRecorded.Clear();
+            recording = true;
+            playingBack = false;
+            recordLength = -1f;
+            recordStartClock = Clock();
+            foreach (int id in order)
+            {
+                recorded.Add(new Sample { Time = 0f, Hash = id, Value = values[id] });
+                lastRecorded[id] = values[id];
+            }
+        }
+        public void StopRecording()
+        {
+            if (!recording) return;
+            recording = false;
+            recordLength = Clock() - recordStartClock;
+        }
+        public void StartPlayback()
+        {
+            if (recording) StopRecording();
+            Sync();
+            playingBack = true;
+            playbackPosition = 0f;
+        }
+        public void StopPlayback()
+        {
+            playingBack = false;
+            lastSync = Clock();
+        }
+    }
+
+
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+    [Serializable]
+    public class AnimationState
+    {
+        internal float startClock;
+        internal float baseTime;
+        internal bool playing;
+        float stateSpeed = 1f;
+        public string name = "";
+        public AnimationClip clip;
+        public WrapMode wrapMode;
+        public float weight = 1f;
+        public int layer;
+
+        public bool enabled { get { return playing; } set { if (value && !playing) Start(baseTime); else if (!value) { baseTime = time; playing = false; } } }
+        public float length { get { return clip != null ? clip.length : 1f; } }
+        public float speed { get { return stateSpeed; } set { float t = time; stateSpeed = value; baseTime = t; startClock = Time.time; } }
+        public float time
+        {
+            get { return playing ? baseTime + (Time.time - startClock) * stateSpeed : baseTime; }
+            set { baseTime = value; startClock = Time.time; }
+        }
+        public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
+        internal bool Looping { get { var m = wrapMode != WrapMode.Default ? wrapMode : (clip != null ? clip.wrapMode : WrapMode.Default); return m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever; } }
+        internal bool Running { get { return playing && (Looping || stateSpeed == 0f || (stateSpeed > 0f ? time < length : time > 0f)); } }
+        internal void Start(float at) { baseTime = at; startClock = Time.time; playing = true; }
+    }
+
+    // The legacy Animation component: states named after their clips play for the clip's length (looping ones until stopped).
+    public class Animation : Behaviour, IEnumerable
+    {
+        List<AnimationState> states = new List<AnimationState>();
+        public AnimationClip clip;
+        public bool playAutomatically = true;
+        public WrapMode wrapMode;
+        public bool animatePhysics;
+        public AnimationCullingType cullingType;
+
+        public Animation() { }
+
+        void OnEnable() { if (playAutomatically && clip != null && !isPlaying) Play(); }
+
+        AnimationState Find(string name)
+        {
+            var s = states.FirstOrDefault(x => x.name == name);
+            if (s == null && clip != null && clip.name == name)
+            {
+                s = new AnimationState { name = name, clip = clip, wrapMode = wrapMode };
+                states.Add(s);
+            }
+            return s;
+        }
+        public AnimationState this[string name] { get { return Find(name); } }
+        public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
+        public int GetClipCount() { return states.Count; }
+        public AnimationClip GetClip(string name) { return Find(name)?.clip; }
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            if (clip == null) return;
+            RemoveClip(newName);
+            states.Add(new AnimationState { name = newName, clip = clip, wrapMode = wrapMode });
+        }
+        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip(clip, newName); }
+        public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
+        public void RemoveClip(AnimationClip clip) { states.RemoveAll(s => s.clip == clip); }
+
+        public bool isPlaying { get { return states.Any(s => s.Running); } }
+        public bool IsPlaying(string name) { var s = Find(name); return s != null && s.Running; }
+
+        public bool Play() { return Play(PlayMode.StopSameLayer); }
+        public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
+        public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+        public bool Play(string animation, PlayMode mode)
+        {
+            var s = Find(animation);
+            if (s == null) return false;
+            foreach (var other in states) if (other != s && (mode == PlayMode.StopAll || other.layer == s.layer)) other.playing = false;
+            s.Start(0f);
+            return true;
+        }
+        public void CrossFade(string animation) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
+        public void Blend(string animation) { var s = Find(animation); if (s != null && !s.playing) s.Start(0f); }
+        public void Blend(string animation, float targetWeight, float fadeLength) { Blend(animation); }
+        public AnimationState PlayQueued(string animation) { Play(animation); return Find(animation); }
+        public void Stop() { foreach (var s in states) { s.playing = false; s.baseTime = 0f; } }
+        public void Stop(string name) { var s = Find(name); if (s != null) { s.playing = false; s.baseTime = 0f; } }
+        public void Rewind() { foreach (var s in states) s.time = 0f; }
+        public void Rewind(string name) { var s = Find(name); if (s != null) s.time = 0f; }
+        public void Sample() { }
+    }
+
+    public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
+
+    // ---------------- audio ----------------
+
+    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+
+    // Play state only: a source is playing from Play until its clip's length has passed on the unscaled game clock (for ever when looping).
+    public class AudioSource : Behaviour
+    {
+        AudioClip sourceClip;
+        bool playing, paused;
+        float startClock, pausedAt, oneShotEnd = -1f;
+        float sourceVolume = 1f;
+        float sourcePitch = 1f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        public bool bypassEffects, bypassListenerEffects, bypassReverbZones;
+        public bool ignoreListenerPause, ignoreListenerVolume;
+        public int priority = 128;
+        public float panStereo;
+        public float spatialBlend;
+        public float dopplerLevel = 1f;
+        public float spread;
+        public float reverbZoneMix = 1f;
+        public float minDistance = 1f;
+        public float maxDistance = 500f;
+        public AudioRolloffMode rolloffMode;
+
+        public AudioSource() { }
+
+        static float Now() { return Time.unscaledTime; }
+        float ClipSeconds() { return sourceClip == null ? 0f : sourceClip.length / Math.Max(Math.Abs(sourcePitch), 1e-6f); }
+        float Elapsed() { return (paused ? pausedAt : Now()) - startClock; }
+
+        public AudioClip clip { get { return sourceClip; } set { sourceClip = value; } }
+        public float volume { get { return sourceVolume; } set { sourceVolume = Math.Min(1f, Math.Max(0f, value)); } }
+        public float pitch { get { return sourcePitch; } set { sourcePitch = value; } }
+        public bool isPlaying
+        {
+            get
+            {
+                if (oneShotEnd >= 0f && Now() < oneShotEnd) return true;
+                if (!playing || paused || sourceClip == null) return false;
+                return loop || sourcePitch == 0f || Elapsed() < ClipSeconds();
+            }
+        }
+        public float time
+        {
+            get
+            {
+                if (!playing || sourceClip == null) return 0f;
+                float t = Math.Max(0f, Elapsed()) * Math.Abs(sourcePitch);
+                float len = sourceClip.length;
+                if (len <= 0f) return 0f;
+                return loop ? t % len : Math.Min(t, len);
+            }
+            set { startClock = (paused ? pausedAt : Now()) - value / Math.Max(Math.Abs(sourcePitch), 1e-6f); }
+        }
+        public int timeSamples
+        {
+            get { return sourceClip == null ? 0 : (int)(time * sourceClip.frequency); }
+            set { if (sourceClip != null) time = (float)value / sourceClip.frequency; }
+        }
+
+        void OnEnable() { if (playOnAwake && sourceClip != null) Play(); }
+        void OnDisable() { playing = false; paused = false; oneShotEnd = -1f; }
+
+        public void Play() { PlayDelayed(0f); }
+        public void Play(ulong delay) { PlayDelayed(delay / 44100f); }
+        public void PlayDelayed(float delay)
+        {
+            if (sourceClip == null) return;
+            playing = true;
+            paused = false;
+            startClock = Now() + Math.Max(0f, delay);
+        }
+        public void PlayScheduled(double time) { Play(); }
+        public void SetScheduledStartTime(double time) { }
+        public void SetScheduledEndTime(double time) { }
+        public void Stop() { playing = false; paused = false; oneShotEnd = -1f; }
+        public void Pause()
+        {
+            if (!playing || paused) return;
+            paused = true;
+            pausedAt = Now();
+        }
+        public void UnPause()
+        {
+            if (!paused) return;
+            startClock += Now() - pausedAt;
+            paused = false;
+        }
+        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip == null) return;
+            oneShotEnd = Math.Max(oneShotEnd, Now() + clip.length / Math.Max(Math.Abs(sourcePitch), 1e-6f));
+        }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        static float listenerVolume = 1f;
+        public static float volume { get { return listenerVolume; } set { listenerVolume = Math.Min(1f, Math.Max(0f, value)); } }
+        public static bool pause;
+        public AudioListener() { }
+    }
+
+    // ---------------- cameras ----------------
+
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+
+    // A plain pinhole camera at its transform, looking along its forward axis; pixels come from Screen (or the target texture).
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+        public bool orthographic;
+        public float orthographicSize = 5f;
+        public float nearClipPlane = 0.3f;
+        public float farClipPlane = 1000f;
+        public float depth;
+        public int cullingMask = -1;
+        public int eventMask = -1;
+        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
+        public RenderTexture targetTexture;
+        public Rect rect = new Rect(0f, 0f, 1f, 1f);
+        public bool allowHDR = true;
+        public bool allowMSAA = true;
+        public bool useOcclusionCulling = true;
+        public DepthTextureMode depthTextureMode;
+        public int targetDisplay;
+        float fixedAspect = -1f;
+
+        public Camera() { }
+
+        public static Camera main
+        {
+            get
+            {
+                var all = Object.FindObjectsOfType<Camera>();
+                return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
+            }
+        }
+        public static Camera current { get { return null; } }
+        public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>(); } }
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        int TargetWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
+        int TargetHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
+        public Rect pixelRect
+        {
+            get { return new Rect(rect.x * TargetWidth, rect.y * TargetHeight, rect.width * TargetWidth, rect.height * TargetHeight); }
+            set { rect = new Rect(value.x / Math.Max(1, TargetWidth), value.y / Math.Max(1, TargetHeight), value.width / Math.Max(1, TargetWidth), value.height / Math.Max(1, TargetHeight)); }
+        }
+        public int pixelWidth { get { return (int)pixelRect.width; } }
+        public int pixelHeight { get { return (int)pixelRect.height; } }
+        public int scaledPixelWidth { get { return pixelWidth; } }
+        public int scaledPixelHeight { get { return pixelHeight; } }
+        public float aspect
+        {
+            get
+            {
+                if (fixedAspect > 0f) return fixedAspect;
+                Rect r = pixelRect;
+                return r.height > 0f ? r.width / r.height : 1f;
+            }
+            set { fixedAspect = value; }
+        }
+        public void ResetAspect() { fixedAspect = -1f; }
+        public Vector3 velocity { get { return Vector3.zero; } }
+
+        float TanHalfFov { get { return (float)Math.Tan(fieldOfView * 0.5 * Math.PI / 180.0); } }
+
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            if (orthographic)
+                return new Vector3(0.5f + v.x / (2f * orthographicSize * aspect), 0.5f + v.y / (2f * orthographicSize), v.z);
+            float z = Math.Abs(v.z) < 1e-6f ? (v.z < 0f ? -1e-6f : 1e-6f) : v.z;
+            float t = TanHalfFov;
+            return new Vector3(0.5f + v.x / (2f * t * aspect * z), 0.5f + v.y / (2f * t * z), v.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            Vector3 local;
+            if (orthographic)
+                local = new Vector3((position.x - 0.5f) * 2f * orthographicSize * aspect, (position.y - 0.5f) * 2f * orthographicSize, position.z);
+            else
+            {
+                float t = TanHalfFov;
+                local = new Vector3((position.x - 0.5f) * 2f * t * aspect * position.z, (position.y - 0.5f) * 2f * t * position.z, position.z);
+            }
+            return transform.position + transform.rotation * local;
+        }
+        public Vector3 ViewportToScreenPoint(Vector3 position)
+        {
+            Rect r = pixelRect;
+            return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
+        }
+        public Vector3 ScreenToViewportPoint(Vector3 position)
+        {
+            Rect r = pixelRect;
+            return new Vector3(r.width != 0f ? (position.x - r.x) / r.width : 0f, r.height != 0f ? (position.y - r.y) / r.height : 0f, position.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 direction = orthographic ? transform.forward : origin - transform.position;
+            return new Ray(origin, direction);
+        }
+        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
+
+        public void Render() { }
+        public void ResetProjectionMatrix() { }
+        public void ResetWorldToCameraMatrix() { }
+        public void CopyFrom(Camera other)
+        {
+            if (other == null) return;
+            fieldOfView = other.fieldOfView; orthographic = other.orthographic; orthographicSize = other.orthographicSize;
+            nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; depth = other.depth; cullingMask = other.cullingMask;
+            clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; targetTexture = other.targetTexture; rect = other.rect;
+            fixedAspect = other.fixedAspect;
+            if (transform != null && other.transform != null) { transform.position = other.transform.position; transform.rotation = other.transform.rotation; }
+        }
+    }
+
+    // ---------------- renderers ----------------
+
+    public class Renderer : Component
+    {
+        Material[] shared = new Material[0];
+        bool rendererEnabled = true;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+        public int sortingLayerID;
+        public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
+        public bool receiveShadows = true;
+        public int lightmapIndex = -1;
+        public Vector4 lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
+        public bool allowOcclusionWhenDynamic = true;
+        public bool forceRenderingOff;
+        public uint renderingLayerMask = 1;
+
+        public Renderer() { }
+
+        public bool enabled { get { return rendererEnabled; } set { rendererEnabled = value; } }
+
+        // A renderer that was never given a material has a default one, as every renderer of a scene has.
+        public Material sharedMaterial
+        {
+            get
+            {
+                if (shared.Length == 0) shared = new[] { new Material(Shader.Find("Standard")) { name = "Default-Material" } };
+                return shared[0];
+            }
+            set
+            {
+                shared = shared.Length == 0 ? new Material[1] : (Material[])shared.Clone();
+                shared[0] = value;
+            }
+        }
+        public Material[] sharedMaterials
+        {
+            get { if (shared.Length == 0) { var unused = sharedMaterial; } return (Material[])shared.Clone(); }
+            set { shared = value == null ? new Material[0] : (Material[])value.Clone(); }
+        }
+        // Reading material gives this renderer its own copy of the shared material, as the engine does.
+        public Material material
+        {
+            get
+            {
+                var m = sharedMaterial;
+                if (m == null) return null;
+                if (!ReferenceEquals(m.instanceOwner, this)) { m = m.Instance(this); shared[0] = m; }
+                return m;
+            }
+            set { sharedMaterial = value; }
+        }
+        public Material[] materials
+        {
+            get
+            {
+                if (shared.Length == 0) { var unused = sharedMaterial; }
+                for (int i = 0; i < shared.Length; i++)
+                    if (shared[i] != null && !ReferenceEquals(shared[i].instanceOwner, this)) shared[i] = shared[i].Instance(this);
+                return (Material[])shared.Clone();
+            }
+            set { sharedMaterials = value; }
+        }
+        public void GetSharedMaterials(List<Material> m) { m.Clear(); m.AddRange(sharedMaterials); }
+        public void GetMaterials(List<Material> m) { m.Clear(); m.AddRange(materials); }
+
+        internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
+        public Bounds bounds
+        {
+            get
+            {
+                Bounds local = LocalBounds();
+                var t = transform;
+                if (t == null) return local;
+                Vector3 s = t.lossyScale;
+                return new Bounds(t.TransformPoint(local.center), new Vector3(Math.Abs(s.x) * local.size.x, Math.Abs(s.y) * local.size.y, Math.Abs(s.z) * local.size.z));
+            }
+        }
+        public Bounds localBounds { get { return LocalBounds(); } }
+
+        // Visible when enabled, active and its centre lies inside the view of an enabled camera.
+        public bool isVisible
+        {
+            get
+            {
+                if (!rendererEnabled || gameObject == null || !gameObject.activeInHierarchy) return false;
+                Vector3 p = bounds.center;
+                foreach (var cam in Camera.allCameras)
+                {
+                    Vector3 v = cam.WorldToViewportPoint(p);
+                    if (v.z >= cam.nearClipPlane && v.z <= cam.farClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f) return true;
+                }
+                return false;
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+        public Mesh additionalVertexStreams;
+        public MeshRenderer() { }
+        internal override Bounds LocalBounds()
+        {
+            var mf = gameObject != null ? gameObject.GetComponent<MeshFilter>() : null;
+            return mf != null ? mf.sharedMesh.bounds : base.LocalBounds();
+        }
+    }
+
+    public enum SkinQuality { Auto = 0, Bone1 = 1, Bone2 = 2, Bone4 = 4 }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+        Mesh skinMesh;
+        public Transform[] bones = new Transform[0];
+        public Transform rootBone;
+        public SkinQuality quality;
+        public bool updateWhenOffscreen;
+        public bool skinnedMotionVectors = true;
+
+        public SkinnedMeshRenderer() { }
+
+        public Mesh sharedMesh { get { return skinMesh ?? (skinMesh = new Mesh()); } set { skinMesh = value; } }
+        internal override Bounds LocalBounds() { return sharedMesh.bounds; }
+        public void BakeMesh(Mesh target)
+        {
+            if (target == null) return;
+            var src = sharedMesh;
+            target.Clear();
+            target.vertices = src.vertices;
+            target.normals = src.normals;
+            target.uv = src.uv;
+            target.colors = src.colors;
+            target.subMeshCount = src.subMeshCount;
+            for (int i = 0; i < src.subMeshCount; i++) target.SetTriangles(src.GetTriangles(i), i);
+            target.bounds = src.bounds;
+        }
+    }
+
+    public class MeshFilter : Component
+    {
+        Mesh filterMesh;
+        public MeshFilter() { }
+
+        public Mesh sharedMesh { get { return filterMesh ?? (filterMesh = new Mesh()); } set { filterMesh = value; } }
+        // Reading mesh gives this filter its own copy of the shared mesh, as the engine does.
+        public Mesh mesh
+        {
+            get
+            {
+                var m = sharedMesh;
+                if (!ReferenceEquals(m.instanceOwner, this)) { m = m.Duplicate((m.name ?? "") + " Instance"); m.instanceOwner = this; filterMesh = m; }
+                return m;
+            }
+            set { filterMesh = value; if (value != null) value.instanceOwner = this; }
+        }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = new Color(1f, 1f, 1f, 1f);
+        public bool flipX, flipY;
+        public Vector2 size = Vector2.one;
+        public SpriteRenderer() { }
+        internal override Bounds LocalBounds() { return sprite != null ? sprite.bounds : base.LocalBounds(); }
+    }
+
+    public enum LineAlignment { View = 0, TransformZ = 1 }
+    public enum LineTextureMode { Stretch = 0, Tile = 1, DistributePerSegment = 2, RepeatPerSegment = 3 }
+
+    public class LineRenderer : Renderer
+    {
+        Vector3[] points = new Vector3[0];
+        public float startWidth = 1f;
+        public float endWidth = 1f;
+        public float widthMultiplier = 1f;
+        public Color startColor = new Color(1f, 1f, 1f, 1f);
+        public Color endColor = new Color(1f, 1f, 1f, 1f);
+        public bool useWorldSpace = true;
+        public bool loop;
+        public int numCapVertices;
+        public int numCornerVertices;
+        public LineAlignment alignment;
+        public LineTextureMode textureMode;
+
+        public LineRenderer() { }
+
+        public int positionCount
+        {
+            get { return points.Length; }
+            set { var a = points; Array.Resize(ref a, Math.Max(0, value)); points = a; }
+        }
+        public int numPositions { get { return positionCount; } set { positionCount = value; } }
+        public void SetVertexCount(int count) { positionCount = count; }
+        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index < 0 || index >= points.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
+            points[index] = position;
+        }
+        public Vector3 GetPosition(int index)
+        {
+            if (index < 0 || index >= points.Length) { Debug.LogError("LineRenderer.GetPosition index out of bounds!"); return Vector3.zero; }
+            return points[index];
+        }
+        public void SetPositions(Vector3[] positions)
+        {
+            if (positions == null) return;
+            Array.Copy(positions, points, Math.Min(positions.Length, points.Length));
+        }
+        public int GetPositions(Vector3[] positions)
+        {
+            if (positions == null) return 0;
+            int n = Math.Min(positions.Length, points.Length);
+            Array.Copy(points, positions, n);
+            return n;
+        }
+        internal override Bounds LocalBounds()
+        {
+            if (points.Length == 0) return base.LocalBounds();
+            var b = new Bounds(points[0], Vector3.zero);
+            foreach (var p in points) b.Encapsulate(p);
+            return b;
+        }
+    }
+
+    public class TrailRenderer : Renderer
+    {
+        public float time = 5f;
+        public float startWidth = 1f;
+        public float endWidth = 1f;
+        public float widthMultiplier = 1f;
+        public Color startColor = new Color(1f, 1f, 1f, 1f);
+        public Color endColor = new Color(1f, 1f, 1f, 1f);
+        public float minVertexDistance = 0.1f;
+        public bool autodestruct;
+        public bool emitting = true;
+        public int numCapVertices;
+        public int numCornerVertices;
+
+        public TrailRenderer() { }
+
+        public int positionCount { get { return 0; } }
+        public void Clear() { }
+        public Vector3 GetPosition(int index) { return Vector3.zero; }
+        public int GetPositions(Vector3[] positions) { return 0; }
+    }
+
+    // ---------------- particles ----------------
+
+    public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
+    public enum ParticleSystemCurveMode { Constant = 0, Curve = 1, TwoCurves = 2, TwoConstants = 3 }
+    public enum ParticleSystemGradientMode { Color = 0, Gradient = 1, TwoColors = 2, TwoGradients = 3, RandomColor = 4 }
+    public enum ParticleSystemSimulationSpace { Local = 0, World = 1, Custom = 2 }
+
+    // Play state only: a playing system runs for its duration (for ever when looping) on the game clock at its simulation speed.
+    public class ParticleSystem : Component
+    {
+        bool playing, paused;
+        float startClock, pausedAt;
+        int particles;
+        float duration = 5f;
+        bool looping = true;
+        bool playOnAwake = true;
+        float simulationSpeed = 1f;
+        MinMaxCurve startLifetime = 5f, startSpeed = 5f, startSize = 1f, startDelay = 0f, gravityModifier = 0f, rateOverTime = 10f;
+        MinMaxGradient startColor = new Color(1f, 1f, 1f, 1f);
+        int maxParticles = 1000;
+        ParticleSystemSimulationSpace simulationSpace;
+        bool emissionEnabled = true;
+
+        public ParticleSystem() { }
+
+        void Awake() { if (playOnAwake) Play(false); }
+
+        float Elapsed() { return ((paused ? pausedAt : Time.time) - startClock) * simulationSpeed; }
+        IEnumerable<ParticleSystem> Family(bool withChildren)
+        {
+            if (!withChildren || gameObject == null) return new[] { this };
+            return new[] { this }.Concat(gameObject.GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this));
+        }
+
+        public bool isPlaying { get { return playing && !paused && (looping || Elapsed() < duration); } }
+        public bool isEmitting { get { return isPlaying && emissionEnabled; } }
+        public bool isPaused { get { return paused; } }
+        public bool isStopped { get { return !isPlaying && !paused; } }
+        public int particleCount { get { return isPlaying || paused ? particles : 0; } }
+        public float time
+        {
+            get { if (!playing) return 0f; float e = Elapsed(); return looping && duration > 0f ? e % duration : Math.Min(e, duration); }
+            set { startClock = (paused ? pausedAt : Time.time) - value / Math.Max(simulationSpeed, 1e-6f); }
+        }
+        public bool IsAlive() { return IsAlive(true); }
+        public bool IsAlive(bool withChildren) { return Family(withChildren).Any(p => p.isPlaying || p.paused); }
+
+        public void Play() { Play(true); }
+        public void Play(bool withChildren)
+        {
+            foreach (var p in Family(withChildren))
+            {
+                if (p.paused) { p.startClock += Time.time - p.pausedAt; p.paused = false; continue; }
+                if (p.isPlaying) continue;
+                p.playing = true;
+                p.startClock = Time.time;
+            }
+        }
+        public void Stop() { Stop(true, ParticleSystemStopBehavior.StopEmitting); }
+        public void Stop(bool withChildren) { Stop(withChildren, ParticleSystemStopBehavior.StopEmitting); }
+        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
+        {
+            foreach (var p in Family(withChildren)) { p.playing = false; p.paused = false; p.particles = 0; }
+        }
+        public void Pause() { Pause(true); }
+        public void Pause(bool withChildren)
+        {
+            foreach (var p in Family(withChildren)) if (p.playing && !p.paused) { p.paused = true; p.pausedAt = Time.time; }
+        }
+        public void Clear() { Clear(true); }
+        public void Clear(bool withChildren) { foreach (var p in Family(withChildren)) p.particles = 0; }
+        public void Emit(int count) { particles = Math.Min(maxParticles, particles + Math.Max(0, count)); if (!playing) { playing = true; startClock = Time.time; } }
+        public void Simulate(float t) { Simulate(t, true, true); }
+        public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
+        public void Simulate(float t, bool withChildren, bool restart)
+        {
+            foreach (var p in Family(withChildren))
+            {
+                if (restart || !p.playing) { p.playing = true; p.startClock = Time.time; }
+                p.paused = true;
+                p.pausedAt = p.startClock + t / Math.Max(p.simulationSpeed, 1e-6f);
+            }
+        }
+
+        public MainModule main { get { return new MainModule(this); } }
+        public EmissionModule emission { get { return new EmissionModule(this); } }
+
+        public struct MainModule
+        {
+            readonly ParticleSystem ps;
+            internal MainModule(ParticleSystem ps) { this.ps = ps; }
+            public float duration { get { return ps.duration; } set { ps.duration = value; } }
+            public bool loop { get { return ps.looping; } set { ps.looping = value; } }
+            public bool playOnAwake { get { return ps.playOnAwake; } set { ps.playOnAwake = value; } }
+            public float simulationSpeed { get { return ps.simulationSpeed; } set { ps.simulationSpeed = value; } }
+            public MinMaxCurve startLifetime { get { return ps.startLifetime; } set { ps.startLifetime = value; } }
+            public MinMaxCurve startSpeed { get { return ps.startSpeed; } set { ps.startSpeed = value; } }
+            public MinMaxCurve startSize { get { return ps.startSize; } set { ps.startSize = value; } }
+            public MinMaxCurve startDelay { get { return ps.startDelay; } set { ps.startDelay = value; } }
+            public MinMaxCurve gravityModifier { get { return ps.gravityModifier; } set { ps.gravityModifier = value; } }
+            public MinMaxGradient startColor { get { return ps.startColor; } set { ps.startColor = value; } }
+            public int maxParticles { get { return ps.maxParticles; } set { ps.maxParticles = value; } }
+            public ParticleSystemSimulationSpace simulationSpace { get { return ps.simulationSpace; } set { ps.simulationSpace = value; } }
+        }
+
+        public struct EmissionModule
+        {
+            readonly ParticleSystem ps;
+            internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
+            public bool enabled { get { return ps.emissionEnabled; } set { ps.emissionEnabled = value; } }
+            public MinMaxCurve rateOverTime { get { return ps.rateOverTime; } set { ps.rateOverTime = value; } }
+        }
+
+        [Serializable]
+        public struct MinMaxCurve
+        {
+            public ParticleSystemCurveMode mode;
+            public float constant;
+            public float constantMin;
+            public float constantMax;
+            public float curveMultiplier;
+            public MinMaxCurve(float constant) { mode = ParticleSystemCurveMode.Constant; this.constant = constant; constantMin = constant; constantMax = constant; curveMultiplier = 1f; }
+            public MinMaxCurve(float min, float max) { mode = ParticleSystemCurveMode.TwoConstants; constant = max; constantMin = min; constantMax = max; curveMultiplier = 1f; }
+            public float Evaluate(float time) { return mode == ParticleSystemCurveMode.TwoConstants ? (constantMin + constantMax) * 0.5f : constant; }
+            public float Evaluate(float time, float lerpFactor) { return mode == ParticleSystemCurveMode.TwoConstants ? constantMin + (constantMax - constantMin) * lerpFactor : constant; }
+            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+        }
+
+        [Serializable]
+        public struct MinMaxGradient
+        {
+            public ParticleSystemGradientMode mode;
+            public Color color;
+            public Color colorMin;
+            public Color colorMax;
+            public Gradient gradient;
+            public MinMaxGradient(Color color) { mode = ParticleSystemGradientMode.Color; this.color = color; colorMin = color; colorMax = color; gradient = null; }
+            public MinMaxGradient(Color min, Color max) { mode = ParticleSystemGradientMode.TwoColors; color = max; colorMin = min; colorMax = max; gradient = null; }
+            public MinMaxGradient(Gradient gradient) { mode = ParticleSystemGradientMode.Gradient; color = new Color(1f, 1f, 1f, 1f); colorMin = color; colorMax = color; this.gradient = gradient; }
+            public Color Evaluate(float time) { return mode == ParticleSystemGradientMode.Gradient && gradient != null ? gradient.Evaluate(time) : color; }
+            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
+            public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
+        }
+    }
+
+    // ---------------- lights ----------------
+
+    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+    public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
+    public enum LightRenderMode { Auto = 0, ForcePixel = 1, ForceVertex = 2 }
+
+    public class Light : Behaviour
+    {
+        public LightType type = LightType.Point;
+        public Color color = new Color(1f, 1f, 1f, 1f);
+        public float intensity = 1f;
+        public float bounceIntensity = 1f;
+        public float range = 10f;
+        public float spotAngle = 30f;
+        public LightShadows shadows;
+        public float shadowStrength = 1f;
+        public float shadowBias = 0.05f;
+        public int cullingMask = -1;
+        public LightRenderMode renderMode;
+        public Texture cookie;
+        public Light() { }
+    }
+
+    // ---------------- physics ----------------
+
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
+        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+    }
+    public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2, ContinuousSpeculative = 3 }
+    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+
+    // Values stored, no physics step: forces change the stored velocity once, as ForceMode says, and nothing moves by itself.
+    public class Rigidbody : Component
+    {
+        bool sleeping;
+        float bodyMass = 1f;
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+        public float drag;
+        public float angularDrag = 0.05f;
+        public bool useGravity = true;
+        public bool isKinematic;
+        public bool detectCollisions = true;
+        public RigidbodyConstraints constraints;
+        public RigidbodyInterpolation interpolation;
+        public CollisionDetectionMode collisionDetectionMode;
+        public Vector3 centerOfMass;
+        public Vector3 inertiaTensor = Vector3.one;
+        public float maxAngularVelocity = 7f;
+        public float maxDepenetrationVelocity = 1e10f;
+        public float sleepThreshold = 0.005f;
+        public int solverIterations = 6;
+
+        public Rigidbody() { }
+
+        public float mass { get { return bodyMass; } set { bodyMass = Math.Max(1e-7f, value); } }
+        public bool freezeRotation
+        {
+            get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
+            set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
+        }
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
+
+        Vector3 Change(Vector3 amount, ForceMode mode)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force: return amount * (Time.fixedDeltaTime / bodyMass);
+                case ForceMode.Acceleration: return amount * Time.fixedDeltaTime;
+                case ForceMode.Impulse: return amount / bodyMass;
+                default: return amount;
+            }
+        }
+        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+        public void AddForce(Vector3 force, ForceMode mode) { if (isKinematic) return; velocity += Change(force, mode); sleeping = false; }
+        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
+        public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
+        public void AddRelativeForce(Vector3 force) { AddRelativeForce(force, ForceMode.Force); }
+        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
+        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
+        public void AddTorque(Vector3 torque, ForceMode mode) { if (isKinematic) return; angularVelocity += Change(torque, mode); sleeping = false; }
+        public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z), ForceMode.Force); }
+        public void AddRelativeTorque(Vector3 torque) { AddRelativeTorque(torque, ForceMode.Force); }
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
+        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
+        public void MovePosition(Vector3 position) { transform.position = position; }
+        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
+        public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity; }
+        public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+        public void WakeUp() { sleeping = false; }
+        public bool IsSleeping() { return sleeping; }
+        public void ResetCenterOfMass() { centerOfMass = Vector3.zero; }
+    }
+
+    public class Collider : Component
+    {
+        bool colliderEnabled = true;
+        PhysicMaterial physicMaterial;
+        public bool isTrigger;
+        public float contactOffset = 0.01f;
+
+        public Collider() { }
+
+        public bool enabled { get { return colliderEnabled; } set { colliderEnabled = value; } }
+        public Rigidbody attachedRigidbody { get { return gameObject != null ? gameObject.GetComponentInParent<Rigidbody>() : null; } }
+        public PhysicMaterial material { get { return physicMaterial ?? (physicMaterial = new PhysicMaterial("Default (Instance)")); } set { physicMaterial = value; } }
+        public PhysicMaterial sharedMaterial { get { return physicMaterial; } set { physicMaterial = value; } }
+
+        internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
+        public Bounds bounds
+        {
+            get
+            {
+                Bounds local = LocalBounds();
+                var t = transform;
+                if (t == null) return local;
+                Vector3 s = t.lossyScale;
+                return new Bounds(t.TransformPoint(local.center), new Vector3(Math.Abs(s.x) * local.size.x, Math.Abs(s.y) * local.size.y, Math.Abs(s.z) * local.size.z));
+            }
+        }
+        public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
+        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        public BoxCollider() { }
+        internal override Bounds LocalBounds() { return new Bounds(center, size); }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        public SphereCollider() { }
+        internal override Bounds LocalBounds() { return new Bounds(center, Vector3.one * (2f * radius)); }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        public float height = 2f;
+        public int direction = 1;
+        public CapsuleCollider() { }
+        internal override Bounds LocalBounds()
+        {
+            float h = Math.Max(height, 2f * radius), d = 2f * radius;
+            return new Bounds(center, new Vector3(direction == 0 ? h : d, direction == 1 ? h : d, direction == 2 ? h : d));
+        }
+    }
+
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh;
+        public bool convex;
+        public MeshCollider() { }
+        internal override Bounds LocalBounds() { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds(); }
+    }
+
+    public struct ContactPoint
+    {
+        internal Vector3 m_Point, m_Normal;
+        internal Collider m_This, m_Other;
+        internal float m_Separation;
+        public Vector3 point { get { return m_Point; } }
+        public Vector3 normal { get { return m_Normal; } }
+        public Collider thisCollider { get { return m_This; } }
+        public Collider otherCollider { get { return m_Other; } }
+        public float separation { get { return m_Separation; } }
+    }
+
+    public class Collision
+    {
+        internal Collider m_Collider;
+        internal ContactPoint[] m_Contacts = new ContactPoint[0];
+        internal Vector3 m_RelativeVelocity, m_Impulse;
+
+        public Collider collider { get { return m_Collider; } }
+        public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
+        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
+        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
+        public ContactPoint[] contacts { get { return (ContactPoint[])m_Contacts.Clone(); } }
+        public int contactCount { get { return m_Contacts.Length; } }
+        public ContactPoint GetContact(int index) { return m_Contacts[index]; }
+        public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
+        public Vector3 impulse { get { return m_Impulse; } }
+    }
+
+    public struct RaycastHit
+    {
+        internal Collider m_Collider;
+        public Vector3 point;
+        public Vector3 normal;
+        public float distance;
+        public int triangleIndex;
+        public Vector3 barycentricCoordinate;
+        public Vector2 textureCoord;
+        public Collider collider { get { return m_Collider; } }
+        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
+        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
+    }
+
+    // No colliders are simulated: every cast and overlap finds nothing.
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 4;
+        public const int DefaultRaycastLayers = -5;
+        public const int AllLayers = -1;
+        static readonly HashSet<long> ignoredLayers = new HashSet<long>();
+
+        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+        public static bool autoSimulation = true;
+        public static bool queriesHitTriggers = true;
+        public static float bounceThreshold = 2f;
+        public static float defaultContactOffset = 0.01f;
+        public static float sleepThreshold = 0.005f;
+        public static int defaultSolverIterations = 6;
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new RaycastHit[0]; }
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
+        public static bool SphereCast(Ray ray, float radius, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new Collider[0]; }
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents) { return new Collider[0]; }
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new Collider[0]; }
+        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
+
+        public static void IgnoreCollision(Collider collider1, Collider collider2) { }
+        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) { }
+        static long LayerKey(int a, int b) { return a < b ? ((long)a << 32) | (uint)b : ((long)b << 32) | (uint)a; }
+        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+        {
+            lock (ignoredLayers) { if (ignore) ignoredLayers.Add(LayerKey(layer1, layer2)); else ignoredLayers.Remove(LayerKey(layer1, layer2)); }
+        }
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { lock (ignoredLayers) return ignoredLayers.Contains(LayerKey(layer1, layer2)); }
+        public static void Simulate(float step) { }
+        public static void SyncTransforms() { }
+    }
+
+    [Serializable]
+    public struct LayerMask
+    {
+        static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        int m_Mask;
+
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
+
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            return Array.IndexOf(layerNames, layerName);
+        }
+        public static string LayerToName(int layer) { return layer >= 0 && layer < layerNames.Length ? layerNames[layer] : ""; }
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            if (layerNames != null)
+                foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
+            return mask;
+        }
+    }
+
+    // ---------------- legacy GUI and gizmos (nothing draws) ----------------
+
+    public static class Gizmos
+    {
+        public static Color color = new Color(1f, 1f, 1f, 1f);
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawRay(Vector3 from, Vector3 direction) { }
+        public static void DrawRay(Ray r) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static void DrawIcon(Vector3 center, string name) { }
+        public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
+    }
+
+    public class GUIStyleState
+    {
+        public Color textColor = new Color(0f, 0f, 0f, 1f);
+        public Texture2D background;
+    }
+
+    public class GUIStyle
+    {
+        public string name = "";
+        public Font font;
+        public int fontSize;
+        public FontStyle fontStyle;
+        public TextAnchor alignment;
+        public bool wordWrap;
+        public bool richText = true;
+        public bool stretchWidth = true, stretchHeight;
+        public float fixedWidth, fixedHeight;
+        public GUIStyleState normal = new GUIStyleState();
+        public GUIStyleState hover = new GUIStyleState();
+        public GUIStyleState active = new GUIStyleState();
+        public GUIStyleState focused = new GUIStyleState();
+        public RectOffset padding = new RectOffset();
+        public RectOffset margin = new RectOffset();
+        public RectOffset border = new RectOffset();
+
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle other)
+        {
+            if (other == null) return;
+            name = other.name; font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
+            wordWrap = other.wordWrap; richText = other.richText; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
+            normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
+        }
+        public static GUIStyle none { get { return new GUIStyle(); } }
+        public Vector2 CalcSize(GUIContent content) { return new Vector2((content?.text?.Length ?? 0) * Math.Max(1, fontSize) * 0.5f, Math.Max(1, fontSize)); }
+    }
+
+    public class GUIContent
+    {
+        public string text = "";
+        public Texture image;
+        public string tooltip = "";
+
+        public GUIContent() { }
+        public GUIContent(string text) { this.text = text; }
+        public GUIContent(Texture image) { this.image = image; }
+        public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
+        public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
+        public GUIContent(string text, Texture image, string tooltip) { this.text = text; this.image = image; this.tooltip = tooltip; }
+        public GUIContent(GUIContent src) { if (src != null) { text = src.text; image = src.image; tooltip = src.tooltip; } }
+        public static GUIContent none { get { return new GUIContent(""); } }
+    }
+
+    public sealed class GUISkin : ScriptableObject
+    {
+        public Font font;
+        public GUIStyle box = new GUIStyle { name = "box" };
+        public GUIStyle label = new GUIStyle { name = "label" };
+        public GUIStyle button = new GUIStyle { name = "button" };
+        public GUIStyle textField = new GUIStyle { name = "textfield" };
+        public GUIStyle textArea = new GUIStyle { name = "textarea" };
+        public GUIStyle toggle = new GUIStyle { name = "toggle" };
+        public GUIStyle window = new GUIStyle { name = "window" };
+        public GUIStyle[] customStyles = new GUIStyle[0];
+
+        public GUIStyle GetStyle(string styleName) { return FindStyle(styleName) ?? new GUIStyle { name = styleName }; }
+        public GUIStyle FindStyle(string styleName)
+        {
+            foreach (var s in new[] { box, label, button, textField, textArea, toggle, window }.Concat(customStyles))
+                if (s != null && string.Equals(s.name, styleName, StringComparison.OrdinalIgnoreCase)) return s;
+            return null;
+        }
+    }
+
+    public sealed class GUILayoutOption { internal GUILayoutOption() { } }
+
+    // OnGUI is never called here; the calls return "not pressed" and hand the value back unchanged.
+    public static class GUI
+    {
+        static GUISkin guiSkin;
+        public static GUISkin skin { get { return guiSkin ?? (guiSkin = ScriptableObject.CreateInstance<GUISkin>()); } set { guiSkin = value; } }
+        public static Color color = new Color(1f, 1f, 1f, 1f);
+        public static Color backgroundColor = new Color(1f, 1f, 1f, 1f);
+        public static Color contentColor = new Color(1f, 1f, 1f, 1f);
+        public static bool enabled = true;
+        public static bool changed;
+        public static int depth;
+
+        public static bool Button(Rect position, string text) { return false; }
+        public static bool Button(Rect position, GUIContent content) { return false; }
+        public static bool Button(Rect position, Texture image) { return false; }
+        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+        public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Label(Rect position, GUIContent content) { }
+        public static void Box(Rect position, string text) { }
+        public static void Box(Rect position, string text, GUIStyle style) { }
+        public static void DrawTexture(Rect position, Texture image) { }
+        public static string TextField(Rect position, string text) { return text; }
+        public static bool Toggle(Rect position, bool value, string text) { return value; }
+    }
+
+    public static class GUILayout
+    {
+        public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
+        public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
+        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
+        public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(); }
+
+        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
+        public static bool Button(GUIContent content, params GUILayoutOption[] options) { return false; }
+        public static void Label(string text, params GUILayoutOption[] options) { }
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Box(string text, params GUILayoutOption[] options) { }
+        public static string TextField(string text, params GUILayoutOption[] options) { return text; }
+        public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
+        public static void Space(float pixels) { }
+        public static void FlexibleSpace() { }
+        public static void BeginHorizontal(params GUILayoutOption[] options) { }
+        public static void EndHorizontal() { }
+        public static void BeginVertical(params GUILayoutOption[] options) { }
+        public static void EndVertical() { }
+        public static void BeginArea(Rect screenRect) { }
+        public static void EndArea() { }
+        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
+        public static void EndScrollView() { }
+    }
+
+    // The legacy on-screen text element (FPS.cs): it holds its text.
+    public class GUIText : Behaviour
+    {
+        public string text = "";
+        public Color color = new Color(1f, 1f, 1f, 1f);
+        public int fontSize;
+        public Font font;
+        public FontStyle fontStyle;
+        public TextAnchor anchor;
+        public Vector2 pixelOffset;
+        public bool richText = true;
+        public float lineSpacing = 1f;
+        public GUIText() { }
+    }
+
+    // ---------------- settings and device ----------------
+
+    public enum ShadowQuality { Disable = 0, HardOnly = 1, All = 2 }
+
+    public static class QualitySettings
+    {
+        static int level = 2;
+        public static string[] names { get { return new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" }; } }
+        public static int GetQualityLevel() { return level; }
+        public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Math.Max(0, Math.Min(index, names.Length - 1)); }
+        public static void IncreaseLevel() { SetQualityLevel(level + 1, true); }
+        public static void IncreaseLevel(bool applyExpensiveChanges) { SetQualityLevel(level + 1, applyExpensiveChanges); }
+        public static void DecreaseLevel() { SetQualityLevel(level - 1, true); }
+        public static void DecreaseLevel(bool applyExpensiveChanges) { SetQualityLevel(level - 1, applyExpensiveChanges); }
+        public static int vSyncCount = 1;
+        public static int antiAliasing;
+        public static float shadowDistance = 40f;
+        public static ShadowQuality shadows = ShadowQuality.All;
+        public static int shadowCascades = 1;
+        public static int pixelLightCount = 1;
+        public static float lodBias = 1f;
+        public static int maximumLODLevel;
+        public static int masterTextureLimit;
+        public static bool softParticles;
+        public static bool realtimeReflectionProbes;
+        public static int particleRaycastBudget = 256;
+        public static float resolutionScalingFixedDPIFactor = 1f;
+    }
+
+    public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
+    public enum BatteryStatus { Unknown = 0, Charging = 1, Discharging = 2, NotCharging = 3, Full = 4 }
+
+    // A fixed Android phone; the unique id comes from the GAME_DEVICE_ID environment variable, else a fixed local id.
+    public static class SystemInfo
+    {
+        public const string unsupportedIdentifier = "n/a";
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                string id = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+                return string.IsNullOrEmpty(id) ? "5f1c2d3e4a5b6c7d8e9f0a1b2c3d4e5f" : id;
+            }
+        }
+        public static string deviceModel { get { return "StandIn Android Phone"; } }
+        public static string deviceName { get { return "<unknown>"; } }
+        public static DeviceType deviceType { get { return DeviceType.Handheld; } }
+        public static string operatingSystem { get { return "Android OS 13 / API-33"; } }
+        public static int systemMemorySize { get { return 4096; } }
+        public static int graphicsMemorySize { get { return 1024; } }
+        public static string graphicsDeviceName { get { return "StandIn GPU"; } }
+        public static string graphicsDeviceVendor { get { return "StandIn"; } }
+        public static string graphicsDeviceVersion { get { return "OpenGL ES 3.2"; } }
+        public static int graphicsDeviceID { get { return 0; } }
+        public static int graphicsShaderLevel { get { return 50; } }
+        public static int processorCount { get { return Environment.ProcessorCount; } }
+        public static string processorType { get { return "ARM64 FP ASIMD AES"; } }
+        public static int processorFrequency { get { return 2000; } }
+        public static int maxTextureSize { get { return 8192; } }
+        public static bool supportsGyroscope { get { return false; } }
+        public static bool supportsAccelerometer { get { return true; } }
+        public static bool supportsVibration { get { return true; } }
+        public static bool supportsLocationService { get { return true; } }
+        public static bool supportsAudio { get { return true; } }
+        public static bool supportsInstancing { get { return true; } }
+        public static bool supportsShadows { get { return true; } }
+        public static float batteryLevel { get { return 1f; } }
+        public static BatteryStatus batteryStatus { get { return BatteryStatus.Full; } }
+        public static bool SupportsTextureFormat(TextureFormat format) { return true; }
+        public static bool SupportsRenderTextureFormat(RenderTextureFormat format) { return true; }
+    }
+
+    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
+    public enum FullScreenMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
+
+    // There is no device here: vibration and movies do nothing.
+    public static class Handheld
+    {
+        public static bool use32BitDisplayBuffer = true;
+        public static void Vibrate() { }
+        public static bool PlayFullScreenMovie(string path) { return true; }
+        public static bool PlayFullScreenMovie(string path, Color bgColor) { return true; }
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return true; }
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+}
