@@ -1,7 +1,7 @@
 public class QuadraticSolution
 {
 	public QuadraticRoot[]  roots;
-	public QuadraticSolution(QuadraticRoot[] roots)
+	public QuadraticSolution(params QuadraticRoot[] roots)
     {
 		this.roots = roots;
     }

@@ -335,10 +335,10 @@ namespace UnityEngine.SocialPlatforms
         public void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(true); }
         public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback) { if (callback != null) callback(new IAchievementDescription[0]); }
         public void LoadAchievements(Action<IAchievement[]> callback) { if (callback != null) callback(new IAchievement[0]); }
-        public IAchievement CreateAchievement() { return new Achievement(); }
+        public IAchievement CreateAchievement() { return new UnityEngine.SocialPlatforms.Impl.Achievement(); }
         public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(true); }
         public void LoadScores(string leaderboardID, Action<IScore[]> callback) { if (callback != null) callback(new IScore[0]); }
-        public ILeaderboard CreateLeaderboard() { return new Leaderboard(); }
+        public ILeaderboard CreateLeaderboard() { return new UnityEngine.SocialPlatforms.Impl.Leaderboard(); }
         public void ShowAchievementsUI() { }
         public void ShowLeaderboardUI() { }
         public void LoadScores(ILeaderboard board, Action<bool> callback) { if (callback != null) callback(true); }
