@@ -104,19 +104,22 @@ public class SuccesCodeResponse
 /// </summary>
 public class ECLError
 {
+    // Error codes the handlers switch on: 471 no contest history, 1001 network or server error.
+    public const long ECLError471 = 471;
+    public const long NumberError1001 = 1001;
     public bool isError;
     public string errorMsg;
     public long errorCode;
     public string messageHeading;
-    public ECLError(bool isError,string errorMsg,long errorCode){
+    public ECLError(bool isError,string errorMsg,long code){
         this.isError = isError;
         this.errorMsg = errorMsg;
-        this.errorCode = errorCode;
+        this.errorCode = code;
     }     
-    public ECLError(bool isError,string errorMsg,long errorCode,string heading){
+    public ECLError(bool isError,string errorMsg,long code,string heading){
         this.isError = isError;
         this.errorMsg = errorMsg;
-        this.errorCode = errorCode;
+        this.errorCode = code;
         this.messageHeading = heading;
     }  
 }

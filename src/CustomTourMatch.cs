@@ -82,7 +82,7 @@ public class CustomTourMatch : MonoBehaviour
             LoadGameMenu.instance.playerCustomisationScreen.gameObject.SetActive(true);
             // The squad screen calls back into loadToGameScene once the player confirms, so the
             // team assignments below are already in place by then.
-            PlayerCustomization.pc.showSquadScreen(false, true, delegate () { loadToGameScene(); });
+            PlayerCustomization.pc.showSquadScreen(false, true, delegate () { loadToGameScene(); }, false);
             // Test matches look teams up in the test team list, other modes in the limited-overs
             // list; the same short names are used for both.
             if (CustomTourManager.ctm.selectedSeries.config.gameMode == "TestMatchCT")

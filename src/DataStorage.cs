@@ -13,9 +13,9 @@ public class DataStorage : MonoBehaviour
     public static void updateTeamAndStrategy(INClient client,List<string> bowling_order, List<string> team, List<int> field_arrangement, Action<INError> error)
     {
       
-        string temp_1 = JsonHelper.listToJson<string>(bowling_order);
-        string temp_2 = JsonHelper.listToJson<string>(team);
-        string temp_3 = JsonHelper.listToJson<int>(field_arrangement);
+        string temp_1 = JsonHelper.listToJson(bowling_order);
+        string temp_2 = JsonHelper.listToJson(team);
+        string temp_3 = JsonHelper.listToJson(field_arrangement);
 
         Debug.LogError(temp_1 + " team "+ temp_2 + " field" + temp_3);
 

@@ -729,8 +729,7 @@ public class ECLResultScreen : MonoBehaviour
     int getBestPartnerShipScore(List<CashLeagueInningData> inningData)
     {
         partnerShip.Clear();
-        // With no wicket, the list stays empty, so the total computed here is overwritten by
-        // getPartnerShip on the empty list, which returns the previous value of runs.
+        // With no wicket the whole innings is one partnership.
         if (!isWicketDown(inningData))
         {
             totalScore = getTotalBestScore(inningData);
@@ -748,9 +747,8 @@ public class ECLResultScreen : MonoBehaviour
                     partnerShip.Add(inningData[i].scoreTillThisDelivery);
                 }
             }
+            totalScore = getPartnerShip(partnerShip);
         }
-
-        totalScore = getPartnerShip(partnerShip);
 
         return totalScore;
     }
@@ -760,23 +758,15 @@ public class ECLResultScreen : MonoBehaviour
     {
 
 
+        // The best of the runs between consecutive wickets, the first counted from 0. For example,
+        // [20, 45, 60] gives partnerships 20, 25 and 15, so runs = 25.
+        runs = 0;
         for (int i = 0; i < partnership.Count; i++)
         {
-            if (partnership.Count == 1)
+            int partnershipRuns = partnership[i] - (i == 0 ? 0 : partnership[i - 1]);
+            if (partnershipRuns > runs)
             {
-                runs = partnership[i];
-            }
-            // runs is reset to each entry and then raised to the gap to the next entry if that gap
-            // is at least as large. The loop keeps the result from the last pair, not the overall
-            // maximum. For example, [20, 45, 60] gives runs = 45, because |45-60| = 15 is less
-            // than 45.
-            if (i < (partnership.Count - 1))
-            {
-                runs = partnership[i];
-                if (Mathf.Abs(partnership[i] - partnership[i + 1]) >= runs)
-                {
-                    runs = Mathf.Abs(partnership[i] - partnership[i + 1]);
-                }
+                runs = partnershipRuns;
             }
         }
         Debug.LogError("runs " + runs);

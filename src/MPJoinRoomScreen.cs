@@ -31,7 +31,7 @@ public class MPJoinRoomScreen : MonoBehaviour
         mpJoinRoomPanel.SetActive(false);
         if (LoadMPDashBoardScreen.instance.gameObject.activeSelf)
         {
-            LoadMPDashBoardScreen.instance.currentScreen = LoadMPDashBoardScreen.screenNames.NONE;
+            LoadMPDashBoardScreen.instance.currentScreen = screenNames.NONE;
         }
     }
 }

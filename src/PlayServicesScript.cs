@@ -5,12 +5,10 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.Quests;
 using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine.UI;
 using System.IO;
 using System.Text;
-using GooglePlayGames.BasicApi.Events;
 
 /// <summary>
 /// Bridges Google Play Games sign-in to the versus-mode login and to cloud saves of tournament

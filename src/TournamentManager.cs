@@ -43,7 +43,7 @@ public class TournamentManager : MonoBehaviour
     }
     public void Initialise(){
 		currentTournamentConfig = new CurrentTournamentConfig();
-		getTournamentDataFromConfig();
+		allTournamentsConfig = getTournamentDataFromConfig();
 	}
 
 	#endregion
@@ -158,8 +158,8 @@ public class TournamentManager : MonoBehaviour
 
     public static TournamentConfig[] getTournamentDataFromConfig()
     {        
-        // The JSON is parsed into the static tournaments list. The returned array is built from
-        // that list and is not stored in allTournamentsConfig.
+        // The JSON is parsed into the static tournaments list, and the returned array is built from
+        // that list.
         deserialiseTournamentDataFormString(TournamentManager.getInstance().tournamentConfigFile.ToString());
         TournamentConfig[] tourConfig = new TournamentConfig[RootObjectTournamentData.tournaments.Count];
         for (int i = 0; i < RootObjectTournamentData.tournaments.Count; i++)

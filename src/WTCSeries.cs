@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 [System.Serializable]
 public class SeriesTeams
@@ -60,4 +61,29 @@ public class WTCMatch
         MyDebug._logError("NO SUCH TEAM IN THIS MATCH");
         return null;
     }
+}
+
+/// <summary>
+/// One Test series of the championship between two teams, with its format and matches.
+/// </summary>
+[System.Serializable]
+public class WTCSeries
+{
+    public WTCTeam teamA;
+    public WTCTeam teamB;
+    public int seriesIndex;
+    public string seriesName;
+    public bool isActive;
+    public bool isCompleted;
+    public bool isLocked = true;
+    public bool isSeriestWon;
+    public bool isSeriestTie;
+    public bool isUserSeries;
+    public string winningTeam = "";
+
+    public int oversInMatch;
+    public string difficulty = "EASY";
+    public int totalMatches;
+    public int currentMatchIndex;
+    public List<WTCMatch> seriesMatches = new List<WTCMatch>();
 }

@@ -65,7 +65,7 @@ public class WTCSeriesFormatSettings : MonoBehaviour
         opponentPlayerModelPlaceHolder = PlayerRenderTextureMenu.prt.idle2;
         // The captain's key and model config are looked up by the short team name, so both names
         // passed in must be ones getTestTeamFromShortName can resolve.
-        string primaryKey = AllModelDefinations.amd.getModelDefination
+        ModelDefination primaryKey = AllModelDefinations.amd.getModelDefination
                             (AllTeamData.atd.getTestTeamFromShortName(yourTeamName).
                             captainPlayerInfo.keyName,
                             AllTeamData.atd.getTestTeamFromShortName(yourTeamName).

@@ -26,6 +26,7 @@ namespace GameServer
             MapPvP(app);
             MapCashLeague(app);
             MapLive(app);
+            MapContent(app);
             return app;
         }
 
@@ -40,5 +41,6 @@ namespace GameServer
         static partial void MapPvP(WebApplication app);
         static partial void MapCashLeague(WebApplication app);
         static partial void MapLive(WebApplication app);
+        static partial void MapContent(WebApplication app);
     }
 }

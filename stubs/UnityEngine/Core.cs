@@ -73,18 +73,14 @@ namespace UnityEngine
             return Enum.TryParse(s, out NetworkReachability r) ? r : NetworkReachability.ReachableViaLocalAreaNetwork;
         }
 
-        static string persistentPath;
         public static string persistentDataPath
         {
             get
             {
-                if (persistentPath == null)
-                {
-                    persistentPath = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-                    if (string.IsNullOrEmpty(persistentPath)) persistentPath = Path.Combine(Path.GetTempPath(), "cricket-game-data");
-                    Directory.CreateDirectory(persistentPath);
-                }
-                return persistentPath;
+                string path = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(path)) path = Path.Combine(Path.GetTempPath(), "cricket-game-data");
+                Directory.CreateDirectory(path);
+                return path;
             }
         }
         public static string temporaryCachePath { get { return persistentDataPath; } }
@@ -100,8 +96,9 @@ namespace UnityEngine
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod)
         {
-            delegateMethod?.Invoke("", false, "not supported");
-            return false;
+            // The device's advertising id is the device id (GAME_DEVICE_ID).
+            delegateMethod?.Invoke(SystemInfo.deviceUniqueIdentifier, true, "");
+            return true;
         }
     }
 

@@ -162,7 +162,6 @@ namespace UnityEngine
         internal static void QueueDestroy(Object obj, float delay)
         {
             pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-            if (!inFrame && delay <= 0f) FlushDestroy();
         }
 
         static void FlushDestroy()
@@ -225,7 +224,7 @@ namespace UnityEngine
                 else if (typeof(Transform).IsAssignableFrom(t)) value = NewChild(c, f.Name).transform;
                 else if (typeof(Component).IsAssignableFrom(t))
                 {
-                    value = declared.FirstOrDefault(d => t.IsInstanceOfType(d) && d != c);
+                    value = declared.FirstOrDefault(d => t.IsInstanceOfType(d) && d != c && (t.Assembly != typeof(Engine).Assembly || d.transform.parent == null));
                     if (value == null && t.Assembly != typeof(Engine).Assembly)
                         value = objects.SelectMany(g => g.components).FirstOrDefault(x => !x.destroyed && t.IsInstanceOfType(x) && x != c);
                     if (value == null && !t.IsAbstract) value = NewChild(c, f.Name).AddComponent(t);
@@ -506,6 +505,8 @@ namespace UnityEngine
             pendingScene = null;
             ActiveScene = "";
             Time.timeScale = 1f;
+            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.fixedTime = 0f;
+            Time.frameCount = 0;
         }
     }
 }

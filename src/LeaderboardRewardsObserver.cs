@@ -1,0 +1,12 @@
+using BeltarixUnityWrapper;
+
+/// <summary>
+/// Receives the campaign server's reply; ZZNSDK takes nothing from it, so it is logged.
+/// </summary>
+public class LeaderboardRewardsObserver : IResponseObserver
+{
+    public void onResponse(string response)
+    {
+        MyDebug._aLog("LeaderboardRewardsObserver :: ", response);
+    }
+}

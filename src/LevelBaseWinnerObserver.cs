@@ -1,0 +1,12 @@
+using BeltarixUnityWrapper;
+
+/// <summary>
+/// Receives a winner check's answer for ZZNSDK.
+/// </summary>
+public class LevelBaseWinnerObserver : IWinnerObserver
+{
+    public void onWinnerDeclared(bool isWinner)
+    {
+        ZZNSDK.instance.onWinnerDeclared(isWinner);
+    }
+}

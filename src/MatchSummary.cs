@@ -1,0 +1,284 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The end of the match: decides the result from the innings, names the man of the match and
+/// shows both with each innings' scorecards.
+/// </summary>
+public class MatchSummary : MonoBehaviour
+{
+    public static MatchSummary ms;
+
+    public GameObject screenPanel;
+    public Text resultText;
+    public Text yourTeamName, yourTeamScore;
+    public Text oppTeamName, oppTeamScore;
+    public Image yourFlag, oppFlag;
+    public Text manOfTheMatchText;
+    public Text scoreCardTitle;
+    public BattingScoreCardInningData battingScoreCard;
+    public BowlingScoreCardInningData bowlingScoreCard;
+
+    public string currentScreen = "";
+    public bool isAdImpact;
+    public bool isPvpPlayAgain;
+
+    /// <summary>
+    /// "WON", "LOST", "TIE" or "DRAW", from the user's side.
+    /// </summary>
+    public string result = "";
+    public string resultMessage = "";
+    public Team winningTeam;
+    public Player manOfTheMatch;
+    public int scoreCardIndex;
+
+    void Awake()
+    {
+        ms = this;
+    }
+
+    void Start()
+    {
+        screenPanel.SetActive(false);
+    }
+
+    /// <summary>
+    /// Whether the match is decided once this innings is complete: its last innings is done, a
+    /// Test side has lost by an innings, or a Test's days are used up.
+    /// </summary>
+    public static bool isMatchOver(Innings innings)
+    {
+        Innings[] all = Match.mmd.allInnings;
+        if (Match.mmd.gameMode.mode == Mode.TEST)
+        {
+            if (innings.endReason == "time")
+            {
+                return true;
+            }
+            if (innings.inningIndex == 2)
+            {
+                return all[0].overManager.totalRuns + all[2].overManager.totalRuns < all[1].overManager.totalRuns;
+            }
+        }
+        return innings.inningIndex + 1 >= all.Length || all[innings.inningIndex + 1] == null;
+    }
+
+    static int runsOf(Team t)
+    {
+        int runs = 0;
+        foreach (Innings i in Match.mmd.allInnings)
+        {
+            if (i != null && i.isStarted && i.battingTeam == t)
+            {
+                runs += i.overManager.totalRuns;
+            }
+        }
+        return runs;
+    }
+
+    /// <summary>
+    /// Sets winningTeam (null for a tie or draw), result and resultMessage.
+    /// </summary>
+    public void decideResult()
+    {
+        Match m = Match.mmd;
+        Innings[] all = m.allInnings;
+        winningTeam = null;
+        result = "";
+        string margin = "";
+        Innings last = m.currentInnings;
+
+        if (m.gameMode.mode == Mode.TEST)
+        {
+            Team first = all[0].battingTeam;
+            Team second = all[0].bowlingTeam;
+            if (last.inningIndex == 2 && last.endReason != "time" && runsOf(first) < runsOf(second))
+            {
+                winningTeam = second;
+                margin = "AN INNINGS AND " + (runsOf(second) - runsOf(first)) + " RUNS";
+            }
+            else if (last.inningIndex == 3 && last.endReason == "target")
+            {
+                winningTeam = last.battingTeam;
+                margin = (last.maxWickets() - last.wicketsFallen) + " WICKETS";
+            }
+            else if (last.inningIndex == 3 && last.endReason == "allOut")
+            {
+                int lead = runsOf(last.bowlingTeam) - runsOf(last.battingTeam);
+                if (lead > 0)
+                {
+                    winningTeam = last.bowlingTeam;
+                    margin = lead + " RUNS";
+                }
+                else
+                {
+                    result = "TIE";
+                }
+            }
+            if (winningTeam == null && result != "TIE")
+            {
+                result = "DRAW";
+            }
+        }
+        else
+        {
+            // The last innings chased the target.
+            int runs = last.overManager.totalRuns;
+            if (runs >= m.target)
+            {
+                winningTeam = last.battingTeam;
+                margin = (last.maxWickets() - last.wicketsFallen) + " WICKETS";
+            }
+            else if (runs == m.target - 1)
+            {
+                result = "TIE";
+            }
+            else
+            {
+                winningTeam = last.bowlingTeam;
+                margin = (m.target - 1 - runs) + " RUNS";
+            }
+        }
+
+        if (winningTeam != null)
+        {
+            result = winningTeam == m.yourTeam ? "WON" : "LOST";
+            resultMessage = winningTeam.fullName.ToUpper() + " WON BY " + margin;
+        }
+        else
+        {
+            resultMessage = result == "TIE" ? "MATCH TIED" : "MATCH DRAWN";
+        }
+    }
+
+    /// <summary>
+    /// The player with the most match points (runs plus 25 a wicket) on the winning side, or on
+    /// either side when nobody won.
+    /// </summary>
+    public Player findManOfTheMatch()
+    {
+        Player best = null;
+        Team[] sides = winningTeam != null ? new Team[] { winningTeam } : new Team[] { Match.mmd.yourTeam, Match.mmd.opponentTeam };
+        foreach (Team t in sides)
+        {
+            foreach (Player p in t.rosterPlayers)
+            {
+                if (best == null || p.momPoints > best.momPoints)
+                {
+                    best = p;
+                }
+            }
+        }
+        return best;
+    }
+
+    public void showMatchSummary()
+    {
+        Match m = Match.mmd;
+        GameManager.gm.currentState = GameManager.matchOver;
+
+        decideResult();
+        manOfTheMatch = findManOfTheMatch();
+        MyDebug._log("MatchSummary: " + resultMessage + ", man of the match " + (manOfTheMatch != null ? manOfTheMatch.info.name : "-"));
+
+        resultText.text = resultMessage;
+        yourTeamName.text = m.yourTeam.teamName;
+        oppTeamName.text = m.opponentTeam.teamName;
+        yourTeamScore.text = teamScore(m.yourTeam);
+        oppTeamScore.text = teamScore(m.opponentTeam);
+        yourFlag.sprite = m.yourTeam.flag;
+        oppFlag.sprite = m.opponentTeam.flag;
+        manOfTheMatchText.text = manOfTheMatch != null ? "MAN OF THE MATCH: " + manOfTheMatch.info.name.ToUpper() : "";
+
+        if (GameHUD.instance != null)
+        {
+            GameHUD.instance.hideGameHUD();
+        }
+        screenPanel.SetActive(true);
+        currentScreen = "MatchSummary";
+        showScoreCard(0);
+
+        AdSystem.instance.atAdSpot("matchSummary");
+        if (CommentryAudio.ca != null)
+        {
+            if (result == "WON")
+            {
+                CommentryAudio.ca.MatchOverWon();
+            }
+            else if (result == "LOST")
+            {
+                CommentryAudio.ca.MatchOverLoss();
+            }
+            else if (result == "TIE")
+            {
+                CommentryAudio.ca.MatchOverTie();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The side's innings as runs/wickets (overs), "&amp;"-joined for a Test.
+    /// </summary>
+    string teamScore(Team t)
+    {
+        string s = "";
+        foreach (Innings i in Match.mmd.allInnings)
+        {
+            if (i != null && i.isStarted && i.battingTeam == t)
+            {
+                s += (s == "" ? "" : " & ") + i.overManager.totalRuns + "/" + i.wicketsFallen + " (" + i.overManager.oversStatusString() + ")";
+            }
+        }
+        return s == "" ? "-" : s;
+    }
+
+    public void showScoreCard(int inningIndex)
+    {
+        Innings inning = Match.mmd.allInnings[inningIndex];
+        if (inning == null || !inning.isStarted)
+        {
+            return;
+        }
+        scoreCardIndex = inningIndex;
+        scoreCardTitle.text = inning.battingTeam.teamName + " INNINGS " + (inningIndex + 1);
+        battingScoreCard.show(inning, inning.battingTeam);
+        bowlingScoreCard.show(inning, inning.bowlingTeam);
+    }
+
+    /// <summary>
+    /// Shows the next innings' scorecard; after the last one, leaves for the main menu.
+    /// </summary>
+    public void nextButton()
+    {
+        SfxPlayer.sp.playSound(SfxClips.sp.btnPress);
+        int next = scoreCardIndex + 1;
+        if (next < Match.mmd.allInnings.Length && Match.mmd.allInnings[next] != null && Match.mmd.allInnings[next].isStarted)
+        {
+            showScoreCard(next);
+            return;
+        }
+        screenPanel.SetActive(false);
+        PauseMenu.pm.mainMenuBtn(false);
+    }
+
+    /// <summary>
+    /// Sets the same match up again. A PvP match first goes back to the menu to pick the team
+    /// (isPvpPlayAgain), and its second call there only resets; any other match reloads at once.
+    /// </summary>
+    public void ClickPlayAgain()
+    {
+        SaveMode.instance.isUserPlayingSaveMode = false;
+        Match.mmd.matchUniqueKey = MyMath.getUniqueKey();
+        if (PvPManager.instance.isUserPlayingPvPMode)
+        {
+            if (!isPvpPlayAgain)
+            {
+                isPvpPlayAgain = true;
+                SceneManager.LoadScene("MainMenu");
+            }
+            return;
+        }
+        ScreenManager.sm.LoadGameScene("GameSceneG");
+    }
+}

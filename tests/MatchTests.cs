@@ -1,0 +1,634 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The match: toss (J3), a match played to its result (J4), auto-play and simulated balls (J5), cut scenes, commentary and
+// crowd (J10), the first-match tutorial (J11) and the rewarded-ad powers (J12), then the rules they rest on.
+public class MatchTests : GameTest
+{
+    // ---------- helpers ----------
+
+    static void RunUntil(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+            Engine.RunFrame();
+    }
+
+    // Starts the program and runs frames until the player and team data are loaded and the menu is up.
+    static void BootToMenu()
+    {
+        Engine.LoadScene("splashCricket");
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && AllTeamData.atd != null && AllTeamData.atd.allTeams != null && AllTeamData.atd.allTeams.Length > 1, 6000);
+        Assert.Equal("MainMenu", Engine.ActiveScene);
+    }
+
+    // Sets a match up as the menu does and opens the match scene (its objects built and awake, no frame run yet).
+    static Match OpenMatch(GameMode mode, Mode kind, int overs, bool tutorial = false)
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = tutorial;
+        Prefences.p.IsBattingTutorial = false;
+        Prefences.p.IsBowlingTutorial = false;
+        Engine.LoadScene("GameSceneG");
+        Match m = Match.mmd;
+        m.yourTeam = AllTeamData.atd.allTeams[0];
+        m.opponentTeam = AllTeamData.atd.allTeams[1];
+        m.gameMode = mode;
+        m.gameMode.mode = kind;
+        m.noOfOvers = overs;
+        m.difficulty = "EASY";
+        m.gameMode.difficultyD = Difficulty.getDifficulty("EASY", m.gameMode.allowedDifficulties);
+        int i = Array.IndexOf(mode.allowedOvers, overs);
+        m.overLimitPerBowler = i >= 0 ? mode.maxOversPerBowler[i] : overs;
+        m.stadiumName = StadiumName.MELBOURNE;
+        m.stadiumPitchCondition = PitchType.FLAT;
+        m.stadiumMatchCondition = MatchTime.DAY;
+        m.isNightMode = false;
+        m.isMultiplayerMatch = false;
+        SaveMode.instance.isUserPlayingSaveMode = false;
+        return m;
+    }
+
+    // The commentary and drum clips the scene's sound packs hold.
+    static void FillSoundPacks()
+    {
+        if (CommentryAudio.ca.commentaryPack == null)
+            CommentryAudio.ca.commentaryPack = new GameObject("CommentaryPack").AddComponent<CommentrySoundPack>();
+        CommentrySoundPack pack = CommentryAudio.ca.commentaryPack;
+        foreach (FieldInfo f in typeof(CommentrySoundPack).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.FieldType == typeof(AudioClip[]))
+                f.SetValue(pack, new[] { Resources.Load<AudioClip>(f.Name + "1"), Resources.Load<AudioClip>(f.Name + "2") });
+            else if (f.FieldType == typeof(AudioClip) && f.GetValue(pack) == null)
+                f.SetValue(pack, Resources.Load<AudioClip>(f.Name));
+        }
+        MultiAudioClips welcome = new MultiAudioClips();
+        welcome.audioClip = new[] { Resources.Load<AudioClip>("Welcome1"), Resources.Load<AudioClip>("Welcome2") };
+        pack.StadiumRoamWelcome = new[] { welcome };
+        SfxClips.sp.Drums = new[] { Resources.Load<AudioClip>("Drum") };
+    }
+
+    // Ends the stadium fly-by with a tap and runs until the toss screen is up.
+    static void TapThroughStadium()
+    {
+        RunUntil(() => CutSceneManager.csm.activeCutScene == StadiumCutScene.instance, 50);
+        Assert.Same(StadiumCutScene.instance, CutSceneManager.csm.activeCutScene);
+        Input.mouseButtonsUp.Add(0);
+        Engine.RunFrames(1);
+        Input.ResetInputs();
+        RunUntil(() => CutSceneManager.csm.activeCutScene == TossCutScene.instance, 200);
+        Assert.Same(TossCutScene.instance, CutSceneManager.csm.activeCutScene);
+    }
+
+    // Plays the opening cut scenes with the user choosing to bat or bowl, until the match starts.
+    static Innings StartMatch(bool userBats)
+    {
+        FillSoundPacks();
+        TapThroughStadium();
+        if (userBats) Toss_Controller.instance.selectBattingBtn(); else Toss_Controller.instance.selectBowlingBtn();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
+        Assert.Equal(GameManager.matchRunning, GameManager.gm.currentState);
+        return Match.mmd.currentInnings;
+    }
+
+    // Skips the innings' opening cut scenes (as taps do) so that no ball is played out.
+    static void SkipCutScenes()
+    {
+        CutSceneManager.csm.resetCutScenesAndManager(true);
+    }
+
+    // Auto-plays the current innings to its end, as the pause menu's "Autoplay Innings" does once its video is watched.
+    static Innings AutoPlayInnings()
+    {
+        SkipCutScenes();
+        Innings innings = Match.mmd.currentInnings;
+        AutoPlayScreen.instance.callback_rewardedAutoplayInning();
+        RunUntil(() => innings.isComplete, 1500);
+        Assert.True(innings.isComplete);
+        return innings;
+    }
+
+    static BallChar Ball(Innings innings, int runs = 0, bool boundary = false)
+    {
+        BallChar bc = innings.overManager.getNewBall();
+        bc.runScore = runs;
+        bc.isStruckByBat = runs > 0;
+        if (boundary)
+        {
+            bc.reachedBoundary = true;
+            bc.hasBounced = runs == 4;
+            bc.numberOfTimesBounced = runs == 4 ? 1 : 0;
+        }
+        return bc;
+    }
+
+    static BallChar Bowled(Innings innings)
+    {
+        BallChar bc = innings.overManager.getNewBall();
+        bc.isWicket = true;
+        bc.outType = OUT_TYPE.BOLD;
+        return bc;
+    }
+
+    // ---------- one test a job ----------
+
+    [Fact]
+    public void J3_TheTossIsCalledWonOrLostAndBatOrBowlDecidesWhoBatsFirst()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+        FillSoundPacks();
+        TapThroughStadium();
+        Toss_Controller toss = Toss_Controller.instance;
+        Engine.RunFrames(150);
+        toss.headBtn();
+        RunUntil(() => toss.tossWonScreen.activeSelf || toss.tossLostScreen.activeSelf, 1500);
+        bool won = toss.tossWonScreen.activeSelf;
+        Assert.True(won || toss.tossLostScreen.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+
+        bool userBats;
+        if (won)
+        {
+            userBats = false;
+            toss.selectBowlingBtn();
+        }
+        else
+        {
+            // The opponent elected; the button shown takes the user's side of it.
+            userBats = m.userBatsFirst;
+            Assert.Equal(userBats, toss.LostBatBtn.activeSelf);
+            if (userBats) toss.selectBattingBtn(); else toss.selectBowlingBtn();
+        }
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
+
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(won, m.tossWon);
+        Assert.Equal(userBats, m.userBatsFirst);
+        Assert.Same(userBats ? m.yourTeam : m.opponentTeam, m.allInnings[0].battingTeam);
+        Assert.Same(m.allInnings[0], m.currentInnings);
+        Assert.True(TossCutScene.instance.hasShownCutScene);
+    }
+
+    [Fact]
+    public void J4_AQuickMatchIsPlayedBallByBallToItsResult()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+        Innings first = StartMatch(userBats: true);
+        Assert.Same(m.yourTeam, first.battingTeam);
+        Assert.False(first.isAIBatting);
+
+        AutoPlayInnings();
+        Assert.True(first.endReason == "overs" || first.endReason == "allOut");
+        Assert.True(first.overManager.totalOvers() <= 2);
+
+        RunUntil(() => m.currentInnings == m.allInnings[1], 5);
+        Innings second = m.currentInnings;
+        Assert.Same(m.opponentTeam, second.battingTeam);
+        Assert.Equal(first.overManager.totalRuns + 1, m.target);
+        Assert.True(InningSummary.instance.panel.activeSelf);
+        InningSummary.instance.continueButton();
+
+        AutoPlayInnings();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchOver, 5);
+        Assert.Equal(GameManager.matchOver, GameManager.gm.currentState);
+        Assert.True(MatchSummary.ms.screenPanel.activeSelf);
+
+        int chase = second.overManager.totalRuns;
+        if (chase >= m.target)
+        {
+            Assert.Equal("LOST", MatchSummary.ms.result);
+            Assert.Equal(m.opponentTeam.fullName.ToUpper() + " WON BY " + (10 - second.wicketsFallen) + " WICKETS", MatchSummary.ms.resultMessage);
+        }
+        else if (chase == m.target - 1)
+        {
+            Assert.Equal("TIE", MatchSummary.ms.result);
+        }
+        else
+        {
+            Assert.Equal("WON", MatchSummary.ms.result);
+            Assert.Equal(m.yourTeam.fullName.ToUpper() + " WON BY " + (m.target - 1 - chase) + " RUNS", MatchSummary.ms.resultMessage);
+        }
+        Assert.NotNull(MatchSummary.ms.manOfTheMatch);
+
+        // Every ball is on the record and adds up to the score the HUD and the scorecard show.
+        int runs = second.overManager.overs.SelectMany(o => o.balls).Sum(b => b.getScore());
+        Assert.Equal(second.overManager.totalRuns, runs);
+        Assert.Equal(chase + "-" + second.wicketsFallen + " (" + second.overManager.oversStatusString() + ")", GameHUD.instance.score.text);
+        Assert.Contains("TOTAL: " + first.overManager.totalRuns + "/" + first.wicketsFallen, MatchSummary.ms.battingScoreCard.runsOverText.text);
+
+        string output = Run("show MatchSummary.ms.resultMessage");
+        Assert.Contains(MatchSummary.ms.resultMessage, output);
+    }
+
+    [Fact]
+    public void J5_AutoPlayingSomeOversSimulatesExactlyThoseBallsThenStops()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 20);
+        Innings innings = StartMatch(userBats: true);
+        SkipCutScenes();
+
+        // The autoplay buttons carry their labels.
+        foreach (GameObject button in new[] { AutoPlayScreen.instance.autoPlay10ButtonGO, AutoPlayScreen.instance.autoPlayDayButtonGO })
+            if (button.GetComponentInChildren<UnityEngine.UI.Text>() == null)
+                button.AddComponent<UnityEngine.UI.Text>();
+        AutoPlayScreen.instance.show();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(4, AutoPlayScreen.instance._10);
+        Assert.Equal("Autoplay 4 overs", AutoPlayScreen.instance.autoPlay10ButtonGO.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.True(AutoPlayScreen.instance.autoPlay10ButtonGO.activeSelf);
+        AutoPlayScreen.instance.callback_rewardedAutoplay10();
+        AutoPlayScreen.instance.hide();
+        Assert.True(innings.testSimulate);
+        Assert.Equal(24, m.countableBallsToSimulate);
+
+        RunUntil(() => !innings.testSimulate, 200);
+        Assert.False(innings.testSimulate);
+        Assert.Equal("4.0", innings.overManager.oversStatusString());
+        Assert.Equal(0, m.countableBallsToSimulate);
+        List<BallChar> balls = innings.overManager.overs.SelectMany(o => o.balls).ToList();
+        Assert.Equal(24, balls.Count);
+        Assert.All(balls, b => Assert.True(b.isSimulated));
+        Assert.Equal(balls.Sum(b => b.getScore()), innings.overManager.totalRuns);
+        Assert.Equal(balls.Count(b => b.isWicket), innings.wicketsFallen);
+        // The batsmen's runs add up to the total (no extras are simulated).
+        Assert.Equal(innings.overManager.totalRuns, innings.battingTeam.rosterPlayers.Sum(p => p.runsScored));
+    }
+
+    [Fact]
+    public void J10_CutScenesRunInOrderAndCommentaryAndCrowdFollowTheBall()
+    {
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        List<string> shown = new List<string>();
+        Match m;
+        Innings innings;
+        try
+        {
+            m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+            innings = StartMatch(userBats: true);
+            // The innings' opening cut scenes play one after another until the queue is empty.
+            for (int i = 0; i < 3000 && (shown.Count == 0 || CutSceneManager.csm.scenesAvailableToShow); i++)
+            {
+                Engine.RunFrame();
+                CutScene active = CutSceneManager.csm.activeCutScene;
+                if (active != null && active != EmptyCutScene.instance && (shown.Count == 0 || shown[shown.Count - 1] != active.GetType().Name))
+                    shown.Add(active.GetType().Name);
+            }
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        Assert.False(CutSceneManager.csm.scenesAvailableToShow);
+        Assert.Equal(new[] { "TeamWalkinCutScene", "CurrentBatsmanStatsCutScene", "CurrentBolwerStatsCutScene" }, shown);
+        Assert.True(TeamWalkinCutScene.instance.hasShownCutScene);
+        Assert.True(CurrentBatsmanStatsCutScene.instance.hasShownCutScene);
+        Assert.True(CurrentBolwerStatsCutScene.instance.hasShownCutScene);
+        string text = log.ToString();
+        Assert.True(text.IndexOf("CutScene started: StadiumCutScene") < text.IndexOf("CutScene started: TossCutScene"));
+        Assert.True(text.IndexOf("CutScene ended: TossCutScene") < text.IndexOf("CutScene started: TeamWalkinCutScene"));
+        Assert.Contains("CutScene ended: CurrentBolwerStatsCutScene", text);
+
+        // Commentary and crowd for a six, a four, a dot and a wicket.
+        CommentrySoundPack pack = CommentryAudio.ca.commentaryPack;
+        List<AudioClip> buffer = CommentryAudio.ca.playBuffer;
+
+        BallChar six = Ball(innings, 6, boundary: true);
+        innings.recordDelivery(six, false);
+        buffer.Clear();
+        innings.ballCommentary(six);
+        Assert.Contains(buffer.Last(), pack.BattingSix);
+        Assert.Equal(0.45f, CrowdSoundModulator.csm.enthusiasmTarget);
+
+        BallChar four = Ball(innings, 4, boundary: true);
+        innings.recordDelivery(four, false);
+        buffer.Clear();
+        innings.ballCommentary(four);
+        Assert.Contains(buffer.Last(), pack.BattingFour.Concat(new[] { pack.OneBounceAndOverTheBoundary, pack.AulTheWayFor4Runs }));
+        Assert.Equal(0.4f, CrowdSoundModulator.csm.enthusiasmTarget);
+
+        BallChar dot = Ball(innings);
+        innings.recordDelivery(dot, false);
+        buffer.Clear();
+        innings.ballCommentary(dot);
+        Assert.Contains(buffer.Last(), pack.BattingNotPlayed);
+        Assert.Equal(0.15f, CrowdSoundModulator.csm.enthusiasmTarget);
+
+        BallChar runOut = Ball(innings);
+        runOut.isWicket = true;
+        runOut.outType = OUT_TYPE.RUNOUT;
+        innings.battingTeam.runner.setOut(runOut);
+        innings.recordDelivery(runOut, false);
+        buffer.Clear();
+        innings.ballCommentary(runOut);
+        Assert.Contains(buffer.Last(), pack.BattingRunOut);
+        Assert.Equal(0.45f, CrowdSoundModulator.csm.enthusiasmTarget);
+    }
+
+    [Fact]
+    public void J11_TheTutorialRunsItsStepsWhenItsFlagIsSetAndCanBeSkipped()
+    {
+        OpenMatch(GameMode.quick, Mode.FULLGAME, 2, tutorial: true);
+        Assert.True(TutorialManager.IsFTUEActive);
+        FillSoundPacks();
+
+        // On a first match the game asks whether to play the tutorial, and waits for the answer.
+        Engine.RunFrames(1);
+        Assert.True(ModalPanel.Instance().modalPanelObject.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        ModalPanel.Instance().yesButton.onClick.Invoke();
+        Assert.Equal(1f, Time.timeScale);
+
+        TapThroughStadium();
+        Toss_Controller.instance.selectBattingBtn();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
+        Innings innings = Match.mmd.currentInnings;
+        Assert.False(innings.isAIBatting);
+        SkipCutScenes();
+
+        // The first ball of the tutorial begins with the batting radar instructions, and play waits on them.
+        Engine.RunFrames(1);
+        TutorialManager tm = TutorialManager.instance;
+        Assert.True(tm.battingRadarHUDInstructionGO1.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+
+        tm.tappedBattingRadarHUDInstructions1();
+        Assert.False(tm.battingRadarHUDInstructionGO1.activeSelf);
+        Assert.True(tm.battingRadarHUDInstructionGO2.activeSelf);
+
+        // Skipping ends the first-time mode and goes back to the menu.
+        tm.skipBtn();
+        Engine.RunFrames(1);
+        Assert.False(Prefences.p.IsFTUE);
+        Assert.Equal("MainMenu", Engine.ActiveScene);
+    }
+
+    [Fact]
+    public void J12_RewardedPowersAreGrantedOrRefusedAsAdsAndLimitsAllow()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
+        Innings innings = StartMatch(userBats: true);
+        SkipCutScenes();
+        NetworkReachability reach = Application.internetReachability;
+        try
+        {
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            BeltarixUnityWrapper.NAZARASDK.Mediation.TestClearAds();
+            RewardedVideoPowers powers = m.powers;
+            Assert.Equal(5, powers.availableWickets);
+
+            // Free hit: with no ad ready it is refused; with a video ready it is given and the next ball is a no-ball.
+            ForcedFreeHit.FFH.FreeHitButton();
+            Assert.False(BowlingAI.bAI.SetNoBall);
+            Time.timeScale = 1;
+            BeltarixUnityWrapper.NAZARASDK.Mediation.TestMakeVideoReady();
+            ForcedFreeHit.FFH.FreeHitButton();
+            Engine.RunFrames(1);
+            Assert.True(BowlingAI.bAI.SetNoBall);
+            Assert.False(ForcedFreeHit.FFH.FreeHitPanel.activeSelf);
+
+            // Save a wicket: online with no ad the save is granted, and the next dismissal does not count.
+            BeltarixUnityWrapper.NAZARASDK.Mediation.TestClearAds();
+            Assert.True(ReverseDismissalScreen.instance.canUserSaveWickets());
+            ReverseDismissalScreen.instance.show();
+            ReverseDismissalScreen.instance.saveWicketButton();
+            Engine.RunFrames(1);
+            Assert.True(powers.hasSaveWicket);
+            Assert.False(ReverseDismissalScreen.instance.isVisible);
+            Player striker = innings.battingTeam.currentBatsman;
+            innings.recordDelivery(Bowled(innings), false);
+            Assert.Equal(0, innings.wicketsFallen);
+            Assert.False(striker.isOut);
+            Assert.False(powers.hasSaveWicket);
+            // Only one save a match here: a second is refused.
+            Assert.False(ReverseDismissalScreen.instance.canUserSaveWickets());
+            ReverseDismissalScreen.instance.callback_rewardedSaveWicket();
+            Assert.False(powers.hasSaveWicket);
+
+            // Earn a wicket: offered when the user's last wicket falls; refused offline, granted with a video.
+            for (int i = 0; i < 5; i++)
+                innings.recordDelivery(Bowled(innings), false);
+            Assert.Equal(5, innings.wicketsFallen);
+            Assert.False(innings.checkInningsComplete());
+            Assert.True(EarnWicketScreen.instance.isVisible);
+            Application.internetReachability = NetworkReachability.NotReachable;
+            EarnWicketScreen.instance.earnWicketButton();
+            Assert.Equal(0, powers.timesAwardedEarnWicket);
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            BeltarixUnityWrapper.NAZARASDK.Mediation.TestMakeVideoReady();
+            EarnWicketScreen.instance.earnWicketButton();
+            Engine.RunFrames(1);
+            Assert.Equal(1, powers.timesAwardedEarnWicket);
+            Assert.False(EarnWicketScreen.instance.isVisible);
+            Assert.Equal(6, innings.maxWickets());
+            Assert.False(innings.checkInningsComplete());
+            Assert.False(EarnWicketScreen.instance.canUserEarnWickets());
+        }
+        finally
+        {
+            Application.internetReachability = reach;
+            BeltarixUnityWrapper.NAZARASDK.Mediation.TestClearAds();
+        }
+    }
+
+    // ---------- the rules ----------
+
+    [Fact]
+    public void OversEndOnSixLegalBallsAndInningsEndOnOversOrAllOut()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+        Innings innings = StartMatch(userBats: true);
+        SkipCutScenes();
+        Team bat = innings.battingTeam;
+        Player striker = bat.currentBatsman, runner = bat.runner, firstBowler = innings.bowlingTeam.currentBowler;
+
+        // A wide is not a ball of the over.
+        BallChar wide = Ball(innings);
+        wide.isWideBall = true;
+        innings.recordDelivery(wide, false);
+        Assert.Equal("0.0", innings.overManager.oversStatusString());
+        Assert.Equal(1, innings.overManager.totalRuns);
+        Assert.Equal(0, striker.ballsFaced);
+
+        for (int i = 0; i < 5; i++)
+            Assert.False(innings.recordDelivery(Ball(innings), false));
+        // The sixth legal ball, a single, ends the over: the batsmen cross for the run and change ends for the over.
+        Assert.True(innings.recordDelivery(Ball(innings, 1), false));
+        Assert.Equal("1.0", innings.overManager.oversStatusString());
+        Assert.Same(striker, bat.currentBatsman);
+        Assert.Same(runner, bat.runner);
+        Assert.NotSame(firstBowler, innings.bowlingTeam.currentBowler);
+        Assert.Same(innings.bowlingTeam.currentBowler, innings.overManager.currentOver.bowledBy);
+        Assert.Equal(1f, firstBowler.oversBowled);
+        Assert.Equal(2, firstBowler.runsGiven);
+        Assert.Equal(0, firstBowler._maidenOversBowled);
+
+        // A second over of dots is a maiden, and the innings ends with its overs.
+        Player secondBowler = innings.bowlingTeam.currentBowler;
+        for (int i = 0; i < 6; i++)
+            innings.recordDelivery(Ball(innings), false);
+        Assert.Equal(1, secondBowler._maidenOversBowled);
+        Assert.NotSame(secondBowler, innings.bowlingTeam.currentBowler);
+        Assert.True(innings.checkInningsComplete());
+        Assert.Equal("overs", innings.endReason);
+
+        // The AI's innings ends when all ten wickets fall; each new batsman comes in for the one out.
+        Engine.RunFrames(1);
+        Innings second = m.currentInnings;
+        Assert.Same(m.allInnings[1], second);
+        SkipCutScenes();
+        for (int i = 0; i < 10; i++)
+        {
+            Player outGoing = second.battingTeam.currentBatsman;
+            Assert.False(second.checkInningsComplete());
+            second.recordDelivery(Bowled(second), false);
+            Assert.True(outGoing.isOut);
+            Assert.StartsWith("b ", outGoing.battingStatus);
+            if (i < 9) Assert.NotSame(outGoing, second.battingTeam.currentBatsman);
+        }
+        Assert.True(second.checkInningsComplete());
+        Assert.Equal("allOut", second.endReason);
+        Assert.Equal("WON", MatchSummary.ms.result);
+    }
+
+    [Fact]
+    public void AFreeHitFollowsANoBallAndOnlyARunOutDismissesOnIt()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
+        Innings innings = StartMatch(userBats: true);
+        SkipCutScenes();
+        Player bowler = innings.bowlingTeam.currentBowler;
+
+        BallChar noBall = Ball(innings);
+        noBall.isNoBall = true;
+        innings.recordDelivery(noBall, false);
+        Assert.Equal(1, innings.overManager.totalRuns);
+        Assert.Equal("0.0", innings.overManager.oversStatusString());
+        Assert.Equal(1, bowler._noBallsBowled);
+
+        BallChar freeHit = Bowled(innings);
+        Assert.True(freeHit.isFreeHit);
+        Player striker = innings.battingTeam.currentBatsman;
+        innings.recordDelivery(freeHit, false);
+        Assert.Equal(0, innings.wicketsFallen);
+        Assert.False(striker.isOut);
+        Assert.Equal("0.1", innings.overManager.oversStatusString());
+        Assert.False(innings.overManager.getNewBall().isFreeHit);
+
+        // A run-out off a free hit stands, and is not the bowler's wicket.
+        BallChar second = Ball(innings);
+        second.isNoBall = true;
+        innings.recordDelivery(second, false);
+        BallChar runOut = Ball(innings);
+        Assert.True(runOut.isFreeHit);
+        runOut.isWicket = true;
+        runOut.outType = OUT_TYPE.RUNOUT;
+        Player runner = innings.battingTeam.runner;
+        runner.setOut(runOut);
+        innings.recordDelivery(runOut, false);
+        Assert.Equal(1, innings.wicketsFallen);
+        Assert.Equal("run out", runner.battingStatus);
+        Assert.NotSame(runner, innings.battingTeam.runner);
+        Assert.Equal(0, bowler.wicketsTaken);
+
+        // In a Test a no-ball brings no free hit.
+        m.gameMode.mode = Mode.TEST;
+        BallChar testNoBall = Ball(innings);
+        testNoBall.isNoBall = true;
+        innings.recordDelivery(testNoBall, false);
+        Assert.False(innings.overManager.getNewBall().isFreeHit);
+        m.gameMode.mode = Mode.FULLGAME;
+    }
+
+    [Fact]
+    public void TheChaseTargetIsOneMoreThanTheFirstInningsAndDecidesTheResult()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+        Innings first = StartMatch(userBats: true);
+        SkipCutScenes();
+        for (int i = 0; i < 5; i++)
+            first.recordDelivery(Ball(first, 4, boundary: true), false);
+        for (int i = 0; i < 7; i++)
+            first.recordDelivery(Ball(first), false);
+        Assert.Equal(20, first.overManager.totalRuns);
+        Assert.Equal(5, first.overManager.getAllFours());
+        Assert.True(first.checkInningsComplete());
+
+        Engine.RunFrames(1);
+        Innings second = m.currentInnings;
+        Assert.Equal(21, m.target);
+        Assert.True(second.isChasing);
+        Assert.Contains("NEED 21 RUNS TO WIN", InningSummary.instance.message.text);
+        SkipCutScenes();
+
+        for (int i = 0; i < 5; i++)
+            second.recordDelivery(Ball(second, 4, boundary: true), false);
+        Assert.False(second.checkInningsComplete());
+        Player hitter = second.battingTeam.currentBatsman;
+        second.recordDelivery(Ball(second, 1), false);
+        Assert.True(second.checkInningsComplete());
+        Assert.Equal("target", second.endReason);
+        Assert.Equal("LOST", MatchSummary.ms.result);
+        Assert.Equal(m.opponentTeam.fullName.ToUpper() + " WON BY 10 WICKETS", MatchSummary.ms.resultMessage);
+        Assert.Same(hitter, MatchSummary.ms.manOfTheMatch);
+
+        // One run short of a higher target is a tie; further short, the side batting first wins by the runs left.
+        m.target = 22;
+        MatchSummary.ms.decideResult();
+        Assert.Equal("TIE", MatchSummary.ms.result);
+        m.target = 25;
+        MatchSummary.ms.decideResult();
+        Assert.Equal("WON", MatchSummary.ms.result);
+        Assert.Equal(m.yourTeam.fullName.ToUpper() + " WON BY 3 RUNS", MatchSummary.ms.resultMessage);
+    }
+
+    [Fact]
+    public void ATestMatchStopsForItsSessionsAndDaysAndIsDrawnWhenItsDaysRunOut()
+    {
+        // Six overs a day: a session is two overs.
+        Match m = OpenMatch(GameMode.testMatchCT, Mode.TEST, 6);
+        Innings innings = StartMatch(userBats: true);
+        SkipCutScenes();
+
+        // Ten overs can't be auto-played with fewer than ten left in the day.
+        AutoPlayScreen.instance.show();
+        Assert.False(AutoPlayScreen.instance.autoPlay10ButtonGO.activeSelf);
+        AutoPlayScreen.instance.hide();
+
+        for (int over = 1; over <= 6; over++)
+        {
+            for (int ball = 0; ball < 6; ball++)
+                innings.completeDelivery(Ball(innings));
+            bool sessionEnd = over % 2 == 0;
+            Assert.Equal(sessionEnd, CutSceneManager.csm.containsInQueue(InningDayCutScene.instance));
+            if (sessionEnd)
+            {
+                Assert.Equal(over / 2, InningDayCutScene.instance.screenToShow);
+                Assert.Equal(over == 6, DaySystem.isDayOver());
+                SkipCutScenes();
+                CutSceneManager.csm.addCutScene(InningDayCutScene.instance);
+                RunUntil(() => InningSummary.dayStatusInstance.panel.activeSelf, 5);
+                Assert.True(InningSummary.dayStatusInstance.panel.activeSelf);
+                InningSummary.dayStatusInstance.continueButton();
+                RunUntil(() => !CutSceneManager.csm.scenesAvailableToShow, 5);
+                Assert.True(InningDayCutScene.instance.hasShownCutScene);
+            }
+            SkipCutScenes();
+        }
+        Assert.Equal(2, DaySystem.getDayInt());
+        Assert.False(innings.checkInningsComplete());
+
+        // Two more days without a result: the match is drawn.
+        for (int ball = 0; ball < 12 * 6; ball++)
+            innings.recordDelivery(Ball(innings), false);
+        Assert.True(innings.checkInningsComplete());
+        Assert.Equal("time", innings.endReason);
+        Assert.Equal("DRAW", MatchSummary.ms.result);
+        Assert.Equal("MATCH DRAWN", MatchSummary.ms.resultMessage);
+    }
+}

@@ -1,0 +1,672 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The game's modes: tournaments (J13), custom tours (J14), the Test championship (J15), live events (J16), save and resume (J17).
+public class ModesTests : GameTest
+{
+    // ---------- helpers ----------
+
+    // Starts the program's splash scene and runs frames until the player and team data are loaded and the menu is up.
+    static void BootToMenu()
+    {
+        BootStatics.Reset();
+        Engine.LoadScene("splashCricket");
+        for (int i = 0; i < 6000 && !(Engine.ActiveScene == "MainMenu" && AllTeamData.atd != null && AllTeamData.atd.allTeams != null && AllTeamData.atd.allTeams.Length > 0); i++)
+            Engine.RunFrames(1);
+        Assert.Equal("MainMenu", Engine.ActiveScene);
+    }
+
+    static T Find<T>() where T : Component
+    {
+        return Engine.AllComponents(typeof(T)).OfType<T>().FirstOrDefault();
+    }
+
+    // Builds an object as a scene would (its reference fields given live or blank objects) and wakes it.
+    static T Make<T>(string name) where T : Component
+    {
+        T c = null;
+        Engine.Build(() => { c = new GameObject(name).AddComponent<T>(); });
+        return c;
+    }
+
+    static T FindOrMake<T>(string name) where T : Component
+    {
+        T found = Find<T>();
+        return found != null ? found : Make<T>(name);
+    }
+
+    // A list item prefab holding the component that the list reads from each clone.
+    static GameObject Prefab<T>(string name) where T : Component
+    {
+        T c = Make<T>(name);
+        return c.gameObject;
+    }
+
+    static Team TeamOf(string shortName)
+    {
+        return AllTeamData.atd.getTeamFromShortName(shortName);
+    }
+
+    static TournamentManager Manager()
+    {
+        TournamentManager tm = TournamentManager.instance != null ? TournamentManager.instance : Make<TournamentManager>("TournamentManager");
+        if (tm.tournamentConfigFile == null || string.IsNullOrEmpty(tm.tournamentConfigFile.text))
+            tm.tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+        tm.Initialise();
+        return tm;
+    }
+
+    // The tournament cards of the menu, one per configured tournament, filled by TournamentScrollView.
+    static Tournament[] Cards(TournamentManager tm)
+    {
+        TournamentScrollView tsv = TournamentScrollView.instance != null ? TournamentScrollView.instance : Make<TournamentScrollView>("TournamentScrollView");
+        GameObject[] items = new GameObject[tm.allTournamentsConfig.Length];
+        for (int i = 0; i < items.Length; i++)
+            items[i] = Make<Tournament>("Card" + i).gameObject;
+        tsv.InitializeNewItem(items);
+        return items.Select(g => g.GetComponent<Tournament>()).ToArray();
+    }
+
+    static TournamentMatchSelectionScrollView MatchList()
+    {
+        TournamentMatchSelectionScrollView v = TournamentMatchSelectionScrollView.instance != null ? TournamentMatchSelectionScrollView.instance : Make<TournamentMatchSelectionScrollView>("MatchSelection");
+        if (v.item.GetComponent<TournamentMatch>() == null) v.item = Prefab<TournamentMatch>("MatchItem");
+        if (v.teamPoint.GetComponent<TeamPoints>() == null) v.teamPoint = Prefab<TeamPoints>("TeamPointRow");
+        return v;
+    }
+
+    // Opens a tournament for the user's team, as the card and the team selection screen do.
+    static CurrentTournamentConfig Open(TournamentManager tm, Tournament card, string userTeam)
+    {
+        card.isTournamentActive = true;
+        tm.selectedTournemtIdentifier(card);
+        tm.currentTournament = card;
+        CurrentTournamentConfig cfg = tm.currentTournamentConfig;
+        cfg.userTeam = TeamOf(userTeam);
+        cfg.difficulty = "EASY";
+        cfg.oversInMatch = cfg.overLimit[0];
+        cfg.tournamentTeams.RemoveAll(t => t.teamName == userTeam);
+        return cfg;
+    }
+
+    static GroupTeam Standing(CurrentTournamentConfig cfg, string team)
+    {
+        foreach (Group g in cfg.tournamentPoolGroup)
+        {
+            g.updateAllValues();
+            GroupTeam gt = g.teams.FirstOrDefault(t => t.teamName == team);
+            if (gt != null) return gt;
+        }
+        return null;
+    }
+
+    // Plays the tournament to its end: the user's matches end as given, the others are simulated.
+    static void PlayOut(CurrentTournamentConfig cfg, bool userWins)
+    {
+        for (int guard = 0; guard < 200; guard++)
+        {
+            int next = cfg.advanceToUserMatch();
+            if (next < 0) break;
+            cfg.simulateMatchesBefore(next);
+            cfg.currentMatchIndex = next;
+            cfg.setUserMatchResult(false, userWins, userWins ? new RunRateInfo(100, 130, 60, 60) : new RunRateInfo(130, 100, 60, 60));
+        }
+    }
+
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    static void RunUntil(Func<bool> done, int seconds = 15)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            Engine.RunFrames(1);
+            Thread.Sleep(2);
+        }
+    }
+
+    // ---------- J13 tournament ----------
+
+    [Fact]
+    public void J13_Tournament_FixturesGroupsPointsAndSimulatedAiMatch()
+    {
+        BootToMenu();
+        TournamentManager tm = Manager();
+        string[] names = tm.allTournamentsConfig.Select(c => c.name).ToArray();
+        Assert.Contains("ASIAN CUP", names);
+        Assert.Contains("INDIA T20 LEAGUE", names);
+
+        Tournament[] cards = Cards(tm);
+        Engine.RunFrames(1);
+        Assert.Equal("PLAY", cards[0].statusText.text);
+        Assert.Equal("LOCKED", cards[1].statusText.text);
+
+        CurrentTournamentConfig cfg = Open(tm, cards[0], "IND");
+        Assert.Equal(2, cfg.tournamentPoolGroup.Length);
+        Assert.All(cfg.tournamentPoolGroup, g => Assert.Equal(3, g.teams.Count));
+        Assert.Equal(6, cfg.matcheData.Count);
+
+        TournamentMatchSelectionScrollView list = MatchList();
+        list.InitializeList(cfg.matchesCount);
+        Assert.Equal(6, list.matchViews.Count);
+        TournamentMatch open = Assert.Single(list.matchViews, v => v.isMatchActive);
+        Assert.True(open.isUserMatch);
+        Assert.All(list.matchViews.Where(v => v.isUserMatch && v != open), v => Assert.False(v.isMatchUnlocked));
+
+        // The other teams' matches before the user's are simulated when it starts.
+        int next = open.index;
+        cfg.simulateMatchesBefore(next);
+        for (int i = 0; i < next; i++)
+            if (!cfg.isUserMatch(cfg.matcheData[i]))
+            {
+                Assert.True(cfg.matcheData[i].isMatchCompleted);
+                Assert.NotNull(cfg.matcheData[i].winningTeam);
+            }
+
+        cfg.currentMatchIndex = next;
+        cfg.setUserMatchResult(false, true, new RunRateInfo(100, 120, 60, 60));
+        list.UpdatePointsTable();
+        TeamPointData ind = cfg.teamPoints.Single(p => p.teamName == "IND");
+        Assert.Equal(1, ind.matchesPlayed);
+        Assert.Equal(1, ind.matchesWon);
+        Assert.Equal(2, ind.teamPoints);
+        Assert.Equal(Math.Round(120 / 60.0 - 100 / 60.0, 3), ind.netRunRate, 3);
+        int completed = cfg.matcheData.Count(m => m.isMatchCompleted);
+        Assert.Equal(2 * completed, cfg.teamPoints.Sum(p => p.teamPoints));
+        Engine.RunFrames(1);
+        Assert.Equal(cfg.teamPoints.Count, list.PoolContent.transform.childCount);
+    }
+
+    [Fact]
+    public void J13_RoundRobin_EveryPairMeetsPairMatchCountTimes_HomeSideChanging()
+    {
+        var teams = new[] { "A", "B", "C", "D" }.Select(n => new GroupTeam(n)).ToList();
+        MatchFixture once = new MatchFixture(teams, 0, 1);
+        Assert.Equal(6, once.matcheData.Count);
+        // The first round has every team once.
+        Assert.Equal(4, once.matcheData.Take(2).SelectMany(m => new[] { m.TeamA.teamName, m.TeamB.teamName }).Distinct().Count());
+
+        MatchFixture twice = new MatchFixture(teams, 0, 2);
+        Assert.Equal(12, twice.matcheData.Count);
+        foreach (var pair in twice.matcheData.GroupBy(m => string.Join("", new[] { m.TeamA.teamName, m.TeamB.teamName }.OrderBy(x => x))))
+        {
+            Assert.Equal(2, pair.Count());
+            Assert.NotEqual(pair.First().TeamA.teamName, pair.Last().TeamA.teamName);
+        }
+
+        MatchFixture odd = new MatchFixture(teams.Take(3).ToList(), 0, 1);
+        Assert.Equal(3, odd.matcheData.Count);
+    }
+
+    [Fact]
+    public void J13_Points_WinTwoTieOneLossNone_RankedByPoints_NetRunRatePerBall()
+    {
+        BootToMenu();
+        TournamentManager tm = Manager();
+        CurrentTournamentConfig cfg = Open(tm, Cards(tm)[0], "IND");
+        Group a = cfg.tournamentPoolGroup[0];
+        string[] t = a.teams.Select(x => x.teamName).ToArray();
+        MatchData Between(string x, string y) => cfg.matcheData.First(m => (m.TeamA.teamName == x && m.TeamB.teamName == y) || (m.TeamA.teamName == y && m.TeamB.teamName == x));
+        void Result(string winner, string loser, bool tie, RunRateInfo winnerRates)
+        {
+            MatchData m = Between(winner, loser);
+            bool winnerIsA = m.TeamA.teamName == winner;
+            RunRateInfo rA = winnerIsA ? winnerRates : RunRateInfo.getRunRateInfoForOpponent(winnerRates);
+            m.isMatchCompleted = true;
+            m.setResult(tie, winnerIsA, m.TeamA.getTeam(), m.TeamB.getTeam(), rA, RunRateInfo.getRunRateInfoForOpponent(rA));
+        }
+        // t0 beats t1 (180 for 150 off 120 balls each), t1 ties t2, t2 beats t0 (160 for 140).
+        Result(t[0], t[1], false, new RunRateInfo(150, 180, 120, 120));
+        Result(t[1], t[2], true, new RunRateInfo(170, 170, 120, 120));
+        Result(t[2], t[0], false, new RunRateInfo(140, 160, 120, 120));
+
+        GroupTeam s0 = Standing(cfg, t[0]), s1 = Standing(cfg, t[1]), s2 = Standing(cfg, t[2]);
+        Assert.Equal((2, 1, 1, 0, 2), (s0.played, s0.wins, s0.losses, s0.ties, s0.points));
+        Assert.Equal((2, 0, 1, 1, 1), (s1.played, s1.wins, s1.losses, s1.ties, s1.points));
+        Assert.Equal((2, 1, 0, 1, 3), (s2.played, s2.wins, s2.losses, s2.ties, s2.points));
+        Assert.Equal(Math.Round((180 + 140) / 240.0 - (150 + 160) / 240.0, 3), s0.nrr, 3);
+        a.updateAllValues();
+        Assert.Equal(t[2], a.getTeamRanked(0).teamName);
+        Assert.Equal(t[1], a.getTeamRanked(2).teamName);
+    }
+
+    [Fact]
+    public void J13_Stages_GroupsSendBestTwoToSemis_WinnersToFinal_CupAndManOfTournament()
+    {
+        BootToMenu();
+        UnityEngine.Random.InitState(7);
+        TournamentManager tm = Manager();
+        CurrentTournamentConfig cfg = Open(tm, Cards(tm)[0], "IND");
+        MatchList().InitializeList(cfg.matchesCount);
+        PlayOut(cfg, true);
+
+        Assert.Equal(cfg.matchesCount, cfg.getAllMatches().Count);
+        Assert.Equal(2, cfg.semiFinalMatcheData.Count);
+        string A(int r) { Group g = cfg.tournamentPoolGroup[0]; g.updateAllValues(); return g.getTeamRanked(r).teamName; }
+        string B(int r) { Group g = cfg.tournamentPoolGroup[1]; g.updateAllValues(); return g.getTeamRanked(r).teamName; }
+        Assert.Equal((A(0), B(1)), (cfg.semiFinalMatcheData[0].TeamA.teamName, cfg.semiFinalMatcheData[0].TeamB.teamName));
+        Assert.Equal((B(0), A(1)), (cfg.semiFinalMatcheData[1].TeamA.teamName, cfg.semiFinalMatcheData[1].TeamB.teamName));
+        var semiWinners = cfg.semiFinalMatcheData.Select(m => m.winningTeam.teamName).ToList();
+        Assert.Equal(semiWinners, new[] { cfg.finalMatcheData.TeamA.teamName, cfg.finalMatcheData.TeamB.teamName });
+        Assert.True(cfg.isTournamentWon);
+        Assert.False(cfg.isTournamentActive);
+        Assert.True(tm.tournamentWonInLastMatch);
+        Assert.Equal(0, PlayerPrefs.GetInt("ASIAN CUP"));
+
+        // Man of the tournament: the leader's points add up (50 + 40 beat a single 80), and another
+        // player takes the lead only with more in one match than the leader's total.
+        cfg.tournamentMatches = new List<TournamentMatchData>
+        {
+            new TournamentMatchData { momPLayerName = "X", momPoints = 50 },
+            new TournamentMatchData { momPLayerName = "X", momPoints = 40 },
+            new TournamentMatchData { momPLayerName = "Y", momPoints = 80 },
+        };
+        Assert.Equal("X", tm.getManOfTheTournament());
+        cfg.tournamentMatches.Add(new TournamentMatchData { momPLayerName = "Z", momPoints = 95 });
+        cfg.tournamentMatches[0].momPoints = 50;
+        Assert.Equal("Z", tm.getManOfTheTournament());
+    }
+
+    [Fact]
+    public void J13_UserBeatenInTheGroups_IsOut_CupStillDecided_NextOpeningStartsAgain()
+    {
+        BootToMenu();
+        UnityEngine.Random.InitState(3);
+        TournamentManager tm = Manager();
+        Tournament[] cards = Cards(tm);
+        CurrentTournamentConfig cfg = Open(tm, cards[0], "IND");
+        MatchList().InitializeList(cfg.matchesCount);
+        PlayOut(cfg, false);
+
+        Assert.True(cfg.isUserEliminated);
+        Assert.False(cfg.isTournamentWon);
+        Assert.True(cfg.finalMatcheData.isMatchCompleted);
+        Assert.Equal(1, PlayerPrefs.GetInt("ASIAN CUP"));
+        Assert.DoesNotContain(cfg.semiFinalMatcheData, m => cfg.isUserMatch(m));
+
+        // A lost run is started afresh when the card is opened again.
+        tm.saveCurrentTournamentConfig();
+        cards = Cards(tm);
+        CurrentTournamentConfig again = Open(tm, cards[0], "IND");
+        Assert.Equal(1, again.currentStage);
+        Assert.DoesNotContain(again.matcheData, m => m.isMatchCompleted);
+        Assert.Equal(0, PlayerPrefs.GetInt("ASIAN CUP"));
+    }
+
+    [Fact]
+    public void J13_Unlocks_WinOpensTheNext_BoughtNextPassesItOn()
+    {
+        BootToMenu();
+        TournamentManager tm = Manager();
+        Tournament[] cards = Cards(tm);
+        Assert.True(cards[0].lockedUnlockedStatus);
+        Assert.False(cards[1].lockedUnlockedStatus);
+        Assert.False(cards[2].lockedUnlockedStatus);
+
+        CurrentTournamentConfig cfg = Open(tm, cards[0], "IND");
+        cfg.isTournamentWon = true;
+        tm.saveCurrentTournamentConfig();
+        cards = Cards(tm);
+        Assert.True(cards[1].lockedUnlockedStatus);
+        Assert.False(cards[2].lockedUnlockedStatus);
+
+        PlayerPrefs.SetString("CHAMPIONS CUPpurchased", "true");
+        cards = Cards(tm);
+        Assert.True(cards[1].isPurchased);
+        Assert.True(cards[2].lockedUnlockedStatus);
+        Assert.False(cards[3].lockedUnlockedStatus);
+    }
+
+    // ---------- J14 custom tour ----------
+
+    static CustomTourManager TourManager()
+    {
+        CustomTourManager ctm = CustomTourManager.ctm != null ? CustomTourManager.ctm : Make<CustomTourManager>("CustomTourManager");
+        Match.mmd.yourTeam = TeamOf("IND");
+        Match.mmd.opponentTeam = TeamOf("AUS");
+        return ctm;
+    }
+
+    [Fact]
+    public void J14_CustomTour_ResultsMoveTheSeriesOn_ForfeitScoresTheRestLost()
+    {
+        BootToMenu();
+        CustomTourManager ctm = TourManager();
+        int odiWinsBefore = CustomTourManager.ctd.totalWinOneDaySeries;
+        ctm.setupTeamInTour("IND", "AUS");
+        ctm.setupSeriesSettings(0, -1, 1, true);
+        CustomSeries odi = ctm.customTour.customSeries[0], t20 = ctm.customTour.customSeries[1], test = ctm.customTour.customSeries[2];
+        Assert.Equal((3, 0, 2), (odi.totalMatches, t20.totalMatches, test.totalMatches));
+        Assert.False(odi.isLocked);
+        Assert.True(test.isLocked);
+
+        bool[] wins = { true, false, true };
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.False(odi.seriesMatches[i].isLocked);
+            odi.currentMatchIndex = i;
+            ctm.calculateResult(odi, false, wins[i]);
+            if (i < 2) Assert.False(odi.seriesMatches[i + 1].isLocked);
+        }
+        Assert.True(odi.isCompleted);
+        Assert.True(odi.isSeriestWon);
+        Assert.Equal((2, 1), (odi.matchesWon, odi.matchesLose));
+        Assert.Equal(odiWinsBefore + 1, CustomTourManager.ctd.totalWinOneDaySeries);
+        Assert.False(test.isLocked);
+
+        // Forfeit: the saved match of the tour goes and every match left is lost.
+        ctm.selectedSeries = test;
+        RSManager.Serialize(new RunRateInfo(1, 2, 3, 4), SaveMode.CustomTourMatchUniqueKey);
+        if (CustomTourUI.instance == null) Make<CustomTourUI>("CustomTourUI");
+        ctm.deleteSeriesData(test);
+        Assert.True(ModalPanel.Instance().modalPanelObject.activeSelf);
+        ModalPanel.Instance().yesButton.onClick.Invoke();
+        Assert.True(test.isCompleted);
+        Assert.True(test.isAbandoned);
+        Assert.Equal(2, test.matchesLose);
+        Assert.All(test.seriesMatches, m => Assert.Equal("lose", m.result));
+        Assert.True(ctm.customTour.isCompleted);
+        Assert.False(RSManager.ContainsKey(SaveMode.CustomTourMatchUniqueKey));
+
+        // The tour is saved and read back as it stands.
+        var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<CustomToursData>(PlayerPrefs.GetString("customtourdata"));
+        Assert.True(saved.customTour.customSeries[0].isSeriestWon);
+        Assert.Equal(2, saved.customTour.customSeries[2].matchesLose);
+    }
+
+    [Fact]
+    public void J14_SeriesRules_FirstNonEmptyOpens_TieWhenWinsEqualLosses_NextNonEmptyUnlocks()
+    {
+        BootToMenu();
+        CustomTourManager ctm = TourManager();
+        ctm.setupTeamInTour("IND", "AUS");
+        ctm.setupSeriesSettings(-1, 0, 0, true);
+        CustomSeries odi = ctm.customTour.customSeries[0], t20 = ctm.customTour.customSeries[1], test = ctm.customTour.customSeries[2];
+        Assert.Equal(0, odi.totalMatches);
+        Assert.False(t20.isLocked);
+        Assert.True(test.isLocked);
+
+        // Won one, lost one, tied one: a tied series; the Test series opens.
+        t20.currentMatchIndex = 0; ctm.calculateResult(t20, false, true);
+        t20.currentMatchIndex = 1; ctm.calculateResult(t20, false, false);
+        t20.currentMatchIndex = 2; ctm.calculateResult(t20, true, false);
+        Assert.True(t20.isCompleted);
+        Assert.True(t20.isSeriestTie);
+        Assert.False(t20.isSeriestWon);
+        Assert.False(test.isLocked);
+        Assert.False(ctm.customTour.isCompleted);
+    }
+
+    // ---------- J15 WTC ----------
+
+    static WTCManager Wtc()
+    {
+        WTCManager wm = WTCManager.instance != null ? WTCManager.instance : Make<WTCManager>("WTCManager");
+        PlayerPrefs.DeleteKey(WTCManager.key);
+        return wm;
+    }
+
+    static void PlayUserSeries(WTCManager wm, WTCSeries s, bool win)
+    {
+        wm.wtcTour.selectedSeries = s;
+        for (int guard = 0; guard < 10 && !s.isCompleted; guard++)
+            wm.setMatchResult(false, false, win);
+    }
+
+    [Fact]
+    public void J15_WTC_SeriesListFormatsPointsTable_ProgressSavedAndReadBack()
+    {
+        BootToMenu();
+        WTCManager wm = Wtc();
+        wm.startNewTour("IND");
+        int n = wm.wtcTeamNames.Length;
+        Assert.Equal(n * (n - 1) / 2 + 1, wm.wtcTour.wtcSeries.Count);
+        WTCSeries first = wm.wtcTour.wtcSeries.First(s => s.teamA.teamName == "IND" || s.teamB.teamName == "IND");
+        Assert.False(first.isLocked);
+        Assert.All(wm.wtcTour.wtcSeries.TakeWhile(s => s != first), s => Assert.True(s.isCompleted));
+
+        // Format: three matches in the series.
+        wm.wtcTour.selectedSeries = first;
+        first.totalMatches = wm.allowedMatches[1];
+        first.seriesMatches = wm.GetMatchList(first.totalMatches);
+        first.seriesMatches[0].isLocked = false;
+        PlayUserSeries(wm, first, true);
+        Assert.True(first.isSeriestWon);
+        Assert.Equal("IND", first.winningTeam);
+        WTCTeam ind = wm.wtcTour.wtcTeams.Single(t => t.teamName == "IND");
+        Assert.Equal((3, 3, 1, 3 * WTCManager.pointsForWin), (ind.played, ind.wins, ind.seriesWins, ind.points));
+        Assert.Equal(Enumerable.Range(1, n), wm.wtcTour.wtcTeams.Select(t => t.rank));
+        Assert.True(wm.wtcTour.wtcTeams.Zip(wm.wtcTour.wtcTeams.Skip(1), (x, y) => x.points >= y.points).All(b => b));
+
+        // The list and the table come up.
+        WTCSeriesSelectionUI ui = WTCSeriesSelectionUI.instance != null ? WTCSeriesSelectionUI.instance : Make<WTCSeriesSelectionUI>("WTCSeriesSelection");
+        if (ui.item.GetComponent<WTCSeriesUI>() == null) ui.item = Prefab<WTCSeriesUI>("SeriesItem");
+        if (ui.teamPoint.GetComponent<WTCTeamPoints>() == null) ui.teamPoint = Prefab<WTCTeamPoints>("WTCTeamRow");
+        ui.GeneratePointsTable();
+        Assert.Equal(n, ui.PoolContent.transform.childCount);
+        Assert.Equal(wm.wtcTour.wtcTeams[0].teamName, ui.PoolContent.transform.GetChild(0).GetComponent<WTCTeamPoints>().teanName.text);
+        ui.GenerateSeriesList();
+        Transform last = ui.gridLayout.transform.GetChild(ui.gridLayout.transform.childCount - 1);
+        Assert.Equal("TBD", last.GetComponent<WTCSeriesUI>().vsText.text);
+
+        // Saved, then read back.
+        wm.saveWtcTour(true);
+        int progress = wm.wtcTour.progress;
+        string older = PlayerPrefs.GetString(WTCManager.key).Replace("\"progress\":" + progress, "\"progress\":" + (progress - 1));
+        wm.wtcTour = new WTCTour();
+        wm.loadSavedTourData();
+        Assert.True(wm.hasSaveData);
+        Assert.Equal(progress, wm.wtcTour.progress);
+        Assert.Equal(3 * WTCManager.pointsForWin, wm.wtcTour.wtcTeams.Single(t => t.teamName == "IND").points);
+        Assert.Same(wm.wtcTour.wtcSeries[first.seriesIndex], wm.wtcTour.selectedSeries);
+        Assert.True(wm.CheckProgressToReadOrWrite(older));
+        Assert.False(wm.CheckProgressToReadOrWrite(PlayerPrefs.GetString(WTCManager.key)));
+    }
+
+    [Fact]
+    public void J15_WTCRules_TieAndDrawPoints_LeagueTopTwoMeetInTheFinal()
+    {
+        BootToMenu();
+        UnityEngine.Random.InitState(11);
+        WTCManager wm = Wtc();
+        wm.startNewTour("IND");
+        WTCSeries first = wm.wtcTour.wtcSeries.First(s => !s.isLocked && s.isUserSeries);
+        wm.wtcTour.selectedSeries = first;
+        WTCTeam ind = wm.wtcTour.wtcTeams.Single(t => t.teamName == "IND");
+        wm.setMatchResult(true, false, false);
+        Assert.Equal((1, WTCManager.pointsForTie), (ind.ties, ind.points));
+        wm.setMatchResult(false, true, false);
+        Assert.Equal(WTCManager.pointsForTie + WTCManager.pointsForDraw, ind.points);
+        Assert.True(first.isCompleted);
+        Assert.True(first.isSeriestTie);
+
+        // The user wins every other series: the league ends with IND on top and in the final.
+        for (int guard = 0; guard < 20; guard++)
+        {
+            WTCSeries s = wm.wtcTour.wtcSeries.Take(wm.wtcTour.wtcSeries.Count - 1).FirstOrDefault(x => !x.isCompleted);
+            if (s == null) break;
+            Assert.True(s.isUserSeries);
+            PlayUserSeries(wm, s, true);
+        }
+        WTCSeries final = wm.wtcTour.wtcSeries.Last();
+        Assert.Equal(wm.wtcTour.wtcTeams[0].teamName, final.teamA.teamName);
+        Assert.Equal(wm.wtcTour.wtcTeams[1].teamName, final.teamB.teamName);
+        Assert.Equal("IND", wm.wtcTour.wtcTeams[0].teamName);
+        PlayUserSeries(wm, final, true);
+        Assert.True(wm.wtcTour.isTourCompleted);
+        Assert.Equal("IND", final.winningTeam);
+    }
+
+    // ---------- J16 live events ----------
+
+    [Fact]
+    public async Task J16_LiveSchedule_FetchedFromServer_AvailableOrExpiredAgainstServerTime()
+    {
+        string url = "http://127.0.0.1:" + FreePort();
+        var app = await GameServer.Server.StartAsync(url);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        try
+        {
+            LiveSeriesData lsd = null; SplLiveSeriesData spl = null;
+            Engine.Build(() =>
+            {
+                lsd = new GameObject("LiveSeriesData").AddComponent<LiveSeriesData>();
+                spl = new GameObject("SplLiveSeriesData").AddComponent<SplLiveSeriesData>();
+            });
+            RunUntil(() => lsd.isEventsDataAvailable);
+            Assert.True(lsd.isEventsDataAvailable);
+            Assert.True((DateTime.Now - lsd.serverDateTime).Duration() < TimeSpan.FromMinutes(2));
+            Match_local[] matches = lsd.allLiveEventInfo[0].Matches;
+            Assert.Equal((true, false), (matches[0].isExpired, matches[0].isAvailable));
+            Assert.Equal((false, true), (matches[1].isExpired, matches[1].isAvailable));
+            Assert.Equal((false, false), (matches[2].isExpired, matches[2].isAvailable));
+
+            LiveEventsUI ui = Make<LiveEventsUI>("LiveEventsUI");
+            LiveButtonData button = Make<LiveButtonData>("LiveButton");
+            ui.showSeries(0);
+            string[] lines = ui.matchListText.text.Split('\n');
+            Assert.Contains("EXPIRED", lines[0]);
+            Assert.Contains("LIVE", lines[1]);
+            Assert.Contains("STARTS IN", lines[2]);
+            button.showEarliestMatch();
+            Assert.Equal(matches[2].Team1 + " v " + matches[2].Team2, button.teamsText.text);
+            Assert.StartsWith("STARTS IN", button.statusText.text);
+
+            // Four hours on the server's clock (one minute a timer tick): the live match has expired.
+            for (int i = 0; i < 240; i++) lsd.addTimeSpan();
+            ui.updateEndsInTimeForActiveSeries(lsd.allLiveEventInfo[0]);
+            Assert.True(matches[1].isExpired);
+            Assert.Contains("EXPIRED", ui.matchListText.text.Split('\n')[1]);
+
+            // The server's time, as the timer asks for it.
+            DateTime fixedNow = new DateTime(2030, 5, 6, 16, 7, 59);
+            GameServer.Server.LiveNow = () => fixedNow;
+            try
+            {
+                // MLTimer is internal to the game: it is reached by name, as the scene holds it.
+                Type timerType = typeof(LiveSeriesData).Assembly.GetType("MLTimer");
+                var timer = (MonoBehaviour)new GameObject("MLTimer-" + Guid.NewGuid().ToString("N")).AddComponent(timerType);
+                timer.StartCoroutine((System.Collections.IEnumerator)timerType.GetMethod("getServerTime").Invoke(timer, null));
+                RunUntil(() => lsd.serverDateTime == new DateTime(2030, 5, 6, 16, 7, 0));
+                Assert.Equal(new DateTime(2030, 5, 6, 16, 7, 0), lsd.serverDateTime);
+                Assert.Equal(TimeSpan.Zero, lsd.timeSinceLastRequest);
+            }
+            finally { GameServer.Server.LiveNow = () => DateTime.Now; }
+
+            // The special events: asked for when their screen opens.
+            SplLiveSeriesUI splUi = Make<SplLiveSeriesUI>("SplLiveSeriesUI");
+            RunUntil(() => spl.isSplEventsDataAvailable);
+            Assert.True(spl.isSplEventsDataAvailable);
+            splUi.refreshUI(0);
+            Assert.Contains("EXPIRED", splUi.matchListText.text.Split('\n')[0]);
+            Assert.Contains("LIVE", splUi.matchListText.text.Split('\n')[1]);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            await app.StopAsync();
+        }
+    }
+
+    // ---------- J17 save and resume ----------
+
+    // A custom tour's first ODI match, left part-way and saved as the match scene saves it.
+    static CustomTourMatch SavedTourMatch(out SaveMode sm)
+    {
+        BootToMenu();
+        sm = SaveMode.instance != null ? SaveMode.instance : Make<SaveMode>("SaveMode");
+        CustomTourManager ctm = TourManager();
+        ctm.setupTeamInTour("IND", "AUS");
+        ctm.setupSeriesSettings(0, -1, -1, true);
+        CustomSeries odi = ctm.customTour.customSeries[0];
+        odi.selectedStadiumName = new StadiumName();
+        odi.stadiumPitchCondition = GameMode.quick.defaultPitchType;
+        odi.stadiumMatchCondition = GameMode.quick.defaultMatchTime;
+        ctm.selectedSeries = odi;
+        ctm.updateMatchStatus(odi, 0, true, false, false);
+
+        Match m = Match.mmd;
+        m.yourTeam = TeamOf("IND");
+        m.opponentTeam = TeamOf("AUS");
+        m.noOfOvers = 5;
+        m.difficulty = "HARD";
+        m.target = 123;
+        SaveMode.currentMatchKey = SaveMode.CustomTourMatchUniqueKey;
+        RSManager.Serialize(m, SaveMode.currentMatchKey);
+        PlayerPrefs.SetString(SaveMode.currentMatchKey + "_versionnumber", Application.version);
+        PlayerPrefs.SetString(SaveMode.currentMatchKey + "_info", "IND|AUS|45|2|4.3|first|Eden Gardens");
+        m.noOfOvers = 20; m.target = 0; m.difficulty = "EASY"; m.yourTeam = TeamOf("PAK");
+
+        CustomTourMatch card = Make<CustomTourMatch>("Match 1");
+        card.index = 0;
+        card.isMatchUnlocked = true;
+        card.isMatchActive = true;
+        Engine.RunFrames(1);
+        Assert.Equal("RESUME", card.statusText.text);
+        return card;
+    }
+
+    [Fact]
+    public void J17_SavedMatch_OfferedForResume_AndResumed()
+    {
+        CustomTourMatch card = SavedTourMatch(out SaveMode sm);
+        card.btn.onClick.Invoke();
+        ModalPanel mp = ModalPanel.Instance();
+        Assert.True(mp.modalPanelObject.activeSelf);
+        Assert.Contains("IND v AUS : IND 45/2 (4.3)", mp.question.text);
+        Assert.Equal("4.3", sm.getSavedMatchData(SaveMode.currentMatchKey + "_info")[4]);
+
+        mp.yesButton.onClick.Invoke();
+        Assert.True(sm.isUserPlayingSaveMode);
+        Assert.True(RSManager.ContainsKey(SaveMode.CustomTourMatchUniqueKey));
+        // The match scene takes the saved match back before it starts.
+        Assert.True(sm.loadSavedMatch());
+        Assert.Equal((5, 123, "HARD", "IND"), (Match.mmd.noOfOvers, Match.mmd.target, Match.mmd.difficulty, Match.mmd.yourTeam.teamName));
+    }
+
+    [Fact]
+    public void J17_SavedMatch_Discarded_NewMatchStartsInItsPlace()
+    {
+        CustomTourMatch card = SavedTourMatch(out SaveMode sm);
+        card.btn.onClick.Invoke();
+        ModalPanel.Instance().noButton.onClick.Invoke();
+        Assert.False(RSManager.ContainsKey(SaveMode.CustomTourMatchUniqueKey));
+        Assert.False(PlayerPrefs.HasKey(SaveMode.CustomTourMatchUniqueKey + "_info"));
+        Assert.False(PlayerPrefs.HasKey(SaveMode.CustomTourMatchUniqueKey + "_versionnumber"));
+        Assert.False(sm.isUserPlayingSaveMode);
+        Assert.False(sm.loadSavedMatch());
+        // The new match is set up from the series, the tour's teams again.
+        Assert.Equal("IND", Match.mmd.yourTeam.teamName);
+        Assert.Same(CustomTourManager.ctm.selectedSeries.gameMode, Match.mmd.gameMode);
+        Assert.True(CustomTourManager.ctm.selectedSeries.seriesMatches[0].isActive);
+    }
+
+    [Fact]
+    public void J17_SavedStore_KeepsSharedObjectsShared_AndSkipsEngineObjects()
+    {
+        var shared = new RunRateInfo(1, 2, 3, 4);
+        var pair = new List<RunRateInfo> { shared, shared };
+        RSManager.Serialize(pair, "pair");
+        var back = RSManager.Deserialize<List<RunRateInfo>>("pair");
+        Assert.Same(back[0], back[1]);
+        Assert.Equal(2f, back[0].runsScored);
+        RSManager.Remove("pair");
+        Assert.False(RSManager.ContainsKey("pair"));
+        Assert.Null(RSManager.Deserialize<List<RunRateInfo>>("pair"));
+    }
+}
