@@ -1,20 +1,18 @@
 // The host's scene table: builds each scene that the game loads from the game's real classes, a GameObject per root object
-// with the components that the scene holds in the game. References left null are given by the engine stand-in (Engine.Build).
+// with the components that this scene holds in the game. References left null are given by the engine stand-in (Engine.Build).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
-            ["splashCricket"] = () =>
-            {
-                Root("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
-                Root("SfxClips", typeof(SfxClips));
-            },
+            ["splashCricket"] = Splash,
+            ["MainMenu"] = MainMenu,
+            ["GameSceneG"] = GameSceneG,
         };
 
         public static void Install()
@@ -33,6 +31,14 @@ namespace Host
         static GameObject Root(string name, params Type[] components)
         {
             var go = new GameObject(name);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
+        }
+
+        static GameObject Child(GameObject parent, string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
             foreach (var t in components) go.AddComponent(t);
             return go;
         }

@@ -58,7 +58,8 @@ public class GameManager : MonoBehaviour
 
         if (SaveMode.instance.isUserPlayingSaveMode)
         {
-            // A resumed match has had its toss already.
+            // A resumed match has had its toss already; its saved state is laid back into Match.mmd first.
+            SaveMode.instance.loadSavedMatch();
             startMatch();
         }
         else

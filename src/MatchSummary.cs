@@ -180,6 +180,12 @@ public class MatchSummary : MonoBehaviour
 
         decideResult();
         manOfTheMatch = findManOfTheMatch();
+        // The result moves on the mode the match belongs to; a finished match is no longer offered for resume.
+        if (CustomTourManager.ctm != null && CustomTourManager.ctm.isUserPlayingCustomTour) CustomTourManager.ctm.calculateResult(CustomTourManager.ctm.selectedSeries, result == "TIE", result == "WON");
+        if (TournamentManager.instance != null && TournamentManager.instance.isTournamentModeActive) TournamentManager.instance.currentTournamentConfig.setUserMatchResult(result == "TIE", result == "WON");
+        if (WTCManager.instance != null && WTCManager.instance.isUserPlayingWTCMode) WTCManager.instance.setMatchResult(result == "TIE", result == "DRAW", result == "WON");
+        if (LiveSeriesData.instance != null && LiveSeriesData.instance.isUserPlayingLiveEventMode) LiveSeriesData.instance.saveLiveGameResult(LiveSeriesData.instance.selectedSeriesName, LiveSeriesData.instance.selectedMatchName, result);
+        SaveMode.instance.clearSavedMatch();
         MyDebug._log("MatchSummary: " + resultMessage + ", man of the match " + (manOfTheMatch != null ? manOfTheMatch.info.name : "-"));
 
         resultText.text = resultMessage;
