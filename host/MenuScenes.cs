@@ -1,19 +1,399 @@
 // The splash and main-menu scenes of the host's scene table.
+using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
     public static partial class Scenes
     {
+        static GameObject prefabs;
+
+        static T Comp<T>(GameObject parent, string name, params Type[] extra) where T : Component
+        {
+            return Child(parent, name, new[] { typeof(T) }.Concat(extra).ToArray()).GetComponent<T>();
+        }
+
+        static T[] Row<T>(GameObject parent, string name, int count) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i => Comp<T>(parent, name + i)).ToArray();
+        }
+
+        static GameObject[] Objects(GameObject parent, string name, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Child(parent, name + i)).ToArray();
+        }
+
+        // An Image with a Button and a Text child: a clickable row or layout button.
+        static Image ButtonImage(GameObject parent, string name)
+        {
+            var go = Child(parent, name, typeof(Image), typeof(Button));
+            Child(go, "Text", typeof(Text));
+            return go.GetComponent<Image>();
+        }
+
+        static HorizontalButtonsLayout Buttons(GameObject parent, string name, int count)
+        {
+            var layout = Comp<HorizontalButtonsLayout>(parent, name);
+            for (int i = 0; i < count; i++) layout.clickableObjects.Add(ButtonImage(layout.gameObject, name + i));
+            return layout;
+        }
+
+        // A template the menu instantiates: active itself, under the inactive "Prefabs" holder so it never wakes.
+        static GameObject Template(string name, params Type[] components)
+        {
+            if (prefabs == null) { prefabs = Root("Prefabs"); prefabs.SetActive(false); }
+            return Child(prefabs, name, components);
+        }
+
+        static void SetPrivate(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+        }
+
+        static Sprite[] Sprites(int count) { return Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero)).ToArray(); }
+
         static void Splash()
         {
             Root("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+            Root("SplashSceneScript", typeof(SplashSceneScript));
+            // Objects kept alive for the whole game (each calls DontDestroyOnLoad).
+            Root("Prefences", typeof(Prefences));
+            Root("TestingManager", typeof(TestingManager));
+            Root("TestScenarios", typeof(TestScenarios));
             Root("SfxClips", typeof(SfxClips));
+            Root("SfxPlayer", typeof(SfxPlayer)).GetComponent<SfxPlayer>().AudioSourceCacheSize = 5;
+            Root("ModelCustomizationHandler", typeof(ModelCustomizationHandler));
+            Root("AllModelDefinations", typeof(AllModelDefinations));
+            Root("AllPlayerData", typeof(AllPlayerData));
+            Root("AllTeamData", typeof(AllTeamData));
+            Root("CustomizePlayerData", typeof(CustomizePlayerData));
+            Root("PlayerPrefCountry", typeof(PlayerPrefCountry));
+            Root("ServerDataConfigPlayers", typeof(ServerDataConfigPlayers));
+            Root("ServerDataConfigTeams", typeof(ServerDataConfigTeams));
+            Root("Match", typeof(Match));
+            Root("SaveMode", typeof(SaveMode));
+            Root("CustomTourManager", typeof(CustomTourManager));
+            Root("LiveSeries", typeof(LiveSeriesData), typeof(SplLiveSeriesData), typeof(MLTimer));
+            Root("NSDK", typeof(ZZNSDK));
+            Root("Ads", typeof(Adscalls), typeof(AdSystem));
+            Root("Analytics", typeof(AnalyticsEventSystem));
+            Root("MyFBConsole", typeof(MyFBConsole));
+            Root("AppRatingHandler", typeof(AppRatingHandler));
+            Root("InventoryData", typeof(InventoryData));
+            Root("PvPManager", typeof(PvPManager), typeof(EnergySystemHandler));
+            Root("NkSessionMgr", typeof(NkSessionMgr));
         }
 
         static void MainMenu()
         {
+            prefabs = null;
             Root("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+            Root("ModalPanel", typeof(ModalPanel));
+            Root("ScreenManager", typeof(ScreenManager));
+            Root("CustomPopUp", typeof(CustomPopUp));
+            Root("ServerTime", typeof(ServerTime));
+            var note = Root("NotificationMessage", typeof(NotificationMessage));
+            Child(note, "Animator", typeof(Animator));
+            Child(note, "Message", typeof(Text));
+            foreach (var t in new[] { typeof(SessionStartEndCallScript), typeof(CoinManagement), typeof(MyFbManager), typeof(BlackScreen), typeof(CustomTimer),
+                         typeof(CLLoginManager), typeof(WalletManager), typeof(ECLLoadingScreen), typeof(PvpLoadingScreen) })
+                Root(t.Name, t);
+            Root("TournamentManager", typeof(TournamentManager)).GetComponent<TournamentManager>().tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+            Root("WTCManager", typeof(WTCManager));
+            Root("GameApisHandler", typeof(PvPApisHandler));
+            var cash = Root("CashLeagueManager", typeof(CashLeagueApiHandler), typeof(CashLeagueContestHandler));
+            SetPrivate(cash.GetComponent<CashLeagueContestHandler>(), "campaignSprites", Sprites(5));
+            var reward = Root("ContestRewardNotification", typeof(ContestRewardNotification));
+            SetPrivate(reward.GetComponent<ContestRewardNotification>(), "singleRewardPanel", Comp<RewardNotificationPanel>(reward, "singleRewardPanel"));
+            SetPrivate(reward.GetComponent<ContestRewardNotification>(), "multiRewardPanel", Comp<RewardNotificationPanel>(reward, "multiRewardPanel"));
+            var share = Root("ECLShare", typeof(ECLShare));
+            SetPrivate(share.GetComponent<ECLShare>(), "sharePanel", Comp<ECLSharePanel>(share, "sharePanel"));
+
+            // Store, settings and play services.
+            var store = Root("StoreManager", typeof(StoreManager), typeof(IAPStoreManager));
+            var storePrefab = Template("StoreScreen", typeof(StoreScrollView));
+            var ssv = storePrefab.GetComponent<StoreScrollView>();
+            ssv.storeItem = Child(storePrefab, "storeItem", typeof(IAPStoreItem));
+            ssv.storeItem.GetComponent<IAPStoreItem>().texts = Row<Text>(ssv.storeItem, "text", 3);
+            ssv.coinImages = Sprites(10);
+            Comp<InstantiateStoreScreen>(store, "InstantiateStoreScreen").storeScreenPrefab = storePrefab;
+            var settingsPrefab = Template("SettingScreen", typeof(Settings));
+            settingsPrefab.GetComponent<Settings>().commentryLayout = Buttons(settingsPrefab, "commentryLayout", 2);
+            Root("InstantiateSettingScreen", typeof(InstantiateSettingScreen)).GetComponent<InstantiateSettingScreen>().settingScreenPrefab = settingsPrefab;
+            Root("PlayServices", typeof(PlayServicesScript), typeof(PlayServicesPanel));
+
+            // Downloadable packs: the loader before its nine slots, each progress bar under its own parent.
+            var packs = Root("LoadFromFile", typeof(LoadFromFile));
+            for (int i = 0; i < 9; i++)
+            {
+                var slot = Comp<CheckAssetForDownload>(packs, "pack" + i);
+                slot.i = i;
+                slot.progressParent = Child(slot.gameObject, "progressParent");
+                slot.progressBar = Comp<Image>(slot.progressParent, "progressBar");
+                slot.progressText = Comp<Text>(slot.progressParent, "progressText");
+                slot.sizeText = Comp<Text>(slot.gameObject, "sizeText");
+            }
+
+            var canvas = Root("Canvas");
+
+            // The squad screen (PlayerCustomization sets pc in Start, so it is built before LoadGameMenu, whose Start hides it).
+            var squad = Child(canvas, "PlayerCustomization", typeof(PlayerCustomization));
+            var pc = squad.GetComponent<PlayerCustomization>();
+            pc.squadScreen = Child(squad, "squadScreen");
+            pc.editScreen = Child(squad, "editScreen", typeof(EditPlayerScreen));
+            pc.editTeamScreen = Child(squad, "editTeamScreen");
+            pc.yourteam = Enumerable.Range(0, 11).Select(i => ButtonImage(pc.squadScreen, "your" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
+            pc.oppteam = Enumerable.Range(0, 11).Select(i => ButtonImage(pc.squadScreen, "opp" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
+            pc.editTeam = Enumerable.Range(0, 11).Select(i => ButtonImage(pc.editTeamScreen, "edit" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
+
+            // Overs, difficulty and mode rows: enough buttons for every mode's lists.
+            var settings = Child(canvas, "GameSettingScreen", typeof(GameSettingScreen));
+            var gs = settings.GetComponent<GameSettingScreen>();
+            gs.overLayout = Buttons(settings, "overLayout", 6);
+            gs.difficultyLayout = Buttons(settings, "difficultyLayout", 3);
+            gs.gameModeLayout = Buttons(settings, "gameModeLayout", 2);
+
+            var teamItem = Template("TeamItem", typeof(Image), typeof(Button));
+            Child(teamItem, "Text", typeof(Text));
+            var teamSel = Child(canvas, "TeamSelectionScreen", typeof(TeamSelectionScreen));
+            var ts = teamSel.GetComponent<TeamSelectionScreen>();
+            ts.ssvYourTeam = Comp<SnappScrollingVertical>(teamSel, "ssvYourTeam");
+            ts.ssvOpponentTeam = Comp<SnappScrollingVertical>(teamSel, "ssvOpponentTeam");
+            ts.ssvYourTeam.panPrefab = teamItem;
+            ts.ssvOpponentTeam.panPrefab = teamItem;
+
+            Comp<InstantiateStadiumSelection>(canvas, "InstantiateStadiumSelection").stadiumSelectionPrefab = Template("StadiumSelectionScreen", typeof(StadiumSelectionScreen));
+            Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
+
+            // The player model the menu's field places point at.
+            Root("MenuPlayer", typeof(PlayerRenderer), typeof(Player));
+
+            // The menu's field plans: 26 arrangements (FieldViewMainMenu steps through 0..Length-16), 10 places each.
+            var fields = Child(canvas, "FieldManagerMainMenu");
+            for (int a = 0; a < 26; a++)
+            {
+                var arr = Comp<FieldArrangement>(fields, "Field " + (a + 1));
+                arr.arrangementName = "FIELD " + (a + 1);
+                for (int k = 0; k < 10; k++)
+                {
+                    var pos = Comp<FieldPosition>(arr.gameObject, "place" + k);
+                    float angle = (k * 36f + a * 7f) * Mathf.Deg2Rad, radius = 20f + 5f * ((a + k) % 9);
+                    pos.transform.localPosition = new Vector3(Mathf.Sin(angle) * radius, 0f, Mathf.Cos(angle) * radius);
+                    pos.positionName = "place" + k;
+                }
+            }
+            fields.AddComponent<FieldManagerMainMenu>();
+            var radar = Child(canvas, "FieldViewMainMenu");
+            var radarOrigin = Child(radar, "radarOrigin");
+            var selectorOrigin = Child(radar, "fldSelectorOrigin", typeof(GraphicRaycaster));
+            Objects(radarOrigin, "marker", 16);
+            Objects(selectorOrigin, "marker", 16);
+            var fv = radar.AddComponent<FieldViewMainMenu>();
+            fv.radarOrigin = radarOrigin;
+            fv.fldSelectorOrigin = selectorOrigin;
+            fv.fieldName = Child(radar, "fieldName", typeof(Text));
+            fv.radarRootCanvasG = Comp<CanvasGroup>(radar, "radarRoot");
+            fv.fldSelectorPanelCanvasG = Comp<CanvasGroup>(radar, "fldSelectorPanel");
+
+            var anim = Child(canvas, "MenuAnimation", typeof(MenuAnimation));
+
+            // Tournaments: the list, its match list and one card per configured tournament.
+            var tourScreen = Child(canvas, "TournamentModeScreen", typeof(TournamentScrollView));
+            var tsv = tourScreen.GetComponent<TournamentScrollView>();
+            tsv.tournamentTeamSelectionScreen = Child(tourScreen, "tournamentTeamSelectionScreen");
+            tsv.matchSelectScreen = Child(tourScreen, "matchSelectScreen");
+            tsv.tournametPreview = Comp<TournamentPreviewHandler>(tourScreen, "tournametPreview");
+            tsv.ssv = Comp<SnapScrolling>(tourScreen, "ssv");
+            var matchList = Comp<TournamentMatchSelectionScrollView>(tsv.matchSelectScreen, "TournamentMatchSelection");
+            matchList.item = Template("TournamentMatch", typeof(TournamentMatch));
+            matchList.teamPoint = Template("TeamPoints", typeof(TeamPoints));
+            int tournaments = JsonUtility.FromJson<TournamentsCount>(Resources.Load<TextAsset>("TournamentData").text)?.tournaments?.Length ?? 0;
+            var tournamentItems = Row<Tournament>(tsv.ssv.gameObject, "Tournament", tournaments).Select(t => t.gameObject).ToArray();
+
+            // Custom tours: the five screens, the dashboard's three series cards and the match list's templates.
+            var custom = Child(canvas, "CustomTourScreen", typeof(CustomTourUI));
+            var ctu = custom.GetComponent<CustomTourUI>();
+            ctu.teamSelectionScreen = Child(custom, "teamSelectionScreen");
+            ctu.seriesSettingsScreen = Child(custom, "seriesSettingsScreen", typeof(CustomTourSeriesSettings));
+            ctu.tourDashboardScreen = Child(custom, "tourDashboardScreen", typeof(CustomTourDashboard));
+            ctu.matchSelectionScreen = Child(custom, "matchSelectionScreen", typeof(CustomTourMatchSelection));
+            ctu.matchSettingScreen = Child(custom, "matchSettingScreen");
+            var dashboard = ctu.tourDashboard = ctu.tourDashboardScreen.GetComponent<CustomTourDashboard>();
+            dashboard.odiSeriesGo = Comp<CustomSeriesItem>(ctu.tourDashboardScreen, "odiSeries");
+            dashboard.t20SeriesGo = Comp<CustomSeriesItem>(ctu.tourDashboardScreen, "t20Series");
+            dashboard.testSeriesGo = Comp<CustomSeriesItem>(ctu.tourDashboardScreen, "testSeries");
+            var ctm = ctu.matchSelectionScreen.GetComponent<CustomTourMatchSelection>();
+            ctm.item = Template("CustomTourMatch", typeof(CustomTourMatch));
+            ctm.winningCard = Template("CustomTourWinningCard", typeof(CustomTourMatch));
+
+            // The Test championship: its three screens, the series template, the points row and the scroll adjuster.
+            var wtc = Child(canvas, "WTCScreen", typeof(WTCScreensHandler));
+            var wsh = wtc.GetComponent<WTCScreensHandler>();
+            wsh.SeriesSelectionScreen = Child(wtc, "SeriesSelectionScreen", typeof(WTCSeriesSelectionUI));
+            wsh.seriesFormatSettingScreen = Child(wtc, "seriesFormatSettingScreen", typeof(WTCSeriesFormatSettings));
+            wsh.matchSelectionScreen = Child(wtc, "matchSelectionScreen");
+            var wss = wsh.SeriesSelectionScreen.GetComponent<WTCSeriesSelectionUI>();
+            wss.item = Template("WTCSeries", typeof(WTCSeriesUI));
+            wss.teamPoint = Template("WTCTeamPoints", typeof(WTCTeamPoints));
+            wss.horizontalListScroll = Comp<ScrollAutoAdjust>(wsh.SeriesSelectionScreen, "horizontalListScroll");
+
+            // Live events: the live screen and button, and the special-live screen with its offline (1) and online (2) images.
+            var live = Child(canvas, "LiveModeScreen", typeof(LiveEventsUI));
+            var liveButton = Child(canvas, "LiveModeButton", typeof(LiveButtonData));
+            var splLive = Child(canvas, "SplLiveModeScreen", typeof(SplLiveSeriesUI));
+            Objects(splLive, "image", 3);
+
+            var ecl = CashDashboard(canvas);
+            var pvpPrefab = PvPDashboard(canvas);
+            var pvp = Child(canvas, "PvPDashBoardScreen");
+            MultiplayerDashboard();
+
+            // Built last so that its Start (which hides the screens) runs after the screens' own Start.
+            var menu = Child(canvas, "LoadGameMenu", typeof(LoadGameMenu));
+            var lgm = menu.GetComponent<LoadGameMenu>();
+            lgm.btnSound = Child(menu, "btnSound", typeof(AudioSource));
+            lgm.teamSelectionScreen = teamSel;
+            lgm.playerCustomisationScreen = squad;
+            lgm.gameSettingScreen = settings;
+            lgm.ma = anim.GetComponent<MenuAnimation>();
+            lgm.tournamentModeScreen = tourScreen;
+            lgm.tournamentItems = tournamentItems;
+            lgm.customTourScreen = custom;
+            lgm.wtcScreen = wtc;
+            lgm.liveModeScreen = live;
+            lgm.liveModeButtonGo = liveButton;
+            lgm.splLiveModeScreen = splLive;
+            lgm.eclDashboardScreen = ecl;
+            // Its Awake reads LoadGameMenu.instance, so it is added after the menu.
+            pvp.AddComponent<IntantiatePvPDashBoardScreen>().pvpDashBoardScreenPrefab = pvpPrefab;
+            // The upgrade panel's card has no "new" label (the scene's wiring would give it one): cleared once the scene is built.
+            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> clear = null;
+            clear = (scene, mode) =>
+            {
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= clear;
+                foreach (PvPRoleBasedhandler r in Engine.AllComponents(typeof(PvPRoleBasedhandler))) r.oneCard.GetComponent<CardReward>().newLabel = null;
+            };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += clear;
+        }
+
+        [Serializable] class TournamentsCount { public TournamentConfig[] tournaments; }
+
+        // The cash league: the dashboard with its four screens, the hall of fame and the history.
+        static GameObject CashDashboard(GameObject canvas)
+        {
+            var ecl = Child(canvas, "ECLDashboard", typeof(ECLDashboard));
+            var d = ecl.GetComponent<ECLDashboard>();
+            d.CampaignScreen = Child(ecl, "CampaignScreen", typeof(ECLCampaignScreen));
+            for (int id = 1; id <= 5; id++)
+            {
+                var card = Comp<ECLCampaignStatus>(d.CampaignScreen, "Campaign" + id);
+                card.CampaignId = id;
+                card.infoPanel = Comp<ECLCampaignInfo>(card.gameObject, "info");
+                SetPrivate(card, "statusLive", Comp<CampaignStatusUtility>(card.gameObject, "statusLive"));
+                SetPrivate(card, "statusUpcoming", Comp<CampaignStatusUtility>(card.gameObject, "statusUpcoming"));
+            }
+            d.ContestScreen = Child(ecl, "ContestScreen", typeof(ECLContestScreen));
+            d.ContestScreen.GetComponent<ECLContestScreen>().campaignImage = Sprites(5);
+            d.ContestInfoScreen = Child(ecl, "ContestInfoScreen", typeof(ECLContestInfoPanel));
+            d.ContestInfoScreen.GetComponent<ECLContestInfoPanel>().prizePoolItem = Template("PrizePoolItem", typeof(ECLPrizePoolItem));
+            d.WeeklyMonthlyScreen = Child(ecl, "WeeklyMonthlyScreen", typeof(WeeklyMonthlyContestScreen), typeof(WeeklyMonthlyDashboardTabHandler));
+            var wm = d.WeeklyMonthlyScreen.GetComponent<WeeklyMonthlyContestScreen>();
+            wm.prizeObjectItem = Template("PrizeObjectItem", typeof(ECLPrizePoolItem));
+            wm.pointObjectItem = Template("PointObjectItem", typeof(ECLPointListDataItem));
+            Comp<CLHallOfFame>(ecl, "CLHallOfFame").topThree = Row<CashLeagueFameUserRank>(ecl, "topThree", 3);
+            var history = Comp<CashLeagueTournamentHistoryHandler>(ecl, "CashLeagueTournamentHistory");
+            SetPrivate(history, "detail", Comp<CashLeagueTournamentHistoryDetail>(history.gameObject, "detail"));
+            return ecl;
+        }
+
+        // The PvP dashboard (a template the menu instantiates) and the team screens.
+        static GameObject PvPDashboard(GameObject canvas)
+        {
+            var dash = Template("PvPDashBoard", typeof(LoadPvPDashBoardScreen), typeof(PvPMatchMaking), typeof(PvPStore), typeof(PvPCricketBags),
+                typeof(PvPReferralBonusScreen), typeof(PvpBagRewardUI), typeof(PvPRoleBasedhandler));
+            dash.GetComponent<LoadPvPDashBoardScreen>().noOfCoins = Child(dash, "noOfCoins", typeof(Text));
+            var roles = dash.GetComponent<PvPRoleBasedhandler>();
+            roles.content = Objects(dash, "content", 4);
+            roles.roleBasedCard = Objects(dash, "roleBasedCard", 4);
+            roles.clickOnRole = Objects(dash, "clickOnRole", 4);
+            foreach (var go in roles.content.Concat(roles.roleBasedCard).Concat(roles.clickOnRole)) go.AddComponent<Image>();
+            roles.rolename = Row<Text>(dash, "rolename", 4);
+            dash.AddComponent<Text>();
+            roles.card = Child(dash, "card", typeof(CardReward));
+            roles.oneCard = Child(dash, "oneCard", typeof(CardReward));
+            foreach (var card in new[] { roles.card, roles.oneCard }) card.GetComponent<CardReward>().level = Child(card, "level", typeof(Text));
+            Comp<InstantiateMpTeamSelector>(canvas, "InstantiateMpTeamSelector").mpTeamSelectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
+
+            var team = Comp<TeamUIManager>(canvas, "TeamUIManager");
+            team._PlayerScreen = Child(team.gameObject, "_PlayerScreen", typeof(CardElement));
+            var slots = new[] { ("KEEPER", 2), ("BATSMAN", 5), ("BOWLER", 5), ("ALL_ROUNDER", 4) }.SelectMany(r =>
+            {
+                var group = Comp<PvPCardRole>(team._PlayerScreen, r.Item1);
+                group.playerRole = r.Item1;
+                var cards = Row<CardUI>(group.gameObject, r.Item1, r.Item2);
+                foreach (var c in cards) c.playerRole = r.Item1;
+                return cards;
+            }).ToArray();
+            var element = team._PlayerScreen.GetComponent<CardElement>();
+            element.totalCards = slots;
+            element.ftueObject = Child(team._PlayerScreen, "ftueObject", typeof(Animator));
+            team._PlayerSelectionListPanel = Child(team.gameObject, "_PlayerSelectionListPanel", typeof(CardListScrollView));
+            var list = team._PlayerSelectionListPanel.GetComponent<CardListScrollView>();
+            list.cardListItem = Child(team._PlayerSelectionListPanel, "cardListItem", typeof(CardSelection));
+            list.cardListItem.SetActive(false);
+            list.gridlLayout = Comp<GridLayoutGroup>(team._PlayerSelectionListPanel, "gridlLayout");
+            team._CaptainSelectionPanel = Child(team.gameObject, "_CaptainSelectionPanel", typeof(PvPCaptainSelection));
+            var captain = team._CaptainSelectionPanel.GetComponent<PvPCaptainSelection>();
+            captain.captainCard = Row<CaptainCard>(team._CaptainSelectionPanel, "captainCard", 11);
+            captain.cardAnimationobject = Child(team._CaptainSelectionPanel, "cardAnimationobject", typeof(Animator));
+            team._BattingOrderBoardPanel = Child(team.gameObject, "_BattingOrderBoardPanel", typeof(BattingOrder));
+            var batting = team._BattingOrderBoardPanel.GetComponent<BattingOrder>();
+            batting.playerNames = Row<Text>(team._BattingOrderBoardPanel, "name", 11);
+            batting.glows = Objects(team._BattingOrderBoardPanel, "glow", 11);
+            team._BowlingOrderBoardPanel = Child(team.gameObject, "_BowlingOrderBoardPanel", typeof(BowlingOrder));
+            var bowling = team._BowlingOrderBoardPanel.GetComponent<BowlingOrder>();
+            bowling.playerNames = Row<Text>(team._BowlingOrderBoardPanel, "name", 6);
+            bowling.slots = Objects(team._BowlingOrderBoardPanel, "slot", 6);
+            bowling.glows = Objects(team._BowlingOrderBoardPanel, "glow", 6);
+            return dash;
+        }
+
+        // The multiplayer dashboard with its screens, and the screens' templates.
+        static void MultiplayerDashboard()
+        {
+            var joinPrefab = Template("MpJoinTournamentScreen", typeof(MpJoinTournamentScreen), typeof(Table));
+            var table = joinPrefab.GetComponent<Table>();
+            joinPrefab.GetComponent<MpJoinTournamentScreen>().joinedOpponentsTable = table;
+            table.texts = Row<TextRow>(joinPrefab, "textRow", 4);
+            foreach (var r in table.texts) r.texts = Row<Text>(r.gameObject, "text", 3);
+            table.images = Row<ImageRow>(joinPrefab, "imageRow", 4);
+            foreach (var r in table.images) r.images = Row<Image>(r.gameObject, "image", 2);
+            var boardPrefab = Template("MPLeaderBoardScreen", typeof(MPLeaderBoardScreen));
+            var board = boardPrefab.GetComponent<MPLeaderBoardScreen>();
+            board.timerUI = Comp<TimerUI>(boardPrefab, "timerUI");
+            board.allILeaderBoardItems = Row<MPLeaderBoardItem>(boardPrefab, "leaderBoardItem", 4).Select(i => i.gameObject).ToArray();
+            board.allFixturesItems = Row<MPFixtureItem>(boardPrefab, "fixtureItem", 12).Select(i => i.gameObject).ToArray();
+            board.ftueFixtureItem = Child(boardPrefab, "ftueFixtureItem", typeof(MPFixtureItem));
+            var roomItem = Template("MPRoomItem", typeof(MPRoomItems));
+            roomItem.GetComponent<MPRoomItems>().texts = Row<Text>(roomItem, "text", 5);
+
+            var dash = Root("MPDashBoard", typeof(LoadMPDashBoardScreen), typeof(MPWallet), typeof(IAPStoreManager), typeof(MpMainMenuFTUE), typeof(NakamaManager));
+            var status = Comp<MPUserTournamentStatus>(dash, "MPUserTournamentStatus");
+            var items = Row<MPUserTournamentStatusItem>(status.gameObject, "tournamentItem", 8);
+            foreach (var item in items) item.timerUI = Comp<TimerUI>(item.gameObject, "timerUI");
+            status.mpTournamentItems = items.Select(i => i.gameObject).ToArray();
+            var stats = Comp<MPUserStatsUI>(dash, "MPStatsScreen", typeof(MPStatsScreen));
+            stats.recentFormText = Row<Text>(stats.gameObject, "form", 5);
+            stats.subTopBarText = Row<Text>(stats.gameObject, "top", 2);
+            stats.midPanelText = Row<Text>(stats.gameObject, "mid", 4);
+            stats.bottomBarText = Row<Text>(stats.gameObject, "bottom", 5);
+            Comp<MPRoomScrollView>(dash, "MPJoinRoomScreen", typeof(MPJoinRoomScreen), typeof(MPTournamentRoomConfig)).mpRoomItem = roomItem;
+            Comp<InstantiateMPJoinTournamentScreen>(dash, "InstantiateMPJoinTournamentScreen").mpJoinTournamentScreenPrefab = joinPrefab;
+            Comp<InstantiateMPLeaderBoardScreen>(dash, "InstantiateMPLeaderBoardScreen").mpLeaderBoardScreenPrefab = boardPrefab;
+            Comp<InstantiateMpStore>(dash, "InstantiateMpStore").mpStoreScreenPrefab = Template("MPStoreScreen", typeof(MPStoreScreen));
         }
     }
 }
