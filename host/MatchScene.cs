@@ -1,5 +1,12 @@
-// The match scene ("GameSceneG") of the host's scene table.
+// The match scene ("GameSceneG") of the host's scene table (jobs J3-J12 and the match's PvP, cash-league and platform
+// parts). Awake runs in the order the roots are built here.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -7,7 +14,510 @@ namespace Host
     {
         static void GameSceneG()
         {
-            Root("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+            // The persistent singletons, built only when the splash or the menu hasn't left one alive. Match comes first.
+            var match = Single<Match>("Match");
+            CommentaryPacks(match);
+            Single<Prefences>("Prefences");
+            Single<SaveMode>("SaveMode");
+            Single<PvPManager>("PvPManager", typeof(EnergySystemHandler));
+            Single<AdSystem>("Ads", typeof(Adscalls));
+            Single<ZZNSDK>("NSDK");
+            Single<AnalyticsEventSystem>("Analytics");
+            Single<TestScenarios>("TestScenarios");
+            Single<InventoryData>("InventoryData");
+            Single<LiveSeriesData>("LiveSeriesData", typeof(SplLiveSeriesData), typeof(MLTimer));
+            Single<CustomTourManager>("CustomTourManager");
+            Single<WTCManager>("WTCManager");
+            var cash = Single<CashLeagueContestHandler>("CashLeagueManager", typeof(CashLeagueApiHandler));
+            var campaigns = typeof(CashLeagueContestHandler).GetField("campaignSprites", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (((Sprite[])campaigns.GetValue(cash)).Length < 5)
+                campaigns.SetValue(cash, Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero)).ToArray());
+            var tournaments = Single<TournamentManager>("TournamentManager");
+            if (!tournaments.tournamentConfigFile) tournaments.tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+            var clips = Single<SfxClips>("SfxClips");
+            if (clips.Drums.Length == 0) clips.Drums = new[] { Clip("Drum") };
+            var sfx = Single<SfxPlayer>("SfxPlayer");
+            sfx.AudioSourceCacheSize = Math.Max(sfx.AudioSourceCacheSize, 2);
+            Single<CommentryAudio>("CommentryAudio", typeof(AudioSource));
+            Single<CrowdSoundModulator>("CrowdSoundModulator", typeof(AudioSource));
+            Root("ModalPanel", typeof(ModalPanel));
+
+            // The match's managers and screens.
+            Root("SwitchingCoroutine", typeof(SwitchingCoroutine)).GetComponent<SwitchingCoroutine>().Switch_To_MEC = true;
+            Root("GameManager", typeof(GameManager));
+            Root("InGameIAPElements", typeof(InGameIAPElements));
+            Root("TutorialManager", typeof(TutorialManager));
+            Root("PitchInfoTutorial", typeof(PitchInfoTutorial));
+            for (int i = 1; i <= 4; i++) Root("OverManagerForInning" + i, typeof(OverManagement));
+            Root("CutSceneManager", typeof(CutSceneManager));
+            Root("AllCutScenes", typeof(AllCutScenes));
+            Root("GameHUD", typeof(GameHUD));
+            Root("StadiumScoreBoard", typeof(StadiumScoreBoard));
+            Root("InningSummary", typeof(InningSummary));
+            Root("InningSummaryDayStatus", typeof(InningSummary));
+            var summary = Root("MatchSummary", typeof(MatchSummary)).GetComponent<MatchSummary>();
+            summary.battingScoreCard = ScoreCard<BattingScoreCardInningData, BattingScoreCardItem>(summary, "battingScoreCard");
+            summary.bowlingScoreCard = ScoreCard<BowlingScoreCardInningData, BowlingScoreCardItem>(summary, "bowlingScoreCard");
+            Root("PauseMenu", typeof(PauseMenu));
+            var auto = Root("AutoPlayScreen", typeof(AutoPlayScreen)).GetComponent<AutoPlayScreen>();
+            auto.autoPlay10ButtonGO = Child(auto, "autoPlay10Button");
+            auto.autoPlayDayButtonGO = Child(auto, "autoPlayDayButton");
+            foreach (var button in new[] { auto.autoPlay10ButtonGO, auto.autoPlayDayButtonGO }) Child(button, "Text", typeof(Text));
+            Root("TransitionEffectManager", typeof(TransitionEffectManager));
+            Root("ForcedFreeHit", typeof(ForcedFreeHit));
+            Root("EarnWicketScreen", typeof(EarnWicketScreen));
+            var reverse = Root("ReverseDismissalScreen", typeof(ReverseDismissalScreen)).GetComponent<ReverseDismissalScreen>();
+            reverse.parentPanel = Hidden(reverse, "parentPanel");
+            reverse.pauseBtn = Child(reverse, "pauseBtn", typeof(Image), typeof(Button));
+
+            // Cut scenes: each a root whose `cam` child holds a camera, off until the scene plays.
+            foreach (var t in new[] { typeof(EmptyCutScene), typeof(HoldTimeCutScene), typeof(HUDAnimations), typeof(WalkinCutScene),
+                typeof(InningOverCutScene), typeof(InningDayCutScene), typeof(StadiumCutScene), typeof(CurrentBatsmanStatsCutScene),
+                typeof(CurrentBolwerStatsCutScene), typeof(CurrentBatsman50Or100), typeof(PauseCutScene), typeof(CurrentRunnerStatsCutScene),
+                typeof(CurrentPartnerShipStatsCutscene) })
+                CutSceneRoot(t);
+            foreach (var t in new[] { typeof(DRSBatsmanCutscene), typeof(DRSBowlingCutscene) })
+            {
+                var go = CutSceneRoot(t);
+                t.GetField("UltraEdgePanel").SetValue(go.GetComponent(t), Hidden(go.transform, "UltraEdgePanel"));
+            }
+            CutSceneRoot(typeof(OpponentTeamCebration), typeof(Animator), typeof(Animation));
+            var toss = CutSceneRoot(typeof(TossCutScene)).GetComponent<TossCutScene>();
+            var tc = Root("Toss_Controller", typeof(Toss_Controller)).GetComponent<Toss_Controller>();
+            toss.tossScreen = tc.gameObject;
+            tc.interactiveScreens = Child(tc, "interactiveScreens", typeof(GraphicRaycaster));
+            foreach (var (stats, name) in new[] { (tc.yourTeamStats, "yourTeamStats"), (tc.oppTeamStats, "oppTeamStats") })
+            {
+                var t = Parts<Text>(tc, name, 4);
+                (stats.rank, stats.wins, stats.losses, stats.matches) = (t[0], t[1], t[2], t[3]);
+            }
+            var walkin = CutSceneRoot(typeof(TeamWalkinCutScene)).GetComponent<TeamWalkinCutScene>();
+            walkin.startPosV1 = Marks(walkin, "startPosV1", 10);
+            walkin.endPosV1 = Marks(walkin, "endPosV1", 10);
+            walkin.startPosV2 = Marks(walkin, "startPosV2", 6);
+            walkin.endPosV2 = Marks(walkin, "endPosV2", 6);
+            var batIn = CutSceneRoot(typeof(WalkinBatsmanCutScene)).GetComponent<WalkinBatsmanCutScene>();
+            batIn.startPos = Marks(batIn, "startPos", 1);
+            batIn.endPos = Marks(batIn, "endPos", 1);
+            var batOut = CutSceneRoot(typeof(WalkoutBatsmanCutScene)).GetComponent<WalkoutBatsmanCutScene>();
+            batOut.startPos = Marks(batOut, "startPos", 1);
+            batOut.endPos = Marks(batOut, "endPos", 1);
+            var target = CutSceneRoot(typeof(TargetCutScene)).GetComponent<TargetCutScene>();
+            target.miniScoreCards = Parts<Table4x3TargetSummary>(target, "miniScoreCard", 2);
+            foreach (var card in target.miniScoreCards) card.cells = Parts<Text>(card, "cell", 12);
+            target.flags = Parts<Image>(target, "flag", 2);
+            target.mpFlagsBG = Parts<Image>(target, "mpFlagBG", 2);
+
+            // Cameras, after the celebration (whose animator, not the camera's, is the one left-null animator fields get).
+            Root("Main Camera", typeof(Camera), typeof(AudioListener), typeof(Animator), typeof(MainCameraAnimation)).tag = "MainCamera";
+            Root("fielderCam", typeof(Camera), typeof(fielderCam));
+
+            BowlingAndBatting();
+            Field();
+
+            // PvP, cash league and platform parts of a match.
+            Root("GameApisHandler", typeof(PvPApisHandler));
+            Root("PvpLoadingScreen", typeof(PvpLoadingScreen));
+            Root("PvpResultScreen", typeof(PvpResultScreen));
+            Root("PVPFixture", typeof(PVPFixture));
+            var assign = Root("PlayerAssign", typeof(PlayerAssign)).GetComponent<PlayerAssign>();
+            assign.pal = Parts<PlayerSelectionBtn>(assign, "PlayerSelectionBtn", 11);
+            var counter = Root("ECLScoreCounter", typeof(ECLScoreCounter)).GetComponent<ECLScoreCounter>();
+            counter.contestScoreCounter = Child(counter, "contestScoreCounter", typeof(ContestScoreCounter)).GetComponent<ContestScoreCounter>();
+            // The contest's result screen wakes only when it is shown at the match's end.
+            var ecl = Hidden(Root("ECLResult").transform, "ECLResultScreen", typeof(ECLResultScreen)).GetComponent<ECLResultScreen>();
+            ecl.nameText = Parts<Text>(ecl, "nameText", 3);
+            ecl.rankText = Parts<Text>(ecl, "rankText", 3);
+            ecl.scoreText = Parts<Text>(ecl, "scoreText", 3);
+            ecl.winningAmountText = Parts<Text>(ecl, "winningAmountText", 3);
+            ecl.infoPrizeObject = Hidden(ecl, "infoPrizeObject", typeof(InfoPrizePoolItem));
+            var note = Root("NotificationMessage", typeof(NotificationMessage)).GetComponent<NotificationMessage>();
+            note.animator = Child(note, "animator", typeof(Animator)).GetComponent<Animator>();
+            Root("SessionStartEndCallScript", typeof(SessionStartEndCallScript));
+            Root("NativeScreenshotShare", typeof(NativeScreenshotShare));
+        }
+
+        // ---- the field (J8) and the umpires, reviews and replays (J9) ----
+        static void Field()
+        {
+            FieldManagerObject();
+            var holder = new GameObject("PlayerGOholder");
+            for (int i = 0; i < 22; i++) NewPlayer(holder, "Player" + i);
+            holder.AddComponent<PlayerGOholder>();
+
+            // The field radar and selector, 16 markers each.
+            var fv = Root("FieldView", typeof(FieldView)).GetComponent<FieldView>();
+            fv.radarOrigin = Child(fv, "radarOrigin");
+            fv.fldSelectorOrigin = Child(fv, "fldSelectorOrigin", typeof(GraphicRaycaster));
+            for (int i = 0; i < 16; i++) { Child(fv.radarOrigin, "marker" + i, typeof(Image)); Child(fv.fldSelectorOrigin, "marker" + i, typeof(Image)); }
+            fv.selector = Child(fv, "selector", typeof(Image));
+            fv.fieldName = Child(fv, "fieldName", typeof(Text));
+            fv.selectbtn = Child(fv, "selectbtn");
+            Child(fv.selectbtn, "Text", typeof(Text));
+
+            var wkm = Root("WicketKeeperManager", typeof(WicketKeeperManager)).GetComponent<WicketKeeperManager>();
+            wkm.keeperStumpHit = Point(wkm, "keeperStumpHit", 0f, 0.5f, 10.06f);
+            wkm.bowlerStumpHit = Point(wkm, "bowlerStumpHit", 0f, 0.5f, -10.06f);
+            wkm.keperPosition = Point(wkm, "keperPosition", 0f, 0f, 15f);
+            var wc = Root("WicketCollider", typeof(WicketCollider)).GetComponent<WicketCollider>();
+            wc.wickets = Child(wc, "wickets", typeof(Animator), typeof(GlowingWicket), typeof(AnimationEventReciverWickets)).GetComponent<Animator>();
+            wc.glw = wc.wickets.GetComponent<GlowingWicket>();
+            wc.bowlerWickets = Child(wc, "bowlerWickets", typeof(Animator)).GetComponent<Animator>();
+            var umpire = Root("Umpire", typeof(Umpire)).GetComponent<Umpire>();
+            umpire.transform.position = new Vector3(0f, 0f, -12f);
+            umpire.animator = Child(umpire, "UmpireModel", typeof(Animator)).GetComponent<Animator>();
+            var leg = Root("LegUmpire", typeof(LegUmpire)).GetComponent<LegUmpire>();
+            leg.transform.position = new Vector3(22f, 0f, 8.84f);
+            leg.animator = Child(leg, "LegUmpireModel", typeof(Animator)).GetComponent<Animator>();
+
+            var cm = Root("CamManager", typeof(CamManager)).GetComponent<CamManager>();
+            cm.mainCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
+            cm.umpireCam = Hidden(cm, "UmpireCam", typeof(Camera), typeof(UmpireCamAnimation)).GetComponent<Camera>();
+            Root("MiddleRegionReplayCamera", typeof(MiddleRegionReplayCamera));
+
+            var drs = Root("DrsPanel", typeof(DrsPanel)).GetComponent<DrsPanel>();
+            drs.panel = Hidden(drs, "panel");
+            drs.yesButton = Child(drs.panel, "yesButton", typeof(Image), typeof(Button)).GetComponent<Button>();
+            drs.noButton = Child(drs.panel, "noButton", typeof(Image), typeof(Button)).GetComponent<Button>();
+            drs.rewardedReviewButton = Child(drs.panel, "rewardedReviewButton", typeof(Image), typeof(Button));
+            drs.rewardedReviewButton.GetComponent<Button>().onClick.AddListener(() => DRSBatsmanCutscene.instance.rewardedDRS());
+            var lbw = Root("LbwDrsParameter", typeof(LbwDrsParameter)).GetComponent<LbwDrsParameter>();
+            lbw.panel = Hidden(lbw, "panel");
+            var manual = Root("ManualFielding", typeof(ManualFielding)).GetComponent<ManualFielding>();
+            manual.warningMessage = Child(manual, "warningMessage", typeof(CanvasGroup)).GetComponent<CanvasGroup>();
+            manual.warningMessage.alpha = 0f;
+            Root("UmpireDecisionPops", typeof(UmpireDecisionPops));
+
+            // Hawk-Eye and the replays.
+            var hawk = Root("HawkEyeCutScene", typeof(HawkEyeCutScene)).GetComponent<HawkEyeCutScene>();
+            hawk.cameraGO = Hidden(hawk, "cameraGO", typeof(Camera));
+            hawk.lineRenderer = Child(hawk, "lineRenderer", typeof(LineRenderer)).GetComponent<LineRenderer>();
+            Child(hawk.lineRenderer, "mesh", typeof(MeshRenderer));
+            hawk.m = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Standard")) { name = "m" + i }).ToArray();
+            var record = Root("RecordManager", typeof(RecordManager)).GetComponent<RecordManager>();
+            record.gameStateRecorder = Child(record, "gameStateRecorder", typeof(Animator)).GetComponent<Animator>();
+            record.recordCam = Hidden(record, "recordCam", typeof(Camera));
+            var replay = Hidden(Root("Replay").transform, "ReplayCameraFolow", typeof(Camera), typeof(ReplayCameraFolow)).GetComponent<ReplayCameraFolow>();
+            replay.cam = replay.GetComponent<Camera>();
+            replay.gameStateRecorder = record.gameStateRecorder;
+            foreach (var p in holder.GetComponentsInChildren<Player>(true)) p.gameObject.AddComponent<RecordElement>();
+            GameObject.Find("Ball").AddComponent<RecordElement>();
+        }
+
+        static readonly string[] placeTable = { "slip1 -2.5 17", "slip2 -4.5 16.5", "slip3 -6.5 16", "gully -11 14", "point -20 9",
+            "cover -18 -2", "extraCover -14 -10", "midOff -8 -17", "midOn 8 -17", "midWicket 18 -2", "squareLeg 20 9",
+            "shortLeg 4 11", "sillyPoint -4 11", "legSlip 3 17", "fineLegUp 10 22", "thirdManUp -12 22", "deepPoint -55 10",
+            "deepCover -50 -20", "longOff -25 -58", "longOn 25 -58", "deepMidWicket 50 -20", "deepSquareLeg 55 10",
+            "fineLeg 25 55", "thirdMan -28 55" };
+        // 0-16 the limited-overs presets, 17-30 the Test presets, 31 the user's own field.
+        static readonly string[] arrangementTable = {
+            "Attacking: slip1 slip2 gully point cover midOff midOn midWicket fineLeg",
+            "Balanced: slip1 point cover midOff midOn midWicket squareLeg thirdMan fineLeg",
+            "Defensive: point cover midOff midOn midWicket deepCover deepMidWicket thirdMan fineLeg",
+            "Off Side Heavy: slip1 gully point cover extraCover midOff midOn deepCover fineLeg",
+            "Leg Side Heavy: slip1 point midOff midOn midWicket squareLeg shortLeg deepSquareLeg fineLeg",
+            "Death Overs: point cover midOff midOn longOff longOn deepMidWicket deepPoint fineLeg",
+            "Powerplay: slip1 gully point cover midOff midOn midWicket squareLeg fineLeg",
+            "Spin Attack: slip1 sillyPoint shortLeg point cover midOff midOn midWicket deepSquareLeg",
+            "Spin Defence: point cover midOff midOn midWicket longOff longOn deepMidWicket deepCover",
+            "Equi Spaced: point cover midOff midOn midWicket squareLeg thirdMan fineLeg deepCover",
+            "Short Ball: slip1 gully point midOff midOn squareLeg deepSquareLeg fineLeg thirdMan",
+            "Full Ball: slip1 cover extraCover midOff midOn midWicket longOff longOn fineLeg",
+            "Ring Field: point cover extraCover midOff midOn midWicket squareLeg thirdManUp fineLegUp",
+            "Boundary Riders: point midOff midOn midWicket deepCover longOff longOn deepMidWicket deepSquareLeg",
+            "Off Stump Line: slip1 slip2 gully point cover extraCover midOff midOn deepCover",
+            "Leg Stump Line: slip1 midOff midOn midWicket squareLeg shortLeg legSlip deepSquareLeg fineLeg",
+            "Save Single: point cover extraCover midOff midOn midWicket squareLeg thirdManUp fineLegUp",
+            "Test Slip Cordon: slip1 slip2 slip3 gully point cover midOff midOn fineLeg",
+            "Test Attacking: slip1 slip2 slip3 gully point cover midOn squareLeg fineLeg",
+            "Test Balanced: slip1 slip2 gully point cover midOff midOn midWicket fineLeg",
+            "Test Defensive: slip1 point cover midOff midOn midWicket deepSquareLeg thirdMan fineLeg",
+            "Test Bouncer: slip1 slip2 gully shortLeg legSlip squareLeg deepSquareLeg fineLeg thirdMan",
+            "Test Spin Attack: slip1 sillyPoint shortLeg legSlip point cover midOff midOn midWicket",
+            "Test Spin Balanced: slip1 shortLeg point cover midOff midOn midWicket deepSquareLeg longOn",
+            "Test Spin Defensive: point cover midOff midOn midWicket deepCover longOff longOn deepMidWicket",
+            "Test New Ball: slip1 slip2 slip3 gully point cover midOff shortLeg fineLeg",
+            "Test Off Side Trap: slip1 slip2 gully point cover extraCover midOff deepCover thirdMan",
+            "Test Leg Trap: slip1 shortLeg legSlip squareLeg midWicket midOn midOff deepSquareLeg fineLeg",
+            "Test Tail Enders: slip1 slip2 slip3 gully sillyPoint shortLeg legSlip point midOn",
+            "Test Save Runs: point cover midOff midOn midWicket squareLeg thirdMan fineLeg deepCover",
+            "Test Ring: point cover extraCover midOff midOn midWicket squareLeg thirdManUp fineLegUp",
+            "Custom: point cover midOff midOn midWicket squareLeg thirdMan fineLeg deepCover" };
+
+        static void FieldManagerObject()
+        {
+            var places = new Dictionary<string, Vector3>();
+            foreach (var p in placeTable) { var f = p.Split(' '); places[f[0]] = new Vector3(float.Parse(f[1], CultureInfo.InvariantCulture), 0, float.Parse(f[2], CultureInfo.InvariantCulture)); }
+            var root = new GameObject("FieldManager");
+            foreach (var line in arrangementTable)
+            {
+                var parts = line.Split(':');
+                var a = Child(root, parts[0]);
+                foreach (var name in parts[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var p = Child(a, name);
+                    p.transform.position = places[name];
+                    p.AddComponent<FieldPosition>().positionName = name;
+                }
+                a.AddComponent<FieldArrangement>().arrangementName = parts[0];
+            }
+            root.AddComponent<FieldManager>().activeIndex = 9;
+        }
+
+        // A player with his own model, animator, bat face, kit and labels.
+        static Player NewPlayer(GameObject holder, string name)
+        {
+            var go = Child(holder, name, typeof(PlayerRenderer), typeof(ApplyRootMotion));
+            var r = go.GetComponent<PlayerRenderer>();
+            var model = Child(go, "Model", typeof(Animator), typeof(AnimationEventReciever));
+            r.bat = Child(go, "Bat", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+            r.helmetTop = Child(go, "HelmetTop", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+            r.helmetBottom = Child(go, "HelmetBottom", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+            r.keeperGloves = Child(go, "Gloves", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+            r.playerNameTextMesh = Child(go, "Name", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
+            r.playerNumberTextMesh = Child(go, "Number", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
+            r.playerCountryTextMesh = Child(go, "Country", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
+            Player p = go.AddComponent<Player>();
+            p.animator = model.GetComponent<Animator>();
+            p.bf = Child(go, "BatFace", typeof(BatFace)).GetComponent<BatFace>();
+            p.playerCollider = Child(go, "Collider", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            return p;
+        }
+
+        // ---- bowling (J6) and batting (J7) ----
+        static void BowlingAndBatting()
+        {
+            // The ground runs along z: bowling end negative, batting end positive; x across (a right-hander's off side is -x).
+            var s = Root("StdPositions", typeof(StdPositions)).GetComponent<StdPositions>();
+            s.battingWicket = Point(s, "battingWicket", 0f, 0f, 10.06f);
+            s.bowlingWicket = Point(s, "bowlingWicket", 0f, 0f, -10.06f);
+            s.battingCrease = Point(s, "battingCrease", 0f, 0f, 8.84f);
+            s.bowlingCrease = Point(s, "bowlingCrease", 0f, 0f, -8.84f);
+            s.altBattingCrease = Point(s, "altBattingCrease", 0.6f, 0f, 9.2f);
+            s.altRunningCrease = Point(s, "altRunningCrease", -0.6f, 0f, -9.2f);
+            s.CenterField = Point(s, "CenterField", 0f, 0f, 0f);
+            s.widePositionLeft = Point(s, "widePositionLeft", -0.89f, 0f, 8.84f);
+            s.widePositionRight = Point(s, "widePositionRight", 0.89f, 0f, 8.84f);
+            s.testWidePositionLeft = Point(s, "testWidePositionLeft", -1.2f, 0f, 8.84f);
+            s.testWidePositionRight = Point(s, "testWidePositionRight", 1.2f, 0f, 8.84f);
+            s.ReleasePos_FastLeft_RightSide = Point(s, "ReleasePos_FastLeft_RightSide", 0.9f, 2.2f, -8.3f);
+            s.ReleasePos_FastLeft_LeftSide = Point(s, "ReleasePos_FastLeft_LeftSide", -0.9f, 2.2f, -8.3f);
+            s.ReleasePos_FastRight_LeftSide = Point(s, "ReleasePos_FastRight_LeftSide", -0.9f, 2.2f, -8.3f);
+            s.ReleasePos_SFastLeft_RightSide = Point(s, "ReleasePos_SFastLeft_RightSide", 0.8f, 2.3f, -8.3f);
+            s.ReleasePos_SFastLeft_LeftSide = Point(s, "ReleasePos_SFastLeft_LeftSide", -0.8f, 2.3f, -8.3f);
+            s.ReleasePos_SFastRight_RightSide = Point(s, "ReleasePos_SFastRight_RightSide", 0.8f, 2.3f, -8.3f);
+            s.ReleasePos_SFastRight_LeftSide = Point(s, "ReleasePos_SFastRight_LeftSide", -0.8f, 2.3f, -8.3f);
+            s.ReleasePos_SpinLeftLeg_RightSide = Point(s, "ReleasePos_SpinLeftLeg_RightSide", 0.7f, 2.0f, -8.5f);
+            s.ReleasePos_SpinLeftLeg_LeftSide = Point(s, "ReleasePos_SpinLeftLeg_LeftSide", -0.7f, 2.0f, -8.5f);
+            s.ReleasePos_SpinLeftOff_RightSide = Point(s, "ReleasePos_SpinLeftOff_RightSide", 0.7f, 2.0f, -8.5f);
+            s.ReleasePos_SpinLeftOff_LeftSide = Point(s, "ReleasePos_SpinLeftOff_LeftSide", -0.7f, 2.0f, -8.5f);
+            s.ReleasePos_SpinRightLeg_RightSide = Point(s, "ReleasePos_SpinRightLeg_RightSide", 0.7f, 2.0f, -8.5f);
+            s.ReleasePos_SpinRightLeg_LeftSide = Point(s, "ReleasePos_SpinRightLeg_LeftSide", -0.7f, 2.0f, -8.5f);
+            s.ReleasePos_SpinRightOff_RightSide = Point(s, "ReleasePos_SpinRightOff_RightSide", 0.7f, 2.0f, -8.5f);
+            s.ReleasePos_SpinRightOff_LeftSide = Point(s, "ReleasePos_SpinRightOff_LeftSide", -0.7f, 2.0f, -8.5f);
+            s.batsmanPos = Point(s, "batsmanPos", 0.3f, 0f, 9.3f);
+            s.RunnerPos = Point(s, "RunnerPos", -1.0f, 0f, -9.3f);
+            s.batsmanIntPosLeft = Point(s, "batsmanIntPosLeft", -0.6f, 0f, 9.3f);
+            s.batsmanIntPosRight = Point(s, "batsmanIntPosRight", 0.6f, 0f, 9.3f);
+            s.runnerIntPosLeft = Point(s, "runnerIntPosLeft", -1.0f, 0f, -9.3f);
+            s.runnerIntPosRight = Point(s, "runnerIntPosRight", 1.0f, 0f, -9.3f);
+            s.batsmanTempPosLeft = Point(s, "batsmanTempPosLeft", -0.6f, 0f, 8.3f);
+            s.batsmanTempPosRight = Point(s, "batsmanTempPosRight", 0.6f, 0f, 8.3f);
+            s.runnerTempPosLeft = Point(s, "runnerTempPosLeft", -1.0f, 0f, -8.3f);
+            s.runnerTempPosRight = Point(s, "runnerTempPosRight", 1.0f, 0f, -8.3f);
+            s.wicketkeeperPos = Point(s, "wicketkeeperPos", 0f, 0f, 15f);
+            s.wicketKeeperRot = Point(s, "wicketKeeperRot", 0f, 0f, 15f);
+            s.wicketKeeperRot.rotation = Quaternion.Euler(0f, 180f, 0f);
+            s.demoPositionForKeeper = Point(s, "demoPositionForKeeper", 0f, 0f, 10.6f);
+            s.demoPositionForBowler = Point(s, "demoPositionForBowler", 0f, 0f, -10.6f);
+            s.BowlerGoesOutOfRunnersWayLeft = Point(s, "BowlerGoesOutOfRunnersWayLeft", -2.5f, 0f, -7f);
+            s.BowlerGoesOutOfRunnersWayRight = Point(s, "BowlerGoesOutOfRunnersWayRight", 2.5f, 0f, -7f);
+            s.bowlerPos = Point(s, "bowlerPos", 1.1f, 0f, -17.7f);
+            s.captainPos = Point(s, "captainPos", 0f, 0f, -2f);
+
+            Root("Stadium", typeof(Stadium));
+            // The bounce marker wakes before BowlingAI, which reads it in Awake.
+            Root("BounceAt", typeof(BounceAt));
+            Root("BowlingAI", typeof(BowlingAI));
+            Root("BowlerManager", typeof(BowlerManager));
+            Root("BallDeliverer", typeof(BallDeliverer));
+            // The ball sits under a holder root so that its engine parts are nobody else's.
+            Child(Root("BallHolder"), "Ball", typeof(Rigidbody), typeof(SphereCollider), typeof(MeshRenderer), typeof(BallInformationHolder));
+
+            var bowling = Root("BowlingControls", typeof(BowlingUser)).GetComponent<BowlingUser>();
+            var controls = Child(bowling, "bowlingControls", typeof(Animator), typeof(CanvasGroup), typeof(HideByAlpha));
+            bowling.bowlingControlsGO = controls;
+            bowling.bowlingControlsAnimator = controls.GetComponent<Animator>();
+            bowling.bowlingControlsHideByAlpha = controls.GetComponent<HideByAlpha>();
+            bowling.bowlingControlsHideByAlpha.cg = controls.GetComponent<CanvasGroup>();
+            bowling.leftSideSelector = Child(bowling, "leftSideSelector", typeof(Image), typeof(Animator), typeof(Button));
+            bowling.rightSideSelector = Child(bowling, "rightSideSelector", typeof(Image), typeof(Animator), typeof(Button));
+            bowling.speedSlider = Child(controls, "speedSlider", typeof(Slider)).GetComponent<Slider>();
+            bowling.spinSwingSlider = Child(controls, "spinSwingSlider", typeof(Slider)).GetComponent<Slider>();
+            bowling.speedText = Child(controls, "speedText", typeof(Text)).GetComponent<Text>();
+            bowling.speedSlider.onValueChanged.AddListener(bowling.onSpeedChanged);
+            bowling.spinSwingSlider.onValueChanged.AddListener(bowling.onSpinSwingChanged);
+            bowling.leftSideSelector.GetComponent<Button>().onClick.AddListener(bowling.leftSideBtn);
+            bowling.rightSideSelector.GetComponent<Button>().onClick.AddListener(bowling.rightSideBtn);
+            Root("SpecialBallPanel", typeof(SpecialBallPanel));
+
+            // Batting: the striker's guard (right-hander's terms) and its mirror on the ground.
+            var batting = Root("BattingManager", typeof(BattingManager)).GetComponent<BattingManager>();
+            batting.battingPosition = Point(batting, "battingPosition", 0.3f, 0f, 9.3f);
+            batting.actual = Child(batting.battingPosition, "actual", typeof(ActualBattingAdjustmant)).transform;
+            Root("Swipe", typeof(Swipe));
+            Root("ConfidenceController", typeof(ConfidenceController));
+            var input = Root("BatsmanInputProcessor", typeof(BatsmanInputProcessor)).GetComponent<BatsmanInputProcessor>();
+            input.diveBtn = Child(input, "diveBtn", typeof(Image), typeof(Animator), typeof(Button));
+            Root("BatsmanMoveControlPannel", typeof(BatsmanMoveControlPannel));
+            Root("BattingPanel", typeof(BattingPanel));
+
+            var meter = Root("PowerMeter", typeof(PowerMeter)).GetComponent<PowerMeter>();
+            meter.loftBtn = Child(meter, "loftBtn", typeof(Image), typeof(Button));
+            meter.defensebtn = Child(meter, "defensebtn", typeof(Image), typeof(Button));
+            meter.slider = Child(meter, "slider", typeof(Slider)).GetComponent<Slider>();
+            meter.slider.onValueChanged.AddListener(meter.onSliderValueChanged);
+            meter.loftBtn.GetComponent<Button>().onClick.AddListener(meter.OnClickLoftButton);
+            meter.defensebtn.GetComponent<Button>().onClick.AddListener(meter.OnClickDefenseButton);
+            meter.sliderColors = Enumerable.Range(0, 9).Select(i => Color.Lerp(Color.green, Color.red, i / 8f)).ToArray();
+
+            // The shots: name, swipe for a right-hander on screen (x right = leg side, y up = behind the wicket,
+            // down = back past the bowler), and where the bat meets the ball (right-hander, world).
+            var selector = Root("ShotSelector", typeof(ShotSelector)).GetComponent<ShotSelector>();
+            var table = new (Type type, string name, float dx, float dy, float x, float y, float z)[]
+            {
+                (typeof(StraightDriveOnShot), "StraightDriveOnShot", 0f, -1f, 0f, 0.4f, 8.1f),
+                (typeof(DriveShot), "DriveShot", 0f, -1f, 0f, 0.4f, 8.1f),
+                (typeof(CoverDriveOffShot), "CoverDriveOffShot", -0.6f, -0.8f, -0.1f, 0.4f, 8.1f),
+                (typeof(CoverDrive), "CoverDrive", -0.7f, -0.7f, -0.15f, 0.4f, 8.1f),
+                (typeof(CoverDriveClassic), "CoverDriveClassic", -0.75f, -0.65f, -0.2f, 0.4f, 8.1f),
+                (typeof(CoverDriveOuter), "CoverDriveOuter", -0.85f, -0.5f, -0.3f, 0.4f, 8.2f),
+                (typeof(OnDriveOnShot), "OnDriveOnShot", 0.5f, -0.85f, 0.1f, 0.4f, 8.2f),
+                (typeof(FlickShot), "FlickShot", 0.9f, -0.3f, 0.2f, 0.5f, 8.6f),
+                (typeof(SquareDriveShot), "SquareDriveShot", -0.95f, -0.3f, -0.4f, 0.5f, 8.6f),
+                (typeof(SquareCutShot), "SquareCutShot", -1f, 0f, -0.5f, 0.6f, 8.9f),
+                (typeof(CutShot), "CutShot", -0.95f, 0.2f, -0.5f, 0.7f, 9.0f),
+                (typeof(LateCutShot), "LateCutShot", -0.6f, 0.8f, -0.4f, 0.6f, 9.3f),
+                (typeof(UpperCutShot), "UpperCutShot", -0.5f, 0.5f, -0.4f, 1.2f, 8.9f),
+                (typeof(PullShot), "PullShot", 1f, 0f, 0.2f, 1.1f, 9.0f),
+                (typeof(PullFlatShot), "PullFlatShot", 0.95f, -0.2f, 0.2f, 1.0f, 9.0f),
+                (typeof(PullBackShot), "PullBack", 0.9f, 0.3f, 0.2f, 1.1f, 9.1f),
+                (typeof(HookShot), "HookShot", 0.8f, 0.6f, 0.2f, 1.4f, 9.1f),
+                (typeof(HookShot2), "HookShot2", 0.7f, 0.7f, 0.2f, 1.4f, 9.1f),
+                (typeof(LegGlanceShot), "LegGlanceShot", 0.5f, 0.85f, 0.3f, 0.5f, 9.0f),
+                (typeof(SweepShot), "SweepShot", 0.95f, 0.1f, -0.1f, 0.3f, 7.9f),
+                (typeof(SlogSweepShot), "SlogSweepShot", 0.85f, -0.4f, -0.1f, 0.3f, 7.9f),
+                (typeof(ReverseSweep), "ReverseSweep", -0.9f, 0.3f, -0.3f, 0.3f, 7.9f),
+                (typeof(ReverseShot), "ReverseShot", -0.75f, 0.5f, -0.3f, 0.4f, 8.1f),
+                (typeof(ReverseShotSlower), "ReverseShotSlower", -0.8f, 0.45f, -0.3f, 0.4f, 8.1f),
+                (typeof(RampShot), "RampShot", 0.2f, 1f, 0.1f, 0.8f, 8.9f),
+                (typeof(ScoopShot), "ScoopShot", 0.5f, 0.5f, 0.1f, 0.8f, 8.9f),
+                (typeof(HelicopterShot), "HelicopterShot", 0.1f, -1f, 0.1f, 0.3f, 8.7f),
+                (typeof(BackfootCoverDrive), "BackfootCoverDrive", -0.65f, -0.75f, -0.1f, 0.8f, 9.1f),
+                (typeof(BackfootOffDriveShot), "BackfootOffDrive", -0.35f, -0.95f, -0.05f, 0.8f, 9.1f),
+                (typeof(BackfootOnDriveShot), "BackfootOnDriveShot", 0.35f, -0.95f, 0.1f, 0.8f, 9.1f),
+                (typeof(BackfootStraightDriveShot), "BackfootStraightDrive", 0f, -1f, 0.05f, 0.8f, 9.1f),
+                (typeof(BackfootDefensiveShot), "BackfootDefensiveShot", 0f, -1f, 0.05f, 0.8f, 9.1f),
+                (typeof(BackfootPullPunchShot), "BackfootPullPunchShot", 0.9f, -0.4f, 0.2f, 0.9f, 9.1f),
+                (typeof(StraightDefensiveShot), "StraightDefensiveShot", 0f, -1f, 0f, 0.5f, 8.3f),
+                (typeof(BallLeave), "Unorthodox", 0f, 1f, 0f, 0.9f, 9.4f),
+            };
+            var shots = new List<ShotBase>();
+            foreach (var row in table)
+            {
+                var shot = (ShotBase)Child(selector, row.name, row.type).GetComponent(row.type);
+                shot.shotName = row.name;
+                shot.shotSwipeDirection = new Vector3(row.dx, row.dy, 0f);
+                shot.cube = Point(shot, "cube", row.x, row.y, row.z);
+                shot.allowedDeltaXDeviation = 0.9f;
+                shot.allowedDeltaYDeviation = 0.9f;
+                shot.minElevation = 0f;
+                shot.maxElevation = 1f;
+                shots.Add(shot);
+            }
+            var cover = shots.OfType<CoverDrive>().First();
+            cover.BatPositions = new[] { Point(cover, "bat0", -0.1f, 0.3f, 8.0f), Point(cover, "bat1", -0.2f, 0.6f, 8.2f) };
+            cover.AnimationTimes = new[] { 0.45f, 0.5f };
+            cover.anim = new AnimationClip { name = "CoverDriveNew" };
+            selector.allShots = shots.ToArray();
+            selector.helicopterShot = shots.OfType<HelicopterShot>().First();
+            selector.reverseShot = shots.OfType<ReverseShot>().First();
+            selector.scoopShot = shots.OfType<ScoopShot>().First();
+            selector.upperCutShot = shots.OfType<UpperCutShot>().First();
+        }
+
+        // ---- small helpers ----
+        static GameObject Child(Component owner, string name, params Type[] components) { return Child(owner.gameObject, name, components); }
+
+        static GameObject Hidden(Component owner, string name, params Type[] components)
+        {
+            var go = Child(owner, name, components);
+            go.SetActive(false);
+            return go;
+        }
+
+        static Transform Point(Component owner, string name, float x, float y, float z)
+        {
+            var t = Child(owner, name).transform;
+            t.position = new Vector3(x, y, z);
+            return t;
+        }
+
+        static GameObject[] Marks(Component owner, string name, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Child(owner, name + i)).ToArray();
+        }
+
+        static T[] Parts<T>(Component owner, string name, int count) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i => Child(owner, name + i, typeof(T)).GetComponent<T>()).ToArray();
+        }
+
+        static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }
+
+        // The live singleton of type T, or a new root holding it (and the extra components).
+        static T Single<T>(string name, params Type[] extra) where T : Component
+        {
+            return UnityEngine.Object.FindObjectOfType<T>() ?? Root(name, new[] { typeof(T) }.Concat(extra).ToArray()).GetComponent<T>();
+        }
+
+        // A cut scene's root with its camera child (inactive) set as its `cam`.
+        static GameObject CutSceneRoot(Type type, params Type[] extra)
+        {
+            var go = Root(type.Name, new[] { type }.Concat(extra).ToArray());
+            type.GetField("cam")?.SetValue(go.GetComponent(type), Hidden(go.transform, "cam", typeof(Camera)));
+            return go;
+        }
+
+        // A score card: eleven rows, the first one built and the rest copied from it when the card wakes.
+        static TCard ScoreCard<TCard, TItem>(Component owner, string name) where TCard : Component where TItem : Component
+        {
+            var card = Child(owner, name, typeof(TCard)).GetComponent<TCard>();
+            var rows = new TItem[11];
+            rows[0] = Child(card, "row0", typeof(TItem)).GetComponent<TItem>();
+            typeof(TCard).GetField("playerSCItem").SetValue(card, rows);
+            return card;
+        }
+
+        // The commentary packs of the match, English live from the start as Match.CommentrySwictchable leaves it.
+        static void CommentaryPacks(Match m)
+        {
+            if (m.englishPrefab && m.englishPrefab.GetComponent<CommentrySoundPack>()) return;
+            m.english = SoundPack(m, "english");
+            m.hindi = SoundPack(m, "hindi");
+            m.englishPrefab = UnityEngine.Object.Instantiate(m.english);
+            UnityEngine.Object.DontDestroyOnLoad(m.englishPrefab);
+        }
+
+        // The commentary template the match instantiates: every clip list two clips long and one two-clip stadium welcome.
+        static GameObject SoundPack(Component owner, string name)
+        {
+            var pack = Child(Hidden(owner, name + "Pack"), name, typeof(CommentrySoundPack)).GetComponent<CommentrySoundPack>();
+            foreach (var f in typeof(CommentrySoundPack).GetFields(BindingFlags.Public | BindingFlags.Instance))
+                if (f.FieldType == typeof(AudioClip[])) f.SetValue(pack, new[] { Clip(f.Name + "1"), Clip(f.Name + "2") });
+                else if (f.FieldType == typeof(AudioClip)) f.SetValue(pack, Clip(f.Name));
+            pack.StadiumRoamWelcome = new[] { new MultiAudioClips { audioClip = new[] { Clip("Welcome1"), Clip("Welcome2") } } };
+            return pack.gameObject;
         }
     }
 }

@@ -21,6 +21,7 @@ public class MatchTests : GameTest
     // Starts the program and runs frames until the player and team data are loaded and the menu is up.
     static void BootToMenu()
     {
+        BootStatics.Reset();
         Engine.LoadScene("splashCricket");
         RunUntil(() => Engine.ActiveScene == "MainMenu" && AllTeamData.atd != null && AllTeamData.atd.allTeams != null && AllTeamData.atd.allTeams.Length > 1, 6000);
         Assert.Equal("MainMenu", Engine.ActiveScene);
@@ -374,6 +375,8 @@ public class MatchTests : GameTest
         Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
         Innings innings = StartMatch(userBats: true);
         SkipCutScenes();
+        // The first delivery begins and offers the free hit.
+        Engine.RunFrames(1);
         NetworkReachability reach = Application.internetReachability;
         try
         {
