@@ -13,15 +13,10 @@ public class BootTests : GameTest
         BootStatics.Reset();
     }
 
-    static void RunUntil(Func<bool> done, int maxFrames = 300)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++) Engine.RunFrames(1);
-    }
-
     static void BootToMainMenu()
     {
         Engine.LoadScene("splashCricket");
-        RunUntil(() => Application.loadedLevelName == "MainMenu");
+        RunUntil(() => Application.loadedLevelName == "MainMenu", 300);
         Engine.RunFrames(1);
     }
 
@@ -168,7 +163,7 @@ public class BootTests : GameTest
     {
         Engine.LoadScene("splashCricket");
         // The teams are parsed one frame before they are set up: the first team's list is changed in between.
-        RunUntil(() => ServerDataConfigTeams.RootObject.results != null);
+        RunUntil(() => ServerDataConfigTeams.RootObject.results != null, 300);
         var first = ServerDataConfigTeams.RootObject.results[0];
         if (players < 11) first.players.RemoveAt(10);
         else first.players.Add("IND2");

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,74 +10,17 @@ public class BowlBatTests : GameTest
 {
     // ---------- helpers: the program's own way into a match ----------
 
-    static void RunUntil(Func<bool> done, int maxFrames)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++)
-            Engine.RunFrame();
-    }
-
     // Boots to the main menu, sets up a quick two-over match as the menu does, plays the opening cut scenes with the
     // user batting or bowling, and skips the innings' cut scenes. The innings then waits for its first ball.
     static Innings StartQuickMatch(bool userBats)
     {
-        BootStatics.Reset();
-        Engine.LoadScene("splashCricket");
-        RunUntil(() => Engine.ActiveScene == "MainMenu" && AllTeamData.atd != null && AllTeamData.atd.allTeams != null && AllTeamData.atd.allTeams.Length > 1, 6000);
-        Assert.Equal("MainMenu", Engine.ActiveScene);
-        Prefences.p.IsFTUE = false;
-        Prefences.p.IsBattingTutorial = false;
-        Prefences.p.IsBowlingTutorial = false;
-        Engine.LoadScene("GameSceneG");
-        Match m = Match.mmd;
-        m.yourTeam = AllTeamData.atd.allTeams[0];
-        m.opponentTeam = AllTeamData.atd.allTeams[1];
-        m.gameMode = GameMode.quick;
-        m.gameMode.mode = Mode.FULLGAME;
-        m.noOfOvers = 2;
-        m.difficulty = "EASY";
-        m.gameMode.difficultyD = Difficulty.getDifficulty("EASY", m.gameMode.allowedDifficulties);
-        int i = Array.IndexOf(m.gameMode.allowedOvers, 2);
-        m.overLimitPerBowler = i >= 0 ? m.gameMode.maxOversPerBowler[i] : 2;
-        m.stadiumName = StadiumName.MELBOURNE;
-        m.stadiumPitchCondition = PitchType.FLAT;
-        m.stadiumMatchCondition = MatchTime.DAY;
-        m.isNightMode = false;
-        m.isMultiplayerMatch = false;
-        SaveMode.instance.isUserPlayingSaveMode = false;
-
-        FillSoundPacks();
-        RunUntil(() => CutSceneManager.csm.activeCutScene == StadiumCutScene.instance, 50);
-        Input.mouseButtonsUp.Add(0);
-        Engine.RunFrames(1);
-        Input.ResetInputs();
-        RunUntil(() => CutSceneManager.csm.activeCutScene == TossCutScene.instance, 200);
-        if (userBats) Toss_Controller.instance.selectBattingBtn(); else Toss_Controller.instance.selectBowlingBtn();
-        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
-        Assert.Equal(GameManager.matchRunning, GameManager.gm.currentState);
+        OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+        StartMatch(userBats);
         CutSceneManager.csm.resetCutScenesAndManager(true);
         Innings innings = Match.mmd.currentInnings;
         Assert.Equal(!userBats, innings.isAIBatting);
         RunUntil(() => innings.inningStates == (userBats ? InningStates.bowlerRuning : InningStates.bowlerWaiting), 300);
         return innings;
-    }
-
-    // The commentary and drum clips the scene's sound packs hold.
-    static void FillSoundPacks()
-    {
-        if (CommentryAudio.ca.commentaryPack == null)
-            CommentryAudio.ca.commentaryPack = new GameObject("CommentaryPack").AddComponent<CommentrySoundPack>();
-        CommentrySoundPack pack = CommentryAudio.ca.commentaryPack;
-        foreach (FieldInfo f in typeof(CommentrySoundPack).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.FieldType == typeof(AudioClip[]))
-                f.SetValue(pack, new[] { Resources.Load<AudioClip>(f.Name + "1"), Resources.Load<AudioClip>(f.Name + "2") });
-            else if (f.FieldType == typeof(AudioClip) && f.GetValue(pack) == null)
-                f.SetValue(pack, Resources.Load<AudioClip>(f.Name));
-        }
-        MultiAudioClips welcome = new MultiAudioClips();
-        welcome.audioClip = new[] { Resources.Load<AudioClip>("Welcome1"), Resources.Load<AudioClip>("Welcome2") };
-        pack.StadiumRoamWelcome = new[] { welcome };
-        SfxClips.sp.Drums = new[] { Resources.Load<AudioClip>("Drum") };
     }
 
     // The bowler's animation reaches the run-up and then the release, as the animator does in the game.

@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,26 +12,16 @@ using Xunit;
 // campaigns and contests, the contest score, its post and the leaderboard.
 public class CashLeagueTests : GameTest, IAsyncLifetime
 {
-    WebApplication server;
-    string previousServerUrl;
+    GameServerStandIn server;
 
     public async Task InitializeAsync()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        string url = "http://127.0.0.1:" + port;
-        server = await GameServer.Server.StartAsync(url);
-        previousServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        server = await GameServerStandIn.StartAsync();
     }
 
     public async Task DisposeAsync()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", previousServerUrl);
         await server.StopAsync();
-        await server.DisposeAsync();
     }
 
     // ---- the menu's cash league objects ----
@@ -45,25 +31,6 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         public CashLeagueContestHandler contests;
         public CLLoginManager login;
         public WalletManager wallet;
-    }
-
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        foreach (var t in components) go.AddComponent(t);
-        return go;
-    }
-
-    static void RunUntil(Func<bool> done, string what, double seconds = 30)
-    {
-        var end = DateTime.UtcNow.AddSeconds(seconds);
-        while (!done())
-        {
-            if (DateTime.UtcNow > end) throw new TimeoutException("waited for " + what);
-            Engine.RunFrame();
-            Thread.Sleep(1);
-        }
     }
 
     static Rig BuildRig()

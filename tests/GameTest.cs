@@ -1,5 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using Xunit;
 
@@ -24,5 +31,149 @@ public abstract class GameTest : IDisposable
         var commands = new Host.Commands(output);
         foreach (var line in lines) commands.Run(line);
         return output.ToString();
+    }
+
+    // ---------- helpers the test files share ----------
+
+    // Runs frames until the condition holds, at most maxFrames of them.
+    protected static void RunUntil(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+            Engine.RunFrame();
+    }
+
+    // Runs frames until the condition holds (an answer from a server on another thread), or throws after the given seconds.
+    protected static void RunUntil(Func<bool> done, string what, double seconds = 30)
+    {
+        var end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!done())
+        {
+            if (DateTime.UtcNow > end) throw new TimeoutException("waited for " + what);
+            Engine.RunFrame();
+            Thread.Sleep(1);
+        }
+    }
+
+    // An object with its components, under the parent if one is given.
+    protected static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        foreach (var t in components) go.AddComponent(t);
+        return go;
+    }
+
+    // count children of the parent, named name0, name1 …, each holding a T.
+    protected static T[] Children<T>(GameObject parent, string name, int count) where T : Component
+    {
+        return Enumerable.Range(0, count).Select(i => Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
+    }
+
+    // ---------- the program's own way into a match ----------
+
+    // Starts the program and runs frames until the player and team data are loaded and the menu is up.
+    protected static void BootToMenu()
+    {
+        BootStatics.Reset();
+        Engine.LoadScene("splashCricket");
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && AllTeamData.atd != null && AllTeamData.atd.allTeams != null && AllTeamData.atd.allTeams.Length > 1, 6000);
+        Assert.Equal("MainMenu", Engine.ActiveScene);
+    }
+
+    // Sets a match up as the menu does and opens the match scene (its objects built and awake, no frame run yet).
+    protected static Match OpenMatch(GameMode mode, Mode kind, int overs, bool tutorial = false)
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = tutorial;
+        Prefences.p.IsBattingTutorial = false;
+        Prefences.p.IsBowlingTutorial = false;
+        Engine.LoadScene("GameSceneG");
+        Match m = Match.mmd;
+        m.yourTeam = AllTeamData.atd.allTeams[0];
+        m.opponentTeam = AllTeamData.atd.allTeams[1];
+        m.gameMode = mode;
+        m.gameMode.mode = kind;
+        m.noOfOvers = overs;
+        m.difficulty = "EASY";
+        m.gameMode.difficultyD = Difficulty.getDifficulty("EASY", m.gameMode.allowedDifficulties);
+        int i = Array.IndexOf(mode.allowedOvers, overs);
+        m.overLimitPerBowler = i >= 0 ? mode.maxOversPerBowler[i] : overs;
+        m.stadiumName = StadiumName.MELBOURNE;
+        m.stadiumPitchCondition = PitchType.FLAT;
+        m.stadiumMatchCondition = MatchTime.DAY;
+        m.isNightMode = false;
+        m.isMultiplayerMatch = false;
+        SaveMode.instance.isUserPlayingSaveMode = false;
+        return m;
+    }
+
+    // The commentary and drum clips the scene's sound packs hold.
+    protected static void FillSoundPacks()
+    {
+        if (CommentryAudio.ca.commentaryPack == null)
+            CommentryAudio.ca.commentaryPack = new GameObject("CommentaryPack").AddComponent<CommentrySoundPack>();
+        CommentrySoundPack pack = CommentryAudio.ca.commentaryPack;
+        foreach (FieldInfo f in typeof(CommentrySoundPack).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.FieldType == typeof(AudioClip[]))
+                f.SetValue(pack, new[] { Resources.Load<AudioClip>(f.Name + "1"), Resources.Load<AudioClip>(f.Name + "2") });
+            else if (f.FieldType == typeof(AudioClip) && f.GetValue(pack) == null)
+                f.SetValue(pack, Resources.Load<AudioClip>(f.Name));
+        }
+        MultiAudioClips welcome = new MultiAudioClips();
+        welcome.audioClip = new[] { Resources.Load<AudioClip>("Welcome1"), Resources.Load<AudioClip>("Welcome2") };
+        pack.StadiumRoamWelcome = new[] { welcome };
+        SfxClips.sp.Drums = new[] { Resources.Load<AudioClip>("Drum") };
+    }
+
+    // Ends the stadium fly-by with a tap and runs until the toss screen is up.
+    protected static void TapThroughStadium()
+    {
+        RunUntil(() => CutSceneManager.csm.activeCutScene == StadiumCutScene.instance, 50);
+        Assert.Same(StadiumCutScene.instance, CutSceneManager.csm.activeCutScene);
+        Input.mouseButtonsUp.Add(0);
+        Engine.RunFrames(1);
+        Input.ResetInputs();
+        RunUntil(() => CutSceneManager.csm.activeCutScene == TossCutScene.instance, 200);
+        Assert.Same(TossCutScene.instance, CutSceneManager.csm.activeCutScene);
+    }
+
+    // Plays the opening cut scenes with the user choosing to bat or bowl, until the match starts.
+    protected static Innings StartMatch(bool userBats)
+    {
+        FillSoundPacks();
+        TapThroughStadium();
+        if (userBats) Toss_Controller.instance.selectBattingBtn(); else Toss_Controller.instance.selectBowlingBtn();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
+        Assert.Equal(GameManager.matchRunning, GameManager.gm.currentState);
+        return Match.mmd.currentInnings;
+    }
+}
+
+// The game-server stand-in started in-process on a free loopback port, GAME_SERVER_URL pointing at it until it stops.
+public sealed class GameServerStandIn
+{
+    WebApplication server;
+    string previousServerUrl;
+
+    public static async Task<GameServerStandIn> StartAsync()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        string url = "http://127.0.0.1:" + port;
+        var s = new GameServerStandIn();
+        s.server = await GameServer.Server.StartAsync(url);
+        s.previousServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        return s;
+    }
+
+    public async Task StopAsync()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", previousServerUrl);
+        await server.StopAsync();
+        await server.DisposeAsync();
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,90 +10,6 @@ using Xunit;
 public class MatchTests : GameTest
 {
     // ---------- helpers ----------
-
-    static void RunUntil(Func<bool> done, int maxFrames)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++)
-            Engine.RunFrame();
-    }
-
-    // Starts the program and runs frames until the player and team data are loaded and the menu is up.
-    static void BootToMenu()
-    {
-        BootStatics.Reset();
-        Engine.LoadScene("splashCricket");
-        RunUntil(() => Engine.ActiveScene == "MainMenu" && AllTeamData.atd != null && AllTeamData.atd.allTeams != null && AllTeamData.atd.allTeams.Length > 1, 6000);
-        Assert.Equal("MainMenu", Engine.ActiveScene);
-    }
-
-    // Sets a match up as the menu does and opens the match scene (its objects built and awake, no frame run yet).
-    static Match OpenMatch(GameMode mode, Mode kind, int overs, bool tutorial = false)
-    {
-        BootToMenu();
-        Prefences.p.IsFTUE = tutorial;
-        Prefences.p.IsBattingTutorial = false;
-        Prefences.p.IsBowlingTutorial = false;
-        Engine.LoadScene("GameSceneG");
-        Match m = Match.mmd;
-        m.yourTeam = AllTeamData.atd.allTeams[0];
-        m.opponentTeam = AllTeamData.atd.allTeams[1];
-        m.gameMode = mode;
-        m.gameMode.mode = kind;
-        m.noOfOvers = overs;
-        m.difficulty = "EASY";
-        m.gameMode.difficultyD = Difficulty.getDifficulty("EASY", m.gameMode.allowedDifficulties);
-        int i = Array.IndexOf(mode.allowedOvers, overs);
-        m.overLimitPerBowler = i >= 0 ? mode.maxOversPerBowler[i] : overs;
-        m.stadiumName = StadiumName.MELBOURNE;
-        m.stadiumPitchCondition = PitchType.FLAT;
-        m.stadiumMatchCondition = MatchTime.DAY;
-        m.isNightMode = false;
-        m.isMultiplayerMatch = false;
-        SaveMode.instance.isUserPlayingSaveMode = false;
-        return m;
-    }
-
-    // The commentary and drum clips the scene's sound packs hold.
-    static void FillSoundPacks()
-    {
-        if (CommentryAudio.ca.commentaryPack == null)
-            CommentryAudio.ca.commentaryPack = new GameObject("CommentaryPack").AddComponent<CommentrySoundPack>();
-        CommentrySoundPack pack = CommentryAudio.ca.commentaryPack;
-        foreach (FieldInfo f in typeof(CommentrySoundPack).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.FieldType == typeof(AudioClip[]))
-                f.SetValue(pack, new[] { Resources.Load<AudioClip>(f.Name + "1"), Resources.Load<AudioClip>(f.Name + "2") });
-            else if (f.FieldType == typeof(AudioClip) && f.GetValue(pack) == null)
-                f.SetValue(pack, Resources.Load<AudioClip>(f.Name));
-        }
-        MultiAudioClips welcome = new MultiAudioClips();
-        welcome.audioClip = new[] { Resources.Load<AudioClip>("Welcome1"), Resources.Load<AudioClip>("Welcome2") };
-        pack.StadiumRoamWelcome = new[] { welcome };
-        SfxClips.sp.Drums = new[] { Resources.Load<AudioClip>("Drum") };
-    }
-
-    // Ends the stadium fly-by with a tap and runs until the toss screen is up.
-    static void TapThroughStadium()
-    {
-        RunUntil(() => CutSceneManager.csm.activeCutScene == StadiumCutScene.instance, 50);
-        Assert.Same(StadiumCutScene.instance, CutSceneManager.csm.activeCutScene);
-        Input.mouseButtonsUp.Add(0);
-        Engine.RunFrames(1);
-        Input.ResetInputs();
-        RunUntil(() => CutSceneManager.csm.activeCutScene == TossCutScene.instance, 200);
-        Assert.Same(TossCutScene.instance, CutSceneManager.csm.activeCutScene);
-    }
-
-    // Plays the opening cut scenes with the user choosing to bat or bowl, until the match starts.
-    static Innings StartMatch(bool userBats)
-    {
-        FillSoundPacks();
-        TapThroughStadium();
-        if (userBats) Toss_Controller.instance.selectBattingBtn(); else Toss_Controller.instance.selectBowlingBtn();
-        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
-        Assert.Equal(GameManager.matchRunning, GameManager.gm.currentState);
-        return Match.mmd.currentInnings;
-    }
 
     // Skips the innings' opening cut scenes (as taps do) so that no ball is played out.
     static void SkipCutScenes()

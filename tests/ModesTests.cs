@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -13,16 +11,6 @@ using Xunit;
 public class ModesTests : GameTest
 {
     // ---------- helpers ----------
-
-    // Starts the program's splash scene and runs frames until the player and team data are loaded and the menu is up.
-    static void BootToMenu()
-    {
-        BootStatics.Reset();
-        Engine.LoadScene("splashCricket");
-        for (int i = 0; i < 6000 && !(Engine.ActiveScene == "MainMenu" && AllTeamData.atd != null && AllTeamData.atd.allTeams != null && AllTeamData.atd.allTeams.Length > 0); i++)
-            Engine.RunFrames(1);
-        Assert.Equal("MainMenu", Engine.ActiveScene);
-    }
 
     static T Find<T>() where T : Component
     {
@@ -121,16 +109,8 @@ public class ModesTests : GameTest
         }
     }
 
-    static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
-    static void RunUntil(Func<bool> done, int seconds = 15)
+    // Runs frames until the condition holds (an answer from the server on another thread), for at most the given seconds.
+    static void WaitUntil(Func<bool> done, int seconds = 15)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(seconds);
         while (!done() && DateTime.UtcNow < end)
@@ -517,9 +497,7 @@ public class ModesTests : GameTest
     [Fact]
     public async Task J16_LiveSchedule_FetchedFromServer_AvailableOrExpiredAgainstServerTime()
     {
-        string url = "http://127.0.0.1:" + FreePort();
-        var app = await GameServer.Server.StartAsync(url);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        var server = await GameServerStandIn.StartAsync();
         try
         {
             LiveSeriesData lsd = null; SplLiveSeriesData spl = null;
@@ -528,7 +506,7 @@ public class ModesTests : GameTest
                 lsd = new GameObject("LiveSeriesData").AddComponent<LiveSeriesData>();
                 spl = new GameObject("SplLiveSeriesData").AddComponent<SplLiveSeriesData>();
             });
-            RunUntil(() => lsd.isEventsDataAvailable);
+            WaitUntil(() => lsd.isEventsDataAvailable);
             Assert.True(lsd.isEventsDataAvailable);
             Assert.True((DateTime.Now - lsd.serverDateTime).Duration() < TimeSpan.FromMinutes(2));
             Match_local[] matches = lsd.allLiveEventInfo[0].Matches;
@@ -562,7 +540,7 @@ public class ModesTests : GameTest
                 Type timerType = typeof(LiveSeriesData).Assembly.GetType("MLTimer");
                 var timer = (MonoBehaviour)new GameObject("MLTimer-" + Guid.NewGuid().ToString("N")).AddComponent(timerType);
                 timer.StartCoroutine((System.Collections.IEnumerator)timerType.GetMethod("getServerTime").Invoke(timer, null));
-                RunUntil(() => lsd.serverDateTime == new DateTime(2030, 5, 6, 16, 7, 0));
+                WaitUntil(() => lsd.serverDateTime == new DateTime(2030, 5, 6, 16, 7, 0));
                 Assert.Equal(new DateTime(2030, 5, 6, 16, 7, 0), lsd.serverDateTime);
                 Assert.Equal(TimeSpan.Zero, lsd.timeSinceLastRequest);
             }
@@ -570,7 +548,7 @@ public class ModesTests : GameTest
 
             // The special events: asked for when their screen opens.
             SplLiveSeriesUI splUi = Make<SplLiveSeriesUI>("SplLiveSeriesUI");
-            RunUntil(() => spl.isSplEventsDataAvailable);
+            WaitUntil(() => spl.isSplEventsDataAvailable);
             Assert.True(spl.isSplEventsDataAvailable);
             splUi.refreshUI(0);
             Assert.Contains("EXPIRED", splUi.matchListText.text.Split('\n')[0]);
@@ -578,8 +556,7 @@ public class ModesTests : GameTest
         }
         finally
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-            await app.StopAsync();
+            await server.StopAsync();
         }
     }
 

@@ -17,19 +17,6 @@ public class NakamaTests : GameTest
     }
 
     // ---- the menu scene's multiplayer objects (as the scene table holds them) ----
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        foreach (var t in components) go.AddComponent(t);
-        return go;
-    }
-
-    static T[] Children<T>(GameObject parent, string name, int count) where T : Component
-    {
-        return Enumerable.Range(0, count).Select(i => Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
-    }
-
     // Each label, image, button and panel of a screen is its own object, as in the screen's layout.
     static void OwnObjects(GameObject root)
     {
@@ -94,11 +81,6 @@ public class NakamaTests : GameTest
             }
             foreach (var r in roots) OwnObjects(r);
         });
-    }
-
-    static void RunUntil(Func<bool> done, int maxFrames)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++) Engine.RunFrame();
     }
 
     // A client of the stand-in server logged in by a device id, its socket connected (callbacks run by Pump).

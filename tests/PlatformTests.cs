@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -262,13 +260,7 @@ public class PlatformTests : GameTest
     [Fact]
     public async Task J24_ContentPackIsOfferedFetchedFromTheServerAndLoadedIntoTheMatch()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        var server = await GameServer.Server.StartAsync(url);
-        string before = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        var server = await GameServerStandIn.StartAsync();
         try
         {
             // The Hindi commentary slot (0) of the download screen: its progress bar sits in its own parent.
@@ -308,7 +300,6 @@ public class PlatformTests : GameTest
         }
         finally
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", before);
             await server.StopAsync();
         }
     }

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,26 +9,16 @@ using Xunit;
 // The PvP career (job J18) against the game-server stand-in started in-process: log in, data, team, upgrades, matches.
 public class PvPTests : GameTest, IAsyncLifetime
 {
-    WebApplication server;
-    string previousServerUrl;
+    GameServerStandIn server;
 
     public async Task InitializeAsync()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        string url = "http://127.0.0.1:" + port;
-        server = await GameServer.Server.StartAsync(url);
-        previousServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        server = await GameServerStandIn.StartAsync();
     }
 
     public async Task DisposeAsync()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", previousServerUrl);
         await server.StopAsync();
-        await server.DisposeAsync();
     }
 
     // ---- the menu's PvP objects ----
@@ -54,25 +40,10 @@ public class PvPTests : GameTest, IAsyncLifetime
         public Text upgradeCost;
     }
 
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        foreach (var t in components) go.AddComponent(t);
-        return go;
-    }
-
     static GameObject[] Objects(GameObject parent, string name, int count)
     {
         var result = new GameObject[count];
         for (int i = 0; i < count; i++) result[i] = Child(parent, name + i);
-        return result;
-    }
-
-    static T[] Many<T>(GameObject parent, string name, int count) where T : Component
-    {
-        var result = new T[count];
-        for (int i = 0; i < count; i++) result[i] = Child(parent, name + i, typeof(T)).GetComponent<T>();
         return result;
     }
 
@@ -85,17 +56,6 @@ public class PvPTests : GameTest, IAsyncLifetime
             RunUntil(() => ServerDataConfigTeams.serverDataLoadingComplete, "the player data");
         }
         Engine.Reset();
-    }
-
-    static void RunUntil(Func<bool> done, string what, double seconds = 30)
-    {
-        var end = DateTime.UtcNow.AddSeconds(seconds);
-        while (!done())
-        {
-            if (DateTime.UtcNow > end) throw new TimeoutException("waited for " + what);
-            Engine.RunFrame();
-            Thread.Sleep(1);
-        }
     }
 
     static Rig BuildRig()
@@ -144,7 +104,7 @@ public class PvPTests : GameTest, IAsyncLifetime
             {
                 var group = Child(r.team._PlayerScreen, role, typeof(PvPCardRole));
                 group.GetComponent<PvPCardRole>().playerRole = role;
-                slots.AddRange(Many<CardUI>(group, role + "Slot", count));
+                slots.AddRange(Children<CardUI>(group, role + "Slot", count));
             }
             r.slots = slots.ToArray();
             r.cardElement.totalCards = r.slots;
@@ -164,13 +124,13 @@ public class PvPTests : GameTest, IAsyncLifetime
             r.list.gridlLayout = r.grid;
 
             r.captain = r.team._CaptainSelectionPanel.GetComponent<PvPCaptainSelection>();
-            r.captain.captainCard = Many<CaptainCard>(r.team._CaptainSelectionPanel, "CaptainCard", 11);
+            r.captain.captainCard = Children<CaptainCard>(r.team._CaptainSelectionPanel, "CaptainCard", 11);
             r.captain.cardAnimationobject = Child(r.team._CaptainSelectionPanel, "CardAnimation", typeof(Animator));
             var batting = r.team._BattingOrderBoardPanel.GetComponent<BattingOrder>();
-            batting.playerNames = Many<Text>(r.team._BattingOrderBoardPanel, "Name", 11);
+            batting.playerNames = Children<Text>(r.team._BattingOrderBoardPanel, "Name", 11);
             batting.glows = Objects(r.team._BattingOrderBoardPanel, "Glow", 11);
             var bowling = r.team._BowlingOrderBoardPanel.GetComponent<BowlingOrder>();
-            bowling.playerNames = Many<Text>(r.team._BowlingOrderBoardPanel, "Name", 6);
+            bowling.playerNames = Children<Text>(r.team._BowlingOrderBoardPanel, "Name", 6);
             bowling.slots = Objects(r.team._BowlingOrderBoardPanel, "Slot", 6);
             bowling.glows = Objects(r.team._BowlingOrderBoardPanel, "Glow", 6);
 
@@ -181,8 +141,8 @@ public class PvPTests : GameTest, IAsyncLifetime
             r.cards.cardUpgrade = new CardUpgradeInfo();
             r.cards.content = Objects(cardsGo, "Content", 4);
             r.cards.roleBasedCard = Objects(cardsGo, "RoleCards", 4);
-            r.cards.clickOnRole = Many<Image>(cardsGo, "RoleTab", 4).Select(i => i.gameObject).ToArray();
-            r.cards.rolename = Many<Text>(cardsGo, "RoleName", 4);
+            r.cards.clickOnRole = Children<Image>(cardsGo, "RoleTab", 4).Select(i => i.gameObject).ToArray();
+            r.cards.rolename = Children<Text>(cardsGo, "RoleName", 4);
             r.upgradeCost = r.cards.noofCoins = Child(cardsGo, "UpgradeCost", typeof(Text)).GetComponent<Text>();
             var template = Child(cardsGo, "Card", typeof(CardReward));
             template.GetComponent<CardReward>().level = Child(template, "Level", typeof(Text));
