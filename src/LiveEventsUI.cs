@@ -67,7 +67,7 @@ public class LiveEventsUI : MonoBehaviour
             Match_local m = info.Matches[j];
             m.isAvailable = lsd.isMatchAvailable(now, m.StartDate, m.EndDate);
             m.isExpired = lsd.isMatchExpired(now, m.EndDate);
-            list.Append((j + 1) + ". " + m.Team1 + " v " + m.Team2 + " (" + m.GameMode + ") " + statusOf(m, now) + "\n");
+            list.Append((j + 1) + ". " + m.Team1 + " v " + m.Team2 + " (" + m.GameMode + ") " + statusOf(m.isExpired, m.isAvailable, lsd.getEndsInTimeMatch(now, m)) + "\n");
             anyLive |= m.isAvailable;
         }
         info.isSeriesAvailable = anyLive;
@@ -76,13 +76,18 @@ public class LiveEventsUI : MonoBehaviour
         endsInText.text = earliest.isExpired ? "SERIES ENDED" : (earliest.isAvailable ? "ENDS IN " : "STARTS IN ") + format(lsd.getEndsInTimeMatch(now, earliest));
     }
 
-    string statusOf(Match_local m, DateTime now)
+    /// <summary>
+    /// A match's state in the list: expired, live with the time to its end, or upcoming with the
+    /// time to its start (timeLeft, from getEndsInTimeMatch). The special live events screen lists
+    /// its matches the same way.
+    /// </summary>
+    public static string statusOf(bool isExpired, bool isAvailable, TimeSpan timeLeft)
     {
-        if (m.isExpired)
+        if (isExpired)
             return "EXPIRED";
-        if (m.isAvailable)
-            return "LIVE - ENDS IN " + format(LiveSeriesData.instance.getEndsInTimeMatch(now, m));
-        return "STARTS IN " + format(LiveSeriesData.instance.getEndsInTimeMatch(now, m));
+        if (isAvailable)
+            return "LIVE - ENDS IN " + format(timeLeft);
+        return "STARTS IN " + format(timeLeft);
     }
 
     public static string format(TimeSpan t)
@@ -114,18 +119,29 @@ public class LiveEventsUI : MonoBehaviour
         lsd.isUserPlayingLiveEventMode = true;
         lsd.selectedSeriesName = info.name;
         lsd.selectedMatchName = selectedMatch.Name;
-        Match.mmd.yourTeam = AllTeamData.atd.allTeams[lsd.getIndex(selectedMatch.Team1)];
-        Match.mmd.opponentTeam = AllTeamData.atd.allTeams[lsd.getIndex(selectedMatch.Team2)];
-        Match.mmd.gameMode = selectedMatch.GameMode == "TEST" ? GameMode.testMatchCT : (selectedMatch.GameMode == "ODI" ? GameMode.oneDayCT : GameMode.t20CT);
+        playLiveMatch(lsd.getIndex(selectedMatch.Team1), lsd.getIndex(selectedMatch.Team2), selectedMatch.GameMode, selectedMatch.matchUniqueKey, lsd.addKeyInSavedMatchesPref);
+    }
+
+    /// <summary>
+    /// Sets up a live match between the teams at these indexes of AllTeamData in its format
+    /// ("TEST", "ODI" or else T20), keeps its key among the saved matches with addKeyInSavedMatchesPref
+    /// and opens the squad screen on the way to the game. The special live events screen plays its
+    /// matches through this too.
+    /// </summary>
+    public static void playLiveMatch(int yourTeamIndex, int opponentTeamIndex, string gameMode, string matchUniqueKey, Action<string> addKeyInSavedMatchesPref)
+    {
+        Match.mmd.yourTeam = AllTeamData.atd.allTeams[yourTeamIndex];
+        Match.mmd.opponentTeam = AllTeamData.atd.allTeams[opponentTeamIndex];
+        Match.mmd.gameMode = gameMode == "TEST" ? GameMode.testMatchCT : (gameMode == "ODI" ? GameMode.oneDayCT : GameMode.t20CT);
         // A live match is played in its format's own length.
         Match.mmd.noOfOvers = Match.mmd.gameMode.allowedOvers[Match.mmd.gameMode.defaultOverIndex];
         Match.mmd.gameMode.difficultyD = Difficulty.getDifficulty(Match.mmd.difficulty, Match.mmd.gameMode.allowedDifficulties);
         Match.mmd.gameMode.bowlingSequence = Match.mmd.gameMode.bowlingSequenceArray[Match.mmd.gameMode.defaultOverIndex];
         Match.mmd.overLimitPerBowler = Match.mmd.gameMode.maxOversPerBowler[Match.mmd.gameMode.defaultOverIndex];
         Match.mmd.isMultiplayerMatch = false;
-        Match.mmd.matchUniqueKey = selectedMatch.matchUniqueKey;
-        SaveMode.currentMatchKey = selectedMatch.matchUniqueKey;
-        lsd.addKeyInSavedMatchesPref(selectedMatch.matchUniqueKey);
+        Match.mmd.matchUniqueKey = matchUniqueKey;
+        SaveMode.currentMatchKey = matchUniqueKey;
+        addKeyInSavedMatchesPref(matchUniqueKey);
         LoadGameMenu.instance.playerCustomisationScreen.gameObject.SetActive(true);
         PlayerCustomization.pc.showSquadScreen(false, false, delegate () { ScreenManager.sm.LoadGameScene("GameSceneG"); }, false);
     }

@@ -65,8 +65,7 @@ public class SplLiveSeriesUI : MonoBehaviour
             SplMatch_local m = info.Matches[j];
             m.isAvailable = sd.isMatchAvailable(now, m.StartDate, m.EndDate);
             m.isExpired = sd.isMatchExpired(now, m.EndDate);
-            string status = m.isExpired ? "EXPIRED" : (m.isAvailable ? "LIVE - ENDS IN " : "STARTS IN ") + (m.isExpired ? "" : LiveEventsUI.format(sd.getEndsInTimeMatch(now, m)));
-            list.Append((j + 1) + ". " + m.Team1 + " v " + m.Team2 + " (" + m.GameMode + ") " + status + "\n");
+            list.Append((j + 1) + ". " + m.Team1 + " v " + m.Team2 + " (" + m.GameMode + ") " + LiveEventsUI.statusOf(m.isExpired, m.isAvailable, sd.getEndsInTimeMatch(now, m)) + "\n");
             anyLive |= m.isAvailable;
         }
         info.isSeriesAvailable = anyLive;
@@ -97,19 +96,6 @@ public class SplLiveSeriesUI : MonoBehaviour
         sd.isUserPlayingSplLiveMode = true;
         sd.selectedSeriesName = info.name;
         sd.selectedMatchName = selectedMatch.Name;
-        Match.mmd.yourTeam = AllTeamData.atd.allTeams[sd.getIndex(selectedMatch.Team1)];
-        Match.mmd.opponentTeam = AllTeamData.atd.allTeams[sd.getIndex(selectedMatch.Team2)];
-        Match.mmd.gameMode = selectedMatch.GameMode == "TEST" ? GameMode.testMatchCT : (selectedMatch.GameMode == "ODI" ? GameMode.oneDayCT : GameMode.t20CT);
-        // A live match is played in its format's own length.
-        Match.mmd.noOfOvers = Match.mmd.gameMode.allowedOvers[Match.mmd.gameMode.defaultOverIndex];
-        Match.mmd.gameMode.difficultyD = Difficulty.getDifficulty(Match.mmd.difficulty, Match.mmd.gameMode.allowedDifficulties);
-        Match.mmd.gameMode.bowlingSequence = Match.mmd.gameMode.bowlingSequenceArray[Match.mmd.gameMode.defaultOverIndex];
-        Match.mmd.overLimitPerBowler = Match.mmd.gameMode.maxOversPerBowler[Match.mmd.gameMode.defaultOverIndex];
-        Match.mmd.isMultiplayerMatch = false;
-        Match.mmd.matchUniqueKey = selectedMatch.matchUniqueKey;
-        SaveMode.currentMatchKey = selectedMatch.matchUniqueKey;
-        sd.addKeyInSavedMatchesPref(selectedMatch.matchUniqueKey);
-        LoadGameMenu.instance.playerCustomisationScreen.gameObject.SetActive(true);
-        PlayerCustomization.pc.showSquadScreen(false, false, delegate () { ScreenManager.sm.LoadGameScene("GameSceneG"); }, false);
+        LiveEventsUI.playLiveMatch(sd.getIndex(selectedMatch.Team1), sd.getIndex(selectedMatch.Team2), selectedMatch.GameMode, selectedMatch.matchUniqueKey, sd.addKeyInSavedMatchesPref);
     }
 }

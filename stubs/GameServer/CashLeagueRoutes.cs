@@ -4,7 +4,6 @@
 // notices). Payouts are only recorded: no money moves.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -60,8 +59,6 @@ namespace GameServer
             public const int PinLength = 4, ReferralReward = 10;
             public const int WeeklyMonthlyCampaign = 6;
             public static readonly TimeSpan DeclareAfter = TimeSpan.FromHours(1);
-
-            public class Failure : Exception { public int code; public Failure(int code, string msg) : base(msg) { this.code = code; } }
 
             public class Transaction
             {
@@ -152,8 +149,7 @@ namespace GameServer
             // ---- envelope ----
             public async Task Handle(HttpContext ctx, Func<User, JObject, JObject> handler, bool needsUser)
             {
-                string body;
-                using (var reader = new StreamReader(ctx.Request.Body)) body = await reader.ReadToEndAsync();
+                string body = await ReadBody(ctx);
                 JObject reply;
                 try
                 {
@@ -180,8 +176,7 @@ namespace GameServer
                 {
                     reply = Envelope(false, "INVALID REQUEST", BadScore, new JObject());
                 }
-                ctx.Response.ContentType = "application/json";
-                await ctx.Response.WriteAsync(new JObject { ["Result"] = reply }.ToString(Formatting.None));
+                await WriteReply(ctx, "Result", reply);
             }
 
             static JObject Envelope(bool success, string msg, int code, JToken payload)

@@ -60,7 +60,6 @@ namespace GameServer
             static readonly int[] cardsRequired = { 0, 2, 4, 8, 16 };
 
             public class PoolEntry { public string keyname; public string role; public bool gold; }
-            public class Failure : Exception { public int code; public Failure(int code, string msg) : base(msg) { this.code = code; } }
 
             public class CardState { public string keyname; public bool gold; public int level = 1; public int noOfCards = 1; }
             public class Strategy { public string[] bowlingOrder; public int teamSkillPoints; public string[] team; public string captain; }
@@ -143,7 +142,7 @@ namespace GameServer
             // ---- the envelope ----
             public async Task Handle(HttpContext ctx, Func<User, JObject, object> handler, bool needsUser)
             {
-                string body = await new StreamReader(ctx.Request.Body).ReadToEndAsync();
+                string body = await ReadBody(ctx);
                 JObject reply;
                 try
                 {
@@ -171,8 +170,7 @@ namespace GameServer
                 {
                     reply = Envelope(false, "INVALID REQUEST", 400, new JObject());
                 }
-                ctx.Response.ContentType = "application/json";
-                await ctx.Response.WriteAsync(new JObject { ["PvPResult"] = reply }.ToString(Formatting.None));
+                await WriteReply(ctx, "PvPResult", reply);
             }
 
             static JObject Envelope(bool success, string msg, int code, JObject payload)

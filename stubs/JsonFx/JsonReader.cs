@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 
 namespace Pathfinding.Serialization.JsonFx
@@ -50,24 +49,7 @@ namespace Pathfinding.Serialization.JsonFx
 
         public static object Deserialize(string value)
         {
-            return value == null ? null : Plain(JToken.ReadFrom(new JsonTextReader(new System.IO.StringReader(value)) { DateParseHandling = DateParseHandling.None }));
-        }
-
-        static object Plain(JToken t)
-        {
-            switch (t.Type)
-            {
-                case JTokenType.Object:
-                    var d = new Dictionary<string, object>();
-                    foreach (var p in ((JObject)t).Properties()) d[p.Name] = Plain(p.Value);
-                    return d;
-                case JTokenType.Array:
-                    var l = new List<object>();
-                    foreach (var x in t) l.Add(Plain(x));
-                    return l.ToArray();
-                case JTokenType.Null: return null;
-                default: return ((JValue)t).Value;
-            }
+            return value == null ? null : Facebook.MiniJSON.Json.Plain(Facebook.MiniJSON.Json.Read(value), true);
         }
     }
 }

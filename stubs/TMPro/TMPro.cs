@@ -182,8 +182,7 @@ namespace TMPro
         {
             if (value == null) value = string.Empty;
             if (m_Text == value) return;
-            if (lineType == LineType.SingleLine) value = value.Replace("\n", "").Replace("\t", "");
-            if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
+            value = InputField.Kept(value, lineType == LineType.SingleLine, characterLimit);
             if (m_Text == value) return;
             m_Text = value;
             if (sendCallback) m_OnValueChanged.Invoke(m_Text);

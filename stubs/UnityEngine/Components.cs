@@ -793,17 +793,7 @@ namespace UnityEngine
         public void GetMaterials(List<Material> m) { m.Clear(); m.AddRange(materials); }
 
         internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
-        public Bounds bounds
-        {
-            get
-            {
-                Bounds local = LocalBounds();
-                var t = transform;
-                if (t == null) return local;
-                Vector3 s = t.lossyScale;
-                return new Bounds(t.TransformPoint(local.center), new Vector3(Math.Abs(s.x) * local.size.x, Math.Abs(s.y) * local.size.y, Math.Abs(s.z) * local.size.z));
-            }
-        }
+        public Bounds bounds { get { return WorldBounds(LocalBounds()); } }
         public Bounds localBounds { get { return LocalBounds(); } }
 
         // Visible when enabled, active and its centre lies inside the view of an enabled camera.
@@ -1237,17 +1227,7 @@ namespace UnityEngine
         public PhysicMaterial sharedMaterial { get { return physicMaterial; } set { physicMaterial = value; } }
 
         internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
-        public Bounds bounds
-        {
-            get
-            {
-                Bounds local = LocalBounds();
-                var t = transform;
-                if (t == null) return local;
-                Vector3 s = t.lossyScale;
-                return new Bounds(t.TransformPoint(local.center), new Vector3(Math.Abs(s.x) * local.size.x, Math.Abs(s.y) * local.size.y, Math.Abs(s.z) * local.size.z));
-            }
-        }
+        public Bounds bounds { get { return WorldBounds(LocalBounds()); } }
         public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
         public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }

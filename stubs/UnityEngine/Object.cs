@@ -89,6 +89,16 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public bool CompareTag(string t) { return owner.CompareTag(t); }
 
+        // A box in the component's own space as it stands in the world (renderers' and colliders' bounds): its centre placed
+        // by the transform, its size scaled by the lossy scale; without a transform it is left as it is.
+        internal Bounds WorldBounds(Bounds local)
+        {
+            var t = transform;
+            if (t == null) return local;
+            Vector3 s = t.lossyScale;
+            return new Bounds(t.TransformPoint(local.center), new Vector3(Math.Abs(s.x) * local.size.x, Math.Abs(s.y) * local.size.y, Math.Abs(s.z) * local.size.z));
+        }
+
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public Component GetComponent(string type) { return owner.GetComponent(type); }

@@ -664,13 +664,21 @@ namespace UnityEngine.UI
         void SetText(string value, bool sendCallback)
         {
             if (m_Text == value) return;
-            if (value == null) value = string.Empty;
-            if (lineType == LineType.SingleLine) value = value.Replace("\n", "").Replace("\t", "");
-            if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
+            value = Kept(value, lineType == LineType.SingleLine, characterLimit);
             if (m_Text == value) return;
             m_Text = value;
             if (sendCallback) m_OnValueChanged.Invoke(m_Text);
             UpdateLabel();
+        }
+
+        // What a field keeps of the text it is given (TMP_InputField's too): none is empty, a single-line field drops line
+        // breaks and tabs, and a characterLimit above 0 cuts it.
+        internal static string Kept(string value, bool singleLine, int characterLimit)
+        {
+            if (value == null) value = string.Empty;
+            if (singleLine) value = value.Replace("\n", "").Replace("\t", "");
+            if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
+            return value;
         }
 
         void UpdateLabel()
