@@ -340,8 +340,9 @@ namespace UnityEngine
         public void SetBool(int id, bool value) { SetValue(id, value ? 1f : 0f, AnimatorControllerParameterType.Bool); }
         public bool GetBool(string name) { return GetValue(StringToHash(name)) != 0f; }
         public bool GetBool(int id) { return GetValue(id) != 0f; }
-        public void SetTrigger(string name) { SetValue(StringToHash(name), 1f, AnimatorControllerParameterType.Trigger); }
-        public void SetTrigger(int id) { SetValue(id, 1f, AnimatorControllerParameterType.Trigger); }
+        // With no controller to follow, a trigger enters the state of its own name.
+        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+        public void SetTrigger(int id) { SetValue(id, 1f, AnimatorControllerParameterType.Trigger); Play(id); }
         public void ResetTrigger(string name) { SetValue(StringToHash(name), 0f, AnimatorControllerParameterType.Trigger); }
         public void ResetTrigger(int id) { SetValue(id, 0f, AnimatorControllerParameterType.Trigger); }
 
