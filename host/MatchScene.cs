@@ -29,9 +29,8 @@ namespace Host
             Single<CustomTourManager>("CustomTourManager");
             Single<WTCManager>("WTCManager");
             var cash = Single<CashLeagueContestHandler>("CashLeagueManager", typeof(CashLeagueApiHandler));
-            var campaigns = typeof(CashLeagueContestHandler).GetField("campaignSprites", BindingFlags.NonPublic | BindingFlags.Instance);
-            if (((Sprite[])campaigns.GetValue(cash)).Length < 5)
-                campaigns.SetValue(cash, Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero)).ToArray());
+            if (((Sprite[])typeof(CashLeagueContestHandler).GetField("campaignSprites", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cash)).Length < 5)
+                SetPrivate(cash, "campaignSprites", Sprites(5));
             var tournaments = Single<TournamentManager>("TournamentManager");
             if (!tournaments.tournamentConfigFile) tournaments.tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
             var clips = Single<SfxClips>("SfxClips");
