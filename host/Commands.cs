@@ -55,14 +55,12 @@ namespace Host
             return words.ToArray();
         }
 
+        // The game's types and the engine's; the other stand-ins (billing, ads …) are not the player's to call.
         public static Type FindType(string name)
         {
-            foreach (var asm in new[] { typeof(Scenes).Assembly, typeof(MyDebug).Assembly, typeof(GameObject).Assembly })
-            {
-                var t = asm.GetTypes().FirstOrDefault(x => x.FullName == name || x.Name == name);
-                if (t != null) return t;
-            }
-            throw new ArgumentException("no type " + name);
+            var types = typeof(Scenes).Assembly.GetTypes().Concat(typeof(MyDebug).Assembly.GetTypes())
+                .Concat(typeof(GameObject).Assembly.GetTypes().Where(t => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "TMPro")));
+            return types.FirstOrDefault(x => x.FullName == name) ?? types.FirstOrDefault(x => x.Name == name) ?? throw new ArgumentException("no type " + name);
         }
 
         // The live component of that type, active ones first; null for a static class.
@@ -79,7 +77,7 @@ namespace Host
             object owner; Type type;
             ResolveOwner(path.Substring(0, dot), out owner, out type);
             string name = path.Substring(dot + 1);
-            var method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+            var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .Where(m => m.Name == name && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length)
                 .OrderBy(m => m.GetParameters().Length).FirstOrDefault()
                 ?? throw new ArgumentException("no method " + path + " taking " + args.Length + " arguments");
@@ -96,7 +94,7 @@ namespace Host
             object owner; Type type;
             ResolveOwner(path.Substring(0, dot), out owner, out type);
             string name = path.Substring(dot + 1);
-            var member = type.GetMember(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).FirstOrDefault()
+            var member = type.GetMember(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).FirstOrDefault()
                 ?? throw new ArgumentException("no member " + path);
             if (member is FieldInfo f) f.SetValue(f.IsStatic ? null : owner, Convert(value, f.FieldType));
             else if (member is PropertyInfo p) p.SetValue(p.GetMethod.IsStatic ? null : owner, Convert(value, p.PropertyType));
@@ -132,7 +130,7 @@ namespace Host
                 int? index = null;
                 int b = part.IndexOf('[');
                 if (b >= 0) { index = int.Parse(part.Substring(b + 1, part.Length - b - 2)); part = part.Substring(0, b); }
-                var flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+                var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
                 MemberInfo member = currentType.GetMember(part, flags).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo)
                     ?? throw new ArgumentException("no member " + part + " in " + currentType.Name);
                 bool isStatic = member is FieldInfo fi ? fi.IsStatic : ((PropertyInfo)member).GetMethod.IsStatic;

@@ -202,6 +202,10 @@ public class NakamaTests : GameTest
         bool credited = false;
         MPWallet.instance.AddValuesOnWallet("com.nordaro.epiccricket.coin1", () => credited = true);
         Engine.RunFrames(2);
+        Assert.False(credited);
+        Prime31.GoogleIAB.TestCompletePurchase("com.nordaro.epiccricket.coin1");
+        MPWallet.instance.AddValuesOnWallet("com.nordaro.epiccricket.coin1", () => credited = true);
+        Engine.RunFrames(2);
         Assert.True(credited);
         Assert.Equal(GameModule.StartingCoins - 1500 + 5000, MPWallet.instance._fetchMPWallet.walletAmount);
 

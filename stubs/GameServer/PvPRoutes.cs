@@ -108,9 +108,9 @@ namespace GameServer
             };
             static readonly CoinPack[] coinPacks =
             {
-                new CoinPack { productId = "coins_small", name = "Piles of Coins", price = 100, priceTag = "", noOfCoins = 1000 },
-                new CoinPack { productId = "coins_medium", name = "Bundle of Coins", price = 200, priceTag = "10% off", noOfCoins = 2200 },
-                new CoinPack { productId = "coins_large", name = "Bag of Coins", price = 400, priceTag = "20% off", noOfCoins = 4800 },
+                new CoinPack { productId = "com.nordaro.epiccricket.coin4", name = "Piles of Coins", price = 100, priceTag = "", noOfCoins = 1000 },
+                new CoinPack { productId = "com.nordaro.epiccricket.coin5", name = "Bundle of Coins", price = 200, priceTag = "10% off", noOfCoins = 2200 },
+                new CoinPack { productId = "com.nordaro.epiccricket.coin6", name = "Bag of Coins", price = 400, priceTag = "20% off", noOfCoins = 4800 },
             };
 
             readonly List<PoolEntry> pool;
@@ -305,6 +305,7 @@ namespace GameServer
             {
                 var pack = coinPacks.FirstOrDefault(p => p.productId == (string)d["productId"]);
                 if (pack == null) throw new Failure(UnknownCoinPack, "UNKNOWN COIN PACK");
+                if (!Prime31.GoogleIAB.TakePaidPurchase(pack.productId)) throw new Failure(UnknownCoinPack, "NO PAID PURCHASE OF THIS COIN PACK");
                 u.coins += pack.noOfCoins;
                 return new { wallet = Wallet(u) };
             }

@@ -78,6 +78,7 @@ namespace Nakama
                 string productId = (string)JObject.Parse(payload)["product_id"];
                 var product = JObject.Parse(s.Read(Bucket, Configuration, "store_config", ""))["product"].FirstOrDefault(p => (string)p["product_id"] == productId);
                 if (product == null) throw Error("Unknown product " + productId);
+                if (!Prime31.GoogleIAB.TakePaidPurchase(productId)) throw Error("No paid purchase of " + productId);
                 return Wallet(SetCoins(s, userId, Coins(s, userId) + (long)product["reward"]));
             });
             s.RegisterRpc("charge_amount", (userId, payload) =>

@@ -112,11 +112,16 @@ namespace Prime31
         {
             var p = new GooglePurchase { productId = productId, type = "inapp", purchaseToken = "test-token-" + Guid.NewGuid().ToString("N") };
             owned.Add(p);
+            paid.Add(productId);
             Debug.Log("[billing stand-in] test completed purchase " + productId);
             GoogleIABManager.PurchaseSucceeded(p);
             return p;
         }
 
-        public static void TestForgetPurchases() { owned.Clear(); }
+        public static void TestForgetPurchases() { owned.Clear(); paid.Clear(); }
+
+        // The paid purchases that a game server may credit once each (the stand-in servers ask here for the receipt).
+        static readonly List<string> paid = new List<string>();
+        public static bool TakePaidPurchase(string productId) { return paid.Remove(productId); }
     }
 }
