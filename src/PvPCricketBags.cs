@@ -61,11 +61,6 @@ public class PvPCricketBags : MonoBehaviour
     public void BuyCricketBag(int index)
     {
         CricketBag bag = cricketBagsInfo.cricketBags[index];
-        if (PvPManager.instance.GetCoinsFromWallet() < bag.price)
-        {
-            NotificationMessage.nm.ComeAndShow("YOU DON'T HAVE SUFFICIENT COINS TO BUY THIS BAG.");
-            return;
-        }
         Sprite bagSprite = index < bagSprites.Length ? bagSprites[index] : null;
         PvpLoadingScreen.instance.Show();
         StartCoroutine(PvPApisHandler.instance.getCricketBagReward(bag.Id, false, 0, PvPManager.instance.selfProfile.userid, PvPManager.instance.selfProfile.access_token, reward =>

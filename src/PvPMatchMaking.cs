@@ -28,15 +28,10 @@ public class PvPMatchMaking : MonoBehaviour
     }
 
     /// <summary>
-    /// The play button: needs a saved team of eleven; the server refuses when energy is short.
+    /// The play button; the server refuses when there is no team or energy is short.
     /// </summary>
     public void OnPlayMatchBtn()
     {
-        if (PvPManager.instance.gameData.strategy.team == null || PvPManager.instance.gameData.strategy.team.Length != minMaxCriteria.teamSize)
-        {
-            NotificationMessage.nm.ComeAndShow("CREATE YOUR TEAM FIRST!");
-            return;
-        }
         NoInternetHandler.NoInternetHandlerChoice(MatchMakingApiCall, OnPlayMatchBtn, () => { }, "INTERNET ERROR", "INTERNET CONNECTION IS NOT AVAILABLE. ENABLE INTERNET AND RETRY!", true, false);
     }
 

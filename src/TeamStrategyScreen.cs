@@ -73,20 +73,6 @@ public class TeamStrategyScreen : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    public void swapBatsmen(int a, int b)
-    {
-        PlayerInfo temp = battingOrder[a];
-        battingOrder[a] = battingOrder[b];
-        battingOrder[b] = temp;
-    }
-
-    public void swapBowlers(int a, int b)
-    {
-        StrategyBowler temp = bowlers[a];
-        bowlers[a] = bowlers[b];
-        bowlers[b] = temp;
-    }
-
     /// <summary>
     /// Picks the bowler whose field plan is shown on the radar; hiding the radar saves the plan
     /// to him.

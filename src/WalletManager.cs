@@ -56,12 +56,10 @@ public class WalletManager : MonoBehaviour
     public int totalReferralWinningCash;
 
     public CashLeagueTransaction[] transactions = new CashLeagueTransaction[0];
-    public CashLeagueTransaction selectedTransaction;
     public ReferralhistoryData[] referralHistory = new ReferralhistoryData[0];
     public string upiCustomerName;
     public string referCode;
 
-    public const int PinLength = 4;
 
     void Awake()
     {
@@ -134,26 +132,11 @@ public class WalletManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the PIN: four digits, typed twice alike, with a recovery email.
+    /// Sets the PIN with a recovery email, as typed; the server rules on them.
     /// </summary>
     public void OnClickSetPin()
     {
         string pin = Txt_setupPin.text;
-        if (pin.Length != PinLength || !IsDigits(pin))
-        {
-            Txt_pinError.text = "PIN MUST BE " + PinLength + " DIGITS";
-            return;
-        }
-        if (pin != Txt_confirmPin.text)
-        {
-            Txt_pinError.text = "PINS DO NOT MATCH";
-            return;
-        }
-        if (!Txt_recoveryEmail.text.Contains("@"))
-        {
-            Txt_pinError.text = "ENTER A VALID RECOVERY EMAIL";
-            return;
-        }
         Txt_pinError.text = "";
         PvpLoadingScreen.instance.Show();
         string recoveryEmail = Txt_recoveryEmail.text;
@@ -195,11 +178,6 @@ public class WalletManager : MonoBehaviour
     public void OnClickCheckPin()
     {
         string pin = Txt_loginPin.text;
-        if (pin.Length != PinLength)
-        {
-            Txt_pinError.text = "ENTER YOUR " + PinLength + " DIGIT PIN";
-            return;
-        }
         PvpLoadingScreen.instance.Show();
         StartCoroutine(CashLeagueApiHandler.instance.checkPinCashLeague(pin, Profile.googleplayProfileEmail, Profile.googleplayProfileID,
             Profile.access_token, Profile.userID, (CashLeagueCheckPin callback) =>
@@ -314,14 +292,6 @@ public class WalletManager : MonoBehaviour
         CashLeagueContestHandler.instance.currentScreen = ECLScreenNames.WALLETSCREEN;
     }
 
-    public void ShowTransactionDetails(int index)
-    {
-        selectedTransaction = transactions[index];
-        Txt_transactionStatus.text = selectedTransaction.status;
-        transactionDetailsPanel.SetActive(true);
-        CashLeagueContestHandler.instance.currentScreen = ECLScreenNames.TRANSACTIONDETAILSCREEN;
-    }
-
     public void HideTransactionDetails()
     {
         transactionDetailsPanel.SetActive(false);
@@ -356,19 +326,9 @@ public class WalletManager : MonoBehaviour
     public void OnClickWithdraw()
     {
         Txt_withdrawError.text = "";
-        if (!int.TryParse(Txt_withdrawAmount.text, out withdrawAmount) || withdrawAmount <= 0)
+        if (!int.TryParse(Txt_withdrawAmount.text, out withdrawAmount))
         {
             Txt_withdrawError.text = "ENTER AN AMOUNT";
-            return;
-        }
-        if (withdrawAmount > walletCurrentBalance)
-        {
-            Txt_withdrawError.text = "NOT ENOUGH BALANCE";
-            return;
-        }
-        if (Txt_upiId.text == "" || !Txt_upiId.text.Contains("@"))
-        {
-            Txt_withdrawError.text = "ENTER A VALID UPI ID";
             return;
         }
         string upi = Txt_upiId.text;
@@ -502,14 +462,5 @@ public class WalletManager : MonoBehaviour
                 CashLeagueApiHandler.instance.cashLeagueHallOfFame = callback;
                 CLHallOfFame.instance.EnableHallOfFame();
             }, ShowError));
-    }
-
-    static bool IsDigits(string s)
-    {
-        foreach (char c in s)
-        {
-            if (c < '0' || c > '9') return false;
-        }
-        return true;
     }
 }

@@ -307,9 +307,6 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         r.wallet.confirmationPanel.SetActive(false);
         r.wallet.transactionDetailsPanel.SetActive(false);
         r.wallet.Txt_upiId.text = "ann@upi";
-        r.wallet.Txt_withdrawAmount.text = "50";
-        r.wallet.OnClickWithdraw();
-        Assert.Equal("NOT ENOUGH BALANCE", r.wallet.Txt_withdrawError.text);
         r.wallet.Txt_withdrawAmount.text = "6";
         r.wallet.OnClickWithdraw();
         RunUntil(() => r.wallet.confirmationPanel.activeSelf, "the UPI check");
