@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace TMPro
@@ -120,7 +119,7 @@ namespace TMPro
 
     public class TextMeshPro : TMP_Text { }
 
-    public class TMP_InputField : Selectable, IUpdateSelectedHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerClickHandler, ISubmitHandler
+    public class TMP_InputField : Selectable
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public enum InputType { Standard, AutoCorrect, Password }
@@ -211,30 +210,6 @@ namespace TMPro
             if (IsInteractable()) m_OnEndEdit.Invoke(m_Text);
         }
 
-        public override void OnSelect(BaseEventData eventData)
-        {
-            base.OnSelect(eventData);
-            m_OnSelect.Invoke(m_Text);
-            ActivateInputField();
-        }
-        public override void OnDeselect(BaseEventData eventData)
-        {
-            DeactivateInputField();
-            base.OnDeselect(eventData);
-            m_OnDeselect.Invoke(m_Text);
-        }
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            if (!isFocused) { ActivateInputField(); return; }
-            m_OnSubmit.Invoke(m_Text);
-            DeactivateInputField();
-        }
-        public virtual void OnUpdateSelected(BaseEventData eventData) { }
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
-        public virtual void OnEndDrag(PointerEventData eventData) { }
-        public virtual void OnPointerClick(PointerEventData eventData) { ActivateInputField(); }
         protected override void OnDisable() { allowInput = false; base.OnDisable(); }
     }
 }

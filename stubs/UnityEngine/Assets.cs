@@ -57,73 +57,12 @@ namespace UnityEngine
 
         public override int mipmapCount { get { return mipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(textureWidth, textureHeight)), 2)) : 1; } }
 
-        static Texture2D white, black;
-        public static Texture2D whiteTexture { get { return white ?? (white = Filled(new Color32(255, 255, 255, 255), "UnityWhite")); } }
-        public static Texture2D blackTexture { get { return black ?? (black = Filled(new Color32(0, 0, 0, 0), "UnityBlack")); } }
-        static Texture2D Filled(Color32 c, string n)
-        {
-            var t = new Texture2D(4, 4) { name = n };
-            var p = t.Pixels();
-            for (int i = 0; i < p.Length; i++) p[i] = c;
-            return t;
-        }
-
         Color32[] Pixels()
         {
             if (pixels == null || pixels.Length != textureWidth * textureHeight) pixels = new Color32[textureWidth * textureHeight];
             return pixels;
         }
         bool Inside(int x, int y) { return x >= 0 && y >= 0 && x < textureWidth && y < textureHeight; }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (wrapMode == TextureWrapMode.Repeat && textureWidth > 0 && textureHeight > 0)
-            {
-                x = ((x % textureWidth) + textureWidth) % textureWidth;
-                y = ((y % textureHeight) + textureHeight) % textureHeight;
-            }
-            if (Inside(x, y)) Pixels()[y * textureWidth + x] = color;
-        }
-        public Color GetPixel(int x, int y)
-        {
-            if (textureWidth == 0 || textureHeight == 0) return new Color(0f, 0f, 0f, 0f);
-            if (wrapMode == TextureWrapMode.Repeat)
-            {
-                x = ((x % textureWidth) + textureWidth) % textureWidth;
-                y = ((y % textureHeight) + textureHeight) % textureHeight;
-            }
-            else
-            {
-                x = Math.Min(Math.Max(x, 0), textureWidth - 1);
-                y = Math.Min(Math.Max(y, 0), textureHeight - 1);
-            }
-            return Pixels()[y * textureWidth + x];
-        }
-
-        public Color[] GetPixels() { return GetPixels(0, 0, textureWidth, textureHeight); }
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            var result = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++) result[j * blockWidth + i] = GetPixel(x + i, y + j);
-            return result;
-        }
-        public void SetPixels(Color[] colors) { SetPixels(0, 0, textureWidth, textureHeight, colors); }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                {
-                    int k = j * blockWidth + i;
-                    if (k < colors.Length && Inside(x + i, y + j)) Pixels()[(y + j) * textureWidth + x + i] = colors[k];
-                }
-        }
-        public Color32[] GetPixels32() { return (Color32[])Pixels().Clone(); }
-        public void SetPixels32(Color32[] colors)
-        {
-            var p = Pixels();
-            Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
-        }
 
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
@@ -229,9 +168,6 @@ namespace UnityEngine
     public static class ImageConversion
     {
         public static byte[] EncodeToPNG(this Texture2D tex) { return tex.EncodePng(); }
-        // No JPEG encoder here: the bytes are the PNG of the same pixels.
-        public static byte[] EncodeToJPG(this Texture2D tex) { return tex.EncodePng(); }
-        public static byte[] EncodeToJPG(this Texture2D tex, int quality) { return tex.EncodePng(); }
         public static bool LoadImage(this Texture2D tex, byte[] data) { return tex.LoadImageBytes(data); }
         public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable)
         {
@@ -245,9 +181,6 @@ namespace UnityEngine
     {
         public int depth;
         public RenderTextureFormat format;
-        public int antiAliasing = 1;
-        bool created;
-        public static RenderTexture active;
 
         internal RenderTexture() : this(256, 256, 24) { }
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
@@ -255,13 +188,6 @@ namespace UnityEngine
         {
             textureWidth = width; textureHeight = height; this.depth = depth; this.format = format; name = "";
         }
-        public bool Create() { created = true; return true; }
-        public void Release() { created = false; }
-        public bool IsCreated() { return created; }
-        public void DiscardContents() { }
-        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public sealed class Sprite : Object
@@ -315,9 +241,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         static readonly ConcurrentDictionary<string, Shader> found = new ConcurrentDictionary<string, Shader>();
-        static readonly ConcurrentDictionary<string, int> ids = new ConcurrentDictionary<string, int>();
-        static readonly ConcurrentDictionary<int, string> names = new ConcurrentDictionary<int, string>();
-        static int nextId;
         public static int globalMaximumLOD = int.MaxValue;
         public int maximumLOD = int.MaxValue;
         public int renderQueue = 2000;
@@ -331,17 +254,6 @@ namespace UnityEngine
             return found.GetOrAdd(name, n => new Shader { name = n });
         }
         public bool isSupported { get { return true; } }
-
-        public static int PropertyToID(string name)
-        {
-            return ids.GetOrAdd(name ?? "", n =>
-            {
-                int id = System.Threading.Interlocked.Increment(ref nextId);
-                names[id] = n;
-                return id;
-            });
-        }
-        internal static string IDToName(int id) { return names.TryGetValue(id, out var n) ? n : "#" + id; }
     }
 
     [Serializable]
@@ -358,8 +270,6 @@ namespace UnityEngine
     {
         Shader materialShader;
         List<MaterialProperty> properties = new List<MaterialProperty>();
-        List<string> keywords = new List<string>();
-        int queue = -1;
         internal Object instanceOwner;
 
         internal Material() : this(Shader.Find("Standard")) { }
@@ -377,64 +287,32 @@ namespace UnityEngine
         }
 
         public Shader shader { get { return materialShader; } set { materialShader = value; } }
-        public int renderQueue { get { return queue >= 0 ? queue : (materialShader != null ? materialShader.renderQueue : 2000); } set { queue = value; } }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { Vector4 v = GetVector("_MainTex_ST_Offset"); return new Vector2(v.x, v.y); } set { SetVector("_MainTex_ST_Offset", new Vector4(value.x, value.y, 0f, 0f)); } }
         public Vector2 mainTextureScale
         {
             get { return HasSet("_MainTex_ST_Scale") ? (Vector2)GetVector("_MainTex_ST_Scale") : Vector2.one; }
             set { SetVector("_MainTex_ST_Scale", new Vector4(value.x, value.y, 0f, 0f)); }
         }
-        public string[] shaderKeywords { get { return keywords.ToArray(); } set { keywords = new List<string>(value ?? new string[0]); } }
-        public int passCount { get { return 1; } }
 
         int Index(string n) { return properties.FindIndex(p => p.Name == n); }
         bool HasSet(string n) { return Index(n) >= 0; }
         MaterialProperty Get(string n) { int i = Index(n); return i >= 0 ? properties[i] : new MaterialProperty { Name = n }; }
         void Put(MaterialProperty p) { int i = Index(p.Name); if (i >= 0) properties[i] = p; else properties.Add(p); }
 
-        public bool HasProperty(string name) { return HasSet(name) || name == "_Color" || name == "_MainTex"; }
-        public bool HasProperty(int nameID) { return HasProperty(Shader.IDToName(nameID)); }
-
         public void SetColor(string name, Color value) { var p = Get(name); p.Color = value; p.Vector = value; Put(p); }
-        public void SetColor(int nameID, Color value) { SetColor(Shader.IDToName(nameID), value); }
         public Color GetColor(string name) { return Get(name).Color; }
-        public Color GetColor(int nameID) { return GetColor(Shader.IDToName(nameID)); }
         public void SetVector(string name, Vector4 value) { var p = Get(name); p.Vector = value; p.Color = value; Put(p); }
-        public void SetVector(int nameID, Vector4 value) { SetVector(Shader.IDToName(nameID), value); }
         public Vector4 GetVector(string name) { return Get(name).Vector; }
-        public Vector4 GetVector(int nameID) { return GetVector(Shader.IDToName(nameID)); }
-        public void SetFloat(string name, float value) { var p = Get(name); p.Float = value; Put(p); }
-        public void SetFloat(int nameID, float value) { SetFloat(Shader.IDToName(nameID), value); }
-        public float GetFloat(string name) { return Get(name).Float; }
-        public float GetFloat(int nameID) { return GetFloat(Shader.IDToName(nameID)); }
-        public void SetInt(string name, int value) { SetFloat(name, value); }
-        public void SetInt(int nameID, int value) { SetFloat(nameID, value); }
-        public int GetInt(string name) { return (int)GetFloat(name); }
-        public int GetInt(int nameID) { return (int)GetFloat(nameID); }
         public void SetTexture(string name, Texture value) { var p = Get(name); p.Texture = value; Put(p); }
-        public void SetTexture(int nameID, Texture value) { SetTexture(Shader.IDToName(nameID), value); }
         public Texture GetTexture(string name) { return Get(name).Texture; }
-        public Texture GetTexture(int nameID) { return GetTexture(Shader.IDToName(nameID)); }
-        public void SetTextureOffset(string name, Vector2 value) { SetVector(name + "_ST_Offset", new Vector4(value.x, value.y, 0f, 0f)); }
-        public Vector2 GetTextureOffset(string name) { Vector4 v = GetVector(name + "_ST_Offset"); return new Vector2(v.x, v.y); }
-        public void SetTextureScale(string name, Vector2 value) { SetVector(name + "_ST_Scale", new Vector4(value.x, value.y, 0f, 0f)); }
-        public Vector2 GetTextureScale(string name) { return HasSet(name + "_ST_Scale") ? (Vector2)GetVector(name + "_ST_Scale") : Vector2.one; }
-
-        public void EnableKeyword(string keyword) { if (!keywords.Contains(keyword)) keywords.Add(keyword); }
-        public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 
         public void CopyPropertiesFromMaterial(Material mat)
         {
             if (mat == null) return;
             materialShader = mat.materialShader;
             properties = new List<MaterialProperty>(mat.properties);
-            keywords = new List<string>(mat.keywords);
-            queue = mat.queue;
         }
-        public void Lerp(Material start, Material end, float t) { color = Color.Lerp(start.color, end.color, t); }
 
         // The copy that Renderer.material hands out.
         internal Material Instance(Object owner)
@@ -444,7 +322,6 @@ namespace UnityEngine
             return m;
         }
     }
-
 
     public sealed class Mesh : Object
     {
@@ -630,20 +507,6 @@ namespace UnityEngine
         public byte[] bytes { get { return raw != null ? (byte[])raw.Clone() : Encoding.UTF8.GetBytes(content); } }
         public long dataSize { get { return raw != null ? raw.Length : Encoding.UTF8.GetByteCount(content); } }
         public override string ToString() { return content; }
-    }
-
-    public enum PhysicMaterialCombine { Average = 0, Minimum = 2, Multiply = 1, Maximum = 3 }
-
-    public class PhysicMaterial : Object
-    {
-        public float bounciness;
-        public float dynamicFriction = 0.6f;
-        public float staticFriction = 0.6f;
-        public PhysicMaterialCombine frictionCombine;
-        public PhysicMaterialCombine bounceCombine;
-
-        public PhysicMaterial() { name = ""; }
-        public PhysicMaterial(string name) { this.name = name; }
     }
 
     // CRC-32 (IEEE), used for PNG chunks and Animator.StringToHash.

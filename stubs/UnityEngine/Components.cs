@@ -10,35 +10,21 @@ namespace UnityEngine
 {
     // ---------------- animation ----------------
 
-    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
     public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
-    public enum AnimatorRecorderMode { Offline = 0, Playback = 1, Record = 2 }
     public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
-
-    public class AnimatorControllerParameter
-    {
-        public string name = "";
-        public AnimatorControllerParameterType type;
-        public float defaultFloat;
-        public int defaultInt;
-        public bool defaultBool;
-        public int nameHash { get { return Animator.StringToHash(name); } }
-    }
 
     public struct AnimatorStateInfo
     {
         internal string stateName;
         internal int stateHash;
-        int fullHash, shortHash;
+        int fullHash;
         float normTime, stateLength, stateSpeed;
 
         internal AnimatorStateInfo(string name, int hash, float normalizedTime, float length, float speed)
         {
             stateName = name;
             stateHash = hash;
-            string shortName = name == null ? null : name.Substring(name.LastIndexOf('.') + 1);
             fullHash = name == null ? hash : Animator.StringToHash(name.Contains(".") ? name : "Base Layer." + name);
-            shortHash = shortName == null ? hash : Animator.StringToHash(shortName);
             normTime = normalizedTime;
             stateLength = length;
             stateSpeed = speed;
@@ -55,37 +41,16 @@ namespace UnityEngine
             }
             return Animator.NamesMatch(stateName, name);
         }
-        public bool IsTag(string tag) { return false; }
         public int fullPathHash { get { return fullHash; } }
-        public int shortNameHash { get { return shortHash; } }
-        public int nameHash { get { return fullHash; } }
-        public int tagHash { get { return 0; } }
         public float normalizedTime { get { return normTime; } }
         public float length { get { return stateLength; } }
         public float speed { get { return stateSpeed; } }
-        public float speedMultiplier { get { return 1f; } }
-        public bool loop { get { return false; } }
-    }
-
-    public struct AnimatorTransitionInfo
-    {
-        public bool IsName(string name) { return false; }
-        public bool IsUserName(string name) { return false; }
-        public int fullPathHash { get { return 0; } }
-        public int nameHash { get { return 0; } }
-        public float normalizedTime { get { return 0f; } }
-        public float duration { get { return 0f; } }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
-        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
     }
 
     public class RuntimeAnimatorController : Object
@@ -128,12 +93,7 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController;
         public bool applyRootMotion;
-        public AnimatorCullingMode cullingMode;
         public AnimatorUpdateMode updateMode;
-        public bool keepAnimatorControllerStateOnDisable;
-        public bool fireEvents = true;
-        public bool logWarnings = true;
-        public bool stabilizeFeet;
 
         public Animator() { }
 
@@ -188,41 +148,9 @@ namespace UnityEngine
         }
 
         public float speed { get { return animatorSpeed; } set { Sync(); animatorSpeed = value; } }
-        public bool isInitialized { get { return initialized; } }
-        public bool hasBoundPlayables { get { return false; } }
-        public bool isHuman { get { return false; } }
-        public bool hasRootMotion { get { return false; } }
-        public float humanScale { get { return 1f; } }
-        public Vector3 deltaPosition { get { return Vector3.zero; } }
-        public Quaternion deltaRotation { get { return Quaternion.identity; } }
-        public Vector3 rootPosition { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rootRotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public Vector3 velocity { get { return Vector3.zero; } }
-        public int layerCount { get { return Math.Max(1, layers.Count); } }
-        public string GetLayerName(int layerIndex) { return layerIndex == 0 ? "Base Layer" : "Layer " + layerIndex; }
-        public int GetLayerIndex(string layerName)
-        {
-            if (layerName == "Base Layer") return 0;
-            return layerName != null && layerName.StartsWith("Layer ") && int.TryParse(layerName.Substring(6), out int i) ? i : -1;
-        }
-        public float GetLayerWeight(int layerIndex) { return Layer(layerIndex).Weight; }
-        public void SetLayerWeight(int layerIndex, float weight) { Layer(layerIndex).Weight = weight; }
 
         // ---- states ----
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Sync(); return Info(Layer(layerIndex)); }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
-        public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return default(AnimatorTransitionInfo); }
-        public bool IsInTransition(int layerIndex) { return false; }
-        public bool HasState(int layerIndex, int stateID)
-        {
-            var l = Layer(layerIndex);
-            var info = Info(l);
-            if (stateID != 0 && (stateID == l.Hash || stateID == info.fullPathHash || stateID == info.shortNameHash)) return true;
-            if (runtimeAnimatorController != null && runtimeAnimatorController.animationClips != null)
-                foreach (var clip in runtimeAnimatorController.animationClips)
-                    if (clip != null && StringToHash(clip.name) == stateID) return true;
-            return false;
-        }
 
         void Enter(int layerIndex, string stateName, int hash, float seconds, bool restart)
         {
@@ -249,24 +177,6 @@ namespace UnityEngine
         public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
         public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
         public void Play(int stateNameHash, int layer, float normalizedTime) { EnterNormalized(layer, NameOf(stateNameHash), stateNameHash, normalizedTime); }
-        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) { Enter(layer, stateName, StringToHash(stateName), fixedTime, false); }
-        public void PlayInFixedTime(int stateNameHash, int layer = -1, float fixedTime = float.NegativeInfinity) { Enter(layer, NameOf(stateNameHash), stateNameHash, fixedTime, false); }
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
-        {
-            EnterNormalized(layer, stateName, StringToHash(stateName), normalizedTimeOffset);
-        }
-        public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
-        {
-            EnterNormalized(layer, NameOf(stateHashName), stateHashName, normalizedTimeOffset);
-        }
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
-        {
-            Enter(layer, stateName, StringToHash(stateName), fixedTimeOffset, false);
-        }
-        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
-        {
-            Enter(layer, NameOf(stateHashName), stateHashName, fixedTimeOffset, false);
-        }
 
         // Advances every layer's state by deltaTime seconds at the animator's speed.
         public void Update(float deltaTime)
@@ -279,15 +189,9 @@ namespace UnityEngine
             Sync();
             foreach (var l in layers) { l.Name = null; l.Hash = 0; l.Time = 0f; }
         }
-        public void WriteDefaultValues() { }
-        public void ApplyBuiltinRootMotion() { }
 
         // ---- state machine behaviours (what the controller asset would hold) ----
         // Stand-in only: attaches a behaviour to the named state (null: every state); it hears OnStateEnter/OnStateExit when Play or CrossFade changes state.
-        public void AddStateBehaviour(string stateName, StateMachineBehaviour behaviour)
-        {
-            if (behaviour != null) behaviours.Add(new KeyValuePair<string, StateMachineBehaviour>(stateName, behaviour));
-        }
         public T GetBehaviour<T>() where T : StateMachineBehaviour { return behaviours.Select(b => b.Value).OfType<T>().FirstOrDefault(); }
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return behaviours.Select(b => b.Value).OfType<T>().ToArray(); }
         void Notify(AnimatorStateInfo info, string stateName, int layerIndex, bool enter)
@@ -330,33 +234,19 @@ namespace UnityEngine
             float k = dampTime > 0f ? Math.Min(1f, deltaTime / dampTime) : 1f;
             SetValue(id, current + (value - current) * k, AnimatorControllerParameterType.Float);
         }
-        public float GetFloat(string name) { return GetValue(StringToHash(name)); }
-        public float GetFloat(int id) { return GetValue(id); }
         public void SetInteger(string name, int value) { SetValue(StringToHash(name), value, AnimatorControllerParameterType.Int); }
         public void SetInteger(int id, int value) { SetValue(id, value, AnimatorControllerParameterType.Int); }
         public int GetInteger(string name) { return (int)GetValue(StringToHash(name)); }
         public int GetInteger(int id) { return (int)GetValue(id); }
         public void SetBool(string name, bool value) { SetValue(StringToHash(name), value ? 1f : 0f, AnimatorControllerParameterType.Bool); }
         public void SetBool(int id, bool value) { SetValue(id, value ? 1f : 0f, AnimatorControllerParameterType.Bool); }
-        public bool GetBool(string name) { return GetValue(StringToHash(name)) != 0f; }
-        public bool GetBool(int id) { return GetValue(id) != 0f; }
         // With no controller to follow, a trigger enters the state of its own name.
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { SetValue(id, 1f, AnimatorControllerParameterType.Trigger); Play(id); }
         public void ResetTrigger(string name) { SetValue(StringToHash(name), 0f, AnimatorControllerParameterType.Trigger); }
         public void ResetTrigger(int id) { SetValue(id, 0f, AnimatorControllerParameterType.Trigger); }
 
-        public int parameterCount { get { return order.Count; } }
-        public AnimatorControllerParameter[] parameters { get { return order.Select(MakeParameter).ToArray(); } }
-        public AnimatorControllerParameter GetParameter(int index) { return MakeParameter(order[index]); }
-        AnimatorControllerParameter MakeParameter(int id)
-        {
-            float v = values[id];
-            return new AnimatorControllerParameter { name = NameOf(id) ?? id.ToString(), type = types[id], defaultFloat = v, defaultInt = (int)v, defaultBool = v != 0f };
-        }
-
         // ---- recorder ----
-        public AnimatorRecorderMode recorderMode { get { return playingBack ? AnimatorRecorderMode.Playback : recording ? AnimatorRecorderMode.Record : AnimatorRecorderMode.Offline; } }
         public float recorderStartTime { get { return recordLength >= 0f || recording ? 0f : -1f; } }
         public float recorderStopTime { get { return recording ? Clock() - recordStartClock : recordLength; } }
         public float playbackTime
@@ -398,7 +288,6 @@ namespace UnityEngine
         }
     }
 
-
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
@@ -412,32 +301,26 @@ namespace UnityEngine
         public string name = "";
         public AnimationClip clip;
         public WrapMode wrapMode;
-        public float weight = 1f;
         public int layer;
 
-        public bool enabled { get { return playing; } set { if (value && !playing) Start(baseTime); else if (!value) { baseTime = time; playing = false; } } }
         public float length { get { return clip != null ? clip.length : 1f; } }
-        public float speed { get { return stateSpeed; } set { float t = time; stateSpeed = value; baseTime = t; startClock = Time.time; } }
         public float time
         {
             get { return playing ? baseTime + (Time.time - startClock) * stateSpeed : baseTime; }
             set { baseTime = value; startClock = Time.time; }
         }
-        public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
         internal bool Looping { get { var m = wrapMode != WrapMode.Default ? wrapMode : (clip != null ? clip.wrapMode : WrapMode.Default); return m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever; } }
         internal bool Running { get { return playing && (Looping || stateSpeed == 0f || (stateSpeed > 0f ? time < length : time > 0f)); } }
         internal void Start(float at) { baseTime = at; startClock = Time.time; playing = true; }
     }
 
     // The legacy Animation component: states named after their clips play for the clip's length (looping ones until stopped).
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         List<AnimationState> states = new List<AnimationState>();
         public AnimationClip clip;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
-        public AnimationCullingType cullingType;
 
         public Animation() { }
 
@@ -453,22 +336,8 @@ namespace UnityEngine
             }
             return s;
         }
-        public AnimationState this[string name] { get { return Find(name); } }
-        public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
-        public int GetClipCount() { return states.Count; }
-        public AnimationClip GetClip(string name) { return Find(name)?.clip; }
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            if (clip == null) return;
-            RemoveClip(newName);
-            states.Add(new AnimationState { name = newName, clip = clip, wrapMode = wrapMode });
-        }
-        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip(clip, newName); }
-        public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
-        public void RemoveClip(AnimationClip clip) { states.RemoveAll(s => s.clip == clip); }
 
         public bool isPlaying { get { return states.Any(s => s.Running); } }
-        public bool IsPlaying(string name) { var s = Find(name); return s != null && s.Running; }
 
         public bool Play() { return Play(PlayMode.StopSameLayer); }
         public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
@@ -481,20 +350,7 @@ namespace UnityEngine
             s.Start(0f);
             return true;
         }
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-        public void Blend(string animation) { var s = Find(animation); if (s != null && !s.playing) s.Start(0f); }
-        public void Blend(string animation, float targetWeight, float fadeLength) { Blend(animation); }
-        public AnimationState PlayQueued(string animation) { Play(animation); return Find(animation); }
-        public void Stop() { foreach (var s in states) { s.playing = false; s.baseTime = 0f; } }
-        public void Stop(string name) { var s = Find(name); if (s != null) { s.playing = false; s.baseTime = 0f; } }
-        public void Rewind() { foreach (var s in states) s.time = 0f; }
-        public void Rewind(string name) { var s = Find(name); if (s != null) s.time = 0f; }
-        public void Sample() { }
     }
-
-    public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
 
     // ---------------- audio ----------------
 
@@ -607,9 +463,6 @@ namespace UnityEngine
 
     // ---------------- cameras ----------------
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
-
     // A plain pinhole camera at its transform, looking along its forward axis; pixels come from Screen (or the target texture).
     public class Camera : Behaviour
     {
@@ -618,18 +471,8 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
-        public int eventMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
         public RenderTexture targetTexture;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public bool allowHDR = true;
-        public bool allowMSAA = true;
-        public bool useOcclusionCulling = true;
-        public DepthTextureMode depthTextureMode;
-        public int targetDisplay;
         float fixedAspect = -1f;
 
         public Camera() { }
@@ -642,9 +485,7 @@ namespace UnityEngine
                 return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
             }
         }
-        public static Camera current { get { return null; } }
         public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         int TargetWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
         int TargetHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
@@ -653,10 +494,6 @@ namespace UnityEngine
             get { return new Rect(rect.x * TargetWidth, rect.y * TargetHeight, rect.width * TargetWidth, rect.height * TargetHeight); }
             set { rect = new Rect(value.x / Math.Max(1, TargetWidth), value.y / Math.Max(1, TargetHeight), value.width / Math.Max(1, TargetWidth), value.height / Math.Max(1, TargetHeight)); }
         }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
-        public int scaledPixelWidth { get { return pixelWidth; } }
-        public int scaledPixelHeight { get { return pixelHeight; } }
         public float aspect
         {
             get
@@ -667,8 +504,6 @@ namespace UnityEngine
             }
             set { fixedAspect = value; }
         }
-        public void ResetAspect() { fixedAspect = -1f; }
-        public Vector3 velocity { get { return Vector3.zero; } }
 
         float TanHalfFov { get { return (float)Math.Tan(fieldOfView * 0.5 * Math.PI / 180.0); } }
 
@@ -698,33 +533,8 @@ namespace UnityEngine
             Rect r = pixelRect;
             return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
         }
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            Rect r = pixelRect;
-            return new Vector3(r.width != 0f ? (position.x - r.x) / r.width : 0f, r.height != 0f ? (position.y - r.y) / r.height : 0f, position.z);
-        }
         public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-        public Ray ViewportPointToRay(Vector3 position)
-        {
-            Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            Vector3 direction = orthographic ? transform.forward : origin - transform.position;
-            return new Ray(origin, direction);
-        }
-        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
 
-        public void Render() { }
-        public void ResetProjectionMatrix() { }
-        public void ResetWorldToCameraMatrix() { }
-        public void CopyFrom(Camera other)
-        {
-            if (other == null) return;
-            fieldOfView = other.fieldOfView; orthographic = other.orthographic; orthographicSize = other.orthographicSize;
-            nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; depth = other.depth; cullingMask = other.cullingMask;
-            clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; targetTexture = other.targetTexture; rect = other.rect;
-            fixedAspect = other.fixedAspect;
-            if (transform != null && other.transform != null) { transform.position = other.transform.position; transform.rotation = other.transform.rotation; }
-        }
     }
 
     // ---------------- renderers ----------------
@@ -969,56 +779,35 @@ namespace UnityEngine
     // ---------------- particles ----------------
 
     public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
-    public enum ParticleSystemCurveMode { Constant = 0, Curve = 1, TwoCurves = 2, TwoConstants = 3 }
-    public enum ParticleSystemGradientMode { Color = 0, Gradient = 1, TwoColors = 2, TwoGradients = 3, RandomColor = 4 }
-    public enum ParticleSystemSimulationSpace { Local = 0, World = 1, Custom = 2 }
 
     // Play state only: a playing system runs for its duration (for ever when looping) on the game clock at its simulation speed.
     public class ParticleSystem : Component
     {
-        bool playing, paused;
-        float startClock, pausedAt;
-        int particles;
+        bool playing;
+        float startClock;
         float duration = 5f;
         bool looping = true;
         bool playOnAwake = true;
         float simulationSpeed = 1f;
-        MinMaxCurve startLifetime = 5f, startSpeed = 5f, startSize = 1f, startDelay = 0f, gravityModifier = 0f, rateOverTime = 10f;
-        MinMaxGradient startColor = new Color(1f, 1f, 1f, 1f);
-        int maxParticles = 1000;
-        ParticleSystemSimulationSpace simulationSpace;
-        bool emissionEnabled = true;
 
         public ParticleSystem() { }
 
         void Awake() { if (playOnAwake) Play(false); }
 
-        float Elapsed() { return ((paused ? pausedAt : Time.time) - startClock) * simulationSpeed; }
+        float Elapsed() { return (Time.time - startClock) * simulationSpeed; }
         IEnumerable<ParticleSystem> Family(bool withChildren)
         {
             if (!withChildren || gameObject == null) return new[] { this };
             return new[] { this }.Concat(gameObject.GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this));
         }
 
-        public bool isPlaying { get { return playing && !paused && (looping || Elapsed() < duration); } }
-        public bool isEmitting { get { return isPlaying && emissionEnabled; } }
-        public bool isPaused { get { return paused; } }
-        public bool isStopped { get { return !isPlaying && !paused; } }
-        public int particleCount { get { return isPlaying || paused ? particles : 0; } }
-        public float time
-        {
-            get { if (!playing) return 0f; float e = Elapsed(); return looping && duration > 0f ? e % duration : Math.Min(e, duration); }
-            set { startClock = (paused ? pausedAt : Time.time) - value / Math.Max(simulationSpeed, 1e-6f); }
-        }
-        public bool IsAlive() { return IsAlive(true); }
-        public bool IsAlive(bool withChildren) { return Family(withChildren).Any(p => p.isPlaying || p.paused); }
+        public bool isPlaying { get { return playing && (looping || Elapsed() < duration); } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)
         {
             foreach (var p in Family(withChildren))
             {
-                if (p.paused) { p.startClock += Time.time - p.pausedAt; p.paused = false; continue; }
                 if (p.isPlaying) continue;
                 p.playing = true;
                 p.startClock = Time.time;
@@ -1028,87 +817,9 @@ namespace UnityEngine
         public void Stop(bool withChildren) { Stop(withChildren, ParticleSystemStopBehavior.StopEmitting); }
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
         {
-            foreach (var p in Family(withChildren)) { p.playing = false; p.paused = false; p.particles = 0; }
-        }
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren)
-        {
-            foreach (var p in Family(withChildren)) if (p.playing && !p.paused) { p.paused = true; p.pausedAt = Time.time; }
-        }
-        public void Clear() { Clear(true); }
-        public void Clear(bool withChildren) { foreach (var p in Family(withChildren)) p.particles = 0; }
-        public void Emit(int count) { particles = Math.Min(maxParticles, particles + Math.Max(0, count)); if (!playing) { playing = true; startClock = Time.time; } }
-        public void Simulate(float t) { Simulate(t, true, true); }
-        public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
-        public void Simulate(float t, bool withChildren, bool restart)
-        {
-            foreach (var p in Family(withChildren))
-            {
-                if (restart || !p.playing) { p.playing = true; p.startClock = Time.time; }
-                p.paused = true;
-                p.pausedAt = p.startClock + t / Math.Max(p.simulationSpeed, 1e-6f);
-            }
+            foreach (var p in Family(withChildren)) { p.playing = false; }
         }
 
-        public MainModule main { get { return new MainModule(this); } }
-        public EmissionModule emission { get { return new EmissionModule(this); } }
-
-        public struct MainModule
-        {
-            readonly ParticleSystem ps;
-            internal MainModule(ParticleSystem ps) { this.ps = ps; }
-            public float duration { get { return ps.duration; } set { ps.duration = value; } }
-            public bool loop { get { return ps.looping; } set { ps.looping = value; } }
-            public bool playOnAwake { get { return ps.playOnAwake; } set { ps.playOnAwake = value; } }
-            public float simulationSpeed { get { return ps.simulationSpeed; } set { ps.simulationSpeed = value; } }
-            public MinMaxCurve startLifetime { get { return ps.startLifetime; } set { ps.startLifetime = value; } }
-            public MinMaxCurve startSpeed { get { return ps.startSpeed; } set { ps.startSpeed = value; } }
-            public MinMaxCurve startSize { get { return ps.startSize; } set { ps.startSize = value; } }
-            public MinMaxCurve startDelay { get { return ps.startDelay; } set { ps.startDelay = value; } }
-            public MinMaxCurve gravityModifier { get { return ps.gravityModifier; } set { ps.gravityModifier = value; } }
-            public MinMaxGradient startColor { get { return ps.startColor; } set { ps.startColor = value; } }
-            public int maxParticles { get { return ps.maxParticles; } set { ps.maxParticles = value; } }
-            public ParticleSystemSimulationSpace simulationSpace { get { return ps.simulationSpace; } set { ps.simulationSpace = value; } }
-        }
-
-        public struct EmissionModule
-        {
-            readonly ParticleSystem ps;
-            internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-            public bool enabled { get { return ps.emissionEnabled; } set { ps.emissionEnabled = value; } }
-            public MinMaxCurve rateOverTime { get { return ps.rateOverTime; } set { ps.rateOverTime = value; } }
-        }
-
-        [Serializable]
-        public struct MinMaxCurve
-        {
-            public ParticleSystemCurveMode mode;
-            public float constant;
-            public float constantMin;
-            public float constantMax;
-            public float curveMultiplier;
-            public MinMaxCurve(float constant) { mode = ParticleSystemCurveMode.Constant; this.constant = constant; constantMin = constant; constantMax = constant; curveMultiplier = 1f; }
-            public MinMaxCurve(float min, float max) { mode = ParticleSystemCurveMode.TwoConstants; constant = max; constantMin = min; constantMax = max; curveMultiplier = 1f; }
-            public float Evaluate(float time) { return mode == ParticleSystemCurveMode.TwoConstants ? (constantMin + constantMax) * 0.5f : constant; }
-            public float Evaluate(float time, float lerpFactor) { return mode == ParticleSystemCurveMode.TwoConstants ? constantMin + (constantMax - constantMin) * lerpFactor : constant; }
-            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
-        }
-
-        [Serializable]
-        public struct MinMaxGradient
-        {
-            public ParticleSystemGradientMode mode;
-            public Color color;
-            public Color colorMin;
-            public Color colorMax;
-            public Gradient gradient;
-            public MinMaxGradient(Color color) { mode = ParticleSystemGradientMode.Color; this.color = color; colorMin = color; colorMax = color; gradient = null; }
-            public MinMaxGradient(Color min, Color max) { mode = ParticleSystemGradientMode.TwoColors; color = max; colorMin = min; colorMax = max; gradient = null; }
-            public MinMaxGradient(Gradient gradient) { mode = ParticleSystemGradientMode.Gradient; color = new Color(1f, 1f, 1f, 1f); colorMin = color; colorMax = color; this.gradient = gradient; }
-            public Color Evaluate(float time) { return mode == ParticleSystemGradientMode.Gradient && gradient != null ? gradient.Evaluate(time) : color; }
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
-            public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
-        }
     }
 
     // ---------------- lights ----------------
@@ -1137,49 +848,18 @@ namespace UnityEngine
     // ---------------- physics ----------------
 
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-    }
-    public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2, ContinuousSpeculative = 3 }
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
 
     // Values stored, no physics step: forces change the stored velocity once, as ForceMode says, and nothing moves by itself.
     public class Rigidbody : Component
     {
-        bool sleeping;
         float bodyMass = 1f;
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public float drag;
-        public float angularDrag = 0.05f;
         public bool useGravity = true;
         public bool isKinematic;
-        public bool detectCollisions = true;
-        public RigidbodyConstraints constraints;
-        public RigidbodyInterpolation interpolation;
-        public CollisionDetectionMode collisionDetectionMode;
-        public Vector3 centerOfMass;
-        public Vector3 inertiaTensor = Vector3.one;
-        public float maxAngularVelocity = 7f;
-        public float maxDepenetrationVelocity = 1e10f;
-        public float sleepThreshold = 0.005f;
-        public int solverIterations = 6;
 
         public Rigidbody() { }
-
-        public float mass { get { return bodyMass; } set { bodyMass = Math.Max(1e-7f, value); } }
-        public bool freezeRotation
-        {
-            get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-            set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
-        }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
         Vector3 Change(Vector3 amount, ForceMode mode)
         {
@@ -1192,197 +872,24 @@ namespace UnityEngine
             }
         }
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode) { if (isKinematic) return; velocity += Change(force, mode); sleeping = false; }
+        public void AddForce(Vector3 force, ForceMode mode) { if (isKinematic) return; velocity += Change(force, mode); }
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
         public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
-        public void AddRelativeForce(Vector3 force) { AddRelativeForce(force, ForceMode.Force); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-        public void AddTorque(Vector3 torque, ForceMode mode) { if (isKinematic) return; angularVelocity += Change(torque, mode); sleeping = false; }
-        public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z), ForceMode.Force); }
-        public void AddRelativeTorque(Vector3 torque) { AddRelativeTorque(torque, ForceMode.Force); }
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity; }
-        public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
-        public void ResetCenterOfMass() { centerOfMass = Vector3.zero; }
     }
 
     public class Collider : Component
     {
-        bool colliderEnabled = true;
-        PhysicMaterial physicMaterial;
-        public bool isTrigger;
-        public float contactOffset = 0.01f;
-
         public Collider() { }
-
-        public bool enabled { get { return colliderEnabled; } set { colliderEnabled = value; } }
-        public Rigidbody attachedRigidbody { get { return gameObject != null ? gameObject.GetComponentInParent<Rigidbody>() : null; } }
-        public PhysicMaterial material { get { return physicMaterial ?? (physicMaterial = new PhysicMaterial("Default (Instance)")); } set { physicMaterial = value; } }
-        public PhysicMaterial sharedMaterial { get { return physicMaterial; } set { physicMaterial = value; } }
-
-        internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
-        public Bounds bounds { get { return WorldBounds(LocalBounds()); } }
-        public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
-        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
         public BoxCollider() { }
-        internal override Bounds LocalBounds() { return new Bounds(center, size); }
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
-        public float radius = 0.5f;
         public SphereCollider() { }
-        internal override Bounds LocalBounds() { return new Bounds(center, Vector3.one * (2f * radius)); }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public int direction = 1;
-        public CapsuleCollider() { }
-        internal override Bounds LocalBounds()
-        {
-            float h = Math.Max(height, 2f * radius), d = 2f * radius;
-            return new Bounds(center, new Vector3(direction == 0 ? h : d, direction == 1 ? h : d, direction == 2 ? h : d));
-        }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh;
-        public bool convex;
-        public MeshCollider() { }
-        internal override Bounds LocalBounds() { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds(); }
-    }
-
-    public struct ContactPoint
-    {
-        internal Vector3 m_Point, m_Normal;
-        internal Collider m_This, m_Other;
-        internal float m_Separation;
-        public Vector3 point { get { return m_Point; } }
-        public Vector3 normal { get { return m_Normal; } }
-        public Collider thisCollider { get { return m_This; } }
-        public Collider otherCollider { get { return m_Other; } }
-        public float separation { get { return m_Separation; } }
-    }
-
-    public class Collision
-    {
-        internal Collider m_Collider;
-        internal ContactPoint[] m_Contacts = new ContactPoint[0];
-        internal Vector3 m_RelativeVelocity, m_Impulse;
-
-        public Collider collider { get { return m_Collider; } }
-        public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-        public ContactPoint[] contacts { get { return (ContactPoint[])m_Contacts.Clone(); } }
-        public int contactCount { get { return m_Contacts.Length; } }
-        public ContactPoint GetContact(int index) { return m_Contacts[index]; }
-        public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
-        public Vector3 impulse { get { return m_Impulse; } }
-    }
-
-    public struct RaycastHit
-    {
-        internal Collider m_Collider;
-        public Vector3 point;
-        public Vector3 normal;
-        public float distance;
-        public int triangleIndex;
-        public Vector3 barycentricCoordinate;
-        public Vector2 textureCoord;
-        public Collider collider { get { return m_Collider; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-    }
-
-    // No colliders are simulated: every cast and overlap finds nothing.
-    public static class Physics
-    {
-        public const int IgnoreRaycastLayer = 4;
-        public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        static readonly HashSet<long> ignoredLayers = new HashSet<long>();
-
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        public static bool autoSimulation = true;
-        public static bool queriesHitTriggers = true;
-        public static float bounceThreshold = 2f;
-        public static float defaultContactOffset = 0.01f;
-        public static float sleepThreshold = 0.005f;
-        public static int defaultSolverIterations = 6;
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new RaycastHit[0]; }
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
-        public static bool SphereCast(Ray ray, float radius, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { hitInfo = default(RaycastHit); return false; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new Collider[0]; }
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents) { return new Collider[0]; }
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return new Collider[0]; }
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) { return false; }
-
-        public static void IgnoreCollision(Collider collider1, Collider collider2) { }
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) { }
-        static long LayerKey(int a, int b) { return a < b ? ((long)a << 32) | (uint)b : ((long)b << 32) | (uint)a; }
-        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-        {
-            lock (ignoredLayers) { if (ignore) ignoredLayers.Add(LayerKey(layer1, layer2)); else ignoredLayers.Remove(LayerKey(layer1, layer2)); }
-        }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { lock (ignoredLayers) return ignoredLayers.Contains(LayerKey(layer1, layer2)); }
-        public static void Simulate(float step) { }
-        public static void SyncTransforms() { }
-    }
-
-    [Serializable]
-    public struct LayerMask
-    {
-        static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-
-        public static int NameToLayer(string layerName)
-        {
-            if (string.IsNullOrEmpty(layerName)) return -1;
-            return Array.IndexOf(layerNames, layerName);
-        }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < layerNames.Length ? layerNames[layer] : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            if (layerNames != null)
-                foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
     }
 
     // ---------------- legacy GUI and gizmos (nothing draws) ----------------
@@ -1391,143 +898,14 @@ namespace UnityEngine
     {
         public static Color color = new Color(1f, 1f, 1f, 1f);
         public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
-        public static void DrawRay(Ray r) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawIcon(Vector3 center, string name) { }
-        public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
     }
 
-    public class GUIStyleState
-    {
-        public Color textColor = new Color(0f, 0f, 0f, 1f);
-        public Texture2D background;
-    }
-
-    public class GUIStyle
-    {
-        public string name = "";
-        public Font font;
-        public int fontSize;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public bool wordWrap;
-        public bool richText = true;
-        public bool stretchWidth = true, stretchHeight;
-        public float fixedWidth, fixedHeight;
-        public GUIStyleState normal = new GUIStyleState();
-        public GUIStyleState hover = new GUIStyleState();
-        public GUIStyleState active = new GUIStyleState();
-        public GUIStyleState focused = new GUIStyleState();
-        public RectOffset padding = new RectOffset();
-        public RectOffset margin = new RectOffset();
-        public RectOffset border = new RectOffset();
-
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other)
-        {
-            if (other == null) return;
-            name = other.name; font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-            wordWrap = other.wordWrap; richText = other.richText; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-            normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
-        }
-        public static GUIStyle none { get { return new GUIStyle(); } }
-        public Vector2 CalcSize(GUIContent content) { return new Vector2((content?.text?.Length ?? 0) * Math.Max(1, fontSize) * 0.5f, Math.Max(1, fontSize)); }
-    }
-
-    public class GUIContent
-    {
-        public string text = "";
-        public Texture image;
-        public string tooltip = "";
-
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
-        public GUIContent(Texture image) { this.image = image; }
-        public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-        public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
-        public GUIContent(string text, Texture image, string tooltip) { this.text = text; this.image = image; this.tooltip = tooltip; }
-        public GUIContent(GUIContent src) { if (src != null) { text = src.text; image = src.image; tooltip = src.tooltip; } }
-        public static GUIContent none { get { return new GUIContent(""); } }
-    }
-
-    public sealed class GUISkin : ScriptableObject
-    {
-        public Font font;
-        public GUIStyle box = new GUIStyle { name = "box" };
-        public GUIStyle label = new GUIStyle { name = "label" };
-        public GUIStyle button = new GUIStyle { name = "button" };
-        public GUIStyle textField = new GUIStyle { name = "textfield" };
-        public GUIStyle textArea = new GUIStyle { name = "textarea" };
-        public GUIStyle toggle = new GUIStyle { name = "toggle" };
-        public GUIStyle window = new GUIStyle { name = "window" };
-        public GUIStyle[] customStyles = new GUIStyle[0];
-
-        public GUIStyle GetStyle(string styleName) { return FindStyle(styleName) ?? new GUIStyle { name = styleName }; }
-        public GUIStyle FindStyle(string styleName)
-        {
-            foreach (var s in new[] { box, label, button, textField, textArea, toggle, window }.Concat(customStyles))
-                if (s != null && string.Equals(s.name, styleName, StringComparison.OrdinalIgnoreCase)) return s;
-            return null;
-        }
-    }
-
-    public sealed class GUILayoutOption { internal GUILayoutOption() { } }
-
-    // OnGUI is never called here; the calls return "not pressed" and hand the value back unchanged.
+    // OnGUI is never called here; the button returns "not pressed".
     public static class GUI
     {
-        static GUISkin guiSkin;
-        public static GUISkin skin { get { return guiSkin ?? (guiSkin = ScriptableObject.CreateInstance<GUISkin>()); } set { guiSkin = value; } }
-        public static Color color = new Color(1f, 1f, 1f, 1f);
-        public static Color backgroundColor = new Color(1f, 1f, 1f, 1f);
-        public static Color contentColor = new Color(1f, 1f, 1f, 1f);
-        public static bool enabled = true;
-        public static bool changed;
-        public static int depth;
-
         public static bool Button(Rect position, string text) { return false; }
-        public static bool Button(Rect position, GUIContent content) { return false; }
-        public static bool Button(Rect position, Texture image) { return false; }
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, GUIContent content) { }
-        public static void Box(Rect position, string text) { }
-        public static void Box(Rect position, string text, GUIStyle style) { }
-        public static void DrawTexture(Rect position, Texture image) { }
-        public static string TextField(Rect position, string text) { return text; }
-        public static bool Toggle(Rect position, bool value, string text) { return value; }
-    }
-
-    public static class GUILayout
-    {
-        public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
-        public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(); }
-
-        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) { return false; }
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
-        public static void Box(string text, params GUILayoutOption[] options) { }
-        public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-        public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
-        public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
-        public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
-        public static void BeginArea(Rect screenRect) { }
-        public static void EndArea() { }
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
-        public static void EndScrollView() { }
     }
 
     // The legacy on-screen text element (FPS.cs): it holds its text.
@@ -1535,13 +913,6 @@ namespace UnityEngine
     {
         public string text = "";
         public Color color = new Color(1f, 1f, 1f, 1f);
-        public int fontSize;
-        public Font font;
-        public FontStyle fontStyle;
-        public TextAnchor anchor;
-        public Vector2 pixelOffset;
-        public bool richText = true;
-        public float lineSpacing = 1f;
         public GUIText() { }
     }
 
@@ -1616,22 +987,6 @@ namespace UnityEngine
         public static BatteryStatus batteryStatus { get { return BatteryStatus.Full; } }
         public static bool SupportsTextureFormat(TextureFormat format) { return true; }
         public static bool SupportsRenderTextureFormat(RenderTextureFormat format) { return true; }
-    }
-
-    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
-    public enum FullScreenMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
-
-    // There is no device here: vibration and movies do nothing.
-    public static class Handheld
-    {
-        public static bool use32BitDisplayBuffer = true;
-        public static void Vibrate() { }
-        public static bool PlayFullScreenMovie(string path) { return true; }
-        public static bool PlayFullScreenMovie(string path, Color bgColor) { return true; }
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return true; }
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
-        public static void StartActivityIndicator() { }
-        public static void StopActivityIndicator() { }
     }
 }
 

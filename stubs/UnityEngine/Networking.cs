@@ -72,9 +72,6 @@ namespace UnityEngine.Networking
         public const string kHttpVerbGET = "GET";
         public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbCREATE = "CREATE";
-        public const string kHttpVerbDELETE = "DELETE";
 
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false, AllowAutoRedirect = false, UseCookies = false })
         {
@@ -98,13 +95,10 @@ namespace UnityEngine.Networking
         public UploadHandler uploadHandler { get; set; }
         public int timeout { get; set; }
         public int redirectLimit { get; set; } = 32;
-        public bool chunkedTransfer { get; set; }
-        public bool useHttpContinue { get; set; } = true;
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public bool disposeUploadHandlerOnDispose { get; set; } = true;
 
         public bool isDone { get { return done; } }
-        public bool isModifiable { get { return !sent; } }
         public Result result { get; private set; } = Result.InProgress;
         public bool isNetworkError { get { return result == Result.ConnectionError; } }
         public bool isHttpError { get { return result == Result.ProtocolError; } }
@@ -141,14 +135,6 @@ namespace UnityEngine.Networking
         // ---- the engine's factory methods ----
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null); }
         public static UnityWebRequest Get(Uri uri) { return Get(uri.OriginalString); }
-        public static UnityWebRequest Delete(string uri) { return new UnityWebRequest(uri, kHttpVerbDELETE); }
-        public static UnityWebRequest Head(string uri) { return new UnityWebRequest(uri, kHttpVerbHEAD); }
-
-        public static UnityWebRequest Put(string uri, byte[] bodyData)
-        {
-            return new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        }
-        public static UnityWebRequest Put(string uri, string bodyData) { return Put(uri, Encoding.UTF8.GetBytes(bodyData ?? "")); }
 
         // As the engine's older Post(string, string): the string is URL-encoded and sent as a form.
         public static UnityWebRequest Post(string uri, string postData)
@@ -208,19 +194,6 @@ namespace UnityEngine.Networking
             if (value == null) throw new ArgumentException("Cannot set a Request header with a null value");
             if (sent) throw new InvalidOperationException("UnityWebRequest has already been sent; cannot modify the request headers");
             requestHeaders[name] = value;
-        }
-
-        public string GetRequestHeader(string name)
-        {
-            string v;
-            return name != null && requestHeaders.TryGetValue(name, out v) ? v : "";
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            var headers = responseHeaders;
-            string v;
-            return headers != null && name != null && headers.TryGetValue(name, out v) ? v : null;
         }
 
         public Dictionary<string, string> GetResponseHeaders()
@@ -491,7 +464,6 @@ namespace UnityEngine.Networking
         }
         internal override void Reset() { base.Reset(); lock (sync) buffer = new MemoryStream(); }
 
-        public static string GetContent(UnityWebRequest www) { return GetCheckedDownloader<DownloadHandlerBuffer>(www).text; }
     }
 
     // Base for the game's own download handlers: the overrides receive the body chunk by chunk (on the request's worker thread).
@@ -511,7 +483,6 @@ namespace UnityEngine.Networking
     {
         public byte[] data { get { return GetData(); } }
         public string contentType { get; set; }
-        public float progress { get; internal set; }
         protected virtual byte[] GetData() { return null; }
         public virtual void Dispose() { }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's device side: Input (no touch or key unless a test sets one), Screen (a fixed 1920x1080 landscape screen),
+// Stand-in for the engine's device side: Input (no touch or mouse button unless a test sets one), Screen (a fixed 1920x1080 landscape screen),
 // the Android bridge (AndroidJavaObject/AndroidJavaClass returning defaults), Social with UnityEngine.SocialPlatforms (one local user), and UnityEngine.iOS.
 using System;
 using System.Collections.Generic;
@@ -25,19 +25,6 @@ namespace UnityEngine
         public float radius { get; set; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
-        Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
-    }
-
-    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-
     // No real input here. A test sets what the player does through the settable members and the public sets below;
     // the "pressed this frame" and "released this frame" sets are emptied at the end of each frame, as in the engine.
     public static class Input
@@ -46,24 +33,19 @@ namespace UnityEngine
         public static readonly HashSet<int> mouseButtonsHeld = new HashSet<int>();
         public static readonly HashSet<int> mouseButtonsDown = new HashSet<int>();
         public static readonly HashSet<int> mouseButtonsUp = new HashSet<int>();
-        public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
-        public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        public static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
-        public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         static Input() { Engine.OnLateUpdate += EndFrame; }
 
         static void EndFrame()
         {
             mouseButtonsDown.Clear(); mouseButtonsUp.Clear();
-            keysDown.Clear(); keysUp.Clear();
         }
 
         // Clears every simulated input (tests).
         public static void ResetInputs()
         {
             touchList = new List<Touch>();
-            mouseButtonsHeld.Clear(); EndFrame(); keysHeld.Clear(); axes.Clear();
+            mouseButtonsHeld.Clear(); EndFrame();
             mousePosition = Vector3.zero;
             acceleration = Vector3.zero;
         }
@@ -80,66 +62,14 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return mouseButtonsDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return mouseButtonsUp.Contains(button); }
         public static Vector3 mousePosition { get; set; }
-
-        public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool anyKey { get { return keysHeld.Count > 0 || mouseButtonsHeld.Count > 0; } }
-        public static bool anyKeyDown { get { return keysDown.Count > 0 || mouseButtonsDown.Count > 0; } }
-        public static string inputString { get { return ""; } }
-
-        public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-
         public static Vector3 acceleration { get; set; }
-        public static DeviceOrientation deviceOrientation { get; set; } = DeviceOrientation.LandscapeLeft;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool backButtonLeavesApp { get; set; }
-        public static bool touchSupported { get { return true; } }
-        public static bool mousePresent { get { return false; } }
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
-
-    public struct Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
-    }
-
-    // A fixed landscape phone screen; SetResolution changes the size.
+    // A fixed landscape phone screen.
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-        public static float dpi { get; set; } = 320f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool fullScreen { get; set; } = true;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
-        public static Rect safeArea { get { return new Rect(0f, 0f, width, height); } }
-
-        public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, 0); }
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
-        {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
-        }
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
     }
 
     // There is no Android here: every call returns the default of its type (null for objects and strings),
@@ -185,16 +115,6 @@ namespace UnityEngine
         }
         public static ILocalUser localUser { get { return Active.localUser; } }
 
-        public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback) { Active.LoadUsers(userIDs, callback); }
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
-        public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback) { Active.LoadAchievementDescriptions(callback); }
-        public static void LoadAchievements(Action<IAchievement[]> callback) { Active.LoadAchievements(callback); }
-        public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
-        public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { Active.LoadScores(leaderboardID, callback); }
-        public static ILeaderboard CreateLeaderboard() { return Active.CreateLeaderboard(); }
-        public static IAchievement CreateAchievement() { return Active.CreateAchievement(); }
-        public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
-        public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
     }
 }
 

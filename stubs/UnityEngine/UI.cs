@@ -247,71 +247,12 @@ namespace UnityEngine.UI
     }
 
     // ---- selectables ----
-    [Serializable]
-    public struct ColorBlock
+    public class Selectable : UIBehaviour
     {
-        public Color normalColor { get; set; }
-        public Color highlightedColor { get; set; }
-        public Color pressedColor { get; set; }
-        public Color selectedColor { get; set; }
-        public Color disabledColor { get; set; }
-        public float colorMultiplier { get; set; }
-        public float fadeDuration { get; set; }
-
-        public static ColorBlock defaultColorBlock
-        {
-            get
-            {
-                return new ColorBlock
-                {
-                    normalColor = new Color32(255, 255, 255, 255),
-                    highlightedColor = new Color32(245, 245, 245, 255),
-                    pressedColor = new Color32(200, 200, 200, 255),
-                    selectedColor = new Color32(245, 245, 245, 255),
-                    disabledColor = new Color32(200, 200, 200, 128),
-                    colorMultiplier = 1f,
-                    fadeDuration = 0.1f
-                };
-            }
-        }
-    }
-
-    [Serializable]
-    public struct SpriteState
-    {
-        public Sprite highlightedSprite { get; set; }
-        public Sprite pressedSprite { get; set; }
-        public Sprite selectedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
-    }
-
-    [Serializable]
-    public struct Navigation
-    {
-        [Flags]
-        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
-        public Mode mode { get; set; }
-        public bool wrapAround { get; set; }
-        public Selectable selectOnUp { get; set; }
-        public Selectable selectOnDown { get; set; }
-        public Selectable selectOnLeft { get; set; }
-        public Selectable selectOnRight { get; set; }
-        public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
-    }
-
-    public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
-    {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
-
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Graphic m_TargetGraphic;
 
-        public Navigation navigation { get; set; } = Navigation.defaultNavigation;
-        public Transition transition { get; set; } = Transition.ColorTint;
-        public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public SpriteState spriteState { get; set; }
         public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
-        public Animator animator { get { return GetComponent<Animator>(); } }
 
         // The target graphic as an Image: a control built in the scene has its background Image beside it.
         public Image image
@@ -325,17 +266,7 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set
-            {
-                if (m_Interactable == value) return;
-                m_Interactable = value;
-                var es = EventSystem.current;
-                if (!value && es != null && gameObject != null && es.currentSelectedGameObject == gameObject) es.SetSelectedGameObject(null);
-            }
-        }
+        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
         // Interactable when its own flag is set and no CanvasGroup above it turns interaction off.
         public virtual bool IsInteractable()
@@ -359,66 +290,27 @@ namespace UnityEngine.UI
         {
             if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
         }
-
-        public virtual void Select()
-        {
-            var es = EventSystem.current;
-            if (es == null || es.alreadySelecting) return;
-            es.SetSelectedGameObject(gameObject);
-        }
-
-        public virtual void OnMove(AxisEventData eventData) { }
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            if (IsInteractable() && navigation.mode != Navigation.Mode.None && EventSystem.current != null)
-                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-        }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
-        public virtual void OnSelect(BaseEventData eventData) { }
-        public virtual void OnDeselect(BaseEventData eventData) { }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        void Press()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
-        }
-        public virtual void OnSubmit(BaseEventData eventData) { Press(); }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable
     {
         public enum ToggleTransition { None, Fade }
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
         public ToggleTransition toggleTransition = ToggleTransition.Fade;
         public Graphic graphic;
-        [SerializeField] ToggleGroup m_Group;
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] bool m_IsOn;
 
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set { SetToggleGroup(value, true); PlayEffect(true); }
-        }
-
-        // Setting isOn to a new value tells the group and calls onValueChanged, as in the engine.
+        // Setting isOn to a new value calls onValueChanged, as in the engine.
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
         public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
 
@@ -426,14 +318,6 @@ namespace UnityEngine.UI
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
-            if (m_Group != null && m_Group.isActiveAndEnabled && IsActive())
-            {
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
-                {
-                    m_IsOn = true;
-                    m_Group.NotifyToggleOn(this, sendCallback);
-                }
-            }
             PlayEffect(toggleTransition == ToggleTransition.None);
             if (sendCallback) onValueChanged.Invoke(m_IsOn);
         }
@@ -444,84 +328,14 @@ namespace UnityEngine.UI
             graphic.CrossFadeAlpha(m_IsOn ? 1f : 0f, instant ? 0f : 0.1f, true);
         }
 
-        void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
-        {
-            if (m_Group != null) m_Group.UnregisterToggle(this);
-            if (setMemberValue) m_Group = newGroup;
-            if (newGroup != null && IsActive()) newGroup.RegisterToggle(this);
-            if (newGroup != null && m_IsOn && IsActive()) newGroup.NotifyToggleOn(this);
-        }
-
-        void InternalToggle()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            isOn = !isOn;
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            InternalToggle();
-        }
-        public virtual void OnSubmit(BaseEventData eventData) { InternalToggle(); }
-
         protected override void OnEnable()
         {
             base.OnEnable();
-            SetToggleGroup(m_Group, false);
             PlayEffect(true);
         }
-        protected override void OnDisable()
-        {
-            SetToggleGroup(null, false);
-            base.OnDisable();
-        }
     }
 
-    public class ToggleGroup : UIBehaviour
-    {
-        [SerializeField] bool m_AllowSwitchOff;
-        protected List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
-
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
-        {
-            if (toggle == null || !m_Toggles.Contains(toggle))
-                throw new ArgumentException(string.Format("Toggle {0} is not part of ToggleGroup {1}", toggle, this));
-            foreach (var t in m_Toggles.ToArray())
-            {
-                if (t == toggle) continue;
-                if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            }
-        }
-        public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
-        public void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
-        public void EnsureValidState()
-        {
-            if (!allowSwitchOff && !AnyTogglesOn() && m_Toggles.Count != 0)
-            {
-                m_Toggles[0].isOn = true;
-                NotifyToggleOn(m_Toggles[0]);
-            }
-        }
-        public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(t => t.isOn); }
-        public Toggle GetFirstActiveToggle() { return ActiveToggles().FirstOrDefault(); }
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (var t in m_Toggles.ToArray())
-            {
-                if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            }
-            m_AllowSwitchOff = old;
-        }
-        protected override void Start() { EnsureValidState(); base.Start(); }
-    }
-
-    public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
+    public class Slider : Selectable
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
@@ -566,52 +380,9 @@ namespace UnityEngine.UI
             m_Value = n;
             if (sendCallback) m_OnValueChanged.Invoke(n);
         }
-
-        public virtual void OnDrag(PointerEventData eventData) { }
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) { eventData.useDragThreshold = false; }
     }
 
-    public class Scrollbar : Selectable, IBeginDragHandler, IDragHandler, IInitializePotentialDragHandler
-    {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
-
-        public RectTransform handleRect;
-        public Direction direction = Direction.LeftToRight;
-        [SerializeField] float m_Value;
-        [SerializeField] float m_Size = 0.2f;
-        [SerializeField] int m_NumberOfSteps;
-        [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
-
-        public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public float size { get { return m_Size; } set { m_Size = Math.Max(0f, Math.Min(1f, value)); } }
-        public int numberOfSteps { get { return m_NumberOfSteps; } set { m_NumberOfSteps = value; Set(m_Value); } }
-        public float value
-        {
-            get
-            {
-                float v = m_Value;
-                if (m_NumberOfSteps > 1) v = (float)Math.Round(v * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1);
-                return v;
-            }
-            set { Set(value); }
-        }
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
-
-        void Set(float input, bool sendCallback = true)
-        {
-            float before = value;
-            m_Value = Math.Max(0f, Math.Min(1f, input));
-            if (before == value) return;
-            if (sendCallback) m_OnValueChanged.Invoke(value);
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) { eventData.useDragThreshold = false; }
-    }
-
-    public class InputField : Selectable, IUpdateSelectedHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerClickHandler, ISubmitHandler
+    public class InputField : Selectable
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public enum InputType { Standard, AutoCorrect, Password }
@@ -703,111 +474,14 @@ namespace UnityEngine.UI
             if (IsInteractable()) m_OnEndEdit.Invoke(m_Text);
         }
 
-        public override void OnSelect(BaseEventData eventData) { base.OnSelect(eventData); ActivateInputField(); }
-        public override void OnDeselect(BaseEventData eventData) { DeactivateInputField(); base.OnDeselect(eventData); }
-        public virtual void OnUpdateSelected(BaseEventData eventData) { }
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
-        public virtual void OnEndDrag(PointerEventData eventData) { }
-        public virtual void OnPointerClick(PointerEventData eventData) { ActivateInputField(); }
-        public virtual void OnSubmit(BaseEventData eventData) { ActivateInputField(); }
         protected override void OnDisable() { allowInput = false; base.OnDisable(); }
     }
 
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    public class ScrollRect : UIBehaviour
     {
-        [Serializable]
-        public class OptionData
-        {
-            [SerializeField] string m_Text;
-            [SerializeField] Sprite m_Image;
-            public OptionData() { }
-            public OptionData(string text) { m_Text = text; }
-            public OptionData(Sprite image) { m_Image = image; }
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
-            public string text { get { return m_Text; } set { m_Text = value; } }
-            public Sprite image { get { return m_Image; } set { m_Image = value; } }
-        }
-
-        [Serializable]
-        public class OptionDataList
-        {
-            [SerializeField] List<OptionData> m_Options = new List<OptionData>();
-            public List<OptionData> options { get { return m_Options; } set { m_Options = value; } }
-        }
-
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-
-        public RectTransform template;
-        public Text captionText;
-        public Image captionImage;
-        public Text itemText;
-        public Image itemImage;
-        public float alphaFadeSpeed = 0.15f;
-        [SerializeField] int m_Value;
-        [SerializeField] OptionDataList m_Options = new OptionDataList();
-        [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
-
-        public List<OptionData> options { get { return m_Options.options; } set { m_Options.options = value; RefreshShownValue(); } }
-        public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        // Setting a new value (kept within the options) shows that option and calls onValueChanged.
-        public int value { get { return m_Value; } set { Set(value, true); } }
-        public void SetValueWithoutNotify(int input) { Set(input, false); }
-        public bool IsExpanded { get { return false; } }
-
-        void Set(int input, bool sendCallback)
-        {
-            if (input == m_Value || options.Count == 0) return;
-            m_Value = Math.Max(0, Math.Min(input, options.Count - 1));
-            RefreshShownValue();
-            if (sendCallback) m_OnValueChanged.Invoke(m_Value);
-        }
-
-        public void RefreshShownValue()
-        {
-            OptionData data = options.Count > 0 ? options[Math.Max(0, Math.Min(m_Value, options.Count - 1))] : new OptionData();
-            if (captionText != null) captionText.text = data.text ?? string.Empty;
-            if (captionImage != null)
-            {
-                captionImage.sprite = data.image;
-                captionImage.enabled = captionImage.sprite != null;
-            }
-        }
-
-        public void AddOptions(List<OptionData> options) { this.options.AddRange(options); RefreshShownValue(); }
-        public void AddOptions(List<string> options) { foreach (var s in options) this.options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void AddOptions(List<Sprite> options) { foreach (var s in options) this.options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
-        public void Show() { }
-        public void Hide() { }
-
-        protected override void Start() { base.Start(); RefreshShownValue(); }
-        public virtual void OnPointerClick(PointerEventData eventData) { Show(); }
-        public virtual void OnSubmit(BaseEventData eventData) { Show(); }
-        public virtual void OnCancel(BaseEventData eventData) { Hide(); }
-    }
-
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IEndDragHandler, IDragHandler, IScrollHandler
-    {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
-        public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
-        public MovementType movementType = MovementType.Elastic;
-        public float elasticity = 0.1f;
         public bool inertia = true;
-        public float decelerationRate = 0.135f;
-        public float scrollSensitivity = 1f;
-        public Scrollbar horizontalScrollbar;
-        public Scrollbar verticalScrollbar;
-        public ScrollbarVisibility horizontalScrollbarVisibility;
-        public ScrollbarVisibility verticalScrollbarVisibility;
-        public float horizontalScrollbarSpacing;
-        public float verticalScrollbarSpacing;
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         Vector2 m_Velocity;
         float m_Horizontal;
@@ -841,48 +515,12 @@ namespace UnityEngine.UI
         }
 
         public virtual void StopMovement() { m_Velocity = default(Vector2); }
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) { m_Velocity = default(Vector2); }
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnEndDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
-        public virtual void OnScroll(PointerEventData data) { }
         protected override void OnDisable() { m_Velocity = default(Vector2); base.OnDisable(); }
     }
 
-    public class GraphicRaycaster : BaseRaycaster
-    {
-        public enum BlockingObjects { None = 0, TwoD = 1, ThreeD = 2, All = 3 }
-        public bool ignoreReversedGraphics = true;
-        public BlockingObjects blockingObjects = BlockingObjects.None;
-        public override Camera eventCamera
-        {
-            get
-            {
-                var c = GetComponent<Canvas>();
-                return c == null || c.renderMode == RenderMode.ScreenSpaceOverlay ? null : c.worldCamera;
-            }
-        }
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
-    }
+    public class GraphicRaycaster : UIBehaviour { }
 
     // ---- layout (values only; nothing is laid out) ----
-    public class CanvasScaler : UIBehaviour
-    {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
-        public enum Unit { Centimeters, Millimeters, Inches, Points, Picas }
-        public ScaleMode uiScaleMode = ScaleMode.ConstantPixelSize;
-        public float referencePixelsPerUnit = 100f;
-        public float scaleFactor = 1f;
-        public Vector2 referenceResolution = new Vector2(800f, 600f);
-        public ScreenMatchMode screenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
-        public float matchWidthOrHeight;
-        public Unit physicalUnit = Unit.Points;
-        public float fallbackScreenDPI = 96f;
-        public float defaultSpriteDPI = 96f;
-        public float dynamicPixelsPerUnit = 1f;
-    }
-
     public abstract class LayoutGroup : UIBehaviour
     {
         [SerializeField] protected RectOffset m_Padding = new RectOffset();
@@ -907,7 +545,6 @@ namespace UnityEngine.UI
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
     public class GridLayoutGroup : LayoutGroup
     {
@@ -921,56 +558,6 @@ namespace UnityEngine.UI
         public Vector2 spacing { get; set; } = Vector2.zero;
         public Constraint constraint { get; set; } = Constraint.Flexible;
         public int constraintCount { get { return m_ConstraintCount; } set { m_ConstraintCount = Math.Max(1, value); } }
-    }
-
-    public class LayoutElement : UIBehaviour
-    {
-        public bool ignoreLayout { get; set; }
-        public float minWidth { get; set; } = -1f;
-        public float minHeight { get; set; } = -1f;
-        public float preferredWidth { get; set; } = -1f;
-        public float preferredHeight { get; set; } = -1f;
-        public float flexibleWidth { get; set; } = -1f;
-        public float flexibleHeight { get; set; } = -1f;
-        public int layoutPriority { get; set; } = 1;
-    }
-
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        public FitMode horizontalFit { get; set; } = FitMode.Unconstrained;
-        public FitMode verticalFit { get; set; } = FitMode.Unconstrained;
-        public virtual void SetLayoutHorizontal() { }
-        public virtual void SetLayoutVertical() { }
-    }
-
-    public class AspectRatioFitter : UIBehaviour
-    {
-        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
-        public AspectMode aspectMode { get; set; } = AspectMode.None;
-        public float aspectRatio { get; set; } = 1f;
-    }
-
-    public sealed class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-    }
-
-    public class Mask : UIBehaviour, ICanvasRaycastFilter
-    {
-        [SerializeField] bool m_ShowMaskGraphic = true;
-        public bool showMaskGraphic { get { return m_ShowMaskGraphic; } set { m_ShowMaskGraphic = value; } }
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Graphic graphic { get { return GetComponent<Graphic>(); } }
-        public virtual bool MaskEnabled() { return IsActive() && graphic != null; }
-        public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) { return true; }
-    }
-
-    public class RectMask2D : UIBehaviour, ICanvasRaycastFilter
-    {
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) { return true; }
     }
 
     // ---- mesh effects (kept for the game's own effects; nothing builds a mesh, so ModifyMesh is not called) ----
@@ -1018,20 +605,6 @@ namespace UnityEngine.UI
     }
 
     public class Outline : Shadow { }
-
-    public class PositionAsUV1 : BaseMeshEffect
-    {
-        public override void ModifyMesh(VertexHelper vh)
-        {
-            var vert = new UIVertex();
-            for (int i = 0; i < vh.currentVertCount; i++)
-            {
-                vh.PopulateUIVertex(ref vert, i);
-                vert.uv1 = new Vector2(vert.position.x, vert.position.y);
-                vh.SetUIVertex(vert, i);
-            }
-        }
-    }
 
     // A mesh under construction: a list of vertices and a list of triangle indices.
     public class VertexHelper : IDisposable

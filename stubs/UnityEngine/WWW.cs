@@ -46,11 +46,7 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return request.isDone; } }
         public override bool keepWaiting { get { return !request.isDone; } }
-        public float progress { get { float p = request.downloadProgress; return p < 0f ? 0f : p; } }
-        public float uploadProgress { get { float p = request.uploadProgress; return p < 0f ? 0f : p; } }
-        public int bytesDownloaded { get { return (int)request.downloadedBytes; } }
 
         // null while downloading and on success; the transport error, or "404 Not Found" for an HTTP error.
         public string error
@@ -111,71 +107,32 @@ namespace UnityEngine
                 return downloadedTexture;
             }
         }
-        public Texture2D textureNonReadable { get { return texture; } }
-
-        public void LoadImageIntoTexture(Texture2D tex)
-        {
-            byte[] body = bytes;
-            if (tex != null && body.Length > 0) tex.LoadImage(body);
-        }
 
         public void Dispose() { request.Dispose(); }
 
-        public static string EscapeURL(string s) { return UnityWebRequest.EscapeURL(s); }
-        public static string EscapeURL(string s, Encoding e) { return UnityWebRequest.EscapeURL(s, e); }
-        public static string UnEscapeURL(string s) { return UnityWebRequest.UnEscapeURL(s); }
-        public static string UnEscapeURL(string s, Encoding e) { return UnityWebRequest.UnEscapeURL(s, e); }
     }
 
-    // Fields for a POST: application/x-www-form-urlencoded, or multipart/form-data once binary data is added.
+    // Fields for a POST, sent as application/x-www-form-urlencoded.
     public class WWWForm
     {
         readonly List<string> fieldNames = new List<string>();
-        readonly List<string> fileNames = new List<string>();
-        readonly List<string> types = new List<string>();
         readonly List<byte[]> formData = new List<byte[]>();
-        readonly string boundary;
-        bool containsFiles;
-
-        public WWWForm()
-        {
-            const string chars = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
-            var rng = new System.Random();
-            var sb = new StringBuilder(40);
-            for (int i = 0; i < 40; i++) sb.Append(chars[rng.Next(chars.Length)]);
-            boundary = sb.ToString();
-        }
 
         public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
         public void AddField(string fieldName, string value, Encoding e)
         {
             e = e ?? Encoding.UTF8;
             fieldNames.Add(fieldName);
-            fileNames.Add(null);
             formData.Add(e.GetBytes(value ?? ""));
-            types.Add("text/plain; charset=\"" + e.WebName + "\"");
         }
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
-
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-        {
-            contents = contents ?? new byte[0];
-            containsFiles = true;
-            bool png = contents.Length > 8 && contents[0] == 0x89 && contents[1] == 0x50 && contents[2] == 0x4e && contents[3] == 0x47;
-            fieldNames.Add(fieldName);
-            fileNames.Add(fileName ?? fieldName + (png ? ".png" : ".dat"));
-            formData.Add(contents);
-            types.Add(mimeType ?? (png ? "image/png" : "application/octet-stream"));
-        }
 
         public Dictionary<string, string> headers
         {
             get
             {
                 var h = new Dictionary<string, string>();
-                h["Content-Type"] = containsFiles ? "multipart/form-data; boundary=\"" + boundary + "\"" : "application/x-www-form-urlencoded";
+                h["Content-Type"] = "application/x-www-form-urlencoded";
                 return h;
             }
         }
@@ -185,31 +142,12 @@ namespace UnityEngine
             get
             {
                 var output = new MemoryStream();
-                if (containsFiles)
+                for (int i = 0; i < formData.Count; i++)
                 {
-                    for (int i = 0; i < formData.Count; i++)
-                    {
-                        var part = new StringBuilder();
-                        part.Append("--").Append(boundary).Append("\r\n");
-                        part.Append("Content-Type: ").Append(types[i]).Append("\r\n");
-                        part.Append("Content-disposition: form-data; name=\"").Append(fieldNames[i]).Append('"');
-                        if (fileNames[i] != null) part.Append("; filename=\"").Append(fileNames[i]).Append('"');
-                        part.Append("\r\n\r\n");
-                        Write(output, Encoding.UTF8.GetBytes(part.ToString()));
-                        Write(output, formData[i]);
-                        Write(output, Encoding.UTF8.GetBytes("\r\n"));
-                    }
-                    Write(output, Encoding.UTF8.GetBytes("--" + boundary + "--\r\n"));
-                }
-                else
-                {
-                    for (int i = 0; i < formData.Count; i++)
-                    {
-                        if (i > 0) output.WriteByte((byte)'&');
-                        Write(output, Encoding.UTF8.GetBytes(System.Web.HttpUtility.UrlEncode(fieldNames[i] ?? "", Encoding.UTF8)));
-                        output.WriteByte((byte)'=');
-                        Write(output, System.Web.HttpUtility.UrlEncodeToBytes(formData[i]));
-                    }
+                    if (i > 0) output.WriteByte((byte)'&');
+                    Write(output, Encoding.UTF8.GetBytes(System.Web.HttpUtility.UrlEncode(fieldNames[i] ?? "", Encoding.UTF8)));
+                    output.WriteByte((byte)'=');
+                    Write(output, System.Web.HttpUtility.UrlEncodeToBytes(formData[i]));
                 }
                 return output.ToArray();
             }
