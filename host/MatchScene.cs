@@ -87,25 +87,25 @@ namespace Host
             tc.interactiveScreens = Child(tc, "interactiveScreens", typeof(GraphicRaycaster));
             foreach (var (stats, name) in new[] { (tc.yourTeamStats, "yourTeamStats"), (tc.oppTeamStats, "oppTeamStats") })
             {
-                var t = Parts<Text>(tc, name, 4);
+                var t = Row<Text>(tc.gameObject, name, 4);
                 (stats.rank, stats.wins, stats.losses, stats.matches) = (t[0], t[1], t[2], t[3]);
             }
             var walkin = CutSceneRoot(typeof(TeamWalkinCutScene)).GetComponent<TeamWalkinCutScene>();
-            walkin.startPosV1 = Marks(walkin, "startPosV1", 10);
-            walkin.endPosV1 = Marks(walkin, "endPosV1", 10);
-            walkin.startPosV2 = Marks(walkin, "startPosV2", 6);
-            walkin.endPosV2 = Marks(walkin, "endPosV2", 6);
+            walkin.startPosV1 = Objects(walkin.gameObject, "startPosV1", 10);
+            walkin.endPosV1 = Objects(walkin.gameObject, "endPosV1", 10);
+            walkin.startPosV2 = Objects(walkin.gameObject, "startPosV2", 6);
+            walkin.endPosV2 = Objects(walkin.gameObject, "endPosV2", 6);
             var batIn = CutSceneRoot(typeof(WalkinBatsmanCutScene)).GetComponent<WalkinBatsmanCutScene>();
-            batIn.startPos = Marks(batIn, "startPos", 1);
-            batIn.endPos = Marks(batIn, "endPos", 1);
+            batIn.startPos = Objects(batIn.gameObject, "startPos", 1);
+            batIn.endPos = Objects(batIn.gameObject, "endPos", 1);
             var batOut = CutSceneRoot(typeof(WalkoutBatsmanCutScene)).GetComponent<WalkoutBatsmanCutScene>();
-            batOut.startPos = Marks(batOut, "startPos", 1);
-            batOut.endPos = Marks(batOut, "endPos", 1);
+            batOut.startPos = Objects(batOut.gameObject, "startPos", 1);
+            batOut.endPos = Objects(batOut.gameObject, "endPos", 1);
             var target = CutSceneRoot(typeof(TargetCutScene)).GetComponent<TargetCutScene>();
-            target.miniScoreCards = Parts<Table4x3TargetSummary>(target, "miniScoreCard", 2);
-            foreach (var card in target.miniScoreCards) card.cells = Parts<Text>(card, "cell", 12);
-            target.flags = Parts<Image>(target, "flag", 2);
-            target.mpFlagsBG = Parts<Image>(target, "mpFlagBG", 2);
+            target.miniScoreCards = Row<Table4x3TargetSummary>(target.gameObject, "miniScoreCard", 2);
+            foreach (var card in target.miniScoreCards) card.cells = Row<Text>(card.gameObject, "cell", 12);
+            target.flags = Row<Image>(target.gameObject, "flag", 2);
+            target.mpFlagsBG = Row<Image>(target.gameObject, "mpFlagBG", 2);
 
             // Cameras, after the celebration (whose animator, not the camera's, is the one left-null animator fields get).
             Root("Main Camera", typeof(Camera), typeof(AudioListener), typeof(Animator), typeof(MainCameraAnimation)).tag = "MainCamera";
@@ -120,15 +120,15 @@ namespace Host
             Root("PvpResultScreen", typeof(PvpResultScreen));
             Root("PVPFixture", typeof(PVPFixture));
             var assign = Root("PlayerAssign", typeof(PlayerAssign)).GetComponent<PlayerAssign>();
-            assign.pal = Parts<PlayerSelectionBtn>(assign, "PlayerSelectionBtn", 11);
+            assign.pal = Row<PlayerSelectionBtn>(assign.gameObject, "PlayerSelectionBtn", 11);
             var counter = Root("ECLScoreCounter", typeof(ECLScoreCounter)).GetComponent<ECLScoreCounter>();
             counter.contestScoreCounter = Child(counter, "contestScoreCounter", typeof(ContestScoreCounter)).GetComponent<ContestScoreCounter>();
             // The contest's result screen wakes only when it is shown at the match's end.
             var ecl = Hidden(Root("ECLResult").transform, "ECLResultScreen", typeof(ECLResultScreen)).GetComponent<ECLResultScreen>();
-            ecl.nameText = Parts<Text>(ecl, "nameText", 3);
-            ecl.rankText = Parts<Text>(ecl, "rankText", 3);
-            ecl.scoreText = Parts<Text>(ecl, "scoreText", 3);
-            ecl.winningAmountText = Parts<Text>(ecl, "winningAmountText", 3);
+            ecl.nameText = Row<Text>(ecl.gameObject, "nameText", 3);
+            ecl.rankText = Row<Text>(ecl.gameObject, "rankText", 3);
+            ecl.scoreText = Row<Text>(ecl.gameObject, "scoreText", 3);
+            ecl.winningAmountText = Row<Text>(ecl.gameObject, "winningAmountText", 3);
             ecl.infoPrizeObject = Hidden(ecl, "infoPrizeObject", typeof(InfoPrizePoolItem));
             var note = Root("NotificationMessage", typeof(NotificationMessage)).GetComponent<NotificationMessage>();
             note.animator = Child(note, "animator", typeof(Animator)).GetComponent<Animator>();
@@ -460,16 +460,6 @@ namespace Host
             var t = Child(owner, name).transform;
             t.position = new Vector3(x, y, z);
             return t;
-        }
-
-        static GameObject[] Marks(Component owner, string name, int count)
-        {
-            return Enumerable.Range(0, count).Select(i => Child(owner, name + i)).ToArray();
-        }
-
-        static T[] Parts<T>(Component owner, string name, int count) where T : Component
-        {
-            return Enumerable.Range(0, count).Select(i => Child(owner, name + i, typeof(T)).GetComponent<T>()).ToArray();
         }
 
         static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }
