@@ -132,11 +132,16 @@ public class WalletManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the PIN with a recovery email, as typed; the server rules on them.
+    /// Sets the PIN, typed twice alike, with a recovery email; the server rules on them.
     /// </summary>
     public void OnClickSetPin()
     {
         string pin = Txt_setupPin.text;
+        if (pin != Txt_confirmPin.text)
+        {
+            Txt_pinError.text = "PINS DO NOT MATCH";
+            return;
+        }
         Txt_pinError.text = "";
         PvpLoadingScreen.instance.Show();
         string recoveryEmail = Txt_recoveryEmail.text;

@@ -231,6 +231,7 @@ namespace GameServer
                         if (code == "") throw new Failure(NotMember, "NOT A MEMBER YET");
                         if (!issuedCodes.ContainsKey(code)) throw new Failure(InvalidCode, "INVALID CODE");
                         if (users.Values.Any(u => u.accessCode == code)) throw new Failure(CodeUsed, "CODE ALREADY USED");
+                        if (issuedCodes[code] != gid) throw new Failure(InvalidCode, "INVALID CODE");
                     }
                     user = new User
                     {
