@@ -85,6 +85,8 @@ namespace Host
             Root("InventoryData", typeof(InventoryData));
             Root("PvPManager", typeof(PvPManager), typeof(EnergySystemHandler));
             Root("NkSessionMgr", typeof(NkSessionMgr));
+            var cash = Root("CashLeagueManager", typeof(CashLeagueApiHandler), typeof(CashLeagueContestHandler), typeof(DontDestroy));
+            SetPrivate(cash.GetComponent<CashLeagueContestHandler>(), "campaignSprites", Sprites(5));
         }
 
         static void MainMenu()
@@ -104,8 +106,6 @@ namespace Host
             Root("TournamentManager", typeof(TournamentManager)).GetComponent<TournamentManager>().tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
             Root("WTCManager", typeof(WTCManager));
             Root("GameApisHandler", typeof(PvPApisHandler));
-            var cash = Root("CashLeagueManager", typeof(CashLeagueApiHandler), typeof(CashLeagueContestHandler));
-            SetPrivate(cash.GetComponent<CashLeagueContestHandler>(), "campaignSprites", Sprites(5));
             var reward = Root("ContestRewardNotification", typeof(ContestRewardNotification));
             SetPrivate(reward.GetComponent<ContestRewardNotification>(), "singleRewardPanel", Comp<RewardNotificationPanel>(reward, "singleRewardPanel"));
             SetPrivate(reward.GetComponent<ContestRewardNotification>(), "multiRewardPanel", Comp<RewardNotificationPanel>(reward, "multiRewardPanel"));

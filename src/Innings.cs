@@ -158,6 +158,7 @@ public class Innings
         {
             battingTeam.battingInnings2 = this;
         }
+        if (!isAIBatting && ContestScoreCounter.instance != null) ContestScoreCounter.instance.Init();
 
         if (!resume)
         {
@@ -426,6 +427,7 @@ public class Innings
         MyDebug._log("Innings::ChangeState() " + inningStates + " -> " + newState + " by " + sender);
         inningStates = newState;
         InningStates.deltaStateTime = 0;
+        if (!isAIBatting && ContestScoreCounter.instance != null) ContestScoreCounter.instance.SetState(newState);
 
         switch (newState)
         {
@@ -656,6 +658,7 @@ public class Innings
 
         striker.addPlayedBall(bc);
         overManager.UpdateBall(bc, isSimulation);
+        if (!isAIBatting && ContestScoreCounter.instance != null) ContestScoreCounter.instance.UpdateScore(bc);
         // After UpdateBall a completed over has opened the next, so a maiden is credited here.
         bool overEnded = overManager.currentOver.balls.Count == 0;
         bowler.addBowledBallAndWicketsTaken(bc, overManager);

@@ -19,6 +19,10 @@ public class MatchSummary : MonoBehaviour
     public Text scoreCardTitle;
     public BattingScoreCardInningData battingScoreCard;
     public BowlingScoreCardInningData bowlingScoreCard;
+    /// <summary>
+    /// The contest's result screen, shown at the end of a cash-league match (it posts the score).
+    /// </summary>
+    public GameObject eclResultScreen;
 
     public string currentScreen = "";
     public bool isAdImpact;
@@ -185,6 +189,8 @@ public class MatchSummary : MonoBehaviour
         if (TournamentManager.instance != null && TournamentManager.instance.isTournamentModeActive) TournamentManager.instance.currentTournamentConfig.setUserMatchResult(result == "TIE", result == "WON");
         if (WTCManager.instance != null && WTCManager.instance.isUserPlayingWTCMode) WTCManager.instance.setMatchResult(result == "TIE", result == "DRAW", result == "WON");
         if (LiveSeriesData.instance != null && LiveSeriesData.instance.isUserPlayingLiveEventMode) LiveSeriesData.instance.saveLiveGameResult(LiveSeriesData.instance.selectedSeriesName, LiveSeriesData.instance.selectedMatchName, result);
+        if (PvPManager.instance.isUserPlayingPvPMode) PvpResultScreen.instance.PostMatchResult(result);
+        if (CashLeagueContestHandler.instance != null && CashLeagueContestHandler.instance.isECLModePlaying) eclResultScreen.SetActive(true);
         SaveMode.instance.clearSavedMatch();
         MyDebug._log("MatchSummary: " + resultMessage + ", man of the match " + (manOfTheMatch != null ? manOfTheMatch.info.name : "-"));
 

@@ -51,7 +51,6 @@ public class PvPManager : MonoBehaviour
     /// The id of the player whose referral link brought this install, when there is one.
     /// </summary>
     public string referralSenderId = "";
-    public string eclReferralCode = "";
 
     public Sprite userProfilePic;
     public Sprite oppoProfilePic;
@@ -386,17 +385,18 @@ public class PvPManager : MonoBehaviour
     #region Referral
 
     /// <summary>
-    /// The referral links' SDK is not on this platform: it is ready at once and reports no install
-    /// from a link.
+    /// The referral links' SDK is not on this platform: it is ready at once.
     /// </summary>
     public void initBranchSDK()
     {
         isBranchSDKReady = true;
     }
 
+    /// <summary>
+    /// The cash-league refer code would go to the referral links' SDK, which is not on this platform.
+    /// </summary>
     public void updateECLReferral(string referCode)
     {
-        eclReferralCode = referCode;
     }
 
     #endregion

@@ -76,11 +76,49 @@ public class PvPMatchMaking : MonoBehaviour
             Match.mmd.yourTeam = PvPManager.instance.yourTeam;
             Match.mmd.opponentTeam = opponentTeam;
             Match.mmd.isPVPMatch = true;
-            Match.mmd.noOfOvers = info.pvpMatch.noOfOvers;
-            Match.mmd.difficulty = info.pvpMatch.difficulty;
-            Match.mmd.matchUniqueKey = info.pvpMatch.matchId;
+            setupPvPMatch(info.pvpMatch);
         }
         pvpMatchFixtureScreen.SetActive(true);
+        // The fixture leads to the squads, then the stadium, then the match.
+        PvpPlayerCustomization.pc.loadGameAction = loadPvPGame;
+        PvpPlayerCustomization.pc.pvpshowSquadScreen();
+    }
+
+    /// <summary>
+    /// The match the server set: its overs, difficulty and wickets in the multiplayer mode, a full
+    /// game with one bowler bowling at most the mode's share of the overs.
+    /// </summary>
+    void setupPvPMatch(PvpMatch pvpMatch)
+    {
+        SaveMode.instance.isUserPlayingSaveMode = false;
+        Match.mmd.noOfOvers = pvpMatch.noOfOvers;
+        Match.mmd.difficulty = pvpMatch.difficulty;
+        Match.mmd.gameMode = GameMode.multiplayer;
+        Match.mmd.gameMode.difficulty = pvpMatch.difficulty;
+        Match.mmd.gameMode.difficultyD = Difficulty.getDifficulty(pvpMatch.difficulty, Match.mmd.gameMode.allowedDifficulties);
+        Match.mmd.gameMode.mode = Mode.FULLGAME;
+        int inx = System.Array.IndexOf(Match.mmd.gameMode.allowedOvers, pvpMatch.noOfOvers);
+        if (inx >= 0)
+        {
+            Match.mmd.gameMode.bowlingSequence = Match.mmd.gameMode.bowlingSequenceArray[inx];
+            Match.mmd.gameMode.availableWickets[inx] = pvpMatch.noOfWickets;
+            Match.mmd.overLimitPerBowler = Match.mmd.gameMode.maxOversPerBowler[inx];
+        }
+        else
+        {
+            Match.mmd.overLimitPerBowler = Mathf.Clamp(pvpMatch.noOfOvers / 5, 1, 10);
+        }
+        Match.mmd.isMultiplayerMatch = false;
+        Match.mmd.matchUniqueKey = pvpMatch.matchId;
+    }
+
+    /// <summary>
+    /// The squad screen's action once the stadium is chosen: the match scene opens.
+    /// </summary>
+    void loadPvPGame()
+    {
+        Match.mmd.CommentrySwictchable();
+        ScreenManager.sm.LoadGameScene("GameSceneG");
     }
 
     void setupOpponentTeam()

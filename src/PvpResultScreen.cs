@@ -50,6 +50,31 @@ public class PvpResultScreen : MonoBehaviour
         }));
     }
 
+    /// <summary>
+    /// The finished match's result from the user's side ("WON", "LOST" or "TIE") with the user's
+    /// batting, for the match matchmaking gave.
+    /// </summary>
+    public void PostMatchResult(string result)
+    {
+        MatchResultRequest mrr = new MatchResultRequest();
+        mrr.status = result == "WON" ? "win" : result == "LOST" ? "lost" : "tie";
+        mrr.match_id = Match.mmd.matchUniqueKey;
+        Innings batting = Match.mmd.yourTeam.battingInnings1;
+        if (batting != null)
+        {
+            mrr.runsScored = batting.overManager.totalRuns;
+            mrr.ballsFaced = batting.overManager.TotalBallsBowled;
+            mrr.noOf4s = batting.overManager.getAllFours();
+            mrr.noOf6s = batting.overManager.getAllSixes();
+        }
+        foreach (Player p in Match.mmd.yourTeam.rosterPlayers)
+        {
+            if (p.runsScored >= 100) mrr.noOf100s++;
+            else if (p.runsScored >= 50) mrr.noOf50s++;
+        }
+        PostMatchResult(mrr);
+    }
+
     void ShowResult(MatchResultResponse response)
     {
         matchResultResponse = response;
