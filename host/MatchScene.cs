@@ -122,7 +122,8 @@ namespace Host
             var assign = Root("PlayerAssign", typeof(PlayerAssign)).GetComponent<PlayerAssign>();
             assign.pal = Row<PlayerSelectionBtn>(assign.gameObject, "PlayerSelectionBtn", 11);
             var counter = Root("ECLScoreCounter", typeof(ECLScoreCounter)).GetComponent<ECLScoreCounter>();
-            counter.contestScoreCounter = Child(counter, "contestScoreCounter", typeof(ContestScoreCounter)).GetComponent<ContestScoreCounter>();
+            // The contest's counter, a template that ECLScoreCounter instantiates in a cash-league match.
+            counter.contestScoreCounter = Template("ContestScoreCounter", typeof(ContestScoreCounter)).GetComponent<ContestScoreCounter>();
             // The contest's result screen wakes only when it is shown at the match's end.
             var ecl = Hidden(Root("ECLResult").transform, "ECLResultScreen", typeof(ECLResultScreen)).GetComponent<ECLResultScreen>();
             ecl.nameText = Row<Text>(ecl.gameObject, "nameText", 3);
@@ -130,6 +131,8 @@ namespace Host
             ecl.scoreText = Row<Text>(ecl.gameObject, "scoreText", 3);
             ecl.winningAmountText = Row<Text>(ecl.gameObject, "winningAmountText", 3);
             ecl.infoPrizeObject = Hidden(ecl, "infoPrizeObject", typeof(InfoPrizePoolItem));
+            SetPrivate(ecl, "LeaderboardItemData", LeaderboardItem(Template("LeaderboardItem")));
+            summary.eclResultScreen = ecl.gameObject;
             var note = Root("NotificationMessage", typeof(NotificationMessage)).GetComponent<NotificationMessage>();
             note.animator = Child(note, "animator", typeof(Animator)).GetComponent<Animator>();
             Root("SessionStartEndCallScript", typeof(SessionStartEndCallScript));

@@ -103,6 +103,13 @@ namespace Host
             foreach (var t in new[] { typeof(SessionStartEndCallScript), typeof(CoinManagement), typeof(MyFbManager), typeof(BlackScreen), typeof(CustomTimer),
                          typeof(CLLoginManager), typeof(WalletManager), typeof(ECLLoadingScreen), typeof(PvpLoadingScreen) })
                 Root(t.Name, t);
+            // The wallet's panels and the log-in pop-ups open only when the game shows them.
+            var wallet = UnityEngine.Object.FindObjectOfType<WalletManager>();
+            foreach (var f in typeof(WalletManager).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+                f.SetValue(wallet, Hidden(wallet, f.Name));
+            var login = UnityEngine.Object.FindObjectOfType<CLLoginManager>();
+            login.ErrorPopup = Hidden(login, "ErrorPopup");
+            login.SuccessPopup = Hidden(login, "SuccessPopup");
             Root("TournamentManager", typeof(TournamentManager)).GetComponent<TournamentManager>().tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
             Root("WTCManager", typeof(WTCManager));
             Root("GameApisHandler", typeof(PvPApisHandler));
@@ -170,6 +177,11 @@ namespace Host
 
             // The player model the menu's field places point at.
             Root("MenuPlayer", typeof(PlayerRenderer), typeof(Player));
+            // The PvP squads' players, fitted to their cards by PVPFixture.
+            var holder = new GameObject("PlayerGOholder");
+            for (int i = 0; i < 22; i++) NewPlayer(holder, "Player" + i);
+            holder.AddComponent<PlayerGOholder>();
+            Root("PVPFixture", typeof(PVPFixture));
 
             // The menu's field plans: 26 arrangements (FieldViewMainMenu steps through 0..Length-16), 10 places each.
             var fields = Child(canvas, "FieldManagerMainMenu");
@@ -298,7 +310,10 @@ namespace Host
             d.ContestScreen = Child(ecl, "ContestScreen", typeof(ECLContestScreen));
             d.ContestScreen.GetComponent<ECLContestScreen>().campaignImage = Sprites(5);
             d.ContestInfoScreen = Child(ecl, "ContestInfoScreen", typeof(ECLContestInfoPanel));
-            d.ContestInfoScreen.GetComponent<ECLContestInfoPanel>().prizePoolItem = Template("PrizePoolItem", typeof(ECLPrizePoolItem));
+            var info = d.ContestInfoScreen.GetComponent<ECLContestInfoPanel>();
+            info.prizePoolItem = Template("PrizePoolItem", typeof(ECLPrizePoolItem));
+            info.LeaderboardItemData = LeaderboardItem(Template("LeaderboardItem"));
+            info.userLeaderboardData = LeaderboardItem(Child(d.ContestInfoScreen, "userLeaderboardData"));
             d.WeeklyMonthlyScreen = Child(ecl, "WeeklyMonthlyScreen", typeof(WeeklyMonthlyContestScreen), typeof(WeeklyMonthlyDashboardTabHandler));
             var wm = d.WeeklyMonthlyScreen.GetComponent<WeeklyMonthlyContestScreen>();
             wm.prizeObjectItem = Template("PrizeObjectItem", typeof(ECLPrizePoolItem));
@@ -307,6 +322,14 @@ namespace Host
             var history = Comp<CashLeagueTournamentHistoryHandler>(ecl, "CashLeagueTournamentHistory");
             SetPrivate(history, "detail", Comp<CashLeagueTournamentHistoryDetail>(history.gameObject, "detail"));
             return ecl;
+        }
+
+        // A contest leaderboard row, with the shields of the first three ranks.
+        static ContestInfoLeaderboardItemData LeaderboardItem(GameObject go)
+        {
+            var item = go.AddComponent<ContestInfoLeaderboardItemData>();
+            SetPrivate(item, "Shields", Sprites(3));
+            return item;
         }
 
         // The PvP dashboard (a template the menu instantiates) and the team screens.
@@ -324,7 +347,21 @@ namespace Host
             dash.AddComponent<Text>();
             roles.card = Child(dash, "card", typeof(CardReward));
             roles.oneCard = Child(dash, "oneCard", typeof(CardReward));
-            foreach (var card in new[] { roles.card, roles.oneCard }) card.GetComponent<CardReward>().level = Child(card, "level", typeof(Text));
+            var bags = dash.GetComponent<PvpBagRewardUI>();
+            bags.bagImage = Child(dash, "bagImage", typeof(Image));
+            bags.bagImagePurchased = Child(dash, "bagImagePurchased", typeof(Image));
+            bags.cardReward = Template("CardReward", typeof(CardReward));
+            foreach (var card in new[] { roles.card, roles.oneCard, bags.cardReward }) card.GetComponent<CardReward>().level = Child(card, "level", typeof(Text));
+
+            // The fixture found by matchmaking is the squad screen, shown until its next button leads to the stadium.
+            var fixture = Child(dash, "pvpMatchFixtureScreen", typeof(PvpPlayerCustomization));
+            fixture.SetActive(false);
+            dash.GetComponent<PvPMatchMaking>().pvpMatchFixtureScreen = fixture;
+            var squad = fixture.GetComponent<PvpPlayerCustomization>();
+            squad.yourteam = Enumerable.Range(0, 11).Select(i => ButtonImage(fixture, "your" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
+            squad.oppteam = Enumerable.Range(0, 11).Select(i => ButtonImage(fixture, "opp" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
+            squad.yourTeamProfileImage = Child(fixture, "yourTeamProfileImage", typeof(Image));
+            squad.oppoProfileImage = Child(fixture, "oppoProfileImage", typeof(Image));
             Comp<InstantiateMpTeamSelector>(canvas, "InstantiateMpTeamSelector").mpTeamSelectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
 
             var team = Comp<TeamUIManager>(canvas, "TeamUIManager");
@@ -340,11 +377,16 @@ namespace Host
             var element = team._PlayerScreen.GetComponent<CardElement>();
             element.totalCards = slots;
             element.ftueObject = Child(team._PlayerScreen, "ftueObject", typeof(Animator));
+            (element.minWicketKeeperCount, element.maxWicketKeeperCount) = (minMaxCriteria.minWicketKeeper, minMaxCriteria.maxWicketKeeper);
+            (element.minBatsmanCount, element.maxBatsmanCount) = (minMaxCriteria.minBatsman, minMaxCriteria.maxBatsman);
+            (element.minBowlerCount, element.maxBowlerCount) = (minMaxCriteria.minBowler, minMaxCriteria.maxBowler);
+            (element.minAllRounderCount, element.maxAllRounderCount) = (minMaxCriteria.minAllRounder, minMaxCriteria.maxAllRounder);
             team._PlayerSelectionListPanel = Child(team.gameObject, "_PlayerSelectionListPanel", typeof(CardListScrollView));
             var list = team._PlayerSelectionListPanel.GetComponent<CardListScrollView>();
-            list.cardListItem = Child(team._PlayerSelectionListPanel, "cardListItem", typeof(CardSelection));
+            list.cardListItem = Child(team._PlayerSelectionListPanel, "cardListItem", typeof(CardSelection), typeof(Animator));
             list.cardListItem.SetActive(false);
             list.gridlLayout = Comp<GridLayoutGroup>(team._PlayerSelectionListPanel, "gridlLayout");
+            list.contentObject = list.gridlLayout.gameObject;
             team._CaptainSelectionPanel = Child(team.gameObject, "_CaptainSelectionPanel", typeof(PvPCaptainSelection));
             var captain = team._CaptainSelectionPanel.GetComponent<PvPCaptainSelection>();
             captain.captainCard = Row<CaptainCard>(team._CaptainSelectionPanel, "captainCard", 11);
