@@ -63,12 +63,12 @@ namespace Host
             return types.FirstOrDefault(x => x.FullName == name) ?? types.FirstOrDefault(x => x.Name == name) ?? throw new ArgumentException("no type " + name);
         }
 
-        // The live component of that type, active ones first; null for a static class.
-        public static object Target(Type type)
+        // The live component of that type (the nth of them, Type[n]), active ones first; null for a static class.
+        public static object Target(Type type, int nth = 0)
         {
             if (!typeof(Component).IsAssignableFrom(type)) return null;
-            var all = UnityEngine.Object.FindObjectsOfType(type).Concat(Engine.AllComponents(type)).ToArray();
-            return all.FirstOrDefault() ?? throw new InvalidOperationException("no live " + type.Name);
+            var all = UnityEngine.Object.FindObjectsOfType(type).Concat(Engine.AllComponents(type)).Distinct().ToArray();
+            return all.ElementAtOrDefault(nth) ?? throw new InvalidOperationException("no live " + type.Name);
         }
 
         void Call(string path, string[] args)
@@ -117,11 +117,12 @@ namespace Host
         public static object Resolve(string path)
         {
             string[] parts = path.Split('.');
-            int start = 1;
+            int start = 1, nth = 0;
+            if (parts[0].EndsWith("]")) { nth = int.Parse(parts[0].Substring(parts[0].IndexOf('[') + 1).TrimEnd(']')); parts[0] = parts[0].Substring(0, parts[0].IndexOf('[')); }
             Type type;
             try { type = FindType(parts[0]); }
             catch (ArgumentException) { type = FindType(parts[0] + "." + parts[1]); start = 2; }
-            object current = parts.Length == start ? Target(type) : null;
+            object current = parts.Length == start ? Target(type, nth) : null;
             Type currentType = type;
             bool first = true;
             for (int i = start; i < parts.Length; i++)
@@ -134,7 +135,7 @@ namespace Host
                 MemberInfo member = currentType.GetMember(part, flags).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo)
                     ?? throw new ArgumentException("no member " + part + " in " + currentType.Name);
                 bool isStatic = member is FieldInfo fi ? fi.IsStatic : ((PropertyInfo)member).GetMethod.IsStatic;
-                if (first && !isStatic) current = Target(type);
+                if (first && !isStatic) current = Target(type, nth);
                 first = false;
                 if (!isStatic && current == null) throw new NullReferenceException(parts[i - 1] + " is null");
                 current = member is FieldInfo f ? f.GetValue(isStatic ? null : current) : ((PropertyInfo)member).GetValue(isStatic ? null : current);
