@@ -26,7 +26,7 @@ namespace Host
                     case "quit": return false;
                     case "frames": Engine.RunFrames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
                     case "scene": Engine.LoadScene(words[1]); break;
-                    case "call": Call(words[1], words.Skip(2).ToArray()); break;
+                    case "call": Engine.OnLoop(() => Call(words[1], words.Skip(2).ToArray())); break;
                     case "set": Set(words[1], string.Join(" ", words.Skip(2))); break;
                     case "show": output.WriteLine(words[1] + " = " + Describe(Resolve(words[1]))); break;
                     default: output.WriteLine("unknown command: " + words[0]); break;

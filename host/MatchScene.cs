@@ -107,7 +107,7 @@ namespace Host
             target.flags = Row<Image>(target.gameObject, "flag", 2);
             target.mpFlagsBG = Row<Image>(target.gameObject, "mpFlagBG", 2);
 
-            // Cameras, after the celebration (whose animator, not the camera's, is the one left-null animator fields get).
+            // Cameras.
             Root("Main Camera", typeof(Camera), typeof(AudioListener), typeof(Animator), typeof(MainCameraAnimation)).tag = "MainCamera";
             Root("fielderCam", typeof(Camera), typeof(fielderCam));
 
@@ -134,6 +134,21 @@ namespace Host
             note.animator = Child(note, "animator", typeof(Animator)).GetComponent<Animator>();
             Root("SessionStartEndCallScript", typeof(SessionStartEndCallScript));
             Root("NativeScreenshotShare", typeof(NativeScreenshotShare));
+
+            // The players that the match hands these at run time (None in the scene).
+            Unset<WicketKeeperManager>("keeper", "bowler");
+            Unset<WalkoutBatsmanCutScene>("PlayerOut");
+            Unset<WalkinBatsmanCutScene>("playerNew");
+            Unset<PlayerSelectionBtn>("p");
+            Unset<MatchSummary>("manOfTheMatch");
+            Unset<CurrentBatsmanStatsCutScene>("batsman");
+            Unset<CurrentBatsman50Or100>("batsman");
+            Unset<BowlerManager>("currentBowler");
+        }
+
+        static void Unset<T>(params string[] fields) where T : Component
+        {
+            foreach (var c in Engine.AllComponents(typeof(T))) Engine.LeaveUnset((Component)c, fields);
         }
 
         // ---- the field (J8) and the umpires, reviews and replays (J9) ----
@@ -278,6 +293,8 @@ namespace Host
             r.playerCountryTextMesh = Child(go, "Country", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
             Player p = go.AddComponent<Player>();
             p.animator = model.GetComponent<Animator>();
+            p.playerRenderer = r;
+            model.GetComponent<AnimationEventReciever>().player = p;
             p.bf = Child(go, "BatFace", typeof(BatFace)).GetComponent<BatFace>();
             p.playerCollider = Child(go, "Collider", typeof(BoxCollider)).GetComponent<BoxCollider>();
             return p;

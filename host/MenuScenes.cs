@@ -287,6 +287,7 @@ namespace Host
             var ecl = Child(canvas, "ECLDashboard", typeof(ECLDashboard));
             var d = ecl.GetComponent<ECLDashboard>();
             d.CampaignScreen = Child(ecl, "CampaignScreen", typeof(ECLCampaignScreen));
+            Engine.LeaveUnset(d.CampaignScreen.GetComponent<ECLCampaignScreen>(), "activeInfo");
             for (int id = 1; id <= 5; id++)
             {
                 var card = Comp<ECLCampaignStatus>(d.CampaignScreen, "Campaign" + id);

@@ -17,6 +17,7 @@ namespace Host
             {
                 if (!commands.Run(line)) break;
             }
+            Engine.SendApplicationMessage("OnApplicationPause", true);
             return 0;
         }
     }

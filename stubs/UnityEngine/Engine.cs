@@ -211,23 +211,34 @@ namespace UnityEngine
             }
         }
 
-        // The scene gives each still-null reference field its object: a component the scene table placed, a live component of the game,
-        // or a new blank one on a child object named after the field.
-        static void WireReferences(Component c, List<Component> declared)
+        // The scene gives each still-null reference field its object: the scene's component of that type where it holds exactly one
+        // (a manager), else, and always for the engine's own component types, a new blank one on a child object named after the field.
+        // A field hidden from the inspector ([HideInInspector]) is set by the game at run time and stays null. Blank objects made here
+        // are wired in turn, a few levels deep.
+        static void WireReferences(Component c, Dictionary<Component, int> blanks)
         {
+            blanks.TryGetValue(c, out int depth);
             foreach (var f in SerializedFields(c.GetType()))
             {
                 Type t = f.FieldType;
-                if (!typeof(Object).IsAssignableFrom(t) || f.GetValue(c) as Object != null) continue;
+                if (!typeof(Object).IsAssignableFrom(t) || f.GetValue(c) as Object != null || f.IsDefined(typeof(HideInInspector))) continue;
+                if (unset.Contains((c, f.Name))) continue;
                 Object value = null;
                 if (t == typeof(GameObject)) value = NewChild(c, f.Name);
                 else if (typeof(Transform).IsAssignableFrom(t)) value = NewChild(c, f.Name).transform;
                 else if (typeof(Component).IsAssignableFrom(t))
                 {
-                    value = declared.FirstOrDefault(d => t.IsInstanceOfType(d) && d != c && (t.Assembly != typeof(Engine).Assembly || d.transform.parent == null));
-                    if (value == null && t.Assembly != typeof(Engine).Assembly)
-                        value = objects.SelectMany(g => g.components).FirstOrDefault(x => !x.destroyed && t.IsInstanceOfType(x) && x != c);
-                    if (value == null && !t.IsAbstract) value = NewChild(c, f.Name).AddComponent(t);
+                    if (t.Assembly != typeof(Engine).Assembly)
+                    {
+                        var found = objects.Where(g => !g.destroyed).SelectMany(g => g.components).Where(x => !x.destroyed && t.IsInstanceOfType(x) && !blanks.ContainsKey(x)).Take(2).ToArray();
+                        if (found.Length == 1 && found[0] != c) value = found[0];
+                    }
+                    if (value == null && !t.IsAbstract && depth < 3)
+                    {
+                        var blank = NewChild(c, f.Name).AddComponent(t);
+                        blanks[blank] = depth + 1;
+                        value = blank;
+                    }
                 }
                 else if (typeof(ScriptableObject).IsAssignableFrom(t) && !t.IsAbstract) value = ScriptableObject.CreateInstance(t);
                 else if (!t.IsAbstract)
@@ -238,6 +249,10 @@ namespace UnityEngine
                 if (value != null) f.SetValue(c, value);
             }
         }
+
+        // References that the scene leaves empty (None in a scene file): the game sets them at run time.
+        static readonly HashSet<(Component, string)> unset = new HashSet<(Component, string)>();
+        public static void LeaveUnset(Component c, params string[] fields) { foreach (var f in fields) unset.Add((c, f)); }
 
         static GameObject NewChild(Component c, string name)
         {
@@ -272,8 +287,8 @@ namespace UnityEngine
             int first = building.Count;
             make();
             if (!outer) return;
-            var declared = building.ToList();
-            for (int i = 0; i < building.Count; i++) WireReferences(building[i], declared);
+            var blanks = new Dictionary<Component, int>();
+            for (int i = 0; i < building.Count; i++) WireReferences(building[i], blanks);
             var added = building;
             building = null;
             foreach (var c in added) if (c.gameObject != null && c.gameObject.activeInHierarchy) Wake(c);
@@ -452,6 +467,48 @@ namespace UnityEngine
             }
         }
 
+        // ---- async code: continuations posted to the loop's context run in the next frame, their exceptions logged ----
+        sealed class FrameContext : System.Threading.SynchronizationContext
+        {
+            public override void Post(System.Threading.SendOrPostCallback d, object state) { lock (posted) posted.Add(() => d(state)); }
+            public override System.Threading.SynchronizationContext CreateCopy() { return this; }
+        }
+        static readonly List<Action> posted = new List<Action>();
+        static readonly FrameContext frameContext = new FrameContext();
+
+        // Runs the action on the loop's context, so that the async code it starts resumes in a frame (a tap between frames).
+        public static void OnLoop(Action action)
+        {
+            var previous = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(frameContext);
+            try { action(); }
+            finally { System.Threading.SynchronizationContext.SetSynchronizationContext(previous); }
+        }
+
+        static void RunPosted()
+        {
+            Action[] due;
+            lock (posted) { due = posted.ToArray(); posted.Clear(); }
+            foreach (var a in due)
+            {
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+
+        // Sends OnApplicationFocus or OnApplicationPause to every live behaviour, as the player does when the app loses or regains focus.
+        public static void SendApplicationMessage(string message, bool value)
+        {
+            foreach (var b in behaviours.ToArray()) if (awoken.Contains(b) && !b.destroyed) CallMessage(b, message, value);
+        }
+
+        // Another activity (a share sheet) covers the player: focus goes now and comes back in the next frame.
+        internal static void ActivityStarted()
+        {
+            SendApplicationMessage("OnApplicationFocus", false);
+            lock (posted) posted.Add(() => SendApplicationMessage("OnApplicationFocus", true));
+        }
+
         // ---- the frame ----
         public static void RunFrames(int count)
         {
@@ -461,6 +518,8 @@ namespace UnityEngine
         public static void RunFrame()
         {
             inFrame = true;
+            var previousContext = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(frameContext);
             try
             {
                 Time.frameCount++;
@@ -481,8 +540,10 @@ namespace UnityEngine
 
                 foreach (var b in behaviours.ToArray())
                     if (b.isActiveAndEnabled && !started.Contains(b) && awoken.Contains(b)) { started.Add(b); CallMessage(b, "Start"); }
+                if (Time.frameCount == 1) { SendApplicationMessage("OnApplicationPause", false); SendApplicationMessage("OnApplicationFocus", true); }
                 foreach (var b in behaviours.ToArray()) if (started.Contains(b) && b.isActiveAndEnabled) CallMessage(b, "Update");
                 RunInvokes();
+                RunPosted();
                 RunCoroutines(false, false);
                 OnUpdate?.Invoke();
                 foreach (var b in behaviours.ToArray()) if (started.Contains(b) && b.isActiveAndEnabled) CallMessage(b, "LateUpdate");
@@ -492,6 +553,7 @@ namespace UnityEngine
             finally
             {
                 inFrame = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previousContext);
             }
             FlushDestroy();
             if (pendingScene != null) DoLoadScene(pendingScene);
@@ -501,7 +563,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in objects.ToArray()) go.DestroyNow();
-            objects.Clear(); behaviours.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
+            objects.Clear(); unset.Clear(); posted.Clear(); behaviours.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             pendingScene = null;
             ActiveScene = "";
             Time.timeScale = 1f;

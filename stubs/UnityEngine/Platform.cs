@@ -80,7 +80,7 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
-        public void Call(string methodName, params object[] args) { }
+        public void Call(string methodName, params object[] args) { if (methodName == "startActivity") Engine.ActivityStarted(); }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
