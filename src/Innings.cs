@@ -19,21 +19,18 @@ public class Innings
     public static Innings instance;
 
     /// <summary>
-    /// A Test lasts this many days of Match.mmd.noOfOvers overs (DaySystem counts 0.0 to 2.9).
+    /// A Test lasts this many days of Match.mmd.noOfOvers overs; the simulation's rates make an innings about a day.
     /// </summary>
-    public const int testMatchDays = 3;
+    public const int testMatchDays = 5;
 
     /// <summary>
     /// Seconds the umpire's signal is held before the next delivery.
     /// </summary>
     public const float umpireSignalTime = 1.5f;
 
-    [NonRuntimeSerializedField]
     public Team battingTeam;
-    [NonRuntimeSerializedField]
     public Team bowlingTeam;
     public int inningIndex;
-    [NonRuntimeSerializedField]
     public OverManagement overManager;
 
     public string inningStates = InningStates.beginState;
@@ -118,12 +115,17 @@ public class Innings
     {
         if (Match.mmd.gameMode.mode == Mode.TEST)
         {
+            Innings[] all = Match.mmd.allInnings;
             if (inningIndex == 3)
             {
                 // The side batting last needs one more than the other side's lead over both innings.
-                Innings[] all = Match.mmd.allInnings;
                 int opponentRuns = all[0].overManager.totalRuns + all[2].overManager.totalRuns;
                 Match.mmd.target = opponentRuns - all[1].overManager.totalRuns + 1;
+            }
+            else
+            {
+                // Before the last innings the board shows the first innings' total and wickets as target - 1.
+                Match.mmd.target = all[0].overManager.totalRuns + 1;
             }
         }
         else
@@ -196,6 +198,10 @@ public class Innings
             {
                 // The side to chase is the AI's score at its run rate for the difficulty.
                 Match.mmd.target = Mathf.RoundToInt(Difficulty.getAIRunRate(Match.mmd.difficulty, Match.mmd.gameMode) * Match.mmd.noOfOvers) + 1;
+                // The side that set it gets a made-up innings, 4 down as the stadium board shows it.
+                Match.mmd.wicketsLost = 4;
+                Match.mmd.fakeData = new simulation.FakeData();
+                Match.mmd.fakeData.generateFakeData(Match.mmd.target, Match.mmd.noOfOvers, Match.mmd.wicketsLost);
             }
         }
 
@@ -872,7 +878,8 @@ public class Innings
     void simulateBall()
     {
         Match m = Match.mmd;
-        if (!simulationSetUp)
+        // Auto-play asked again while it runs leaves balls to play past the plan: plan again for them.
+        if (!simulationSetUp || simulation.SimulatorBrain.sb.ballsCount >= simulation.SimulatorBrain.sb.balls)
         {
             simulationSetUp = true;
             int balls = m.countableBallsToSimulate;

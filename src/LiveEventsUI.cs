@@ -116,6 +116,7 @@ public class LiveEventsUI : MonoBehaviour
         }
         LiveEventInfo info = lsd.allLiveEventInfo[currentActiveSeries];
         LoadGameMenu.instance.isLiveMatchPlayBtnClick = true;
+        SaveMode.enterMode(selectedMatch.matchUniqueKey);
         lsd.isUserPlayingLiveEventMode = true;
         lsd.selectedSeriesName = info.name;
         lsd.selectedMatchName = selectedMatch.Name;

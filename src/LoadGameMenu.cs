@@ -134,11 +134,16 @@ public class LoadGameMenu : MonoBehaviour
     public void quickMatchButton()
     {
         playButtonSound();
-        Match.mmd.gameMode = GameMode.quick;
-        teamDataArray = AllTeamData.atd.odiModeTeams;
-        teamSelectionLoadedFromMenu = true;
-        backFromScreen = "MainMenu";
-        loadTeamSelection();
+        // A quick match left part-way is offered for resume first.
+        SaveMode.enterMode(SaveMode.QuickMatchUniqueKey);
+        SaveMode.instance.offerResume(delegate ()
+        {
+            Match.mmd.gameMode = GameMode.quick;
+            teamDataArray = AllTeamData.atd.odiModeTeams;
+            teamSelectionLoadedFromMenu = true;
+            backFromScreen = "MainMenu";
+            loadTeamSelection();
+        });
     }
 
     public void loadTeamSelection()
@@ -262,6 +267,7 @@ public class LoadGameMenu : MonoBehaviour
     public void TournamentModeButton()
     {
         playButtonSound();
+        SaveMode.enterMode(SaveMode.TournamentMatchUniqueKey);
         TournamentManager.instance.isTournamentModeActive = true;
         showScreen(tournamentModeScreen);
         TournamentManager.instance.Initialise();
@@ -282,6 +288,8 @@ public class LoadGameMenu : MonoBehaviour
     public void customTourButton(bool calledFromGameScene)
     {
         playButtonSound();
+        SaveMode.enterMode(SaveMode.CustomTourMatchUniqueKey);
+        CustomTourManager.ctm.isUserPlayingCustomTour = true;
         teamDataArray = AllTeamData.atd.testModeTeams;
         showScreen(customTourScreen);
         CustomTourUI.instance.loadTourMode(calledFromGameScene);

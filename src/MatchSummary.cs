@@ -77,6 +77,17 @@ public class MatchSummary : MonoBehaviour
         return runs;
     }
 
+    // A margin of 1 is singular, as GameHUD writes "Run".
+    static string runsText(int n)
+    {
+        return n + (n == 1 ? " RUN" : " RUNS");
+    }
+
+    static string wicketsText(int n)
+    {
+        return n + (n == 1 ? " WICKET" : " WICKETS");
+    }
+
     /// <summary>
     /// Sets winningTeam (null for a tie or draw), result and resultMessage.
     /// </summary>
@@ -96,12 +107,12 @@ public class MatchSummary : MonoBehaviour
             if (last.inningIndex == 2 && last.endReason != "time" && runsOf(first) < runsOf(second))
             {
                 winningTeam = second;
-                margin = "AN INNINGS AND " + (runsOf(second) - runsOf(first)) + " RUNS";
+                margin = "AN INNINGS AND " + runsText(runsOf(second) - runsOf(first));
             }
             else if (last.inningIndex == 3 && last.endReason == "target")
             {
                 winningTeam = last.battingTeam;
-                margin = (last.maxWickets() - last.wicketsFallen) + " WICKETS";
+                margin = wicketsText(last.maxWickets() - last.wicketsFallen);
             }
             else if (last.inningIndex == 3 && last.endReason == "allOut")
             {
@@ -109,7 +120,7 @@ public class MatchSummary : MonoBehaviour
                 if (lead > 0)
                 {
                     winningTeam = last.bowlingTeam;
-                    margin = lead + " RUNS";
+                    margin = runsText(lead);
                 }
                 else
                 {
@@ -128,7 +139,7 @@ public class MatchSummary : MonoBehaviour
             if (runs >= m.target)
             {
                 winningTeam = last.battingTeam;
-                margin = (last.maxWickets() - last.wicketsFallen) + " WICKETS";
+                margin = wicketsText(last.maxWickets() - last.wicketsFallen);
             }
             else if (runs == m.target - 1)
             {
@@ -137,7 +148,7 @@ public class MatchSummary : MonoBehaviour
             else
             {
                 winningTeam = last.bowlingTeam;
-                margin = (m.target - 1 - runs) + " RUNS";
+                margin = runsText(m.target - 1 - runs);
             }
         }
 
@@ -181,7 +192,7 @@ public class MatchSummary : MonoBehaviour
         decideResult();
         manOfTheMatch = findManOfTheMatch();
         // The result moves on the mode the match belongs to; a finished match is no longer offered for resume.
-        if (CustomTourManager.ctm != null && CustomTourManager.ctm.isUserPlayingCustomTour) CustomTourManager.ctm.calculateResult(CustomTourManager.ctm.selectedSeries, result == "TIE", result == "WON");
+        if (CustomTourManager.ctm != null && CustomTourManager.ctm.isUserPlayingCustomTour) CustomTourManager.ctm.calculateResult(CustomTourManager.ctm.selectedSeries, result == "TIE" || result == "DRAW", result == "WON");
         if (TournamentManager.instance != null && TournamentManager.instance.isTournamentModeActive) TournamentManager.instance.currentTournamentConfig.setUserMatchResult(result == "TIE", result == "WON");
         if (WTCManager.instance != null && WTCManager.instance.isUserPlayingWTCMode) WTCManager.instance.setMatchResult(result == "TIE", result == "DRAW", result == "WON");
         if (LiveSeriesData.instance != null && LiveSeriesData.instance.isUserPlayingLiveEventMode) LiveSeriesData.instance.saveLiveGameResult(LiveSeriesData.instance.selectedSeriesName, LiveSeriesData.instance.selectedMatchName, result);
@@ -235,6 +246,12 @@ public class MatchSummary : MonoBehaviour
             {
                 s += (s == "" ? "" : " & ") + i.overManager.totalRuns + "/" + i.wicketsFallen + " (" + i.overManager.oversStatusString() + ")";
             }
+        }
+        simulation.FakeData fake = Match.mmd.fakeData;
+        if (s == "" && Match.mmd.gameMode.mode == Mode.CHASETARGET && fake != null)
+        {
+            // The side that set the chase's target: its made-up innings.
+            s = fake.totalScored + "/" + fake.wickets + " (" + fake.totalOvers + ".0)";
         }
         return s == "" ? "-" : s;
     }

@@ -66,6 +66,7 @@ public static class RSManager
     static readonly JsonSerializerSettings settings = new JsonSerializerSettings
     {
         ContractResolver = new RuntimeSerializationResolver(),
+        Converters = { new SceneObjectConverter() },
         PreserveReferencesHandling = PreserveReferencesHandling.Objects,
         ReferenceLoopHandling = ReferenceLoopHandling.Serialize,
         TypeNameHandling = TypeNameHandling.Auto,
@@ -77,17 +78,87 @@ public static class RSManager
         },
     };
 
-    class RuntimeSerializationResolver : DefaultContractResolver
+    static bool isEngineObject(Type t)
     {
-        static bool isEngineObject(Type t)
+        return typeof(UnityEngine.Object).IsAssignableFrom(t);
+    }
+
+    static bool isMarked(Type t)
+    {
+        return t.IsDefined(typeof(RuntimeSerializableAttribute), true);
+    }
+
+    /// <summary>
+    /// A component marked for saving (a player, an over manager) is written with its object's name
+    /// and read back into the scene's live component of that name, so that the scene's objects take
+    /// up the saved match; one of no such name is made anew.
+    /// </summary>
+    class SceneObjectConverter : JsonConverter
+    {
+        public override bool CanConvert(Type t)
         {
-            return typeof(UnityEngine.Object).IsAssignableFrom(t);
+            return isEngineObject(t) && isMarked(t);
         }
 
-        static bool isMarked(Type t)
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            return t.IsDefined(typeof(RuntimeSerializableAttribute), true);
+            IReferenceResolver refs = serializer.ReferenceResolver;
+            bool seen = refs.IsReferenced(serializer, value);
+            writer.WriteStartObject();
+            writer.WritePropertyName(seen ? "$ref" : "$id");
+            writer.WriteValue(refs.GetReference(serializer, value));
+            if (!seen)
+            {
+                GameObject go = ((Component)value).gameObject;
+                writer.WritePropertyName("$scene");
+                writer.WriteValue(go != null ? go.name : null);
+                foreach (JsonProperty p in ((JsonObjectContract)serializer.ContractResolver.ResolveContract(value.GetType())).Properties)
+                {
+                    writer.WritePropertyName(p.PropertyName);
+                    serializer.Serialize(writer, p.ValueProvider.GetValue(value), p.PropertyType);
+                }
+            }
+            writer.WriteEndObject();
         }
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
+            JsonObjectContract contract = (JsonObjectContract)serializer.ContractResolver.ResolveContract(objectType);
+            object target = null;
+            string id = null;
+            while (reader.Read() && reader.TokenType == JsonToken.PropertyName)
+            {
+                string name = (string)reader.Value;
+                reader.Read();
+                if (name == "$ref")
+                    target = serializer.ReferenceResolver.ResolveReference(serializer, (string)reader.Value);
+                else if (name == "$id")
+                    id = (string)reader.Value;
+                else if (name == "$scene")
+                {
+                    string objectName = (string)reader.Value;
+                    target = UnityEngine.Object.FindObjectsOfType(objectType).FirstOrDefault(o => objectName != null && ((Component)o).gameObject.name == objectName);
+                    if (target == null)
+                        target = contract.DefaultCreator();
+                    serializer.ReferenceResolver.AddReference(serializer, id, target);
+                }
+                else
+                {
+                    JsonProperty p = contract.Properties.GetClosestMatchProperty(name);
+                    if (p == null || target == null)
+                        reader.Skip();
+                    else
+                        p.ValueProvider.SetValue(target, serializer.Deserialize(reader, p.PropertyType));
+                }
+            }
+            return target;
+        }
+    }
+
+    class RuntimeSerializationResolver : DefaultContractResolver
+    {
 
         // A field holding engine objects is kept only when those objects are marked for saving.
         static bool keeps(Type t)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
 /// Saving a match part-way and taking it up again. The match is kept in RSManager under
@@ -20,6 +21,10 @@ public class SaveMode : MonoBehaviour
     /// </summary>
     public static string CustomTourMatchUniqueKey = "CustomTourMatchUniqueKey";
 
+    public static string QuickMatchUniqueKey = "QuickMatchUniqueKey";
+    public static string TournamentMatchUniqueKey = "TournamentMatchUniqueKey";
+    public static string WTCMatchUniqueKey = "WTCMatchUniqueKey";
+
     public const char infoSeparator = '|';
 
     /// <summary>
@@ -38,6 +43,60 @@ public class SaveMode : MonoBehaviour
         {
             Destroy(gameObject);
         }
+    }
+
+    /// <summary>
+    /// A mode's entry (quick match, tournament, custom tour, WTC, live, special live): its match is
+    /// saved under key, and every mode's flag is cleared for the entry to set its own.
+    /// </summary>
+    public static void enterMode(string key)
+    {
+        currentMatchKey = key;
+        if (CustomTourManager.ctm != null) CustomTourManager.ctm.isUserPlayingCustomTour = false;
+        if (TournamentManager.instance != null) TournamentManager.instance.isTournamentModeActive = false;
+        if (WTCManager.instance != null) WTCManager.instance.isUserPlayingWTCMode = false;
+        if (LiveSeriesData.instance != null) LiveSeriesData.instance.isUserPlayingLiveEventMode = false;
+        if (SplLiveSeriesData.instance != null) SplLiveSeriesData.instance.isUserPlayingSplLiveMode = false;
+    }
+
+    /// <summary>
+    /// Offers the match saved under currentMatchKey for resume, as the custom tour's match card
+    /// does: yes opens it, no forgets it and runs startNew. A save of another version of the game
+    /// can't be resumed; startNew also runs at once when nothing is saved.
+    /// </summary>
+    public void offerResume(UnityAction startNew)
+    {
+        ModalPanel mp = ModalPanel.Instance();
+        if (!RSManager.ContainsKey(currentMatchKey))
+        {
+            startNew();
+            return;
+        }
+        if (mp.modalPanelObject.activeSelf)
+        {
+            return;
+        }
+        mp.modalPanelObject.SetActive(true);
+        UnityAction giveUp = delegate () { clearSavedMatch(); Match.mmd.isNightMode = false; startNew(); };
+        if (PlayerPrefs.GetString(currentMatchKey + "_versionnumber", "0") != Application.version && !CustomBuildSettings.isSaveModeCompatible)
+        {
+            mp.Alert("Sorry, your unfinished game can't be resumed due to game condition changes in this update", giveUp, delegate () { mp.ClosePanel(); });
+            return;
+        }
+        string msg = "Would you like to continue with unfinished game?";
+        if (PlayerPrefs.HasKey(currentMatchKey + "_info"))
+        {
+            string[] info = getSavedMatchData(currentMatchKey + "_info");
+            Match.mmd.stadiumName.name = info[6];
+            msg = "You have an unfinished game!\n" + info[0] + " v " + info[1] + " : " + info[0] + " " + info[2] + "/" + info[3]
+                + (info[5] == "first" ? " (" + info[4] + ")" : " (TRG :" + info[4] + ")") + "\nWould you like to continue?";
+        }
+        mp.Choice(msg, delegate ()
+        {
+            isUserPlayingSaveMode = true;
+            AdSystem.instance.atAdSpot("ResumeSavedGame");
+            ScreenManager.sm.LoadGameScene("GameSceneG");
+        }, giveUp, delegate () { mp.ClosePanel(); });
     }
 
     public string[] getSavedMatchData(string infoKey)

@@ -93,6 +93,7 @@ public class SplLiveSeriesUI : MonoBehaviour
             return;
         }
         SplLiveEventInfo info = sd.allSplLiveEventInfo[currentActiveSeries];
+        SaveMode.enterMode(selectedMatch.matchUniqueKey);
         sd.isUserPlayingSplLiveMode = true;
         sd.selectedSeriesName = info.name;
         sd.selectedMatchName = selectedMatch.Name;

@@ -36,27 +36,17 @@ public class Team
     public int indexPos;
 
     // In a match: the Player objects of the roster and the roles they hold.
-    [NonRuntimeSerializedField]
     public Player[] rosterPlayers = new Player[0];
-    [NonRuntimeSerializedField]
     public Player currentBatsman;
-    [NonRuntimeSerializedField]
     public Player runner;
-    [NonRuntimeSerializedField]
     public Player currentBowler;
-    [NonRuntimeSerializedField]
     public Player wicketKeeper;
-    [NonRuntimeSerializedField]
     public Player captain;
-    [NonRuntimeSerializedField]
     public Player dismissedPlayer;
-    [NonRuntimeSerializedField]
     public Player justCameToPitch;
 
     // The innings this side bats and bowls in (the second ones only in a Test).
-    [NonRuntimeSerializedField]
     public Innings battingInnings1, battingInnings2;
-    [NonRuntimeSerializedField]
     public Innings bowlingInnings1, bowlingInnings2;
 
     public Team(string teamName, string fullName, PlayerInfo[] rosterPlayerInfos, string[] bowlingOrder, Sprite flag, Sprite flagSmall, int captainIndex, int rank, int wins, int losses, int matches)

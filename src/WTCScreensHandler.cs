@@ -22,6 +22,7 @@ public class WTCScreensHandler : MonoBehaviour
     /// </summary>
     public void OpenWTC(string userTeamName)
     {
+        SaveMode.enterMode(SaveMode.WTCMatchUniqueKey);
         WTCManager.instance.isUserPlayingWTCMode = true;
         if (!WTCManager.instance.hasSaveData || WTCManager.instance.wtcTour.wtcSeries.Count == 0)
         {
