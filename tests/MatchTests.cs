@@ -50,7 +50,112 @@ public class MatchTests : GameTest
         return bc;
     }
 
+    // A quick match set up from the menu with its first choices (2 overs), its match scene opened.
+    static Match QuickMatchFromMenu()
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        Run("call LoadGameMenu.quickMatchButton", "call TeamSelectionScreen.next", "call PlayerCustomization.next",
+            "call GameSettingScreen.overLayout.ButtonClick 0", "call LoadGameMenu.gameSettingNext", "call StadiumSelectionScreen.confirm");
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 300);
+        Assert.Equal("GameSceneG", Engine.ActiveScene);
+        return Match.mmd;
+    }
+
+    // Plays the first innings of a quick match from the menu; the match is saved as the second starts.
+    static Match QuickMatchAtTheInningsChange(bool userBats)
+    {
+        Match m = QuickMatchFromMenu();
+        StartMatch(userBats);
+        AutoPlayInnings();
+        RunUntil(() => m.currentInnings == m.allInnings[1], 5);
+        InningSummary.instance.continueButton();
+        Assert.True(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+        return m;
+    }
+
+    static ModalPanel BackToMenuAndQuickMatch()
+    {
+        PauseMenu.pm.mainMenuBtn(false);
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && LoadGameMenu.instance != null, 50);
+        LoadGameMenu.instance.quickMatchButton();
+        Assert.True(ModalPanel.Instance().modalPanelObject.activeSelf);
+        return ModalPanel.Instance();
+    }
+
     // ---------- one test a job ----------
+
+    [Fact]
+    public void J17_AQuickMatchLeftAtTheInningsChangeIsResumedFromTheMenuWithItsFirstInnings()
+    {
+        Match m = QuickMatchAtTheInningsChange(userBats: true);
+        Innings first = m.allInnings[0];
+        string firstScore = first.overManager.totalRuns + "/" + first.wicketsFallen;
+        int[] runs = m.yourTeam.rosterPlayers.Select(p => p.runsScored).ToArray();
+        int[] bowled = m.opponentTeam.rosterPlayers.Select(p => p.totalValidBallsBowled).ToArray();
+        string batting = m.opponentTeam.teamName;
+        int target = m.target;
+
+        ModalPanel mp = BackToMenuAndQuickMatch();
+        Assert.Contains("You have an unfinished game!", mp.question.text);
+        Assert.Contains(batting + " 0/0 (TRG :" + target + ")", mp.question.text);
+        mp.yesButton.onClick.Invoke();
+        RunUntil(() => Engine.ActiveScene == "GameSceneG" && GameManager.gm.currentState == GameManager.matchRunning, 300);
+        Assert.Equal(GameManager.matchRunning, GameManager.gm.currentState);
+
+        // The scene's own over managers and players carry the saved innings and figures.
+        m = Match.mmd;
+        Innings second = m.currentInnings;
+        Assert.Equal(1, second.inningIndex);
+        Assert.Equal(batting, second.battingTeam.teamName);
+        Assert.Same(OverManagement.instances[0], m.allInnings[0].overManager);
+        Assert.Same(OverManagement.instances[1], second.overManager);
+        Assert.Equal(firstScore, m.allInnings[0].overManager.totalRuns + "/" + m.allInnings[0].wicketsFallen);
+        Assert.Same(PlayerGOholder.pp.yourPlayers[0], m.yourTeam.rosterPlayers[0]);
+        Assert.Same(m.yourTeam, m.allInnings[0].battingTeam);
+        Assert.Equal(runs, m.yourTeam.rosterPlayers.Select(p => p.runsScored));
+        Assert.Equal(bowled, m.opponentTeam.rosterPlayers.Select(p => p.totalValidBallsBowled));
+        Assert.Equal(target, m.target);
+
+        AutoPlayInnings();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchOver, 5);
+        Assert.StartsWith(firstScore + " (", MatchSummary.ms.yourTeamScore.text);
+        Assert.Contains("TOTAL: " + firstScore, MatchSummary.ms.battingScoreCard.runsOverText.text);
+        Assert.False(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+    }
+
+    [Fact]
+    public void AnOldSaveCantBeResumedAndANewQuickMatchIsSetUpInItsPlace()
+    {
+        QuickMatchAtTheInningsChange(userBats: false);
+        // The save was written by an earlier version of the game.
+        PlayerPrefs.SetString(SaveMode.QuickMatchUniqueKey + "_versionnumber", "0.0.1");
+        ModalPanel mp = BackToMenuAndQuickMatch();
+        Assert.Contains("can't be resumed", mp.question.text);
+        mp.yesButton.onClick.Invoke();
+        Assert.False(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+        Assert.False(PlayerPrefs.HasKey(SaveMode.QuickMatchUniqueKey + "_info"));
+        Assert.False(SaveMode.instance.isUserPlayingSaveMode);
+        Assert.Same(LoadGameMenu.instance.teamSelectionScreen, LoadGameMenu.instance.currentlyVisible);
+    }
+
+    [Fact]
+    public void EachModeEntrySetsItsOwnSaveKeyAndClearsTheOtherModesFlags()
+    {
+        BootToMenu();
+        LoadGameMenu.instance.customTourButton(false);
+        Assert.Equal(SaveMode.CustomTourMatchUniqueKey, SaveMode.currentMatchKey);
+        Assert.True(CustomTourManager.ctm.isUserPlayingCustomTour);
+        LoadGameMenu.instance.TournamentModeButton();
+        Assert.Equal(SaveMode.TournamentMatchUniqueKey, SaveMode.currentMatchKey);
+        Assert.False(CustomTourManager.ctm.isUserPlayingCustomTour);
+        Assert.True(TournamentManager.instance.isTournamentModeActive);
+        LoadGameMenu.instance.getMenuBack();
+        LoadGameMenu.instance.quickMatchButton();
+        Assert.Equal(SaveMode.QuickMatchUniqueKey, SaveMode.currentMatchKey);
+        Assert.False(TournamentManager.instance.isTournamentModeActive);
+        Assert.Same(LoadGameMenu.instance.teamSelectionScreen, LoadGameMenu.instance.currentlyVisible);
+    }
 
     [Fact]
     public void J3_TheTossIsCalledWonOrLostAndBatOrBowlDecidesWhoBatsFirst()
@@ -172,6 +277,17 @@ public class MatchTests : GameTest
         Assert.Equal(balls.Count(b => b.isWicket), innings.wicketsFallen);
         // The batsmen's runs add up to the total (no extras are simulated).
         Assert.Equal(innings.overManager.totalRuns, innings.battingTeam.rosterPlayers.Sum(p => p.runsScored));
+
+        // Asked again while it runs, auto-play plays the balls past its plan from a new plan.
+        AutoPlayScreen.instance.callback_rewardedAutoplay10();
+        Engine.RunFrames(6);
+        int played = innings.overManager.totalOvers() * 6 + innings.overManager.currentOver.getCountableDeliveries() - 24;
+        Assert.InRange(played, 1, 23);
+        AutoPlayScreen.instance.callback_rewardedAutoplay10();
+        RunUntil(() => !innings.testSimulate, 200);
+        Assert.Equal(48 + played, innings.overManager.totalOvers() * 6 + innings.overManager.currentOver.getCountableDeliveries());
+        Assert.Equal(played, simulation.SimulatorBrain.sb.balls);
+        Assert.Equal(played, simulation.SimulatorBrain.sb.ballsCount);
     }
 
     [Fact]
@@ -541,12 +657,66 @@ public class MatchTests : GameTest
         Assert.Equal(2, DaySystem.getDayInt());
         Assert.False(innings.checkInningsComplete());
 
-        // Two more days without a result: the match is drawn.
+        // A Test lasts five days: after the third it goes on, after the fifth it is drawn.
         for (int ball = 0; ball < 12 * 6; ball++)
             innings.recordDelivery(Ball(innings), false);
+        Assert.False(innings.checkInningsComplete());
+        for (int ball = 0; ball < 12 * 6; ball++)
+            innings.recordDelivery(Ball(innings), false);
+
+        // The match is a custom tour's Test: a draw goes into the series as a tie, not a loss.
+        CustomTourManager ctm = CustomTourManager.ctm;
+        ctm.setupTeamInTour("IND", "AUS");
+        ctm.setupSeriesSettings(0, -1, 1, true);
+        ctm.selectedSeries = ctm.customTour.customSeries[2];
+        ctm.isUserPlayingCustomTour = true;
         Assert.True(innings.checkInningsComplete());
         Assert.Equal("time", innings.endReason);
         Assert.Equal("DRAW", MatchSummary.ms.result);
         Assert.Equal("MATCH DRAWN", MatchSummary.ms.resultMessage);
+        Assert.Equal("tie", ctm.selectedSeries.seriesMatches[0].result);
+        Assert.Equal((1, 0), (ctm.selectedSeries.matchesTie, ctm.selectedSeries.matchesLose));
+    }
+
+    [Fact]
+    public void ATestsBoardShowsTheFirstInningsAndASideBehindAfterThreeInningsLosesByAnInnings()
+    {
+        Match m = OpenMatch(GameMode.testMatchCT, Mode.TEST, 90);
+        Innings first = StartMatch(userBats: true);
+        SkipCutScenes();
+        int[] runs = { 12, 20, 7 };
+        for (int i = 0; i < 3; i++)
+        {
+            Innings innings = m.currentInnings;
+            for (int r = 0; r < runs[i]; r++)
+                innings.recordDelivery(Ball(innings, 1), false);
+            for (int w = 0; w < 10; w++)
+                innings.recordDelivery(Bowled(innings), false);
+            Assert.True(innings.checkInningsComplete());
+            if (i < 2)
+            {
+                Engine.RunFrames(1);
+                // The board reads the first innings as target - 1 in every later innings.
+                Assert.Equal(13, m.target);
+                Assert.Equal("12/10", StadiumScoreBoard.allBoards[0].oppScore.text);
+                SkipCutScenes();
+            }
+        }
+        // 12 + 7 against 20: beaten by an innings and one run.
+        Assert.Equal("LOST", MatchSummary.ms.result);
+        Assert.Equal(m.opponentTeam.fullName.ToUpper() + " WON BY AN INNINGS AND 1 RUN", MatchSummary.ms.resultMessage);
+    }
+
+    [Fact]
+    public void AChaseIsSetByAMadeUpInningsThatTheBoardAndTheSummaryShow()
+    {
+        Match m = OpenMatch(GameMode.quick, Mode.CHASETARGET, 2);
+        StartMatch(userBats: true);
+        Assert.Equal(4, m.wicketsLost);
+        Assert.Equal(m.target - 1, m.fakeData.totalScored);
+        Assert.Equal((m.target - 1) + "/4", StadiumScoreBoard.allBoards[0].oppScore.text);
+        AutoPlayInnings();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchOver, 5);
+        Assert.Equal((m.target - 1) + "/4 (2.0)", MatchSummary.ms.oppTeamScore.text);
     }
 }
