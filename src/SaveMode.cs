@@ -130,6 +130,16 @@ public class SaveMode : MonoBehaviour
         if (!RSManager.ContainsKey(currentMatchKey))
             return false;
         RSManager.Deserialize(currentMatchKey, Match.mmd);
+        // Flags are not saved: the sides take theirs from the team data again.
+        foreach (Team t in new Team[] { Match.mmd.yourTeam, Match.mmd.opponentTeam })
+        {
+            Team known = t != null && AllTeamData.atd != null ? AllTeamData.atd.getTeamFromShortName(t.teamName) : null;
+            if (known != null)
+            {
+                t.flag = known.flag;
+                t.flagSmall = known.flagSmall;
+            }
+        }
         MyDebug._savemodeLog("Loaded saved match " + currentMatchKey);
         return true;
     }

@@ -113,6 +113,7 @@ public class MatchTests : GameTest
         Assert.Equal(firstScore, m.allInnings[0].overManager.totalRuns + "/" + m.allInnings[0].wicketsFallen);
         Assert.Same(PlayerGOholder.pp.yourPlayers[0], m.yourTeam.rosterPlayers[0]);
         Assert.Same(m.yourTeam, m.allInnings[0].battingTeam);
+        Assert.NotNull(m.opponentTeam.flag);
         Assert.Equal(runs, m.yourTeam.rosterPlayers.Select(p => p.runsScored));
         Assert.Equal(bowled, m.opponentTeam.rosterPlayers.Select(p => p.totalValidBallsBowled));
         Assert.Equal(target, m.target);
