@@ -159,9 +159,14 @@ namespace Host
             wkm.bowlerStumpHit = Point(wkm, "bowlerStumpHit", 0f, 0.5f, -10.06f);
             wkm.keperPosition = Point(wkm, "keperPosition", 0f, 0f, 15f);
             var wc = Root("WicketCollider", typeof(WicketCollider)).GetComponent<WicketCollider>();
-            wc.wickets = Child(wc, "wickets", typeof(Animator), typeof(GlowingWicket), typeof(AnimationEventReciverWickets)).GetComponent<Animator>();
+            wc.transform.position = new Vector3(0f, 0f, 10.06f);
+            wc.wickets = Child(wc, "wickets", typeof(Animator), typeof(GlowingWicket), typeof(AnimationEventReciverWickets), typeof(BoxCollider)).GetComponent<Animator>();
             wc.glw = wc.wickets.GetComponent<GlowingWicket>();
-            wc.bowlerWickets = Child(wc, "bowlerWickets", typeof(Animator)).GetComponent<Animator>();
+            wc.bowlerWickets = Child(wc, "bowlerWickets", typeof(Animator), typeof(BoxCollider)).GetComponent<Animator>();
+            wc.bowlerWickets.transform.position = new Vector3(0f, 0f, -10.06f);
+            // Each set of stumps: 22.86 cm across, 71.1 cm high.
+            foreach (var stumps in new[] { wc.wickets, wc.bowlerWickets })
+                (stumps.GetComponent<BoxCollider>().center, stumps.GetComponent<BoxCollider>().size) = (new Vector3(0f, 0.3555f, 0f), new Vector3(0.2286f, 0.711f, 0.05f));
             var umpire = Root("Umpire", typeof(Umpire)).GetComponent<Umpire>();
             umpire.transform.position = new Vector3(0f, 0f, -12f);
             umpire.animator = Child(umpire, "UmpireModel", typeof(Animator)).GetComponent<Animator>();
@@ -279,7 +284,11 @@ namespace Host
             Player p = go.AddComponent<Player>();
             p.animator = model.GetComponent<Animator>();
             p.bf = Child(go, "BatFace", typeof(BatFace)).GetComponent<BatFace>();
+            // The bat's reach in front of him (a trigger) and his pads and body, in his own frame (he faces +z).
+            var bat = p.bf.gameObject.AddComponent<BoxCollider>();
+            (bat.isTrigger, bat.center, bat.size) = (true, new Vector3(0f, 0.7f, 0.5f), new Vector3(1.6f, 1.4f, 0.8f));
             p.playerCollider = Child(go, "Collider", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            (p.playerCollider.center, p.playerCollider.size) = (new Vector3(0f, 0.5f, 0f), new Vector3(0.4f, 1f, 0.3f));
             return p;
         }
 
@@ -341,7 +350,8 @@ namespace Host
             Root("BowlerManager", typeof(BowlerManager));
             Root("BallDeliverer", typeof(BallDeliverer));
             // The ball sits under a holder root so that its engine parts are nobody else's.
-            Child(Root("BallHolder"), "Ball", typeof(Rigidbody), typeof(SphereCollider), typeof(MeshRenderer), typeof(BallInformationHolder));
+            Child(Root("BallHolder"), "Ball", typeof(Rigidbody), typeof(SphereCollider), typeof(MeshRenderer), typeof(BallInformationHolder))
+                .GetComponent<SphereCollider>().radius = 0.036f;
 
             var bowling = Root("BowlingControls", typeof(BowlingUser)).GetComponent<BowlingUser>();
             var controls = Child(bowling, "bowlingControls", typeof(Animator), typeof(CanvasGroup), typeof(HideByAlpha));
@@ -432,6 +442,7 @@ namespace Host
                 shot.allowedDeltaYDeviation = 0.9f;
                 shot.minElevation = 0f;
                 shot.maxElevation = 1f;
+                shot.maxForce = row.name.Contains("Defensive") ? 12f : 35f;
                 shots.Add(shot);
             }
             var cover = shots.OfType<CoverDrive>().First();

@@ -75,7 +75,111 @@ public class BallInformationHolder : MonoBehaviour
 		if (ballchar != null && ballchar.isStruckByBat)
 		{
 			timeInFlightSinceHit += Time.deltaTime;
+			if (!rigidBody.isKinematic && myTransform.parent == null)
+			{
+				flyAfterHit();
+			}
 		}
+	}
+
+	/// <summary>
+	/// The struck ball, free of any hand, follows its flight from the hit (FieldManager's bounces and
+	/// roll). Its first landing is its bounce; crossing the rope is a four if it bounced, else a six,
+	/// and the ball is dead.
+	/// </summary>
+	void flyAfterHit()
+	{
+		Vector3 position, velocity;
+		bool beforeBounce;
+		FieldManager.fm.predictBall(ballPath.startPosition, ballPath.velocity, timeInFlightSinceHit, out position, out velocity, out beforeBounce);
+		myTransform.position = position;
+		rigidBody.velocity = velocity;
+		if (!beforeBounce && !ballchar.hasBounced)
+		{
+			ballchar.hasBounced = true;
+			ballchar.numberOfTimesBounced = 1;
+			ballchar.bouncePosAfterHit = position;
+		}
+		if (!ballchar.reachedBoundary && (position - StdPositions.s.CenterField.position).magnitude > FieldManager.fm.boundaryRadius)
+		{
+			ballchar.reachedBoundary = true;
+			ballchar.runScore = ballchar.hasBounced ? 4 : 6;
+			resetRigidBall();
+			Match.mmd.currentInnings.changeState_BallHittedTravelling_Umpire();
+		}
+	}
+
+	/// <summary>
+	/// The bat's trigger: the striker's bat meets the ball still on its delivery path.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		BatFace bat = other.GetComponent<BatFace>();
+		if (bat != null && isLive() && bat == Match.mmd.currentInnings.battingTeam.currentBatsman.bf)
+		{
+			bat.meetBall(this, other.bounds.ClosestPoint(myTransform.position));
+		}
+	}
+
+	/// <summary>
+	/// The striker's pads or body, or the stumps at his end, in the way of the ball on its delivery
+	/// path. A ball off the pad or body goes on to the keeper for the umpire's leg-before decision;
+	/// the stumps it would have hit after that are Hawk-Eye's to judge.
+	/// </summary>
+	void OnCollisionEnter(Collision collision)
+	{
+		if (!isLive())
+		{
+			return;
+		}
+		Player striker = Match.mmd.currentInnings.battingTeam.currentBatsman;
+		if (collision.collider == striker.playerCollider)
+		{
+			isBallHitOnBatsmanBody = true;
+			ballchar.isHitByLeg = true;
+			hotspotEnablePoint = collision.contacts[0].point;
+			RecordManager.Instance.legHitTime = RecordManager.Instance.clipTime;
+			MyDebug._log("Ball hit the batsman at " + hotspotEnablePoint);
+		}
+		else if (collision.gameObject == WicketCollider.wcl.wickets.gameObject && !isBallHitOnBatsmanBody)
+		{
+			WicketCollider.wcl.ballHitStumps(ballchar);
+		}
+	}
+
+	/// <summary>
+	/// The delivery is on its way from the bowler and nothing has met it yet.
+	/// </summary>
+	bool isLive()
+	{
+		return moveUsingBallPath && ballchar != null && !ballchar.isStruckByBat
+			&& Match.mmd.currentInnings.inningStates == InningStates.ballDelivered;
+	}
+
+	/// <summary>
+	/// The ball's velocity on its delivery path now.
+	/// </summary>
+	public Vector3 deliveryVelocity()
+	{
+		const float dt = 0.01f;
+		return (BallDeliverer.bd.ballPositionAtTime(timeSinceDelivery + dt) - BallDeliverer.bd.ballPositionAtTime(timeSinceDelivery)) / dt;
+	}
+
+	/// <summary>
+	/// Struck by the bat at point: the ball leaves its delivery path for a flight with this velocity.
+	/// </summary>
+	public void hitByBat(Vector3 point, Vector3 velocity, bool edge)
+	{
+		ballchar.isStruckByBat = true;
+		Snick = edge;
+		hotspotEnablePoint = point;
+		forceMagnitude = velocity.magnitude;
+		myTransform.position = point;
+		ballPath = new BallPath(point, velocity);
+		timeInFlightSinceHit = 0f;
+		setAsFreeFlowingRigidBody();
+		rigidBody.velocity = velocity;
+		MyDebug._log(string.Format("Ball struck{0} at {1}, velocity {2}", edge ? " (edge)" : "", point, velocity));
 	}
 
 	/// <summary>
@@ -174,7 +278,7 @@ public class BallInformationHolder : MonoBehaviour
 
 	/// <summary>
 	/// Ends the delivery for the ball: off its path, out of any hand, still, and back with the
-	/// bowler.
+	/// bowler. What met it stays known for the umpire and the replay until the next delivery.
 	/// </summary>
 	public void ResetPosition()
 	{
@@ -182,7 +286,8 @@ public class BallInformationHolder : MonoBehaviour
 		myTransform.parent = null;
 		resetRigidBall();
 		rigidBody.drag = 0f;
-		clearBallFlags();
+		isBallInFielderHand = false;
+		fielderWhoHasBallInHand = null;
 		myTransform.position = StdPositions.s.demoPositionForBowler.position;
 	}
 

@@ -437,6 +437,7 @@ public class Innings
                 break;
 
             case InningStates.bowlerRuning:
+                RecordManager.Instance.startRecording();
                 ForcedFreeHit.FFH.HideFreeHitButton();
                 BowlerManager.bm.beginBowling();
                 BatsmanInputProcessor.bip.changeStateToBowlerRunning();
@@ -503,9 +504,12 @@ public class Innings
         inningStates = InningStates.beginState;
         fielderCam.fc.gameObject.SetActive(false);
 
+        RecordManager.Instance.stopRecording();
+
         BallChar bc = BallInformationHolder.ballInfo.ballchar;
         if (!bc.isWicket && !bc.isStruckByBat && BallInformationHolder.ballInfo.isBallHitOnBatsmanBody)
         {
+            BallDeliverer.bd.MakeHawkEyeCalculations(bc);
             Umpire.ump.giveLbwDecision();
         }
         pendingBall = bc;

@@ -549,19 +549,8 @@ public partial class Player : MonoBehaviour
 		ballCaughtWK = true;
 		isCollecting = false;
 		BallChar bc = BallInformationHolder.ballInfo.ballchar;
-		if (bc.isWicket)
-		{
-			yield return Timing.WaitForSeconds(3f);
-		}
-		else if (!BallInformationHolder.ballInfo.isBallHitOnBatsmanBody)
-		{
-			yield return Timing.WaitForSeconds(1.5f);
-		}
-		else
-		{
-			// A ball off the body is left to the umpire's decision.
-			yield break;
-		}
+		// A ball off the body ends like any other; the umpire then gives his leg-before decision.
+		yield return Timing.WaitForSeconds(bc.isWicket ? 3f : 1.5f);
 		animator.SetBool(AnHash.WK_idle, true);
 		animator.SetBool(AnHash.WK_ready, false);
 		ballT.parent = null;

@@ -18,6 +18,18 @@ public class WicketCollider : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The delivery hits the batting end's stumps: they break and the batsman is bowled (a no-ball
+	/// or free hit is not out, as the innings records it).
+	/// </summary>
+	public void ballHitStumps(BallChar bc)
+	{
+		wickets.SetTrigger(AnHash.WicketBreakCenter);
+		bc.isWicket = true;
+		bc.outType = OUT_TYPE.BOLD;
+		MyDebug._log("Bowled");
+	}
+
+	/// <summary>
 	/// Both sets of stumps stand again: pending break triggers cleared, animators back at rest.
 	/// </summary>
 	public void resetWickets()

@@ -262,10 +262,7 @@ public class WicketKeeperManager : MonoBehaviour
 						BallInformationHolder.ballInfo.transform.position = keeper.ballingHandPosition.position;
 						FieldManager.fm.makeFielderIdle();
 					}
-					else
-					{
-						KeeperCollect();
-					}
+					KeeperCollect();
 				}
 			}
 		}
@@ -1392,10 +1389,11 @@ public class WicketKeeperManager : MonoBehaviour
 		BatsmanMoveControlPannel.bmc.hideStrafeControls();
 		InGameIAPElements.instance.showBattingPanel = false;
 		BallChar ballchar = BallInformationHolder.ballInfo.ballchar;
-		// A ball that touched the bat or leg, or took a wicket, is never judged wide.
-		// playerMissedBall also stays unset in that case.
+		// A ball that touched the bat or leg, or took a wicket, is never judged wide. One off the
+		// pad or the stumps still goes on to the keeper.
 		if (ballchar.isStruckByBat || ballchar.isHitByLeg || ballchar.isWicket)
 		{
+			playerMissedBall = !ballchar.isStruckByBat;
 			return;
 		}
 		Vector3 vector = BallDeliverer.bd.ballPositionAtZ(StdPositions.s.battingWicket.position.z);

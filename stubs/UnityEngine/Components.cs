@@ -877,20 +877,7 @@ namespace UnityEngine
         public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
     }
 
-    public class Collider : Component
-    {
-        public Collider() { }
-    }
-
-    public class BoxCollider : Collider
-    {
-        public BoxCollider() { }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public SphereCollider() { }
-    }
+    // Collider, BoxCollider and SphereCollider, with the contacts they report, are in Contacts.cs.
 
     // ---------------- legacy GUI and gizmos (nothing draws) ----------------
 

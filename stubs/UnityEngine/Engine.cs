@@ -475,6 +475,7 @@ namespace UnityEngine
                     float dt = Time.deltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
                     foreach (var b in behaviours.ToArray()) if (started.Contains(b) && b.isActiveAndEnabled) CallMessage(b, "FixedUpdate");
+                    Contacts.Step();
                     RunCoroutines(false, true);
                     Time.deltaTime = dt;
                 }
