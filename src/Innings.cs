@@ -189,6 +189,7 @@ public class Innings
             battingTeam.dismissedPlayer = null;
 
             bowlingTeam.wicketKeeper = findWicketKeeper(bowlingTeam);
+            battingTeam.wicketKeeper = findWicketKeeper(battingTeam);
             bowlingTeam.currentBowler = pickNextBowler(null);
             overManager.currentOver.bowledBy = bowlingTeam.currentBowler;
 
