@@ -191,6 +191,7 @@ public class Innings
             battingTeam.dismissedPlayer = null;
 
             bowlingTeam.wicketKeeper = findWicketKeeper(bowlingTeam);
+            battingTeam.wicketKeeper = findWicketKeeper(battingTeam);
             bowlingTeam.currentBowler = pickNextBowler(null);
             overManager.currentOver.bowledBy = bowlingTeam.currentBowler;
 
@@ -443,6 +444,7 @@ public class Innings
                 break;
 
             case InningStates.bowlerRuning:
+                RecordManager.Instance.startRecording();
                 ForcedFreeHit.FFH.HideFreeHitButton();
                 BowlerManager.bm.beginBowling();
                 BatsmanInputProcessor.bip.changeStateToBowlerRunning();
@@ -509,9 +511,12 @@ public class Innings
         inningStates = InningStates.beginState;
         fielderCam.fc.gameObject.SetActive(false);
 
+        RecordManager.Instance.stopRecording();
+
         BallChar bc = BallInformationHolder.ballInfo.ballchar;
         if (!bc.isWicket && !bc.isStruckByBat && BallInformationHolder.ballInfo.isBallHitOnBatsmanBody)
         {
+            BallDeliverer.bd.MakeHawkEyeCalculations(bc);
             Umpire.ump.giveLbwDecision();
         }
         pendingBall = bc;
