@@ -176,8 +176,9 @@ namespace Host
 
             var cm = Root("CamManager", typeof(CamManager)).GetComponent<CamManager>();
             cm.mainCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
-            cm.umpireCam = Hidden(cm, "UmpireCam", typeof(Camera), typeof(UmpireCamAnimation)).GetComponent<Camera>();
-            Root("MiddleRegionReplayCamera", typeof(MiddleRegionReplayCamera));
+            cm.umpireCam = Hidden(cm, "UmpireCam", typeof(Camera), typeof(Animator), typeof(UmpireCamAnimation)).GetComponent<Camera>();
+            // The review follows the ball from the bowler's end to the keeper's gloves.
+            Root("MiddleRegionReplayCamera", typeof(MiddleRegionReplayCamera)).GetComponent<MiddleRegionReplayCamera>().zFactorPositive = 22;
 
             var drs = Root("DrsPanel", typeof(DrsPanel)).GetComponent<DrsPanel>();
             drs.panel = Hidden(drs, "panel");
@@ -200,9 +201,13 @@ namespace Host
             hawk.m = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Standard")) { name = "m" + i }).ToArray();
             var record = Root("RecordManager", typeof(RecordManager)).GetComponent<RecordManager>();
             record.gameStateRecorder = Child(record, "gameStateRecorder", typeof(Animator)).GetComponent<Animator>();
-            record.recordCam = Hidden(record, "recordCam", typeof(Camera));
             var replay = Hidden(Root("Replay").transform, "ReplayCameraFolow", typeof(Camera), typeof(ReplayCameraFolow)).GetComponent<ReplayCameraFolow>();
             replay.cam = replay.GetComponent<Camera>();
+            // The replay plays through the following camera.
+            record.recordCam = replay.gameObject;
+            replay.ballStrikeWavelength = Child(replay, "ballStrikeWavelength", typeof(Image));
+            replay.lineRenderer = Child(replay, "lineRenderer", typeof(LineRenderer)).GetComponent<LineRenderer>();
+            Child(replay.lineRenderer, "mesh", typeof(MeshRenderer));
             replay.gameStateRecorder = record.gameStateRecorder;
             foreach (var p in holder.GetComponentsInChildren<Player>(true)) p.gameObject.AddComponent<RecordElement>();
             GameObject.Find("Ball").AddComponent<RecordElement>();
@@ -281,6 +286,7 @@ namespace Host
             r.playerNameTextMesh = Child(go, "Name", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
             r.playerNumberTextMesh = Child(go, "Number", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
             r.playerCountryTextMesh = Child(go, "Country", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
+            Child(go, "Shadow", typeof(ShadowMaker));
             Player p = go.AddComponent<Player>();
             p.animator = model.GetComponent<Animator>();
             p.bf = Child(go, "BatFace", typeof(BatFace)).GetComponent<BatFace>();

@@ -347,6 +347,10 @@ public class Innings
         // a rewarded video waits for his answer first.
         if (pendingBall != null)
         {
+            if (Umpire.ump.drs.reviewPending)
+            {
+                return;
+            }
             BallChar bc = pendingBall;
             if (bc.isWicket && !isAIBatting && !saveWicketOffered && ReverseDismissalScreen.instance.canUserSaveWickets())
             {
