@@ -123,7 +123,7 @@ public class CurrentBatsman50Or100 : CutScene
         {
             // If the ad closes synchronously the callback already set the counter to 4.3, and the
             // early return skips the overwrite below.
-            AdSystem.instance.atAdSpot(batsman.runsScored > 75 ? "Completes100" : "Completes50", true, ()=> {
+            AdSystem.instance.atAdSpot((batsman.runsScored > 75 ? "Completes100" : "Completes50") + AdSystem.modeSuffix(), true, ()=> {
                 PauseMenu.pm.dontShowAdBackFromSomeScreen = true;
                 PauseMenu.pm.pauseBtn();
                 strikerStatsScreenCounter = 4.3f;

@@ -99,7 +99,7 @@ public class InningSummary : MonoBehaviour
 
         if (this == instance && showVideoAdOnInningEnd)
         {
-            AdSystem.instance.atAdSpot("inningSummary");
+            AdSystem.instance.atAdSpot("inningSummary", AdSystem.modeSuffix(), null);
         }
         else if (this == dayStatusInstance)
         {

@@ -205,7 +205,7 @@ public class MatchSummary : MonoBehaviour
         currentScreen = "MatchSummary";
         showScoreCard(0);
 
-        AdSystem.instance.atAdSpot("matchSummary");
+        AdSystem.instance.atAdSpot("matchSummary", AdSystem.modeSuffix(), null);
         if (CommentryAudio.ca != null)
         {
             if (result == "WON")

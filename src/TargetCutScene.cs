@@ -94,7 +94,7 @@ public class TargetCutScene : CutScene
 	
 	public void loadTargetScreen()
 	{
-		AdSystem.instance.atAdSpot("Target", true);
+		AdSystem.instance.atAdSpot("Target" + AdSystem.modeSuffix(), true);
 		miniScoreCards[0].update(Match.mmd.currentInnings, false);
 		// The second card gets a fresh Innings with your team batting, and the true flag sets it
 		// up as the chase.

@@ -183,7 +183,7 @@ public class Toss_Controller : MonoBehaviour
                 }
 
             }
-            AdSystem.instance.atAdSpot("TossSelection");
+            AdSystem.instance.atAdSpot("TossSelection", AdSystem.modeSuffix(), null);
             // Each captain needs its high-poly model and animator before the trigger is sent in
             // StartToss.
             CallPlayer.playerRenderer.createHighPolyRole("fielder3");

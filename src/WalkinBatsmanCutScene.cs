@@ -67,7 +67,7 @@ public class WalkinBatsmanCutScene : CutScene
 
     public override void StartCutScene()
     {
-        AdSystem.instance.atAdSpot("BatsmanWalkin");
+        AdSystem.instance.atAdSpot("BatsmanWalkin", AdSystem.modeSuffix(), null);
 
         cutSceneEnded = false;
         createPlayers();

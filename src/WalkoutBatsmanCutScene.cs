@@ -112,7 +112,7 @@ public class WalkoutBatsmanCutScene : CutScene
             Debug.LogError("AD CALEED FROM WALKOUT CUTSCENE ---> ");
             if (!Match.mmd.currentInnings.inningsJustStarted)
             {
-                AdSystem.instance.atAdSpot("BatsmanOut");
+                AdSystem.instance.atAdSpot("BatsmanOut", AdSystem.modeSuffix(), null);
             }
         }
 
