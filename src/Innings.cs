@@ -28,6 +28,12 @@ public class Innings
     /// </summary>
     public const float umpireSignalTime = 1.5f;
 
+    /// <summary>
+    /// Seconds the AI bowler waits at his mark (InningStates.deltaStateTime) before his run-up: the time in which the
+    /// batting user may take the free-hit offer.
+    /// </summary>
+    public const float bowlerWaitingTime = 2f;
+
     [NonRuntimeSerializedField]
     public Team battingTeam;
     [NonRuntimeSerializedField]
@@ -353,6 +359,7 @@ public class Innings
             return;
         }
 
+        InningStates.deltaStateTime += Time.deltaTime;
         switch (inningStates)
         {
             case InningStates.beginState:
@@ -371,8 +378,8 @@ public class Innings
                 break;
 
             case InningStates.bowlerWaiting:
-                // The AI bowls at once; the user's bowling controls call ChangeState when he bowls.
-                if (isAIBowling)
+                // The AI bowls once it has waited; the user's bowling controls call ChangeState when he bowls.
+                if (isAIBowling && InningStates.deltaStateTime > bowlerWaitingTime)
                 {
                     ChangeState(InningStates.bowlerRuning, this);
                 }
@@ -836,7 +843,11 @@ public class Innings
         }
         if (overEnded)
         {
-            AdSystem.instance.atAdSpot("OverComplete");
+            // No ad in the tutorial, offline or in a multiplayer match, as OverManagement keeps it at an over's end.
+            if (!TutorialManager.IsFTUEActive && Application.internetReachability != NetworkReachability.NotReachable && !Match.mmd.isMultiplayerMatch)
+            {
+                AdSystem.instance.atAdSpot("OverComplete", AdSystem.modeSuffix(), null);
+            }
             csm.addCutScene(CurrentBolwerStatsCutScene.instance);
             queueSessionCutScene();
         }
