@@ -45,7 +45,17 @@ namespace Host
             Root("SwitchingCoroutine", typeof(SwitchingCoroutine)).GetComponent<SwitchingCoroutine>().Switch_To_MEC = true;
             Root("GameManager", typeof(GameManager));
             Root("InGameIAPElements", typeof(InGameIAPElements));
-            Root("TutorialManager", typeof(TutorialManager));
+            var tm = Root("TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();
+            // The tutorial screens' toggle buttons, one for each screen that InGameTutToggleBtn names.
+            tm.TutorialScreensGO = Child(tm, "TutorialScreensGO");
+            foreach (var screen in new[] { "RadarScreen", "StrafeInstructions", "HittingShots", "BouncePosition", "SpinSwing", "SpeedSelection" })
+            {
+                var toggle = Child(tm.TutorialScreensGO, screen + "Toggle", typeof(Image), typeof(Button), typeof(InGameTutToggleBtn)).GetComponent<InGameTutToggleBtn>();
+                toggle.screenName = screen;
+                toggle.onImage = Child(toggle, "onImage", typeof(Image)).GetComponent<Image>();
+                toggle.GetComponent<Button>().onClick.AddListener(toggle.OnClickLocalHandle);
+                toggle.GetComponent<Button>().onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), toggle, screen));
+            }
             Root("PitchInfoTutorial", typeof(PitchInfoTutorial));
             for (int i = 1; i <= 4; i++) Root("OverManagerForInning" + i, typeof(OverManagement));
             Root("CutSceneManager", typeof(CutSceneManager));
@@ -58,6 +68,7 @@ namespace Host
             summary.battingScoreCard = ScoreCard<BattingScoreCardInningData, BattingScoreCardItem>(summary, "battingScoreCard");
             summary.bowlingScoreCard = ScoreCard<BowlingScoreCardInningData, BowlingScoreCardItem>(summary, "bowlingScoreCard");
             Root("PauseMenu", typeof(PauseMenu));
+            Root("LoadGameScenes", typeof(LoadGameScenes));
             var auto = Root("AutoPlayScreen", typeof(AutoPlayScreen)).GetComponent<AutoPlayScreen>();
             auto.autoPlay10ButtonGO = Child(auto, "autoPlay10Button");
             auto.autoPlayDayButtonGO = Child(auto, "autoPlayDayButton");
@@ -68,6 +79,7 @@ namespace Host
             var reverse = Root("ReverseDismissalScreen", typeof(ReverseDismissalScreen)).GetComponent<ReverseDismissalScreen>();
             reverse.parentPanel = Hidden(reverse, "parentPanel");
             reverse.pauseBtn = Child(reverse, "pauseBtn", typeof(Image), typeof(Button));
+            reverse.pauseBtn.GetComponent<Button>().onClick.AddListener(() => PauseMenu.pm.pauseBtn());
 
             // Cut scenes: each a root whose `cam` child holds a camera, off until the scene plays.
             foreach (var t in new[] { typeof(EmptyCutScene), typeof(HoldTimeCutScene), typeof(HUDAnimations), typeof(WalkinCutScene),
@@ -179,7 +191,11 @@ namespace Host
             drs.yesButton = Child(drs.panel, "yesButton", typeof(Image), typeof(Button)).GetComponent<Button>();
             drs.noButton = Child(drs.panel, "noButton", typeof(Image), typeof(Button)).GetComponent<Button>();
             drs.rewardedReviewButton = Child(drs.panel, "rewardedReviewButton", typeof(Image), typeof(Button));
-            drs.rewardedReviewButton.GetComponent<Button>().onClick.AddListener(() => DRSBatsmanCutscene.instance.rewardedDRS());
+            // The review on screen takes the rewarded review, as DRSBatsmanCutscene.callback_rewardedDRS hands it on.
+            drs.rewardedReviewButton.GetComponent<Button>().onClick.AddListener(() =>
+            {
+                if (DRSBatsmanCutscene.instance.isCutsceneVisible) DRSBatsmanCutscene.instance.rewardedDRS(); else DRSBowlingCutscene.instance.rewardedDRS();
+            });
             var lbw = Root("LbwDrsParameter", typeof(LbwDrsParameter)).GetComponent<LbwDrsParameter>();
             lbw.panel = Hidden(lbw, "panel");
             var manual = Root("ManualFielding", typeof(ManualFielding)).GetComponent<ManualFielding>();

@@ -33,15 +33,11 @@ public class LoadGameScenes : MonoBehaviour
     public Text runnerNameText;
     public Text runnerRunsText;
 
-    [Header("Pause")]
-    public GameObject pauseScreen;
-
     void Awake()
     {
         instance = this;
         partnershipPanel.SetActive(false);
         runnerStatsPanel.SetActive(false);
-        pauseScreen.SetActive(false);
     }
 
     /// <summary>
@@ -77,9 +73,14 @@ public class LoadGameScenes : MonoBehaviour
         CurrentRunnerStatsCutScene.instance.cutSceneEnded = true;
     }
 
+    /// <summary>
+    /// The pause menu's screen (PauseMenu.pausePanel), shown when the pause cut scene comes up; time stands still until it
+    /// is closed.
+    /// </summary>
     public void loadpauseScreen()
     {
-        pauseScreen.SetActive(true);
+        Time.timeScale = 0;
+        PauseMenu.pm.pausePanel.SetActive(true);
     }
 
     /// <summary>
@@ -97,7 +98,7 @@ public class LoadGameScenes : MonoBehaviour
                 CurrentPartnerShipStatsCutscene.instance.cutSceneEnded = true;
             }
         }
-        else if (PauseCutScene.instance != null && !PauseCutScene.instance.cutSceneEnded && !pauseScreen.activeSelf)
+        else if (PauseCutScene.instance != null && !PauseCutScene.instance.cutSceneEnded && !PauseMenu.pm.pausePanel.activeSelf)
         {
             PauseCutScene.instance.cutSceneEnded = true;
         }

@@ -30,8 +30,11 @@ public class PauseMenu : MonoBehaviour
     public void pauseBtn()
     {
         MyDebug._log("PauseMenu : pauseBtn()");
-        Time.timeScale = 0;
-        pausePanel.SetActive(true);
+        // The pause screen comes up as the pause cut scene, after any cut scene playing now.
+        if (!CutSceneManager.csm.containsInQueue(PauseCutScene.instance))
+        {
+            CutSceneManager.csm.addCutScene(PauseCutScene.instance);
+        }
         Innings innings = Match.mmd.currentInnings;
         declareButton.SetActive(Match.mmd.gameMode.mode == Mode.TEST && innings != null && innings.isStarted && !innings.isAIBatting);
         if (dontShowAdBackFromSomeScreen)
@@ -40,7 +43,7 @@ public class PauseMenu : MonoBehaviour
         }
         else
         {
-            AdSystem.instance.atAdSpot("Pause");
+            AdSystem.instance.atAdSpot("Pause", AdSystem.modeSuffix(), null);
         }
     }
 
