@@ -354,6 +354,84 @@ public class MatchTests : GameTest
         }
     }
 
+    [Fact]
+    public void ThePauseButtonShowsTheOnePauseScreenAsACutSceneUntilResumed()
+    {
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+            Innings innings = StartMatch(userBats: true);
+            SkipCutScenes();
+            // The HUD's pause button queues the pause cut scene, which shows the pause menu's screen and stops time.
+            ReverseDismissalScreen.instance.pauseBtn.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Engine.RunFrames(1);
+            Assert.Same(PauseCutScene.instance, CutSceneManager.csm.activeCutScene);
+            Assert.True(PauseMenu.pm.pausePanel.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            Engine.RunFrames(200);
+            Assert.Equal(InningStates.beginState, innings.inningStates);
+            // Resuming closes it, and the cut scene ends with it.
+            PauseMenu.pm.resumeBtn();
+            Engine.RunFrames(2);
+            Assert.Null(CutSceneManager.csm.activeCutScene);
+            Assert.True(PauseCutScene.instance.hasShownCutScene);
+            Assert.Equal(InningStates.bowlerWaiting, innings.inningStates);
+        }
+        finally { Console.SetOut(stdout); }
+        // The spot is the quick match's own.
+        Assert.Contains("Pause_Quick", log.ToString());
+    }
+
+    [Fact]
+    public void TheAIBowlerWaitsAtHisMarkLongEnoughForTheFreeHitOffer()
+    {
+        OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
+        Innings innings = StartMatch(userBats: true);
+        SkipCutScenes();
+        Engine.RunFrames((int)(Innings.bowlerWaitingTime / Engine.FrameTime));
+        Assert.Equal(InningStates.bowlerWaiting, innings.inningStates);
+        Assert.True(ForcedFreeHit.FFH.FreeHitPanel.activeSelf);
+        Engine.RunFrames(2);
+        Assert.Equal(InningStates.bowlerRuning, innings.inningStates);
+        Assert.False(ForcedFreeHit.FFH.FreeHitPanel.activeSelf);
+    }
+
+    [Fact]
+    public void AnOverEndAsksTheModesOverCompleteSpotExceptOfflineInTheTutorialOrMultiplayer()
+    {
+        OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
+        Innings innings = StartMatch(userBats: true);
+        SkipCutScenes();
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        NetworkReachability reach = Application.internetReachability;
+        Func<int> asked = () => log.ToString().Split("OverComplete_Quick").Length - 1;
+        Console.SetOut(log);
+        try
+        {
+            for (int i = 0; i < 6; i++) innings.completeDelivery(Ball(innings));
+            Assert.Equal(1, asked());
+            Application.internetReachability = NetworkReachability.NotReachable;
+            for (int i = 0; i < 6; i++) innings.completeDelivery(Ball(innings));
+            Application.internetReachability = reach;
+            Match.mmd.isMultiplayerMatch = true;
+            for (int i = 0; i < 6; i++) innings.completeDelivery(Ball(innings));
+            Match.mmd.isMultiplayerMatch = false;
+            TutorialManager.instance.isFTUEActive = true;
+            for (int i = 0; i < 6; i++) innings.completeDelivery(Ball(innings));
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+            Application.internetReachability = reach;
+        }
+        Assert.Equal(1, asked());
+        Assert.Equal(4, innings.overManager.totalOvers());
+    }
+
     // ---------- the rules ----------
 
     [Fact]
