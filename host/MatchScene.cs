@@ -45,7 +45,17 @@ namespace Host
             Root("SwitchingCoroutine", typeof(SwitchingCoroutine)).GetComponent<SwitchingCoroutine>().Switch_To_MEC = true;
             Root("GameManager", typeof(GameManager));
             Root("InGameIAPElements", typeof(InGameIAPElements));
-            Root("TutorialManager", typeof(TutorialManager));
+            var tm = Root("TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();
+            // The tutorial screens' toggle buttons, one for each screen that InGameTutToggleBtn names.
+            tm.TutorialScreensGO = Child(tm, "TutorialScreensGO");
+            foreach (var screen in new[] { "RadarScreen", "StrafeInstructions", "HittingShots", "BouncePosition", "SpinSwing", "SpeedSelection" })
+            {
+                var toggle = Child(tm.TutorialScreensGO, screen + "Toggle", typeof(Image), typeof(Button), typeof(InGameTutToggleBtn)).GetComponent<InGameTutToggleBtn>();
+                toggle.screenName = screen;
+                toggle.onImage = Child(toggle, "onImage", typeof(Image)).GetComponent<Image>();
+                toggle.GetComponent<Button>().onClick.AddListener(toggle.OnClickLocalHandle);
+                toggle.GetComponent<Button>().onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), toggle, screen));
+            }
             Root("PitchInfoTutorial", typeof(PitchInfoTutorial));
             for (int i = 1; i <= 4; i++) Root("OverManagerForInning" + i, typeof(OverManagement));
             Root("CutSceneManager", typeof(CutSceneManager));
@@ -58,6 +68,7 @@ namespace Host
             summary.battingScoreCard = ScoreCard<BattingScoreCardInningData, BattingScoreCardItem>(summary, "battingScoreCard");
             summary.bowlingScoreCard = ScoreCard<BowlingScoreCardInningData, BowlingScoreCardItem>(summary, "bowlingScoreCard");
             Root("PauseMenu", typeof(PauseMenu));
+            Root("LoadGameScenes", typeof(LoadGameScenes));
             var auto = Root("AutoPlayScreen", typeof(AutoPlayScreen)).GetComponent<AutoPlayScreen>();
             auto.autoPlay10ButtonGO = Child(auto, "autoPlay10Button");
             auto.autoPlayDayButtonGO = Child(auto, "autoPlayDayButton");
@@ -68,6 +79,7 @@ namespace Host
             var reverse = Root("ReverseDismissalScreen", typeof(ReverseDismissalScreen)).GetComponent<ReverseDismissalScreen>();
             reverse.parentPanel = Hidden(reverse, "parentPanel");
             reverse.pauseBtn = Child(reverse, "pauseBtn", typeof(Image), typeof(Button));
+            reverse.pauseBtn.GetComponent<Button>().onClick.AddListener(() => PauseMenu.pm.pauseBtn());
 
             // Cut scenes: each a root whose `cam` child holds a camera, off until the scene plays.
             foreach (var t in new[] { typeof(EmptyCutScene), typeof(HoldTimeCutScene), typeof(HUDAnimations), typeof(WalkinCutScene),
@@ -174,9 +186,14 @@ namespace Host
             wkm.bowlerStumpHit = Point(wkm, "bowlerStumpHit", 0f, 0.5f, -10.06f);
             wkm.keperPosition = Point(wkm, "keperPosition", 0f, 0f, 15f);
             var wc = Root("WicketCollider", typeof(WicketCollider)).GetComponent<WicketCollider>();
-            wc.wickets = Child(wc, "wickets", typeof(Animator), typeof(GlowingWicket), typeof(AnimationEventReciverWickets)).GetComponent<Animator>();
+            wc.transform.position = new Vector3(0f, 0f, 10.06f);
+            wc.wickets = Child(wc, "wickets", typeof(Animator), typeof(GlowingWicket), typeof(AnimationEventReciverWickets), typeof(BoxCollider)).GetComponent<Animator>();
             wc.glw = wc.wickets.GetComponent<GlowingWicket>();
-            wc.bowlerWickets = Child(wc, "bowlerWickets", typeof(Animator)).GetComponent<Animator>();
+            wc.bowlerWickets = Child(wc, "bowlerWickets", typeof(Animator), typeof(BoxCollider)).GetComponent<Animator>();
+            wc.bowlerWickets.transform.position = new Vector3(0f, 0f, -10.06f);
+            // Each set of stumps: 22.86 cm across, 71.1 cm high.
+            foreach (var stumps in new[] { wc.wickets, wc.bowlerWickets })
+                (stumps.GetComponent<BoxCollider>().center, stumps.GetComponent<BoxCollider>().size) = (new Vector3(0f, 0.3555f, 0f), new Vector3(0.2286f, 0.711f, 0.05f));
             var umpire = Root("Umpire", typeof(Umpire)).GetComponent<Umpire>();
             umpire.transform.position = new Vector3(0f, 0f, -12f);
             umpire.animator = Child(umpire, "UmpireModel", typeof(Animator)).GetComponent<Animator>();
@@ -186,15 +203,20 @@ namespace Host
 
             var cm = Root("CamManager", typeof(CamManager)).GetComponent<CamManager>();
             cm.mainCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
-            cm.umpireCam = Hidden(cm, "UmpireCam", typeof(Camera), typeof(UmpireCamAnimation)).GetComponent<Camera>();
-            Root("MiddleRegionReplayCamera", typeof(MiddleRegionReplayCamera));
+            cm.umpireCam = Hidden(cm, "UmpireCam", typeof(Camera), typeof(Animator), typeof(UmpireCamAnimation)).GetComponent<Camera>();
+            // The review follows the ball from the bowler's end to the keeper's gloves.
+            Root("MiddleRegionReplayCamera", typeof(MiddleRegionReplayCamera)).GetComponent<MiddleRegionReplayCamera>().zFactorPositive = 22;
 
             var drs = Root("DrsPanel", typeof(DrsPanel)).GetComponent<DrsPanel>();
             drs.panel = Hidden(drs, "panel");
             drs.yesButton = Child(drs.panel, "yesButton", typeof(Image), typeof(Button)).GetComponent<Button>();
             drs.noButton = Child(drs.panel, "noButton", typeof(Image), typeof(Button)).GetComponent<Button>();
             drs.rewardedReviewButton = Child(drs.panel, "rewardedReviewButton", typeof(Image), typeof(Button));
-            drs.rewardedReviewButton.GetComponent<Button>().onClick.AddListener(() => DRSBatsmanCutscene.instance.rewardedDRS());
+            // The review on screen takes the rewarded review, as DRSBatsmanCutscene.callback_rewardedDRS hands it on.
+            drs.rewardedReviewButton.GetComponent<Button>().onClick.AddListener(() =>
+            {
+                if (DRSBatsmanCutscene.instance.isCutsceneVisible) DRSBatsmanCutscene.instance.rewardedDRS(); else DRSBowlingCutscene.instance.rewardedDRS();
+            });
             var lbw = Root("LbwDrsParameter", typeof(LbwDrsParameter)).GetComponent<LbwDrsParameter>();
             lbw.panel = Hidden(lbw, "panel");
             var manual = Root("ManualFielding", typeof(ManualFielding)).GetComponent<ManualFielding>();
@@ -210,9 +232,13 @@ namespace Host
             hawk.m = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Standard")) { name = "m" + i }).ToArray();
             var record = Root("RecordManager", typeof(RecordManager)).GetComponent<RecordManager>();
             record.gameStateRecorder = Child(record, "gameStateRecorder", typeof(Animator)).GetComponent<Animator>();
-            record.recordCam = Hidden(record, "recordCam", typeof(Camera));
             var replay = Hidden(Root("Replay").transform, "ReplayCameraFolow", typeof(Camera), typeof(ReplayCameraFolow)).GetComponent<ReplayCameraFolow>();
             replay.cam = replay.GetComponent<Camera>();
+            // The replay plays through the following camera.
+            record.recordCam = replay.gameObject;
+            replay.ballStrikeWavelength = Child(replay, "ballStrikeWavelength", typeof(Image));
+            replay.lineRenderer = Child(replay, "lineRenderer", typeof(LineRenderer)).GetComponent<LineRenderer>();
+            Child(replay.lineRenderer, "mesh", typeof(MeshRenderer));
             replay.gameStateRecorder = record.gameStateRecorder;
             foreach (var p in holder.GetComponentsInChildren<Player>(true)) p.gameObject.AddComponent<RecordElement>();
             GameObject.Find("Ball").AddComponent<RecordElement>();
@@ -291,12 +317,17 @@ namespace Host
             r.playerNameTextMesh = Child(go, "Name", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
             r.playerNumberTextMesh = Child(go, "Number", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
             r.playerCountryTextMesh = Child(go, "Country", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
+            Child(go, "Shadow", typeof(ShadowMaker));
             Player p = go.AddComponent<Player>();
             p.animator = model.GetComponent<Animator>();
             p.playerRenderer = r;
             model.GetComponent<AnimationEventReciever>().player = p;
             p.bf = Child(go, "BatFace", typeof(BatFace)).GetComponent<BatFace>();
+            // The bat's reach in front of him (a trigger) and his pads and body, in his own frame (he faces +z).
+            var bat = p.bf.gameObject.AddComponent<BoxCollider>();
+            (bat.isTrigger, bat.center, bat.size) = (true, new Vector3(0f, 0.7f, 0.5f), new Vector3(1.6f, 1.4f, 0.8f));
             p.playerCollider = Child(go, "Collider", typeof(BoxCollider)).GetComponent<BoxCollider>();
+            (p.playerCollider.center, p.playerCollider.size) = (new Vector3(0f, 0.5f, 0f), new Vector3(0.4f, 1f, 0.3f));
             return p;
         }
 
@@ -358,7 +389,8 @@ namespace Host
             Root("BowlerManager", typeof(BowlerManager));
             Root("BallDeliverer", typeof(BallDeliverer));
             // The ball sits under a holder root so that its engine parts are nobody else's.
-            Child(Root("BallHolder"), "Ball", typeof(Rigidbody), typeof(SphereCollider), typeof(MeshRenderer), typeof(BallInformationHolder));
+            Child(Root("BallHolder"), "Ball", typeof(Rigidbody), typeof(SphereCollider), typeof(MeshRenderer), typeof(BallInformationHolder))
+                .GetComponent<SphereCollider>().radius = 0.036f;
 
             var bowling = Root("BowlingControls", typeof(BowlingUser)).GetComponent<BowlingUser>();
             var controls = Child(bowling, "bowlingControls", typeof(Animator), typeof(CanvasGroup), typeof(HideByAlpha));
@@ -449,6 +481,7 @@ namespace Host
                 shot.allowedDeltaYDeviation = 0.9f;
                 shot.minElevation = 0f;
                 shot.maxElevation = 1f;
+                shot.maxForce = row.name.Contains("Defensive") ? 12f : 35f;
                 shots.Add(shot);
             }
             var cover = shots.OfType<CoverDrive>().First();

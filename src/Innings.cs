@@ -19,21 +19,24 @@ public class Innings
     public static Innings instance;
 
     /// <summary>
-    /// A Test lasts this many days of Match.mmd.noOfOvers overs (DaySystem counts 0.0 to 2.9).
+    /// A Test lasts this many days of Match.mmd.noOfOvers overs; the simulation's rates make an innings about a day.
     /// </summary>
-    public const int testMatchDays = 3;
+    public const int testMatchDays = 5;
 
     /// <summary>
     /// Seconds the umpire's signal is held before the next delivery.
     /// </summary>
     public const float umpireSignalTime = 1.5f;
 
-    [NonRuntimeSerializedField]
+    /// <summary>
+    /// Seconds the AI bowler waits at his mark (InningStates.deltaStateTime) before his run-up: the time in which the
+    /// batting user may take the free-hit offer.
+    /// </summary>
+    public const float bowlerWaitingTime = 2f;
+
     public Team battingTeam;
-    [NonRuntimeSerializedField]
     public Team bowlingTeam;
     public int inningIndex;
-    [NonRuntimeSerializedField]
     public OverManagement overManager;
 
     public string inningStates = InningStates.beginState;
@@ -118,12 +121,17 @@ public class Innings
     {
         if (Match.mmd.gameMode.mode == Mode.TEST)
         {
+            Innings[] all = Match.mmd.allInnings;
             if (inningIndex == 3)
             {
                 // The side batting last needs one more than the other side's lead over both innings.
-                Innings[] all = Match.mmd.allInnings;
                 int opponentRuns = all[0].overManager.totalRuns + all[2].overManager.totalRuns;
                 Match.mmd.target = opponentRuns - all[1].overManager.totalRuns + 1;
+            }
+            else
+            {
+                // Before the last innings the board shows the first innings' total and wickets as target - 1.
+                Match.mmd.target = all[0].overManager.totalRuns + 1;
             }
         }
         else
@@ -189,6 +197,7 @@ public class Innings
             battingTeam.dismissedPlayer = null;
 
             bowlingTeam.wicketKeeper = findWicketKeeper(bowlingTeam);
+            battingTeam.wicketKeeper = findWicketKeeper(battingTeam);
             bowlingTeam.currentBowler = pickNextBowler(null);
             overManager.currentOver.bowledBy = bowlingTeam.currentBowler;
 
@@ -196,6 +205,10 @@ public class Innings
             {
                 // The side to chase is the AI's score at its run rate for the difficulty.
                 Match.mmd.target = Mathf.RoundToInt(Difficulty.getAIRunRate(Match.mmd.difficulty, Match.mmd.gameMode) * Match.mmd.noOfOvers) + 1;
+                // The side that set it gets a made-up innings, 4 down as the stadium board shows it.
+                Match.mmd.wicketsLost = 4;
+                Match.mmd.fakeData = new simulation.FakeData();
+                Match.mmd.fakeData.generateFakeData(Match.mmd.target, Match.mmd.noOfOvers, Match.mmd.wicketsLost);
             }
         }
 
@@ -340,6 +353,10 @@ public class Innings
         // a rewarded video waits for his answer first.
         if (pendingBall != null)
         {
+            if (Umpire.ump.drs.reviewPending)
+            {
+                return;
+            }
             BallChar bc = pendingBall;
             if (bc.isWicket && !isAIBatting && !saveWicketOffered && ReverseDismissalScreen.instance.canUserSaveWickets())
             {
@@ -353,6 +370,7 @@ public class Innings
             return;
         }
 
+        InningStates.deltaStateTime += Time.deltaTime;
         switch (inningStates)
         {
             case InningStates.beginState:
@@ -371,8 +389,8 @@ public class Innings
                 break;
 
             case InningStates.bowlerWaiting:
-                // The AI bowls at once; the user's bowling controls call ChangeState when he bowls.
-                if (isAIBowling)
+                // The AI bowls once it has waited; the user's bowling controls call ChangeState when he bowls.
+                if (isAIBowling && InningStates.deltaStateTime > bowlerWaitingTime)
                 {
                     ChangeState(InningStates.bowlerRuning, this);
                 }
@@ -437,6 +455,7 @@ public class Innings
                 break;
 
             case InningStates.bowlerRuning:
+                RecordManager.Instance.startRecording();
                 ForcedFreeHit.FFH.HideFreeHitButton();
                 BowlerManager.bm.beginBowling();
                 BatsmanInputProcessor.bip.changeStateToBowlerRunning();
@@ -503,9 +522,12 @@ public class Innings
         inningStates = InningStates.beginState;
         fielderCam.fc.gameObject.SetActive(false);
 
+        RecordManager.Instance.stopRecording();
+
         BallChar bc = BallInformationHolder.ballInfo.ballchar;
         if (!bc.isWicket && !bc.isStruckByBat && BallInformationHolder.ballInfo.isBallHitOnBatsmanBody)
         {
+            BallDeliverer.bd.MakeHawkEyeCalculations(bc);
             Umpire.ump.giveLbwDecision();
         }
         pendingBall = bc;
@@ -836,7 +858,11 @@ public class Innings
         }
         if (overEnded)
         {
-            AdSystem.instance.atAdSpot("OverComplete");
+            // No ad in the tutorial, offline or in a multiplayer match, as OverManagement keeps it at an over's end.
+            if (!TutorialManager.IsFTUEActive && Application.internetReachability != NetworkReachability.NotReachable && !Match.mmd.isMultiplayerMatch)
+            {
+                AdSystem.instance.atAdSpot("OverComplete", AdSystem.modeSuffix(), null);
+            }
             csm.addCutScene(CurrentBolwerStatsCutScene.instance);
             queueSessionCutScene();
         }
@@ -872,7 +898,8 @@ public class Innings
     void simulateBall()
     {
         Match m = Match.mmd;
-        if (!simulationSetUp)
+        // Auto-play asked again while it runs leaves balls to play past the plan: plan again for them.
+        if (!simulationSetUp || simulation.SimulatorBrain.sb.ballsCount >= simulation.SimulatorBrain.sb.balls)
         {
             simulationSetUp = true;
             int balls = m.countableBallsToSimulate;
