@@ -75,9 +75,14 @@ public class FieldManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The field starts with the plan chosen in the menu (Match.mmd.currentFeildArrangement).
+	/// </summary>
 	void Awake()
 	{
 		fm = this;
+		if (Match.mmd)
+			activeIndex = Match.mmd.currentFeildArrangement;
 		if (fieldArrangements == null || fieldArrangements.Length == 0)
 			fieldArrangements = GetComponentsInChildren<FieldArrangement>(true);
 	}

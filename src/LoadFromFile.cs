@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -28,6 +29,27 @@ public class LoadFromFile : MonoBehaviour
     void Awake()
     {
         loadasset = this;
+    }
+
+    /// <summary>
+    /// Loads the packs downloaded earlier that the match data doesn't hold yet.
+    /// </summary>
+    void Start()
+    {
+        for (int i = 0; i < packCount; i++)
+        {
+            if (File.Exists(packPath(i)) && packObject(i) == null)
+            {
+                attachPack(i);
+            }
+        }
+    }
+
+    GameObject packObject(int i)
+    {
+        GameObject[] packs = { Match.mmd.hindi, Match.mmd.chinnaStd, Match.mmd.edenStd, Match.mmd.wanStd, Match.mmd.chepStd,
+            Match.mmd.rajeevStd, Match.mmd.lordStd, Match.mmd.dubaiStd, Match.mmd.ovalStd };
+        return packs[i];
     }
 
     string packPath(int i)
@@ -127,7 +149,8 @@ public class LoadFromFile : MonoBehaviour
     }
 
     /// <summary>
-    /// Gives the match data the pack's object (named in the pack), kept across scenes.
+    /// Gives the match data the pack's object (named in the pack), kept across scenes. The Hindi
+    /// pack is a commentary pack like the English one, its clips the pack's own.
     /// </summary>
     void attachPack(int i)
     {
@@ -137,7 +160,7 @@ public class LoadFromFile : MonoBehaviour
         pack.SetActive(false);
         switch (i)
         {
-            case 0: Match.mmd.hindi = pack; break;
+            case 0: Match.mmd.hindi = pack; addCommentryClips(pack.AddComponent<CommentrySoundPack>(), pack.name); break;
             case 1: Match.mmd.chinnaStd = pack; break;
             case 2: Match.mmd.edenStd = pack; break;
             case 3: Match.mmd.wanStd = pack; break;
@@ -148,6 +171,29 @@ public class LoadFromFile : MonoBehaviour
             case 8: Match.mmd.ovalStd = pack; break;
         }
         MyDebug._log("LoadFromFile :: pack ", packNames[i], " loaded");
+    }
+
+    /// <summary>
+    /// Every clip of the commentary pack, named after the pack and the line (the clips themselves are
+    /// the pack's art); each list holds two clips and the stadium welcome one two-clip entry.
+    /// </summary>
+    static void addCommentryClips(CommentrySoundPack pack, string packName)
+    {
+        foreach (FieldInfo f in typeof(CommentrySoundPack).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.FieldType == typeof(AudioClip))
+                f.SetValue(pack, clip(packName, f.Name));
+            else if (f.FieldType == typeof(AudioClip[]))
+                f.SetValue(pack, new[] { clip(packName, f.Name + "1"), clip(packName, f.Name + "2") });
+        }
+        MultiAudioClips welcome = new MultiAudioClips();
+        welcome.audioClip = new[] { clip(packName, "Welcome1"), clip(packName, "Welcome2") };
+        pack.StadiumRoamWelcome = new[] { welcome };
+    }
+
+    static AudioClip clip(string packName, string line)
+    {
+        return AudioClip.Create(packName + "/" + line, 44100, 1, 44100, false);
     }
 
     [System.Serializable]

@@ -11,9 +11,9 @@ public class Prefences : MonoBehaviour
     /// <summary>
     /// The three batting control schemes, as kept under "BattingControls".
     /// </summary>
-    public const int NormalBattingControls = 0;
-    public const int AdvanceBattingControls = 1;
-    public const int DefenseLoftButtonBattingControls = 2;
+    const int NormalBattingControls = 0;
+    const int AdvanceBattingControls = 1;
+    const int DefenseLoftButtonBattingControls = 2;
 
     /// <summary>
     /// Set while the batting or bowling tutorial is being played (for this run only).
@@ -53,7 +53,6 @@ public class Prefences : MonoBehaviour
     }
 
     public bool IsSoundActive() { return getFlag("Sound", true); }
-    public void setSound(bool on) { setFlag("Sound", on); }
 
     /// <summary>
     /// Commentary is in English or in Hindi; English unless Hindi was chosen.
@@ -63,21 +62,13 @@ public class Prefences : MonoBehaviour
     public void setCommentry(bool english) { setFlag("CommentryEnglish", english); }
 
     public bool IsRecordingActive() { return getFlag("Recording", true); }
-    public void setRecording(bool on) { setFlag("Recording", on); }
 
     public bool IsReplayActive() { return getFlag("Replay", true); }
-    public void setReplay(bool on) { setFlag("Replay", on); }
 
     public bool getIsShadowHighQuality() { return getFlag("ShadowHighQuality", false); }
-    public void setIsShadowHighQuality(bool high) { setFlag("ShadowHighQuality", high); }
 
-    public int getBattingControls() { return PlayerPrefs.GetInt("BattingControls", NormalBattingControls); }
-    public void setBattingControls(int controls)
-    {
-        PlayerPrefs.SetInt("BattingControls", controls);
-        PlayerPrefs.Save();
-    }
-    public bool hasNormalBattingControls() { return getBattingControls() == NormalBattingControls; }
-    public bool hasAdvanceBattingControls() { return getBattingControls() == AdvanceBattingControls; }
-    public bool hasDefenseLoftButtonBattingControls() { return getBattingControls() == DefenseLoftButtonBattingControls; }
+    static int battingControls() { return PlayerPrefs.GetInt("BattingControls", NormalBattingControls); }
+    public bool hasNormalBattingControls() { return battingControls() == NormalBattingControls; }
+    public bool hasAdvanceBattingControls() { return battingControls() == AdvanceBattingControls; }
+    public bool hasDefenseLoftButtonBattingControls() { return battingControls() == DefenseLoftButtonBattingControls; }
 }

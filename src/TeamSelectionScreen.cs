@@ -39,7 +39,11 @@ public class TeamSelectionScreen : MonoBehaviour
         fillItems(ssvYourTeam);
         fillItems(ssvOpponentTeam);
         onYourTeamSelected(0);
-        onOpponentTeamSelected(teams.Length > 1 ? 1 : 0);
+        // The opponent's list starts on its team, so that a scroll moves on from the team shown.
+        int opponent = teams.Length > 1 ? 1 : 0;
+        ssvOpponentTeam.selectedPanID = opponent;
+        ssvOpponentTeam.transform.localPosition = -ssvOpponentTeam.getScrollItems()[opponent].transform.localPosition;
+        onOpponentTeamSelected(opponent);
     }
 
     void fillItems(SnappScrollingVertical list)
