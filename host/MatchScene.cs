@@ -15,8 +15,8 @@ namespace Host
         static void GameSceneG()
         {
             // The persistent singletons, built only when the splash or the menu hasn't left one alive. Match comes first.
-            var match = Single<Match>("Match");
-            CommentaryPacks(match);
+            Root("LoadSplashIfNeeded", typeof(LoadSplashIfNeeded));
+            Single<Match>("Match");
             Single<Prefences>("Prefences");
             Single<SaveMode>("SaveMode");
             Single<PvPManager>("PvPManager", typeof(EnergySystemHandler));
@@ -139,7 +139,9 @@ namespace Host
         // ---- the field (J8) and the umpires, reviews and replays (J9) ----
         static void Field()
         {
-            FieldManagerObject();
+            var fields = new GameObject("FieldManager");
+            FieldArrangements(fields);
+            fields.AddComponent<FieldManager>();
             var holder = new GameObject("PlayerGOholder");
             for (int i = 0; i < 22; i++) NewPlayer(holder, "Player" + i);
             holder.AddComponent<PlayerGOholder>();
@@ -243,11 +245,11 @@ namespace Host
             "Test Ring: point cover extraCover midOff midOn midWicket squareLeg thirdManUp fineLegUp",
             "Custom: point cover midOff midOn midWicket squareLeg thirdMan fineLeg deepCover" };
 
-        static void FieldManagerObject()
+        // The field plans of the menu and the match, from the tables above, as children of root.
+        static void FieldArrangements(GameObject root)
         {
             var places = new Dictionary<string, Vector3>();
             foreach (var p in placeTable) { var f = p.Split(' '); places[f[0]] = new Vector3(float.Parse(f[1], CultureInfo.InvariantCulture), 0, float.Parse(f[2], CultureInfo.InvariantCulture)); }
-            var root = new GameObject("FieldManager");
             foreach (var line in arrangementTable)
             {
                 var parts = line.Split(':');
@@ -255,12 +257,11 @@ namespace Host
                 foreach (var name in parts[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     var p = Child(a, name);
-                    p.transform.position = places[name];
+                    p.transform.localPosition = places[name];
                     p.AddComponent<FieldPosition>().positionName = name;
                 }
                 a.AddComponent<FieldArrangement>().arrangementName = parts[0];
             }
-            root.AddComponent<FieldManager>().activeIndex = 9;
         }
 
         // A player with his own model, animator, bat face, kit and labels.
@@ -486,16 +487,6 @@ namespace Host
             rows[0] = Child(card, "row0", typeof(TItem)).GetComponent<TItem>();
             typeof(TCard).GetField("playerSCItem").SetValue(card, rows);
             return card;
-        }
-
-        // The commentary packs of the match, English live from the start as Match.CommentrySwictchable leaves it.
-        static void CommentaryPacks(Match m)
-        {
-            if (m.englishPrefab && m.englishPrefab.GetComponent<CommentrySoundPack>()) return;
-            m.english = SoundPack(m, "english");
-            m.hindi = SoundPack(m, "hindi");
-            m.englishPrefab = UnityEngine.Object.Instantiate(m.english);
-            UnityEngine.Object.DontDestroyOnLoad(m.englishPrefab);
         }
 
         // The commentary template the match instantiates: every clip list two clips long and one two-clip stadium welcome.

@@ -73,7 +73,13 @@ namespace Host
             Root("PlayerPrefCountry", typeof(PlayerPrefCountry));
             Root("ServerDataConfigPlayers", typeof(ServerDataConfigPlayers));
             Root("ServerDataConfigTeams", typeof(ServerDataConfigTeams));
-            Root("Match", typeof(Match));
+            // The match data: the field plan starts at 9, the English commentary is in the game, the packs (Hindi, stadiums)
+            // and the live commentary are set at run time.
+            var match = Root("Match", typeof(Match)).GetComponent<Match>();
+            match.currentFeildArrangement = 9;
+            match.english = SoundPack(match, "english");
+            OnceLoaded(() => match.englishPrefab = match.hindiPrefab = match.hindi = match.chinnaStd = match.edenStd = match.wanStd = match.chepStd
+                = match.rajeevStd = match.lordStd = match.dubaiStd = match.ovalStd = null);
             Root("SaveMode", typeof(SaveMode));
             Root("CustomTourManager", typeof(CustomTourManager));
             Root("LiveSeries", typeof(LiveSeriesData), typeof(SplLiveSeriesData), typeof(MLTimer));
@@ -90,6 +96,7 @@ namespace Host
         static void MainMenu()
         {
             prefabs = null;
+            Root("LoadSplashIfNeeded", typeof(LoadSplashIfNeeded));
             Root("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
             Root("ModalPanel", typeof(ModalPanel));
             Root("ScreenManager", typeof(ScreenManager));
@@ -157,13 +164,19 @@ namespace Host
             gs.gameModeLayout = Buttons(settings, "gameModeLayout", 2);
 
             var teamItem = Template("TeamItem", typeof(Image), typeof(Button));
+            // One team a step of 35 (the item's height, plus panOffset, less 50): the scroll buttons' move.
+            ((RectTransform)teamItem.transform).sizeDelta = new Vector2(300, 80);
             Child(teamItem, "Text", typeof(Text));
             var teamSel = Child(canvas, "TeamSelectionScreen", typeof(TeamSelectionScreen));
             var ts = teamSel.GetComponent<TeamSelectionScreen>();
             ts.ssvYourTeam = Comp<SnappScrollingVertical>(teamSel, "ssvYourTeam");
             ts.ssvOpponentTeam = Comp<SnappScrollingVertical>(teamSel, "ssvOpponentTeam");
-            ts.ssvYourTeam.panPrefab = teamItem;
-            ts.ssvOpponentTeam.panPrefab = teamItem;
+            foreach (var list in new[] { ts.ssvYourTeam, ts.ssvOpponentTeam })
+            {
+                list.panPrefab = teamItem;
+                list.panOffset = 5;
+                list.snapSpeed = 10;
+            }
 
             Comp<InstantiateStadiumSelection>(canvas, "InstantiateStadiumSelection").stadiumSelectionPrefab = Template("StadiumSelectionScreen", typeof(StadiumSelectionScreen));
             Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
@@ -171,26 +184,20 @@ namespace Host
             // The player model the menu's field places point at.
             Root("MenuPlayer", typeof(PlayerRenderer), typeof(Player));
 
-            // The menu's field plans: 26 arrangements (FieldViewMainMenu steps through 0..Length-16), 10 places each.
+            // The menu's field plans, the match's (FieldViewMainMenu steps through the limited-overs ones, 0..Length-16).
             var fields = Child(canvas, "FieldManagerMainMenu");
-            for (int a = 0; a < 26; a++)
-            {
-                var arr = Comp<FieldArrangement>(fields, "Field " + (a + 1));
-                arr.arrangementName = "FIELD " + (a + 1);
-                for (int k = 0; k < 10; k++)
-                {
-                    var pos = Comp<FieldPosition>(arr.gameObject, "place" + k);
-                    float angle = (k * 36f + a * 7f) * Mathf.Deg2Rad, radius = 20f + 5f * ((a + k) % 9);
-                    pos.transform.localPosition = new Vector3(Mathf.Sin(angle) * radius, 0f, Mathf.Cos(angle) * radius);
-                    pos.positionName = "place" + k;
-                }
-            }
+            FieldArrangements(fields);
             fields.AddComponent<FieldManagerMainMenu>();
             var radar = Child(canvas, "FieldViewMainMenu");
             var radarOrigin = Child(radar, "radarOrigin");
             var selectorOrigin = Child(radar, "fldSelectorOrigin", typeof(GraphicRaycaster));
-            Objects(radarOrigin, "marker", 16);
-            Objects(selectorOrigin, "marker", 16);
+            // Markers 11 and 12 stand at the edges of the radar and of the selector, which give their sizes (radarSize).
+            foreach (var (origin, size) in new[] { (radarOrigin, 150f), (selectorOrigin, 100f) })
+            {
+                var markers = Objects(origin, "marker", 16);
+                markers[11].transform.localPosition = new Vector3(size, 0f, 0f);
+                markers[12].transform.localPosition = new Vector3(0f, size, 0f);
+            }
             var fv = radar.AddComponent<FieldViewMainMenu>();
             fv.radarOrigin = radarOrigin;
             fv.fldSelectorOrigin = selectorOrigin;
