@@ -68,10 +68,14 @@ public class BootTests : GameTest
         int ind = Array.FindIndex(teams, t => t.teamName == "IND");
         int aus = Array.FindIndex(teams, t => t.teamName == "AUS");
 
+        Run("call LoadGameMenu.quickMatchButton");
+        // The teams are chosen with the lists' scroll buttons: yours from the first team, the opponent from the second.
+        foreach (var (list, from, to) in new[] { ("ssvYourTeam", 0, ind), ("ssvOpponentTeam", 1, aus) })
+            for (int i = from; i != to; i += Math.Sign(to - from))
+                Run("call TeamSelectionScreen." + list + (to > from ? ".scrollDownBtn" : ".scrollUpBtn"), "frames 20");
+        Assert.Equal("India", TeamSelectionScreen.instance.yourTeamName.text);
+        Assert.Equal("Australia", TeamSelectionScreen.instance.opponentTeamName.text);
         string output = Run(
-            "call LoadGameMenu.quickMatchButton",
-            "call TeamSelectionScreen.onYourTeamSelected " + ind,
-            "call TeamSelectionScreen.onOpponentTeamSelected " + aus,
             "call TeamSelectionScreen.next",
             // Squad: the third player is renamed, bats left-handed and is saved.
             "call PlayerCustomization.yourteam[2].OnClick",
@@ -117,6 +121,12 @@ public class BootTests : GameTest
         Assert.True(m.isNightMode);
         Assert.Contains("Match.noOfOvers = " + GameMode.quick.allowedOvers[3], output);
         Assert.Contains("Match.difficulty = HARD", output);
+
+        // The match opens with the plan chosen on the menu's radar.
+        string plan = FieldViewMainMenu.instance.fieldName.GetComponent<UnityEngine.UI.Text>().text;
+        RunUntil(() => Application.loadedLevelName == "GameSceneG", 300);
+        Assert.Equal(m.currentFeildArrangement, FieldManager.fm.activeIndex);
+        Assert.Equal(plan, FieldManager.fm.currentArrangement.arrangementName);
     }
 
     [Fact]
@@ -138,6 +148,17 @@ public class BootTests : GameTest
         Assert.Equal("IND5", AllTeamData.atd.getTeamFromShortName("IND").captainPlayerInfo.keyName);
         // Other teams keep their captains.
         Assert.Equal("AUS1", AllTeamData.atd.getTeamFromShortName("AUS").captainPlayerInfo.keyName);
+    }
+
+    [Theory]
+    [InlineData("MainMenu")]
+    [InlineData("GameSceneG")]
+    public void ASceneOpenedBeforeTheDataLoadsTheSplashFirst(string scene)
+    {
+        Engine.LoadScene(scene);
+        Assert.Equal("splashCricket", Application.loadedLevelName);
+        RunUntil(() => Application.loadedLevelName == "MainMenu", 300);
+        Assert.Equal(286, AllPlayerData.apd.allplayerInfo.Length);
     }
 
     [Fact]

@@ -258,49 +258,41 @@ public class PlatformTests : GameTest
         }
     }
     [Fact]
-    public async Task J24_ContentPackIsOfferedFetchedFromTheServerAndLoadedIntoTheMatch()
+    public async Task J24_TheHindiPackTappedInTheMenuIsDownloadedKeptAtTheNextStartAndCommentatesTheMatch()
     {
         var server = await GameServerStandIn.StartAsync();
         try
         {
-            // The Hindi commentary slot (0) of the download screen: its progress bar sits in its own parent.
-            CheckAssetForDownload slot = null;
-            Engine.Build(() =>
-            {
-                new GameObject("Prefences").AddComponent<Prefences>();
-                new GameObject("Match").AddComponent<Match>();
-                new GameObject("LoadFromFile").AddComponent<LoadFromFile>();
-                var go = new GameObject("HindiSlot");
-                var parent = new GameObject("progressParent");
-                parent.transform.SetParent(go.transform, false);
-                var bar = new GameObject("progressBar");
-                bar.transform.SetParent(parent.transform, false);
-                slot = go.AddComponent<CheckAssetForDownload>();
-                slot.progressParent = parent;
-                slot.progressBar = bar.AddComponent<Image>();
-            });
-            Match.mmd.hindi = null;   // not on the device yet
+            BootToMenu();
             Engine.RunFrames(1);
-
-            // Every pack not on the device is offered.
+            // Nothing is on the device: every pack is offered and the match data holds none.
             Assert.Equal(1, PlayerPrefs.GetInt("available0"));
-            Assert.Equal(1, PlayerPrefs.GetInt("available8"));
-            Assert.True(slot.downloadImage.activeSelf);
-
-            slot.DownLoadAsset(0);
-            Assert.True(LoadFromFile.loadasset.IsProgress[0]);
-            for (int i = 0; i < 500 && LoadFromFile.loadasset.IsProgress[0]; i++) { Engine.RunFrames(1); Thread.Sleep(10); }
-
-            Assert.False(LoadFromFile.loadasset.IsProgress[0]);
-            Assert.Equal(0, PlayerPrefs.GetInt("available0"));
-            Assert.Equal("hindi", Match.mmd.hindi.name);
-            LoadFromFile.loadasset.isAvailable();
+            Assert.True(Match.mmd.hindi == null && Match.mmd.chinnaStd == null && Match.mmd.ovalStd == null);
+            Run("call CheckAssetForDownload.DownLoadAsset 0");
+            RunUntil(() => !LoadFromFile.loadasset.IsProgress[0], "the Hindi pack");
             Assert.Equal(0, PlayerPrefs.GetInt("available0"));
             Assert.Equal(1, PlayerPrefs.GetInt("available1"));
+            Assert.NotNull(Match.mmd.hindi.GetComponent<CommentrySoundPack>());
         }
         finally
         {
             await server.StopAsync();
         }
+        Run("call InstantiateSettingScreen.InstantiatePrefab", "frames 1", "call Settings.commentryLayout.ButtonClick 0");
+
+        // The next start loads the pack from the device, and the next match has Hindi commentary from its welcome on.
+        Engine.Reset();
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        Run("frames 1", "call LoadGameMenu.quickMatchButton", "call TeamSelectionScreen.next", "call PlayerCustomization.next",
+            "call GameSettingScreen.overLayout.ButtonClick 0", "call LoadGameMenu.gameSettingNext", "call StadiumSelectionScreen.confirm");
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 300);
+        Assert.True(Prefences.p.IsHindiActive());
+        TapThroughStadium();
+        Assert.Equal("hindi(Clone)", CommentryAudio.ca.commentaryPack.name);
+        Assert.StartsWith("hindi/", CommentryAudio.ca.umpireAudioSource.clip.name);
+        Toss_Controller.instance.selectBattingBtn();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
+        Assert.Equal(GameManager.matchRunning, GameManager.gm.currentState);
     }
 }
