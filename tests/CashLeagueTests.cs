@@ -24,46 +24,21 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         await server.StopAsync();
     }
 
-    // ---- the menu's cash league objects ----
-    class Rig
-    {
-        public CashLeagueApiHandler api;
-        public CashLeagueContestHandler contests;
-        public CLLoginManager login;
-        public WalletManager wallet;
-    }
-
-    static Rig BuildRig()
+    // ---- the menu's cash league objects, from the program's own start ----
+    // The manager asks the lock and the campaigns at the splash; they are in when the menu is up.
+    static void BootWithCampaigns()
     {
         CLLoginManager.hasCampaignData = false;
         CLLoginManager.isLockingEnabled = true;
-        var r = new Rig();
-        Engine.Build(() =>
-        {
-            var manager = Child(null, "CashLeagueManager", typeof(CashLeagueApiHandler), typeof(CashLeagueContestHandler));
-            r.api = manager.GetComponent<CashLeagueApiHandler>();
-            r.contests = manager.GetComponent<CashLeagueContestHandler>();
-            r.login = Child(null, "CLLoginManager", typeof(CLLoginManager)).GetComponent<CLLoginManager>();
-            r.wallet = Child(null, "WalletManager", typeof(WalletManager)).GetComponent<WalletManager>();
-            Child(null, "ECLDashboard", typeof(ECLDashboard));
-            Child(null, "ECLLoadingScreen", typeof(ECLLoadingScreen));
-            Child(null, "PvpLoadingScreen", typeof(PvpLoadingScreen));
-            Child(null, "PvPManager", typeof(PvPManager));
-            Child(null, "AnalyticsEventSystem", typeof(AnalyticsEventSystem));
-            var note = Child(null, "NotificationMessage", typeof(NotificationMessage));
-            Child(note, "Animator", typeof(Animator));
-            Child(note, "Message", typeof(Text));
-            var modal = Child(null, "ModalPanel", typeof(ModalPanel));
-            modal.GetComponent<ModalPanel>().question = Child(modal, "Question", typeof(Text)).GetComponent<Text>();
-            // The menu and the live events are present but not started: their own start is another job's.
-            Child(null, "LoadGameMenu", typeof(LoadGameMenu)).GetComponent<LoadGameMenu>().enabled = false;
-            Child(null, "LiveSeriesData", typeof(LiveSeriesData)).GetComponent<LiveSeriesData>().enabled = false;
-        });
-        foreach (var panel in new[] { r.wallet.walletSetupPanel, r.wallet.walletLoginPanel, r.wallet.walletPanel, r.wallet.pinRecoveryPanel,
-                                      r.login.ErrorPopup, r.login.SuccessPopup })
-            panel.SetActive(false);
-        return r;
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        RunUntil(() => Contests.hasLockingInformation && CLLoginManager.hasCampaignData, "the lock and the campaigns");
     }
+
+    static CashLeagueApiHandler Api { get { return CashLeagueApiHandler.instance; } }
+    static CashLeagueContestHandler Contests { get { return CashLeagueContestHandler.instance; } }
+    static CLLoginManager LoginManager { get { return CLLoginManager.instance; } }
+    static WalletManager Wallet { get { return WalletManager.instance; } }
 
     static (T, ECLError) Call<T>(CashLeagueApiHandler api, Func<Action<T>, Action<ECLError>, IEnumerator> call) where T : class
     {
@@ -108,86 +83,113 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
     }
 
     [Fact]
-    public void CashLeague_LockLoginPinCampaignsScorePostAndLeaderboard()
+    public void CashLeague_LockLoginPinAndAContestPlayedToItsPostedScore()
     {
-        var r = BuildRig();
+        BootWithCampaigns();
+        var r = (wallet: Wallet, login: LoginManager);
+        foreach (var panel in new[] { Wallet.walletSetupPanel, Wallet.walletLoginPanel, Wallet.walletPanel, Wallet.pinRecoveryPanel, LoginManager.ErrorPopup, LoginManager.SuccessPopup })
+            Assert.False(panel.activeSelf);
 
-        // The contest handler asks the lock and the campaigns at start; they sort into live, upcoming, pending and declared.
-        RunUntil(() => r.contests.hasLockingInformation && CLLoginManager.hasCampaignData, "the lock and the campaigns");
+        // The campaigns sort into live, upcoming, pending and declared.
         Assert.True(CLLoginManager.isLockingEnabled);
-        Assert.Equal(new[] { 5, 4, 3, 2, 1 }, r.contests.liveContestList.Select(c => c.campaignID));
-        Assert.All(r.contests.liveContestList, c => Assert.Equal("Active", c.status));
-        Assert.Equal(new[] { 2, 1 }, r.contests.upComingContestList.Select(c => c.campaignID));
-        Assert.All(r.contests.upComingContestList, c => Assert.Equal("Upcoming", c.status));
-        Assert.Equal(3, Assert.Single(r.contests.expiredResultPendingContestList).campaignID);
-        Assert.Equal(4, Assert.Single(r.contests.expiredResultDeclaredContestList).campaignID);
-        Assert.Single(r.contests.liveWeeklyContestList);
-        Assert.Single(r.contests.liveMonthlyContestList);
+        Assert.Equal(new[] { 5, 4, 3, 2, 1 }, Contests.liveContestList.Select(c => c.campaignID));
+        Assert.All(Contests.liveContestList, c => Assert.Equal("Active", c.status));
+        Assert.Equal(new[] { 2, 1 }, Contests.upComingContestList.Select(c => c.campaignID));
+        Assert.Equal(3, Assert.Single(Contests.expiredResultPendingContestList).campaignID);
+        Assert.Equal(4, Assert.Single(Contests.expiredResultDeclaredContestList).campaignID);
+        Assert.Single(Contests.liveWeeklyContestList);
+        Assert.Single(Contests.liveMonthlyContestList);
 
-        // Signed in to Play Games; the lock asks for an access code.
-        var profile = r.contests.userLoginProfile;
-        profile.googleplayProfileID = "g-cash";
-        profile.googleplayProfileName = "Cash Tester";
-        profile.googleplayProfileEmail = "tester@mail.example";
-        r.login.Txt_accessCode.text = "abc";
-        r.login.OnClickUnlock();
-        Assert.Equal("INVALID ACCESS CODE", r.login.errorMessage.text);
-        r.login.Txt_accessCode.text = "WRONG1";
-        r.login.OnClickUnlock();
-        RunUntil(() => r.login.txtPopupErrorHeading.text == WebRequestConstants.invalid_code_heading, "the invalid code pop-up");
-        Assert.False(r.login.isUserLoggedInCL);
+        // The cash league's button signs in to Play Games; the lock asks for an access code, refusing a short or unknown one.
+        LoginManager.EClandGoogleSignIn();
+        RunUntil(() => Contests.userLoginProfile.googleplayProfileID != "", "the sign-in");
+        LoginManager.Txt_accessCode.text = "abc";
+        LoginManager.OnClickUnlock();
+        Assert.Equal("INVALID ACCESS CODE", LoginManager.errorMessage.text);
+        LoginManager.Txt_accessCode.text = "WRONG1";
+        LoginManager.OnClickUnlock();
+        RunUntil(() => LoginManager.txtPopupErrorHeading.text == WebRequestConstants.invalid_code_heading, "the invalid code pop-up");
+        Assert.False(LoginManager.isUserLoggedInCL);
 
-        // The social page's code unlocks: the player is registered and logged in.
-        r.login.GetAccessCode();
-        RunUntil(() => r.login.AccessCode != "def", "the access code");
-        r.login.Txt_accessCode.text = r.login.AccessCode;
-        r.login.OnClickUnlock();
-        RunUntil(() => r.login.isUserLoggedInCL, "the log-in");
-        Assert.True(r.login.SuccessPopup.activeSelf);
-        Assert.True(r.login.IsUserAlreadyRegistered("g-cash"));
-        var me = r.contests.userProfile.Result.payload;
-        Assert.False(me.walletPinStatus);
+        // The social page's code unlocks: the player is registered and logged in, and the button opens the dashboard.
+        LoginManager.GetAccessCode();
+        RunUntil(() => LoginManager.AccessCode != "def", "the access code");
+        LoginManager.Txt_accessCode.text = LoginManager.AccessCode;
+        LoginManager.OnClickUnlock();
+        RunUntil(() => LoginManager.isUserLoggedInCL, "the log-in");
+        Assert.True(LoginManager.SuccessPopup.activeSelf);
+        LoginManager.EClandGoogleSignIn();
+        RunUntil(() => ECLDashboard.instance.CampaignScreen.activeSelf, "the dashboard");
+        var me = Contests.userProfile.Result.payload;
 
-        // The wallet PIN: set, then a wrong PIN refused and the right one opens the wallet.
-        r.wallet.ShowWalletSetup();
-        r.wallet.Txt_setupPin.text = "1234";
-        r.wallet.Txt_confirmPin.text = "1234";
-        r.wallet.Txt_recoveryEmail.text = "tester@mail.example";
-        r.wallet.OnClickSetPin();
+        // The wallet PIN: set only when typed twice alike, then a wrong PIN is refused and the right one opens the wallet.
+        ECLCampaignScreen.instance.OnClickWallet();
+        Assert.True(Wallet.walletSetupPanel.activeSelf);
+        Wallet.Txt_setupPin.text = "2468";
+        Wallet.Txt_confirmPin.text = "8642";
+        Wallet.Txt_recoveryEmail.text = "tester@mail.example";
+        Wallet.OnClickSetPin();
+        Assert.Equal("PINS DO NOT MATCH", Wallet.Txt_pinError.text);
+        Wallet.Txt_confirmPin.text = "2468";
+        Wallet.OnClickSetPin();
         RunUntil(() => me.walletPinStatus, "the PIN set-up");
-        Assert.True(r.wallet.walletLoginPanel.activeSelf);
-        r.wallet.Txt_loginPin.text = "9999";
-        r.wallet.OnClickCheckPin();
-        RunUntil(() => r.wallet.Txt_pinError.text != "", "the PIN check");
-        Assert.Equal("INCORRECT PIN.", r.wallet.Txt_pinError.text);
-        Assert.False(r.wallet.walletPanel.activeSelf);
-        r.wallet.Txt_loginPin.text = "1234";
-        r.wallet.OnClickCheckPin();
-        RunUntil(() => r.wallet.walletPanel.activeSelf, "the wallet");
-        Assert.Equal("₹0", r.wallet.Txt_currentBalance.text);
+        Assert.True(Wallet.walletLoginPanel.activeSelf);
+        Wallet.Txt_loginPin.text = "9999";
+        Wallet.OnClickCheckPin();
+        RunUntil(() => Wallet.Txt_pinError.text != "", "the PIN check");
+        Assert.Equal("INCORRECT PIN.", Wallet.Txt_pinError.text);
+        Assert.False(Wallet.walletPanel.activeSelf);
+        Wallet.Txt_loginPin.text = "2468";
+        Wallet.OnClickCheckPin();
+        RunUntil(() => Wallet.walletPanel.activeSelf, "the wallet");
+        Assert.Equal("₹0", Wallet.Txt_currentBalance.text);
+        Wallet.walletPanel.SetActive(false);
+        ECLDashboard.instance.CampaignScreen.SetActive(true);
 
-        // A partnership contest is played: its score is counted by the campaign's rule and posted.
-        var contest = r.contests.liveContestList.First(c => c.campaignID == 5);
-        r.contests.currentSelectedContest = contest;
-        r.contests.inningData = new List<CashLeagueInningData>
-        {
-            Ball(4, true, true, 4), Ball(6, true, false, 10, true), Ball(1, false, true, 11), Ball(2, false, true, 13),
-        };
-        Assert.Equal(10, ResultScreen().calculateScore(contest.campaignID, r.contests.inningData));
-        var (posted, postError) = Call<CashLeagueScorePost>(r.api, (ok, err) => r.api.CashLeagueScorePost(contest.campaignName, contest.contestName,
-            contest.campaignID, contest.contestID, r.contests.inningData, me.googleplayProfileID, contest.leaderboardID, "10", me.userID, me.access_token, ok, err));
-        Assert.Null(postError);
-        Assert.Equal(1, posted.Result.payload.leaderboardUserData[1].rank);
-        Assert.Equal(10, posted.Result.payload.leaderboardUserData[1].score);
+        // The batting maestro's live contest, from the campaign screen to the match.
+        ECLCampaignScreen.instance.OnClickCampaignBattingMaestro();
+        ECLContestScreen.instance.OnClickContest(0);
+        var contest = ECLContestInfoPanel.instance.contest;
+        Assert.Equal(1, contest.campaignID);
+        ECLContestInfoPanel.instance.onClickPlayButton();
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 100);
+        Assert.Same(contest, Contests.currentSelectedContest);
+        Assert.Equal(GameMode.ecl, Match.mmd.gameMode);
 
-        // The contest's leaderboard shows the player's rank.
-        r.contests.LeaderboardApi();
-        RunUntil(() => r.api.cashLeagueLeaderboard.Result.payload.leaderboardUserData.Count > 0, "the leaderboard");
-        var board = r.api.cashLeagueLeaderboard.Result.payload;
-        Assert.Equal("1", board.leaderboardData[0].rank);
-        Assert.Equal("Cash Tester", board.leaderboardData[0].name);
-        Assert.Equal(1, board.leaderboardUserData[1].rank);
-        Assert.Equal(10, board.leaderboardUserData[1].score);
+        // The contest's counter counts while the user bats (runs, for this campaign).
+        FillSoundPacks();
+        TapThroughStadium();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
+        Innings batting = Match.mmd.currentInnings;
+        Assert.False(batting.isAIBatting);
+        AutoPlayInnings();
+        int score = (int)typeof(ContestScoreCounter).GetField("score", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ContestScoreCounter.instance);
+        Assert.Equal(batting.overManager.totalRuns, score);
+        RunUntil(() => Match.mmd.currentInnings != batting, 5);
+        InningSummary.instance.continueButton();
+        AutoPlayInnings();
+
+        // At the end the result screen shows the contest score and posts it; the contest's leaderboard shows it.
+        RunUntil(() => ECLResultScreen.instance != null && Api.cashLeagueScorePost.Result.payload.leaderboardUserData?.Length > 0, "the score post");
+        Assert.Equal(score + " RUNS", ECLResultScreen.instance.userYourScoreText.text);
+        var mine = Api.cashLeagueScorePost.Result.payload.leaderboardUserData[1];
+        Assert.Equal(1, mine.rank);
+        Assert.Equal(score, mine.score);
+        Assert.Equal(Api.cashLeagueScorePost.Result.payload.leaderboardData.Length, ECLResultScreen.instance.leaderboardContent.GetComponentsInChildren<ContestInfoLeaderboardItemData>().Length);
+        Contests.getLeaderBoard();
+        RunUntil(() => Api.cashLeagueLeaderboard.Result.payload.leaderboardData?.Count > 0, "the leaderboard");
+        Assert.Equal(me.googleplayProfileName, Api.cashLeagueLeaderboard.Result.payload.leaderboardData[0].name);
+        Assert.Equal(score, Api.cashLeagueLeaderboard.Result.payload.leaderboardData[0].score);
+    }
+
+    // Auto-plays the current innings to its end, as the pause menu's "Autoplay Innings" does once its video is watched.
+    static void AutoPlayInnings()
+    {
+        CutSceneManager.csm.resetCutScenesAndManager(true);
+        Innings innings = Match.mmd.currentInnings;
+        AutoPlayScreen.instance.callback_rewardedAutoplayInning();
+        RunUntil(() => innings.isComplete, 1500);
+        Assert.True(innings.isComplete);
     }
 
     // ---- the five campaign scores: the result screen's count and the server's count agree ----
@@ -239,9 +241,8 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
     [Fact]
     public void ErrorCodes_LogInPinScorePostLeaderboardAndHistory()
     {
-        var r = BuildRig();
-        var api = r.api;
-        RunUntil(() => r.contests.hasLockingInformation && CLLoginManager.hasCampaignData, "the lock and the campaigns");
+        BootWithCampaigns();
+        var api = Api;
 
         Assert.Equal(405, Login(api, "g-a", "Ann", "").Item2);           // not a member, no code
         Assert.Equal(408, Login(api, "g-a", "Ann", "NOPE99").Item2);     // a code nobody issued
@@ -249,6 +250,7 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         var (ann, first) = Login(api, "g-a", "Ann", code);
         Assert.Equal(0, first);
         Assert.Equal(407, Login(api, "g-b", "Bob", code).Item2);         // someone else's code, already used
+        Assert.Equal(408, Login(api, "g-c", "Cy", CodeFor(api, "g-d")).Item2); // a code issued for another profile
         Assert.Equal(404, Login(api, "g-a", "Ann", CodeFor(api, "g-b")).Item2); // a member typing a new code: returning player
         var (again, ok) = Login(api, "g-a", "Ann", "");
         Assert.Equal(0, ok);
@@ -262,7 +264,7 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         var (checkedPin, _) = Call<CashLeagueCheckPin>(api, (y, n) => api.checkPinCashLeague("1234", me.googleplayProfileEmail, me.googleplayProfileID, me.access_token, me.userID, y, n));
         Assert.True(checkedPin.Result.pinValidationStatus);
 
-        var upcoming = r.contests.upComingContestList[0];
+        var upcoming = Contests.upComingContestList[0];
         var (_, notLive) = Call<CashLeagueScorePost>(api, (y, n) => api.CashLeagueScorePost(upcoming.campaignName, upcoming.contestName, upcoming.campaignID,
             upcoming.contestID, new List<CashLeagueInningData> { Ball(1, false, true, 1) }, me.googleplayProfileID, upcoming.leaderboardID, "10", me.userID, me.access_token, y, n));
         Assert.Equal(481, notLive.errorCode);
@@ -281,15 +283,14 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
     [Fact]
     public void Wallet_ReferralCreditsTheSenderAndAUpiPayoutComesOffTheBalance()
     {
-        var r = BuildRig();
-        var api = r.api;
-        RunUntil(() => r.contests.hasLockingInformation && CLLoginManager.hasCampaignData, "the lock and the campaigns");
+        BootWithCampaigns();
+        var api = Api;
         var (ann, _) = Login(api, "g-ann", "Ann", CodeFor(api, "g-ann"));
         var (bob, _) = Login(api, "g-bob", "Bob", CodeFor(api, "g-bob"));
         var a = ann.Result.payload;
         var b = bob.Result.payload;
-        r.contests.userProfile = ann;
-        r.login.isUserLoggedInCL = true;
+        Contests.userProfile = ann;
+        LoginManager.isUserLoggedInCL = true;
 
         var (credited, _) = Call<CashLeagueUpdateReferralRewardRoot>(api, (y, n) => api.CashLeagueUpdateReferralReward(b.googleplayProfileID, a.googleplayProfileID, a.referCode, b.userID, b.access_token, y, n));
         Assert.Equal(GameServer.Server.CashLeagueGame.ReferralReward, credited.Result.payload.referralRewardAmount);
@@ -297,24 +298,24 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.Equal(265, twice.errorCode);
 
         Call<CashLeagueSetupPin>(api, (y, n) => api.setPinCashLeague("2468", a.googleplayProfileEmail, "ann@mail.example", a.googleplayProfileID, a.access_token, a.userID, y, n));
-        r.wallet.getECLWalletApiCall();
-        r.wallet.Txt_loginPin.text = "2468";
-        r.wallet.OnClickCheckPin();
-        RunUntil(() => r.wallet.walletPanel.activeSelf, "the wallet");
-        Assert.Equal(10, r.wallet.GetCurrentBalance());
-        Assert.Equal("₹10", r.wallet.Txt_referralWinnings.text);
+        Wallet.getECLWalletApiCall();
+        Wallet.Txt_loginPin.text = "2468";
+        Wallet.OnClickCheckPin();
+        RunUntil(() => Wallet.walletPanel.activeSelf, "the wallet");
+        Assert.Equal(10, Wallet.GetCurrentBalance());
+        Assert.Equal("₹10", Wallet.Txt_referralWinnings.text);
 
-        r.wallet.confirmationPanel.SetActive(false);
-        r.wallet.transactionDetailsPanel.SetActive(false);
-        r.wallet.Txt_upiId.text = "ann@upi";
-        r.wallet.Txt_withdrawAmount.text = "6";
-        r.wallet.OnClickWithdraw();
-        RunUntil(() => r.wallet.confirmationPanel.activeSelf, "the UPI check");
-        Assert.Equal("Ann", r.wallet.Txt_beneficiaryName.text);
-        r.wallet.OnClickConfirmPayment();
-        RunUntil(() => r.wallet.transactionDetailsPanel.activeSelf, "the payout");
-        Assert.Equal("SUCCESS", r.wallet.Txt_transactionStatus.text);
-        Assert.Equal(4, r.wallet.GetCurrentBalance());
+        Wallet.confirmationPanel.SetActive(false);
+        Wallet.transactionDetailsPanel.SetActive(false);
+        Wallet.Txt_upiId.text = "ann@upi";
+        Wallet.Txt_withdrawAmount.text = "6";
+        Wallet.OnClickWithdraw();
+        RunUntil(() => Wallet.confirmationPanel.activeSelf, "the UPI check");
+        Assert.Equal("Ann", Wallet.Txt_beneficiaryName.text);
+        Wallet.OnClickConfirmPayment();
+        RunUntil(() => Wallet.transactionDetailsPanel.activeSelf, "the payout");
+        Assert.Equal("SUCCESS", Wallet.Txt_transactionStatus.text);
+        Assert.Equal(4, Wallet.GetCurrentBalance());
         var (history, _) = Call<CashLeagueTransactionHistoryRoot>(api, (y, n) => api.transHistoryCashLeague(a.googleplayProfileID, 10, a.access_token, a.userID, y, n));
         Assert.Equal(6, Assert.Single(history.Result.payload.transactions).amount);
     }
