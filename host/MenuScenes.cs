@@ -326,9 +326,17 @@ namespace Host
             var wm = d.WeeklyMonthlyScreen.GetComponent<WeeklyMonthlyContestScreen>();
             wm.prizeObjectItem = Template("PrizeObjectItem", typeof(ECLPrizePoolItem));
             wm.pointObjectItem = Template("PointObjectItem", typeof(ECLPointListDataItem));
+            // Each leaderboard's rows sit in its own list (list/viewport/content), which its tab shows or hides.
+            wm.weeklyLeaderboardContentObject = Child(Child(Child(d.WeeklyMonthlyScreen, "weeklyList"), "viewport"), "content");
+            wm.monthlyLeaderboardContentObject = Child(Child(Child(d.WeeklyMonthlyScreen, "monthlyList"), "viewport"), "content");
+            wm.leaderboardItemData = LeaderboardItem(Template("WeeklyMonthlyLeaderboardItem"));
+            wm.userWeeklyLeaderboardData = LeaderboardItem(Child(d.WeeklyMonthlyScreen, "userWeeklyLeaderboardData"));
+            wm.userMonthlyLeaderboardData = LeaderboardItem(Child(d.WeeklyMonthlyScreen, "userMonthlyLeaderboardData"));
             Comp<CLHallOfFame>(ecl, "CLHallOfFame").topThree = Row<CashLeagueFameUserRank>(ecl, "topThree", 3);
             var history = Comp<CashLeagueTournamentHistoryHandler>(ecl, "CashLeagueTournamentHistory");
             SetPrivate(history, "detail", Comp<CashLeagueTournamentHistoryDetail>(history.gameObject, "detail"));
+            // Hidden until the cash league's button opens it (its OnEnable enters the cash league mode).
+            ecl.SetActive(false);
             return ecl;
         }
 

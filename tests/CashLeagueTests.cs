@@ -86,7 +86,6 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
     public void CashLeague_LockLoginPinAndAContestPlayedToItsPostedScore()
     {
         BootWithCampaigns();
-        var r = (wallet: Wallet, login: LoginManager);
         foreach (var panel in new[] { Wallet.walletSetupPanel, Wallet.walletLoginPanel, Wallet.walletPanel, Wallet.pinRecoveryPanel, LoginManager.ErrorPopup, LoginManager.SuccessPopup })
             Assert.False(panel.activeSelf);
 
@@ -119,7 +118,7 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         RunUntil(() => LoginManager.isUserLoggedInCL, "the log-in");
         Assert.True(LoginManager.SuccessPopup.activeSelf);
         LoginManager.EClandGoogleSignIn();
-        RunUntil(() => ECLDashboard.instance.CampaignScreen.activeSelf, "the dashboard");
+        RunUntil(() => ECLDashboard.instance.CampaignScreen.activeInHierarchy, "the dashboard");
         var me = Contests.userProfile.Result.payload;
 
         // The wallet PIN: set only when typed twice alike, then a wrong PIN is refused and the right one opens the wallet.
@@ -143,8 +142,8 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Wallet.OnClickCheckPin();
         RunUntil(() => Wallet.walletPanel.activeSelf, "the wallet");
         Assert.Equal("₹0", Wallet.Txt_currentBalance.text);
-        Wallet.walletPanel.SetActive(false);
-        ECLDashboard.instance.CampaignScreen.SetActive(true);
+        Wallet.CloseWallet();
+        Engine.RunFrames(15);
 
         // The batting maestro's live contest, from the campaign screen to the match.
         ECLCampaignScreen.instance.OnClickCampaignBattingMaestro();
@@ -157,9 +156,13 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.Equal(GameMode.ecl, Match.mmd.gameMode);
 
         // The contest's counter counts while the user bats (runs, for this campaign).
+        // A contest has no toss: after the stadium's tap the user bats.
         FillSoundPacks();
-        TapThroughStadium();
-        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);
+        RunUntil(() => CutSceneManager.csm.activeCutScene == StadiumCutScene.instance, 50);
+        Input.mouseButtonsUp.Add(0);
+        Engine.RunFrames(1);
+        Input.ResetInputs();
+        RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 300);
         Innings batting = Match.mmd.currentInnings;
         Assert.False(batting.isAIBatting);
         AutoPlayInnings();
