@@ -44,7 +44,8 @@ namespace Host
             // The match's managers and screens.
             Root("SwitchingCoroutine", typeof(SwitchingCoroutine)).GetComponent<SwitchingCoroutine>().Switch_To_MEC = true;
             Root("GameManager", typeof(GameManager));
-            Root("InGameIAPElements", typeof(InGameIAPElements));
+            var iap = Root("InGameIAPElements", typeof(InGameIAPElements)).GetComponent<InGameIAPElements>();
+            iap.RunningPanel = Child(iap, "RunningPanel", typeof(Animator));
             var tm = Root("TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();
             // The tutorial screens' toggle buttons, one for each screen that InGameTutToggleBtn names.
             tm.TutorialScreensGO = Child(tm, "TutorialScreensGO");
@@ -215,6 +216,15 @@ namespace Host
             hawk.lineRenderer = Child(hawk, "lineRenderer", typeof(LineRenderer)).GetComponent<LineRenderer>();
             Child(hawk.lineRenderer, "mesh", typeof(MeshRenderer));
             hawk.m = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Standard")) { name = "m" + i }).ToArray();
+            // The over's summary: one row a ball, the first the template the others are copied from.
+            var hawkPanel = Child(hawk, "hawkeyePanel", typeof(HawkeyePanel)).GetComponent<HawkeyePanel>();
+            hawk.hawkeyePanel = hawkPanel;
+            hawkPanel.canvasGO = Hidden(hawkPanel, "canvasGO");
+            hawkPanel.layout = Child(hawkPanel.canvasGO, "layout", typeof(HorizontalLayoutGroup)).GetComponent<HorizontalLayoutGroup>();
+            var row = Child(hawkPanel.layout, "row0", typeof(HawkeyeLayoutElement)).GetComponent<HawkeyeLayoutElement>();
+            row.speedText = Child(row, "speedText", typeof(Text)).GetComponent<Text>();
+            row.ballImage = Child(row, "ballImage", typeof(Image)).GetComponent<Image>();
+            hawkPanel.hawkeyeElement = new List<HawkeyeLayoutElement> { row };
             var record = Root("RecordManager", typeof(RecordManager)).GetComponent<RecordManager>();
             record.gameStateRecorder = Child(record, "gameStateRecorder", typeof(Animator)).GetComponent<Animator>();
             var replay = Hidden(Root("Replay").transform, "ReplayCameraFolow", typeof(Camera), typeof(ReplayCameraFolow)).GetComponent<ReplayCameraFolow>();
@@ -400,6 +410,8 @@ namespace Host
             Root("ConfidenceController", typeof(ConfidenceController));
             var input = Root("BatsmanInputProcessor", typeof(BatsmanInputProcessor)).GetComponent<BatsmanInputProcessor>();
             input.diveBtn = Child(input, "diveBtn", typeof(Image), typeof(Animator), typeof(Button));
+            // A side-step carries the batsman 0.4 m across in a second.
+            input.batsmanStrafeMovement = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 0.4f));
             Root("BatsmanMoveControlPannel", typeof(BatsmanMoveControlPannel));
             Root("BattingPanel", typeof(BattingPanel));
 

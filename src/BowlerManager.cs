@@ -94,6 +94,9 @@ public class BowlerManager : MonoBehaviour {
         }
 
 		#endregion
+
+		// The bowler's own range of speeds.
+		BowlingAI.bAI.updateSpeedLimitsBasedOnCurrentBowler();
 	}
 
 	#region Hittable Related Functions

@@ -1,22 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// The batsman's confidence in a Test match, from 0 to 1: it starts at startConfidence when he
-/// comes in and grows with every ball he faces. The power meter, the loft button and the shots'
-/// elevation are capped by it.
+/// The confidence of the batsman on strike, from 0 to 1 (his Player.currentConfidence). In a Test
+/// match the power meter and the shots' elevation are capped by it.
 /// </summary>
 public class ConfidenceController : MonoBehaviour
 {
 	public static ConfidenceController instance;
 
-	public float confidence;
-	public float startConfidence = 0.6f;
-	public float gainPerBallFaced = 0.01f;
+	public float confidence = 1f;
 
 	void Awake()
 	{
 		instance = this;
-		confidence = startConfidence;
 	}
 
 	void Update()
@@ -28,12 +24,7 @@ public class ConfidenceController : MonoBehaviour
 		Player batsman = Match.mmd.currentInnings.battingTeam.currentBatsman;
 		if (batsman != null)
 		{
-			confidence = confidenceAfter(batsman.ballsFaced);
+			confidence = batsman.currentConfidence;
 		}
-	}
-
-	public float confidenceAfter(int ballsFaced)
-	{
-		return Mathf.Clamp01(startConfidence + ballsFaced * gainPerBallFaced);
 	}
 }

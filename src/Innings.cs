@@ -863,6 +863,8 @@ public class Innings
             {
                 AdSystem.instance.atAdSpot("OverComplete", AdSystem.modeSuffix(), null);
             }
+            // Hawk-Eye traces the over just bowled.
+            csm.addCutScene(HawkEyeCutScene.instance);
             csm.addCutScene(CurrentBolwerStatsCutScene.instance);
             queueSessionCutScene();
         }
