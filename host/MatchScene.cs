@@ -15,8 +15,8 @@ namespace Host
         static void GameSceneG()
         {
             // The persistent singletons, built only when the splash or the menu hasn't left one alive. Match comes first.
-            var match = Single<Match>("Match");
-            CommentaryPacks(match);
+            Root("LoadSplashIfNeeded", typeof(LoadSplashIfNeeded));
+            Single<Match>("Match");
             Single<Prefences>("Prefences");
             Single<SaveMode>("SaveMode");
             Single<PvPManager>("PvPManager", typeof(EnergySystemHandler));
@@ -120,7 +120,7 @@ namespace Host
             target.flags = Row<Image>(target.gameObject, "flag", 2);
             target.mpFlagsBG = Row<Image>(target.gameObject, "mpFlagBG", 2);
 
-            // Cameras, after the celebration (whose animator, not the camera's, is the one left-null animator fields get).
+            // Cameras.
             Root("Main Camera", typeof(Camera), typeof(AudioListener), typeof(Animator), typeof(MainCameraAnimation)).tag = "MainCamera";
             Root("fielderCam", typeof(Camera), typeof(fielderCam));
 
@@ -135,7 +135,8 @@ namespace Host
             var assign = Root("PlayerAssign", typeof(PlayerAssign)).GetComponent<PlayerAssign>();
             assign.pal = Row<PlayerSelectionBtn>(assign.gameObject, "PlayerSelectionBtn", 11);
             var counter = Root("ECLScoreCounter", typeof(ECLScoreCounter)).GetComponent<ECLScoreCounter>();
-            counter.contestScoreCounter = Child(counter, "contestScoreCounter", typeof(ContestScoreCounter)).GetComponent<ContestScoreCounter>();
+            // The contest's counter, a template that ECLScoreCounter instantiates in a cash-league match.
+            counter.contestScoreCounter = Template("ContestScoreCounter", typeof(ContestScoreCounter)).GetComponent<ContestScoreCounter>();
             // The contest's result screen wakes only when it is shown at the match's end.
             var ecl = Hidden(Root("ECLResult").transform, "ECLResultScreen", typeof(ECLResultScreen)).GetComponent<ECLResultScreen>();
             ecl.nameText = Row<Text>(ecl.gameObject, "nameText", 3);
@@ -143,16 +144,35 @@ namespace Host
             ecl.scoreText = Row<Text>(ecl.gameObject, "scoreText", 3);
             ecl.winningAmountText = Row<Text>(ecl.gameObject, "winningAmountText", 3);
             ecl.infoPrizeObject = Hidden(ecl, "infoPrizeObject", typeof(InfoPrizePoolItem));
+            SetPrivate(ecl, "LeaderboardItemData", LeaderboardItem(Template("LeaderboardItem")));
+            summary.eclResultScreen = ecl.gameObject;
             var note = Root("NotificationMessage", typeof(NotificationMessage)).GetComponent<NotificationMessage>();
             note.animator = Child(note, "animator", typeof(Animator)).GetComponent<Animator>();
             Root("SessionStartEndCallScript", typeof(SessionStartEndCallScript));
             Root("NativeScreenshotShare", typeof(NativeScreenshotShare));
+
+            // The players that the match hands these at run time (None in the scene).
+            Unset<WicketKeeperManager>("keeper", "bowler");
+            Unset<WalkoutBatsmanCutScene>("PlayerOut");
+            Unset<WalkinBatsmanCutScene>("playerNew");
+            Unset<PlayerSelectionBtn>("p");
+            Unset<MatchSummary>("manOfTheMatch");
+            Unset<CurrentBatsmanStatsCutScene>("batsman");
+            Unset<CurrentBatsman50Or100>("batsman");
+            Unset<BowlerManager>("currentBowler");
+        }
+
+        static void Unset<T>(params string[] fields) where T : Component
+        {
+            foreach (var c in Engine.AllComponents(typeof(T))) Engine.LeaveUnset((Component)c, fields);
         }
 
         // ---- the field (J8) and the umpires, reviews and replays (J9) ----
         static void Field()
         {
-            FieldManagerObject();
+            var fields = new GameObject("FieldManager");
+            FieldArrangements(fields);
+            fields.AddComponent<FieldManager>();
             var holder = new GameObject("PlayerGOholder");
             for (int i = 0; i < 22; i++) NewPlayer(holder, "Player" + i);
             holder.AddComponent<PlayerGOholder>();
@@ -279,11 +299,11 @@ namespace Host
             "Test Ring: point cover extraCover midOff midOn midWicket squareLeg thirdManUp fineLegUp",
             "Custom: point cover midOff midOn midWicket squareLeg thirdMan fineLeg deepCover" };
 
-        static void FieldManagerObject()
+        // The field plans of the menu and the match, from the tables above, as children of root.
+        static void FieldArrangements(GameObject root)
         {
             var places = new Dictionary<string, Vector3>();
             foreach (var p in placeTable) { var f = p.Split(' '); places[f[0]] = new Vector3(float.Parse(f[1], CultureInfo.InvariantCulture), 0, float.Parse(f[2], CultureInfo.InvariantCulture)); }
-            var root = new GameObject("FieldManager");
             foreach (var line in arrangementTable)
             {
                 var parts = line.Split(':');
@@ -291,12 +311,11 @@ namespace Host
                 foreach (var name in parts[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     var p = Child(a, name);
-                    p.transform.position = places[name];
+                    p.transform.localPosition = places[name];
                     p.AddComponent<FieldPosition>().positionName = name;
                 }
                 a.AddComponent<FieldArrangement>().arrangementName = parts[0];
             }
-            root.AddComponent<FieldManager>().activeIndex = 9;
         }
 
         // A player with his own model, animator, bat face, kit and labels.
@@ -315,6 +334,8 @@ namespace Host
             Child(go, "Shadow", typeof(ShadowMaker));
             Player p = go.AddComponent<Player>();
             p.animator = model.GetComponent<Animator>();
+            p.playerRenderer = r;
+            model.GetComponent<AnimationEventReciever>().player = p;
             p.bf = Child(go, "BatFace", typeof(BatFace)).GetComponent<BatFace>();
             // The bat's reach in front of him (a trigger) and his pads and body, in his own frame (he faces +z).
             var bat = p.bf.gameObject.AddComponent<BoxCollider>();
@@ -531,16 +552,6 @@ namespace Host
             rows[0] = Child(card, "row0", typeof(TItem)).GetComponent<TItem>();
             typeof(TCard).GetField("playerSCItem").SetValue(card, rows);
             return card;
-        }
-
-        // The commentary packs of the match, English live from the start as Match.CommentrySwictchable leaves it.
-        static void CommentaryPacks(Match m)
-        {
-            if (m.englishPrefab && m.englishPrefab.GetComponent<CommentrySoundPack>()) return;
-            m.english = SoundPack(m, "english");
-            m.hindi = SoundPack(m, "hindi");
-            m.englishPrefab = UnityEngine.Object.Instantiate(m.english);
-            UnityEngine.Object.DontDestroyOnLoad(m.englishPrefab);
         }
 
         // The commentary template the match instantiates: every clip list two clips long and one two-clip stadium welcome.
