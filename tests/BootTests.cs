@@ -28,8 +28,8 @@ public class BootTests : GameTest
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.True(ServerDataConfigTeams.serverDataLoadingComplete);
         Assert.NotNull(LoadGameMenu.instance);
-        Assert.Equal(286, AllPlayerData.apd.allplayerInfo.Length);
-        Assert.Equal(286, AllPlayerData.apd.pvpAllPlayerInfo.Length);
+        Assert.Equal(298, AllPlayerData.apd.allplayerInfo.Length);
+        Assert.Equal(298, AllPlayerData.apd.pvpAllPlayerInfo.Length);
         Assert.Equal(26, AllTeamData.atd.allTeams.Length);
         foreach (Team t in AllTeamData.atd.allTeams)
         {
@@ -57,7 +57,7 @@ public class BootTests : GameTest
 
         string output = Run("show AllTeamData.allTeams[5].fullName", "show AllPlayerData.allplayerInfo.Length");
         Assert.Contains("AllTeamData.allTeams[5].fullName = India", output);
-        Assert.Contains("AllPlayerData.allplayerInfo.Length = 286", output);
+        Assert.Contains("AllPlayerData.allplayerInfo.Length = 298", output);
     }
 
     [Fact]
