@@ -114,12 +114,7 @@ namespace Host
 
             // Store, settings and play services.
             var store = Root("StoreManager", typeof(StoreManager), typeof(IAPStoreManager));
-            var storePrefab = Template("StoreScreen", typeof(StoreScrollView));
-            var ssv = storePrefab.GetComponent<StoreScrollView>();
-            ssv.storeItem = Child(storePrefab, "storeItem", typeof(IAPStoreItem));
-            ssv.storeItem.GetComponent<IAPStoreItem>().texts = Row<Text>(ssv.storeItem, "text", 3);
-            ssv.coinImages = Sprites(10);
-            Comp<InstantiateStoreScreen>(store, "InstantiateStoreScreen").storeScreenPrefab = storePrefab;
+            Comp<InstantiateStoreScreen>(store, "InstantiateStoreScreen").storeScreenPrefab = Template("StoreScreen");
             var settingsPrefab = Template("SettingScreen", typeof(Settings));
             settingsPrefab.GetComponent<Settings>().commentryLayout = Buttons(settingsPrefab, "commentryLayout", 2);
             Root("InstantiateSettingScreen", typeof(InstantiateSettingScreen)).GetComponent<InstantiateSettingScreen>().settingScreenPrefab = settingsPrefab;
@@ -380,7 +375,7 @@ namespace Host
             var roomItem = Template("MPRoomItem", typeof(MPRoomItems));
             roomItem.GetComponent<MPRoomItems>().texts = Row<Text>(roomItem, "text", 5);
 
-            var dash = Root("MPDashBoard", typeof(LoadMPDashBoardScreen), typeof(MPWallet), typeof(IAPStoreManager), typeof(MpMainMenuFTUE), typeof(NakamaManager));
+            var dash = Root("MPDashBoard", typeof(LoadMPDashBoardScreen), typeof(MPWallet), typeof(MpMainMenuFTUE), typeof(NakamaManager));
             var status = Comp<MPUserTournamentStatus>(dash, "MPUserTournamentStatus");
             var items = Row<MPUserTournamentStatusItem>(status.gameObject, "tournamentItem", 8);
             foreach (var item in items) item.timerUI = Comp<TimerUI>(item.gameObject, "timerUI");
@@ -393,7 +388,14 @@ namespace Host
             Comp<MPRoomScrollView>(dash, "MPJoinRoomScreen", typeof(MPJoinRoomScreen), typeof(MPTournamentRoomConfig)).mpRoomItem = roomItem;
             Comp<InstantiateMPJoinTournamentScreen>(dash, "InstantiateMPJoinTournamentScreen").mpJoinTournamentScreenPrefab = joinPrefab;
             Comp<InstantiateMPLeaderBoardScreen>(dash, "InstantiateMPLeaderBoardScreen").mpLeaderBoardScreenPrefab = boardPrefab;
-            Comp<InstantiateMpStore>(dash, "InstantiateMpStore").mpStoreScreenPrefab = Template("MPStoreScreen", typeof(MPStoreScreen));
+            // The multiplayer store: its panel lists one card per coin pack (the card is a template of its own, not a child).
+            var storePrefab = Template("MPStoreScreen", typeof(MPStoreScreen));
+            var ssv = Comp<StoreScrollView>(storePrefab, "mpStorePanel");
+            storePrefab.GetComponent<MPStoreScreen>().mpStorePanel = ssv.gameObject;
+            ssv.storeItem = Template("IAPStoreItem", typeof(IAPStoreItem));
+            ssv.storeItem.GetComponent<IAPStoreItem>().texts = Row<Text>(ssv.storeItem, "text", 3);
+            ssv.coinImages = Sprites(10);
+            Comp<InstantiateMpStore>(dash, "InstantiateMpStore").mpStoreScreenPrefab = storePrefab;
         }
     }
 }
