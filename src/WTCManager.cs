@@ -107,6 +107,9 @@ public class WTCManager : MonoBehaviour
         if (syncWithCloud)
             wtcTour.hasNonSavedData = true;
         PlayerPrefs.SetString(key, JsonUtility.ToJson(wtcTour));
+        // The cloud copy is written from the saved text while the player is signed in; its reply clears the flag.
+        if (syncWithCloud && PlayServicesScript.instance != null && Social.localUser.authenticated)
+            PlayServicesScript.instance.OpenSavedGame(Social.localUser.id, true);
     }
 
     public void loadSavedTourData()
