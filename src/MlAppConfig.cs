@@ -33,9 +33,10 @@ public class MlAppConfig
     public bool localNotificationActive = true;
     public bool fbShareEnabled = true;
     /// <summary>
-    /// The image shared for each SharePoint, in its order.
+    /// The image shared for each SharePoint, in its order: the game's share image (as MyFBConsole's own share) for each.
     /// </summary>
-    public string[] ECLimageURL = { "", "", "", "", "" };
+    public string[] ECLimageURL = { ShareImage, ShareImage, ShareImage, ShareImage, ShareImage };
+    const string ShareImage = "https://images.example/EpicCricket1024.png";
     /// <summary>
     /// The size shown for each downloadable content pack (slot 0 the Hindi commentary, 1 to 8 the stadiums); unknown until
     /// a remote configuration gives them.
