@@ -80,7 +80,8 @@ namespace Host
             Root("NSDK", typeof(ZZNSDK));
             Root("Ads", typeof(Adscalls), typeof(AdSystem));
             Root("Analytics", typeof(AnalyticsEventSystem));
-            Root("MyFBConsole", typeof(MyFBConsole));
+            // The first Facebook log-in pays what the game's other one-off social rewards pay (a share, a rewarded video).
+            Root("MyFBConsole", typeof(MyFBConsole)).GetComponent<MyFBConsole>().coinsToAwardOnFirstLogin = 50;
             Root("AppRatingHandler", typeof(AppRatingHandler));
             Root("InventoryData", typeof(InventoryData));
             Root("PvPManager", typeof(PvPManager), typeof(EnergySystemHandler));
