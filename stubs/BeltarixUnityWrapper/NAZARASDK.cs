@@ -1,11 +1,16 @@
 // Stand-in for the publisher's SDK wrapper (BeltarixUnityWrapper: NAZARASDK with its Api, AppConfig, Mediation, RewardMerchandise,
-// Util, Analytics and ExitAds parts; NSDKMoPub's Util and MoPubMediation; FirebaseNSDK). There is no publisher server and no ad
-// network here: the api init reports failure (no server), campaigns and winner checks answer "none", analytics events are
-// recorded in Analytics.Recorded and printed, not sent. No ad is ready unless a test's own call (Mediation.TestMakeVideoReady,
-// Mediation.TestMakeInterstitialReady) readies one; showing it plays it through the observers at once and uses it up.
+// Util, Analytics and ExitAds parts; NSDKMoPub's Util and MoPubMediation; FirebaseNSDK). The publisher's campaign service is an
+// outside server: the api init (with the app and game configuration) and the reward-campaign calls are handed on to the game
+// server stand-in (GAME_SERVER_URL, its /nsdk paths), and each answer reaches the observer on the frame loop; without that
+// server they fail as a lost connection does. There is no ad network here: no ad is ready unless a test's own call
+// (Mediation.TestMakeVideoReady, Mediation.TestMakeInterstitialReady) readies one; showing it plays it through the observers at
+// once and uses it up. Analytics events are recorded in Analytics.Recorded and printed, not sent.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.Networking;
 
 namespace BeltarixUnityWrapper
 {
@@ -33,10 +38,26 @@ namespace BeltarixUnityWrapper
 
     public static class NAZARASDK
     {
-        // What the campaign server would answer when it has nothing: no campaign, no reward.
+        // The answer to a campaign call that didn't reach the server: no campaign, no reward.
         internal const string NoCampaigns = "{\"Status\":404,\"Success\":false,\"Message\":\"No campaigns\",\"Data\":[]}";
 
         static void Print(string line) { Debug.Log("[publisher sdk stand-in] " + line); }
+
+        // Sends one call to the campaign service; reply gets the answer's JSON, or null when the call failed.
+        static void Send(string path, JObject body, Action<JObject, string> reply)
+        {
+            UnityWebRequest request = body == null ? UnityWebRequest.Get(path) : UnityWebRequest.Post(path, body.ToString(Formatting.None), "application/json");
+            request.SendWebRequest().completed += op =>
+            {
+                JObject answer = null;
+                if (request.result == UnityWebRequest.Result.Success)
+                    try { answer = JObject.Parse(request.downloadHandler.text); } catch (JsonException) { }
+                if (answer == null) Print(path + " failed: " + (request.error ?? "not JSON"));
+                reply(answer, answer == null ? null : request.downloadHandler.text);
+            };
+        }
+
+        static string Query(string value) { return Uri.EscapeDataString(value ?? ""); }
 
         public static void initializeNSDK(AndroidJavaObject context) { Print("initialised"); }
 
@@ -44,15 +65,25 @@ namespace BeltarixUnityWrapper
         {
             public static void apiInit(IApiInitObserver observer)
             {
-                Print("api init: no publisher server on this machine");
-                observer.onApiInit(false, "No publisher server on this machine");
+                Send("/nsdk/init", new JObject { ["user_id"] = Util.getUserId(), ["app_version"] = Util.getAppVersion() }, (answer, text) =>
+                {
+                    bool ok = answer != null && (bool?)answer["success"] == true;
+                    if (ok)
+                    {
+                        AppConfig.appConfig = (answer["app_config"] ?? new JObject()).ToString(Formatting.None);
+                        AppConfig.gameConfig = (answer["game_config"] ?? new JObject()).ToString(Formatting.None);
+                    }
+                    observer.onApiInit(ok, answer == null ? "The publisher's server could not be reached" : (string)answer["message"]);
+                });
             }
         }
 
         public static class AppConfig
         {
-            public static string getAppConfigString() { return "{}"; }
-            public static string getGameConfig() { return "{}"; }
+            // What the last successful api init gave.
+            internal static string appConfig = "{}", gameConfig = "{}";
+            public static string getAppConfigString() { return appConfig; }
+            public static string getGameConfig() { return gameConfig; }
         }
 
         public static class Mediation
@@ -110,22 +141,42 @@ namespace BeltarixUnityWrapper
 
         public static class RewardMerchandise
         {
+            // The game's id given at init, and the active campaigns the service gave then.
+            static string gameId;
+            static string campaignsResponse = NoCampaigns;
+
+            static void Respond(string path, JObject body, IResponseObserver observer) { Send(path, body, (answer, text) => observer.onResponse(text ?? NoCampaigns)); }
+
+            static void Winner(string path, IWinnerObserver observer) { Send(path, null, (answer, text) => observer.onWinnerDeclared(answer != null && (bool?)answer["winner"] == true)); }
+
+            static void Submitted(string path, JObject body, IDetailsSubmittedObserver observer) { Send(path, body, (answer, text) => observer.onDetailsSubmitted(answer != null && (bool?)answer["submitted"] == true)); }
+
+            // Tells whether one of the game's campaigns is on now, with its start, end and remaining seconds.
             public static void init(AndroidJavaObject context, string gameId, bool a, bool b, IRewardMerchandiseObserver observer)
             {
-                observer.onRewardMerchandise(false, "", "", 0);
+                RewardMerchandise.gameId = gameId;
+                Send("/nsdk/campaigns?game_id=" + Query(gameId), null, (answer, text) =>
+                {
+                    campaignsResponse = text ?? NoCampaigns;
+                    var first = answer != null && (bool?)answer["Success"] == true ? (answer["Data"] as JArray)?.First : null;
+                    if (first == null) observer.onRewardMerchandise(false, "", "", 0);
+                    else observer.onRewardMerchandise(true, (string)first["validfrom"], (string)first["validto"], (long)first["remainingPeriod"]);
+                });
             }
-            public static string getCampaignsResponse() { return NoCampaigns; }
-            public static void getUpcomingCampaigns(IResponseObserver observer) { observer.onResponse(NoCampaigns); }
-            public static void getLeaderboardRewards(string campaignId, IResponseObserver observer) { observer.onResponse(NoCampaigns); }
-            public static void getLevelBaseRewards(string campaignId, IResponseObserver observer) { observer.onResponse(NoCampaigns); }
-            public static void checkIsUserWinner(IWinnerObserver observer) { observer.onWinnerDeclared(false); }
-            public static void isUserWinner(string gameId, IWinnerObserver observer) { observer.onWinnerDeclared(false); }
-            public static void checkIfUserIsLevelBaseWinner(string campaignId, string giftId, string level, IWinnerObserver observer) { observer.onWinnerDeclared(false); }
-            public static void submitWinnerDetails(IDetailsSubmittedObserver observer) { observer.onDetailsSubmitted(false); }
+            public static string getCampaignsResponse() { return campaignsResponse; }
+            public static void getUpcomingCampaigns(IResponseObserver observer) { Respond("/nsdk/campaigns/upcoming?game_id=" + Query(gameId), null, observer); }
+            public static void getLeaderboardRewards(string campaignId, IResponseObserver observer) { Respond("/nsdk/campaigns/" + Query(campaignId) + "/rewards", null, observer); }
+            public static void getLevelBaseRewards(string campaignId, IResponseObserver observer) { Respond("/nsdk/campaigns/" + Query(campaignId) + "/rewards?type=levelbase", null, observer); }
+            public static void checkIsUserWinner(IWinnerObserver observer) { isUserWinner(gameId, observer); }
+            public static void isUserWinner(string gameId, IWinnerObserver observer) { Winner("/nsdk/winner?game_id=" + Query(gameId) + "&user_id=" + Query(Util.getUserId()), observer); }
+            public static void checkIfUserIsLevelBaseWinner(string campaignId, string giftId, string level, IWinnerObserver observer)
+            {
+                Winner("/nsdk/winner/levelbase?campaign_id=" + Query(campaignId) + "&gift_id=" + Query(giftId) + "&level=" + Query(level) + "&user_id=" + Query(Util.getUserId()), observer);
+            }
+            public static void submitWinnerDetails(IDetailsSubmittedObserver observer) { Submitted("/nsdk/winner/details?user_id=" + Query(Util.getUserId()), null, observer); }
             public static void submitWinnerRewardsDetails(string campaignId, string typeGame, string username, string email, string mobile, IDetailsSubmittedObserver observer)
             {
-                Print("winner details not sent (no server): " + campaignId + " " + username);
-                observer.onDetailsSubmitted(false);
+                Submitted("/nsdk/winner/details", new JObject { ["campaign_id"] = campaignId, ["type_game"] = typeGame, ["username"] = username, ["email"] = email, ["mobile"] = mobile, ["user_id"] = Util.getUserId() }, observer);
             }
             public static void submitScore(string gameName, string score, string deviceId, string userId, IResponseObserver observer)
             {
@@ -133,8 +184,7 @@ namespace BeltarixUnityWrapper
             }
             public static void submitScore(string gameName, string score, string deviceId, string userId, string customId, IResponseObserver observer)
             {
-                Print("score not sent (no server): " + gameName + " " + score + " for " + userId);
-                observer.onResponse(NoCampaigns);
+                Respond("/nsdk/scores", new JObject { ["game_name"] = gameName, ["score"] = score, ["device_id"] = deviceId, ["user_id"] = userId, ["custom_id"] = customId }, observer);
             }
         }
 

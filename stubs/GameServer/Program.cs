@@ -31,6 +31,7 @@ namespace GameServer
             MapCashLeague(app);
             MapLive(app);
             MapContent(app);
+            MapCampaigns(app);
             return app;
         }
 
@@ -62,5 +63,6 @@ namespace GameServer
         static partial void MapCashLeague(WebApplication app);
         static partial void MapLive(WebApplication app);
         static partial void MapContent(WebApplication app);
+        static partial void MapCampaigns(WebApplication app);
     }
 }
