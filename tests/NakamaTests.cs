@@ -16,73 +16,6 @@ public class NakamaTests : GameTest
         PlayerPrefs.DeleteAll();
     }
 
-    // ---- the menu scene's multiplayer objects (as the scene table holds them) ----
-    // Each label, image, button and panel of a screen is its own object, as in the screen's layout.
-    static void OwnObjects(GameObject root)
-    {
-        foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true).ToArray())
-            foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-            {
-                if (f.GetValue(c) as UnityEngine.Object != null || f.DeclaringType.Assembly == typeof(GameObject).Assembly) continue;
-                if (f.FieldType == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
-                else if (f.FieldType == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
-                else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly == typeof(GameObject).Assembly && !f.FieldType.IsAbstract)
-                    f.SetValue(c, Child(c.gameObject, f.Name, f.FieldType).GetComponent(f.FieldType));
-            }
-    }
-
-    // The session manager, the server clock, the dashboard with its screens, and the screens' prefabs.
-    static void BuildMultiplayerObjects()
-    {
-        Engine.Build(() =>
-        {
-            var roots = new List<GameObject>();
-            if (UnityEngine.Object.FindObjectOfType<NkSessionMgr>() == null) roots.Add(Child(null, "NkSessionMgr", typeof(NkSessionMgr)));
-            if (UnityEngine.Object.FindObjectOfType<ServerTime>() == null) roots.Add(Child(null, "ServerTime", typeof(ServerTime)));
-            if (UnityEngine.Object.FindObjectOfType<ModalPanel>() == null) roots.Add(Child(null, "ModalPanel", typeof(ModalPanel)));
-            if (UnityEngine.Object.FindObjectOfType<TestingManager>() == null) roots.Add(Child(null, "TestingManager", typeof(TestingManager)));
-            if (UnityEngine.Object.FindObjectOfType<CustomPopUp>() == null) roots.Add(Child(null, "CustomPopUp", typeof(CustomPopUp)));
-            if (UnityEngine.Object.FindObjectOfType<LoadMPDashBoardScreen>() == null)
-            {
-                var prefabs = Child(null, "MPPrefabs");
-                prefabs.SetActive(false);
-                var joinPrefab = Child(prefabs, "MpJoinTournamentScreen", typeof(MpJoinTournamentScreen), typeof(Table));
-                var table = joinPrefab.GetComponent<Table>();
-                joinPrefab.GetComponent<MpJoinTournamentScreen>().joinedOpponentsTable = table;
-                table.texts = Children<TextRow>(joinPrefab, "textRow", 4);
-                foreach (var r in table.texts) r.texts = Children<Text>(r.gameObject, "text", 3);
-                table.images = Children<ImageRow>(joinPrefab, "imageRow", 4);
-                foreach (var r in table.images) r.images = Children<Image>(r.gameObject, "image", 2);
-                var boardPrefab = Child(prefabs, "MPLeaderBoardScreen", typeof(MPLeaderBoardScreen));
-                var board = boardPrefab.GetComponent<MPLeaderBoardScreen>();
-                board.timerUI = Child(boardPrefab, "timerUI", typeof(TimerUI)).GetComponent<TimerUI>();
-                board.allILeaderBoardItems = Children<MPLeaderBoardItem>(boardPrefab, "leaderBoardItem", 4).Select(i => i.gameObject).ToArray();
-                board.allFixturesItems = Children<MPFixtureItem>(boardPrefab, "fixtureItem", 12).Select(i => i.gameObject).ToArray();
-                board.ftueFixtureItem = Child(boardPrefab, "ftueFixtureItem", typeof(MPFixtureItem));
-                var storePrefab = Child(prefabs, "MPStoreScreen", typeof(MPStoreScreen));
-                var roomItem = Child(prefabs, "MPRoomItem", typeof(MPRoomItems));
-                roomItem.GetComponent<MPRoomItems>().texts = Children<Text>(roomItem, "text", 5);
-
-                var dash = Child(null, "MPDashBoard", typeof(LoadMPDashBoardScreen), typeof(MPWallet), typeof(IAPStoreManager), typeof(MpMainMenuFTUE), typeof(NakamaManager));
-                var status = Child(dash, "MPUserTournamentStatus", typeof(MPUserTournamentStatus)).GetComponent<MPUserTournamentStatus>();
-                status.mpTournamentItems = Children<MPUserTournamentStatusItem>(status.gameObject, "tournamentItem", 8).Select(i => i.gameObject).ToArray();
-                var stats = Child(dash, "MPStatsScreen", typeof(MPStatsScreen), typeof(MPUserStatsUI)).GetComponent<MPUserStatsUI>();
-                stats.recentFormText = Children<Text>(stats.gameObject, "form", 5);
-                stats.subTopBarText = Children<Text>(stats.gameObject, "top", 2);
-                stats.midPanelText = Children<Text>(stats.gameObject, "mid", 4);
-                stats.bottomBarText = Children<Text>(stats.gameObject, "bottom", 5);
-                var join = Child(dash, "MPJoinRoomScreen", typeof(MPJoinRoomScreen), typeof(MPTournamentRoomConfig), typeof(MPRoomScrollView));
-                join.GetComponent<MPRoomScrollView>().mpRoomItem = roomItem;
-                Child(dash, "InstantiateMPJoinTournamentScreen", typeof(InstantiateMPJoinTournamentScreen)).GetComponent<InstantiateMPJoinTournamentScreen>().mpJoinTournamentScreenPrefab = joinPrefab;
-                Child(dash, "InstantiateMPLeaderBoardScreen", typeof(InstantiateMPLeaderBoardScreen)).GetComponent<InstantiateMPLeaderBoardScreen>().mpLeaderBoardScreenPrefab = boardPrefab;
-                Child(dash, "InstantiateMpStore", typeof(InstantiateMpStore)).GetComponent<InstantiateMpStore>().mpStoreScreenPrefab = storePrefab;
-                roots.Add(prefabs);
-                roots.Add(dash);
-            }
-            foreach (var r in roots) OwnObjects(r);
-        });
-    }
-
     // A client of the stand-in server logged in by a device id, its socket connected (callbacks run by Pump).
     static NManagedClient Connect(string deviceId)
     {
@@ -140,13 +73,10 @@ public class NakamaTests : GameTest
 
     // ---- the job ----
     [Fact]
-    public void DashboardLogsInJoinsATableFilledWithBotsAndGoesBackToTheMenuWhenDisconnected()
+    public void DashboardLogsInJoinsTablesFilledWithBotsSellsCoinsUnpaidAndGoesBackToTheMenuWhenDisconnected()
     {
-        Engine.LoadScene("splashCricket");
-        RunUntil(() => Application.loadedLevelName == "MainMenu", 3000);
-        Assert.Equal("MainMenu", Application.loadedLevelName);
-        BuildMultiplayerObjects();
-        MpMainMenuFTUE.instance.IsFTUE = false;
+        BootToMenu();
+        int errorsBefore = Debug.Errors.Count;
 
         // Logged in by the device id: a new account with the starting wallet.
         var dashboard = LoadMPDashBoardScreen.instance;
@@ -158,56 +88,85 @@ public class NakamaTests : GameTest
         Assert.Equal(GameModule.StartingCoins.ToString(), dashboard.walletText.text);
         Assert.False(string.IsNullOrEmpty(mgr.profile.team_name));
 
-        // The rooms: one the wallet can't pay for is locked.
+        // The rooms: one the wallet can't pay for is locked, and tapping it offers the store, whose coin packs stay unpaid.
         dashboard.joinRoomBtn();
         Engine.RunFrames(3);
         var rooms = MPRoomScrollView.instance.items;
         Assert.Equal(new[] { "CLASSIC CHALLENGE", "ELITE CHALLENGE", "GRAND CHALLENGE" }, rooms.Select(r => r.roomName).ToArray());
         Assert.Equal(new[] { "JOIN", "JOIN", "LOCKED" }, rooms.Select(r => r.texts[3].text).ToArray());
+        rooms[2].joinRoomBtn.onClick.Invoke();
+        Assert.Contains("sufficient coins", ModalPanel.Instance().question.text);
+        ModalPanel.Instance().yesButton.onClick.Invoke();
+        Engine.RunFrames(2);
+        var packs = StoreScrollView.instance.horizontalLayout.GetComponentsInChildren<IAPStoreItem>();
+        Assert.Equal(new[] { "Pile of Coins", "Bundle of Coins", "Bag of Coins" }, packs.Select(p => p.texts[0].text).ToArray());
+        Assert.Equal("5000 COINS", packs[0].texts[1].text);
+        packs[0].buyButton.onClick.Invoke();
+        Engine.RunFrames(2);
+        Assert.Equal(GameModule.StartingCoins, MPWallet.instance._fetchMPWallet.walletAmount);
+        MPStoreScreen.instance.hide();
 
         // Nobody else waits: the table of four is filled with three bots and the tournament is joined.
-        rooms[0].joinRoomBtn.onClick.Invoke();
+        rooms[1].joinRoomBtn.onClick.Invoke();
         RunUntil(() => MPLeaderBoardScreen.instance != null && MPLeaderBoardScreen.instance.gameObject.activeSelf, 4000);
         var tournament = InstantiateMPJoinTournamentScreen.instance.InstantiatePrefab().tournament;
         Assert.Equal(4, tournament.strategy.Count);
         Assert.Equal(3, tournament.strategy.Count(s => s.is_bot));
         Assert.Equal(mgr.userId, tournament.strategy.Single(s => !s.is_bot).user_id);
-        Assert.Equal(GameModule.StartingCoins - 1000, MPWallet.instance._fetchMPWallet.walletAmount);
+        Assert.Equal(GameModule.StartingCoins - 5000, MPWallet.instance._fetchMPWallet.walletAmount);
 
-        // Its fixtures (the player's own first) and its leaderboard.
+        // Its fixtures (the player's own first) and its leaderboard, with the bots' team logos.
         var board = MPLeaderBoardScreen.instance;
-        Assert.Equal("CLASSIC CHALLENGE", board.mainHeading.text);
+        Assert.Equal("ELITE CHALLENGE", board.mainHeading.text);
         var fixtures = board.allFixturesItems.Where(f => f.activeSelf).Select(f => f.GetComponent<MPFixtureItem>()).ToList();
         Assert.Equal(12, fixtures.Count);
         Assert.All(fixtures.Take(3), f => Assert.Equal(mgr.profile.team_name.ToUpper(), f.userTeamText.text));
         Assert.All(fixtures, f => Assert.Equal("NOT PLAYED", f.resultText.text));
         board.leaderBoardBtn();
-        Assert.Equal(4, board.allILeaderBoardItems.Count(i => i.activeSelf));
+        var rows = board.allILeaderBoardItems.Where(i => i.activeSelf).Select(i => i.GetComponent<MPLeaderBoardItem>()).ToList();
+        Assert.Equal(4, rows.Count);
+        var logos = LogoUtil.getLogos().Select(l => l.name).ToList();
+        Assert.Equal(3, rows.Count(r => logos.Contains(r.teamLogo.sprite.name)));
 
-        // My tournaments and stats.
+        // A second room: with 5000 left, the 5000 room is still open (its fee equals the balance); the 1000 one is joined.
         board.closePanel();
         Engine.RunFrames(5);
+        dashboard.joinRoomBtn();
+        Engine.RunFrames(3);
+        Assert.Equal(new[] { "JOIN", "JOIN", "LOCKED" }, rooms.Select(r => r.texts[3].text).ToArray());
+        rooms[0].joinRoomBtn.onClick.Invoke();
+        RunUntil(() => MPLeaderBoardScreen.instance.gameObject.activeSelf, 4000);
+        Assert.Equal("CLASSIC CHALLENGE", board.mainHeading.text);
+        Assert.Equal(GameModule.StartingCoins - 6000, MPWallet.instance._fetchMPWallet.walletAmount);
+        Assert.DoesNotContain(Debug.Errors.Skip(errorsBefore), e => e.Contains("Exception"));
+
+        // My tournaments and stats; with 4000 left the room list locks the 5000 room.
+        board.closePanel();
+        Engine.RunFrames(5);
+        Assert.Equal(2, MPUserTournamentStatus.instance.activeTournaments.Count);
         var mine = MPUserTournamentStatus.instance.mpTournamentItems[0].GetComponent<MPUserTournamentStatusItem>();
-        Assert.Single(MPUserTournamentStatus.instance.activeTournaments);
         Assert.Equal("RESUME", mine.resumePlayText.text);
         Assert.Equal("12", mine.leftMatchesText.text);
+        dashboard.joinRoomBtn();
+        Engine.RunFrames(3);
+        Assert.Equal(new[] { "JOIN", "LOCKED", "LOCKED" }, rooms.Select(r => r.texts[3].text).ToArray());
+        MPJoinRoomScreen.instance.hide();
         dashboard.statsBtn();
         Engine.RunFrames(3);
         Assert.Equal(mgr.profile.team_name, MPUserStatsUI.instance.teamNameText.text);
 
-        // The wallet changes by a charge and by a purchase's credit.
+        // The wallet changes by a charge; an unpaid pack is not credited, and one the test pays for is, through the store's handler.
         MPWallet.instance.WalletTransaction(500);
         Engine.RunFrames(2);
-        Assert.Equal(GameModule.StartingCoins - 1500, MPWallet.instance._fetchMPWallet.walletAmount);
+        Assert.Equal(GameModule.StartingCoins - 6500, MPWallet.instance._fetchMPWallet.walletAmount);
         bool credited = false;
         MPWallet.instance.AddValuesOnWallet("com.nordaro.epiccricket.coin1", () => credited = true);
         Engine.RunFrames(2);
         Assert.False(credited);
         Prime31.GoogleIAB.TestCompletePurchase("com.nordaro.epiccricket.coin1");
-        MPWallet.instance.AddValuesOnWallet("com.nordaro.epiccricket.coin1", () => credited = true);
         Engine.RunFrames(2);
-        Assert.True(credited);
-        Assert.Equal(GameModule.StartingCoins - 1500 + 5000, MPWallet.instance._fetchMPWallet.walletAmount);
+        Assert.Equal(GameModule.StartingCoins - 6500 + 5000, MPWallet.instance._fetchMPWallet.walletAmount);
+        Assert.Equal("You Just Bought 5000 coins ", NotificationMessage.nm.messageText.text);
 
         // The connection drops outside a match: the notice, and its button goes back to the menu.
         var menuObject = dashboard.gameObject;
@@ -349,16 +308,6 @@ public class NakamaTests : GameTest
         client.ExecuteActions();
         Assert.Equal(ErrorCode.StorageRejected, rejected.Code);
         Assert.Equal(0, Coins(client, me));
-
-        // A room is open while its fee is at most the balance.
-        Engine.Build(() => { var go = Child(null, "MPWallet", typeof(MPWallet)); var room = Child(null, "MPRoomItem", typeof(MPRoomItems)); OwnObjects(room); room.GetComponent<MPRoomItems>().texts = Children<Text>(room, "text", 5); });
-        MPWallet.instance._fetchMPWallet = new FetchMPWallet("1000", 1000);
-        var item = UnityEngine.Object.FindObjectOfType<MPRoomItems>();
-        item.SetData(new Config(1000, true, "Classic Challenge", 4, 10, 3600, 86400, 40, new List<int> { 2000, 1200, 400, 0 }));
-        Assert.True(item.isUnLocked);
-        item.SetData(new Config(1001, true, "Classic Challenge", 4, 10, 3600, 86400, 40, new List<int> { 2000, 1200, 400, 0 }));
-        Assert.False(item.isUnLocked);
-        Assert.Equal("LOCKED", item.texts[3].text);
     }
 
     [Fact]
