@@ -6,8 +6,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using BeltarixUnityWrapper;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using Prime31;
+using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,25 +17,6 @@ using Xunit;
 public class PlatformTests : GameTest
 {
     // ---------- helpers ----------
-
-    // Builds root objects with their components in one go, as a scene does (references wired, then Awake and OnEnable).
-    static void Scene(params Type[][] roots)
-    {
-        Engine.Build(() =>
-        {
-            foreach (var components in roots)
-            {
-                var go = new GameObject(components[0].Name);
-                foreach (var t in components)
-                {
-                    var c = go.AddComponent(t);
-                    if (c is SfxPlayer sfx) sfx.AudioSourceCacheSize = 4;   // the scene's pool of sound sources
-                }
-            }
-        });
-    }
-
-    static Type[] Root(params Type[] components) { return components; }
 
     static void ResetPlatform()
     {
@@ -57,9 +38,7 @@ public class PlatformTests : GameTest
         ResetPlatform();
         try
         {
-            Scene(Root(typeof(SfxClips), typeof(SfxPlayer)), Root(typeof(Prefences)), Root(typeof(AnalyticsEventSystem)), Root(typeof(NotificationMessage)),
-                Root(typeof(ModalPanel)), Root(typeof(NkSessionMgr)), Root(typeof(IAPStoreManager)), Root(typeof(InventoryData)),
-                Root(typeof(StoreManager)));
+            BootToMenu();
             StoreManager store = StoreManager.sm;
 
             // The player taps the store's buttons: the billing stand-in answers unpaid, so nothing unlocks or credits.
@@ -93,8 +72,7 @@ public class PlatformTests : GameTest
         ResetPlatform();
         try
         {
-            Scene(Root(typeof(AnalyticsEventSystem)), Root(typeof(Adscalls), typeof(AdSystem)), Root(typeof(InventoryData)), Root(typeof(ZZNSDK)));
-            Engine.RunFrames(1);
+            BootToMenu();
             InventoryData.instance.getInventory();
             AdSystem ads = AdSystem.instance;
             AdSpot overComplete = ads.adConfig.getAdSpot("OverComplete");   // "0.VI.0.I" against the game's "I.V.I"
@@ -139,56 +117,54 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public void J23_FacebookAndPlayGamesRunThroughTheirStandIns()
+    public void J23_FacebookSharesAndPlayGamesCloudSaveFromTheMenu()
     {
         ResetPlatform();
         try
         {
-            Scene(Root(typeof(SfxClips), typeof(SfxPlayer)), Root(typeof(Prefences)), Root(typeof(AnalyticsEventSystem)), Root(typeof(NotificationMessage)),
-                Root(typeof(ModalPanel)), Root(typeof(CoinManagement)), Root(typeof(BlackScreen)), Root(typeof(MyFbManager)),
-                Root(typeof(MyFBConsole)), Root(typeof(WTCManager)), Root(typeof(PlayServicesScript)));
+            BootToMenu();
             MyFBConsole fb = MyFBConsole.mFB;
-            fb.coinsToAwardOnFirstLogin = 25;
 
-            // Facebook: the first log-in pays its coins once; a share that posts pays 50; an invite with no friend chosen pays nothing.
+            // Facebook: the first log-in pays the splash scene's coins once; a share that posts pays 50; an invite with no friend
+            // chosen pays nothing.
             int loggedIn = 0, invited = 0;
             fb.FBLoginBtn(() => loggedIn++);
             Assert.True(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal(1, loggedIn);
-            Assert.Equal(25, CoinManagement.instance.coins);
+            Assert.Equal(50, CoinManagement.instance.coins);
             fb.FacebookLogout();
             fb.FBLoginBtn(() => loggedIn++);
             Assert.Equal(2, loggedIn);
-            Assert.Equal(25, PlayerPrefs.GetInt("coins"));
+            Assert.Equal(50, PlayerPrefs.GetInt("coins"));
             fb.postOnWall("Epic Cricket", "I won");
-            Assert.Equal(75, PlayerPrefs.GetInt("coins"));
+            Assert.Equal(100, PlayerPrefs.GetInt("coins"));
             fb.Invite(() => invited++);
             Assert.Equal(1, invited);
-            Assert.Equal(75, PlayerPrefs.GetInt("coins"));
+            Assert.Equal(100, PlayerPrefs.GetInt("coins"));
 
-            // Play Games: sign-in as the local user with an id token, then the cloud save of the championship and its read-back.
-            PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().EnableSavedGames().RequestIdToken().Build());
-            PlayGamesPlatform.Activate();
-            bool signedIn = false;
-            Social.localUser.Authenticate(ok => signedIn = ok);
-            Assert.True(signedIn);
+            // The cash league's share button posts and closes its panel.
+            ECLSharePanel sharePanel = UnityEngine.Object.FindObjectOfType<ECLSharePanel>();
+            sharePanel.OnClickShare();
+            Assert.True(Logged(AnalyticsEventNames.Social_Sharing));
+            Assert.False(sharePanel.gameObject.activeSelf);
+
+            // Play Games: the menu signed the local user in; a championship save goes to the cloud, and signed in again it is read back.
+            RunUntil(() => PlayServicesScript.instance.OAuthAvailable, 100);
             Assert.True(PlayServicesScript.instance.IsGooglePlayLoggedIn());
-            Assert.NotEqual("", ((PlayGamesLocalUser)Social.localUser).GetIdToken());
-
-            WTCManager.instance.saveWtcTour(true);
+            WTCScreensHandler.instance.OpenWTC("IND");
+            WTCSeriesFormatSettings.instance.GOTOMatchSelectionScreen();
             string saved = PlayerPrefs.GetString(WTCManager.key);
-            PlayServicesScript.instance.OpenSavedGame(Social.localUser.id, true);
             Assert.False(WTCManager.instance.wtcTour.hasNonSavedData);
             string file = Directory.GetFiles(Path.Combine(Application.persistentDataPath, "playgames-saves")).Single();
             Assert.Equal(saved, Encoding.ASCII.GetString(File.ReadAllBytes(file)));
-
             PlayerPrefs.DeleteKey(WTCManager.key);
-            PlayServicesScript.instance.OpenSavedGame(Social.localUser.id, false);
+            PlayServicesScript.instance.SignIn();
             Assert.Equal(saved, PlayerPrefs.GetString(WTCManager.key));
 
-            // Signed out, the cloud save is not opened.
-            PlayGamesPlatform.Instance.SignOut();
-            Assert.False(PlayServicesScript.instance.IsGooglePlayLoggedIn());
+            // Signed out, a save stays behind the cloud's copy.
+            PlayServicesScript.instance.SignOut();
+            WTCManager.instance.saveWtcTour(true);
+            Assert.True(WTCManager.instance.wtcTour.hasNonSavedData);
         }
         finally { ResetPlatform(); }
     }
@@ -199,18 +175,11 @@ public class PlatformTests : GameTest
         ResetPlatform();
         try
         {
-            Scene(Root(typeof(SfxClips), typeof(SfxPlayer)), Root(typeof(Prefences)), Root(typeof(AnalyticsEventSystem)),
-                Root(typeof(ModalPanel)), Root(typeof(SessionStartEndCallScript)), Root(typeof(Adscalls)), Root(typeof(ZZNSDK)), Root(typeof(Settings)));
-            // The commentary choice: two image buttons, 0 Hindi and 1 English.
-            HorizontalButtonsLayout layout = Settings.instance.commentryLayout;
-            for (int i = 0; i < 2; i++)
-            {
-                var button = new GameObject("Commentry" + i);
-                button.transform.SetParent(layout.transform, false);
-                layout.clickableObjects.Add(button.AddComponent<Image>());
-                button.AddComponent<Button>();
-            }
+            BootToMenu();
+            // The settings screen; its commentary choice is two image buttons, 0 Hindi and 1 English.
+            InstantiateSettingScreen.instance.InstantiatePrefab();
             Engine.RunFrames(1);
+            HorizontalButtonsLayout layout = Settings.instance.commentryLayout;
 
             // A setting changes and persists.
             Assert.True(Prefences.p.IsEnglishActive());
@@ -224,14 +193,6 @@ public class PlatformTests : GameTest
             var end = NAZARASDK.Analytics.Recorded.Last();
             Assert.Equal(AnalyticsEventNames.End_Session, end.Key);
             Assert.Equal("False", end.Value["advance_batting_controls"]);
-
-            // An upcoming cash-league campaign schedules its local notification, recorded by the stand-in.
-            ZZNSDK.instance.deserialiseUpcomingChallengeDataFormString(
-                "{\"Status\":200,\"Success\":true,\"Message\":\"\",\"Data\":[{\"campaignid\":1,\"campaignname\":\"Weekly\",\"giftdetails\":\"{}\"," +
-                "\"validfrom\":\"2099-01-01 10:00:00\",\"validto\":\"2099-01-02 10:00:00\",\"status\":\"Upcoming\"}]}");
-            var note = Assets.SimpleAndroidNotifications.NotificationManager.Scheduled.Single();
-            Assert.Equal("EPIC CASH LEAGUE", note.title);
-            Assert.Equal("Weekly", ZZNSDK.instance.upcomingCampaignDataConfig.campaignname);
 
             // With the connection lost, the code's retry dialog comes up instead of the call; cancelling goes back.
             Application.internetReachability = NetworkReachability.NotReachable;
@@ -251,12 +212,49 @@ public class PlatformTests : GameTest
             NoInternetHandler.NoInternetHandlerChoice(() => called++, () => called++, () => back++, "INTERNET ERROR", "");
             Assert.Equal(1, called);
         }
+        finally { ResetPlatform(); }
+    }
+
+    [Fact]
+    public async Task J24_ThePublishersUpcomingCampaignsScheduleTheirNotificationAndNoneLeftSchedulesNothing()
+    {
+        var server = await GameServerStandIn.StartAsync();
+        try
+        {
+            ResetPlatform();
+            BootToMenu();
+            RunUntil(() => ZZNSDK.instance.isNSDKActive, "the publisher's api init");
+            Assert.Equal(1, ZZNSDK.instance.sv.energyToBeAwardedWatchVideo);
+
+            // The campaigns to come, soonest first; a notification is set for the soonest one's start.
+            ZZNSDK.instance.GetCampaigns();
+            RunUntil(() => ZZNSDK.instance.upcomingCampaignDataConfig != null, "the upcoming campaigns");
+            ZZNSDK.DataConfig next = ZZNSDK.instance.upcomingCampaignDataConfig;
+            Assert.True(string.CompareOrdinal(next.validfrom, ZZNSDK.instance.upcomingCampaignDataConfig2.validfrom) < 0);
+            var note = NotificationManager.Scheduled.Single();
+            Assert.Equal("EPIC CASH LEAGUE", note.title);
+            Assert.Equal(DateTime.Parse(next.validfrom, System.Globalization.CultureInfo.InvariantCulture).ToLocalTime(), note.fireTime, TimeSpan.FromSeconds(5));
+            ZZNSDK.instance.GetUpcomingReward();
+            Assert.True(ZZNSDK.instance.upCominggiftDetails.oversPTM > 0);
+
+            // Three days on, no campaign is still to come: the server asks to try again later and nothing is scheduled.
+            GameServer.Server.LiveNow = () => DateTime.Now.AddDays(3);
+            NotificationManager.CancelAll();
+            ZZNSDK.instance.UpdateCampaigns();
+            RunUntil(() => ZZNSDK.instance.upcomingCampaignDataConfig == null, "the empty answer");
+            Engine.RunFrames(5);
+            Assert.Null(ZZNSDK.instance.upcomingCampaignDataConfig2);
+            Assert.Empty(NotificationManager.Scheduled);
+        }
         finally
         {
-            Assets.SimpleAndroidNotifications.NotificationManager.CancelAll();
+            GameServer.Server.LiveNow = () => DateTime.Now;
+            NotificationManager.CancelAll();
             ResetPlatform();
+            await server.StopAsync();
         }
     }
+
     [Fact]
     public async Task J24_ContentPackIsOfferedFetchedFromTheServerAndLoadedIntoTheMatch()
     {
