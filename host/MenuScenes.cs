@@ -73,7 +73,13 @@ namespace Host
             Root("PlayerPrefCountry", typeof(PlayerPrefCountry));
             Root("ServerDataConfigPlayers", typeof(ServerDataConfigPlayers));
             Root("ServerDataConfigTeams", typeof(ServerDataConfigTeams));
-            Root("Match", typeof(Match));
+            // The match data: the field plan starts at 9, the English commentary is in the game, the packs (Hindi, stadiums)
+            // and the live commentary are set at run time.
+            var match = Root("Match", typeof(Match)).GetComponent<Match>();
+            match.currentFeildArrangement = 9;
+            match.english = SoundPack(match, "english");
+            OnceLoaded(() => match.englishPrefab = match.hindiPrefab = match.hindi = match.chinnaStd = match.edenStd = match.wanStd = match.chepStd
+                = match.rajeevStd = match.lordStd = match.dubaiStd = match.ovalStd = null);
             Root("SaveMode", typeof(SaveMode));
             Root("CustomTourManager", typeof(CustomTourManager));
             Root("LiveSeries", typeof(LiveSeriesData), typeof(SplLiveSeriesData), typeof(MLTimer));
@@ -86,11 +92,14 @@ namespace Host
             Root("InventoryData", typeof(InventoryData));
             Root("PvPManager", typeof(PvPManager), typeof(EnergySystemHandler));
             Root("NkSessionMgr", typeof(NkSessionMgr));
+            var cash = Root("CashLeagueManager", typeof(CashLeagueApiHandler), typeof(CashLeagueContestHandler), typeof(DontDestroy));
+            SetPrivate(cash.GetComponent<CashLeagueContestHandler>(), "campaignSprites", Sprites(5));
         }
 
         static void MainMenu()
         {
             prefabs = null;
+            Root("LoadSplashIfNeeded", typeof(LoadSplashIfNeeded));
             Root("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
             Root("ModalPanel", typeof(ModalPanel));
             Root("ScreenManager", typeof(ScreenManager));
@@ -102,11 +111,16 @@ namespace Host
             foreach (var t in new[] { typeof(SessionStartEndCallScript), typeof(CoinManagement), typeof(MyFbManager), typeof(BlackScreen), typeof(CustomTimer),
                          typeof(CLLoginManager), typeof(WalletManager), typeof(ECLLoadingScreen), typeof(PvpLoadingScreen) })
                 Root(t.Name, t);
+            // The wallet's panels and the log-in pop-ups open only when the game shows them.
+            var wallet = UnityEngine.Object.FindObjectOfType<WalletManager>();
+            foreach (var f in typeof(WalletManager).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+                f.SetValue(wallet, Hidden(wallet, f.Name));
+            var login = UnityEngine.Object.FindObjectOfType<CLLoginManager>();
+            login.ErrorPopup = Hidden(login, "ErrorPopup");
+            login.SuccessPopup = Hidden(login, "SuccessPopup");
             Root("TournamentManager", typeof(TournamentManager)).GetComponent<TournamentManager>().tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
             Root("WTCManager", typeof(WTCManager));
             Root("GameApisHandler", typeof(PvPApisHandler));
-            var cash = Root("CashLeagueManager", typeof(CashLeagueApiHandler), typeof(CashLeagueContestHandler));
-            SetPrivate(cash.GetComponent<CashLeagueContestHandler>(), "campaignSprites", Sprites(5));
             var reward = Root("ContestRewardNotification", typeof(ContestRewardNotification));
             SetPrivate(reward.GetComponent<ContestRewardNotification>(), "singleRewardPanel", Comp<RewardNotificationPanel>(reward, "singleRewardPanel"));
             SetPrivate(reward.GetComponent<ContestRewardNotification>(), "multiRewardPanel", Comp<RewardNotificationPanel>(reward, "multiRewardPanel"));
@@ -153,40 +167,45 @@ namespace Host
             gs.gameModeLayout = Buttons(settings, "gameModeLayout", 2);
 
             var teamItem = Template("TeamItem", typeof(Image), typeof(Button));
+            // One team a step of 35 (the item's height, plus panOffset, less 50): the scroll buttons' move.
+            ((RectTransform)teamItem.transform).sizeDelta = new Vector2(300, 80);
             Child(teamItem, "Text", typeof(Text));
             var teamSel = Child(canvas, "TeamSelectionScreen", typeof(TeamSelectionScreen));
             var ts = teamSel.GetComponent<TeamSelectionScreen>();
             ts.ssvYourTeam = Comp<SnappScrollingVertical>(teamSel, "ssvYourTeam");
             ts.ssvOpponentTeam = Comp<SnappScrollingVertical>(teamSel, "ssvOpponentTeam");
-            ts.ssvYourTeam.panPrefab = teamItem;
-            ts.ssvOpponentTeam.panPrefab = teamItem;
+            foreach (var list in new[] { ts.ssvYourTeam, ts.ssvOpponentTeam })
+            {
+                list.panPrefab = teamItem;
+                list.panOffset = 5;
+                list.snapSpeed = 10;
+            }
 
             Comp<InstantiateStadiumSelection>(canvas, "InstantiateStadiumSelection").stadiumSelectionPrefab = Template("StadiumSelectionScreen", typeof(StadiumSelectionScreen));
             Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
 
             // The player model the menu's field places point at.
             Root("MenuPlayer", typeof(PlayerRenderer), typeof(Player));
+            // The PvP squads' players, fitted to their cards by PVPFixture.
+            var holder = new GameObject("PlayerGOholder");
+            for (int i = 0; i < 22; i++) NewPlayer(holder, "Player" + i);
+            holder.AddComponent<PlayerGOholder>();
+            Root("PVPFixture", typeof(PVPFixture));
 
-            // The menu's field plans: 26 arrangements (FieldViewMainMenu steps through 0..Length-16), 10 places each.
+            // The menu's field plans, the match's (FieldViewMainMenu steps through the limited-overs ones, 0..Length-16).
             var fields = Child(canvas, "FieldManagerMainMenu");
-            for (int a = 0; a < 26; a++)
-            {
-                var arr = Comp<FieldArrangement>(fields, "Field " + (a + 1));
-                arr.arrangementName = "FIELD " + (a + 1);
-                for (int k = 0; k < 10; k++)
-                {
-                    var pos = Comp<FieldPosition>(arr.gameObject, "place" + k);
-                    float angle = (k * 36f + a * 7f) * Mathf.Deg2Rad, radius = 20f + 5f * ((a + k) % 9);
-                    pos.transform.localPosition = new Vector3(Mathf.Sin(angle) * radius, 0f, Mathf.Cos(angle) * radius);
-                    pos.positionName = "place" + k;
-                }
-            }
+            FieldArrangements(fields);
             fields.AddComponent<FieldManagerMainMenu>();
             var radar = Child(canvas, "FieldViewMainMenu");
             var radarOrigin = Child(radar, "radarOrigin");
             var selectorOrigin = Child(radar, "fldSelectorOrigin", typeof(GraphicRaycaster));
-            Objects(radarOrigin, "marker", 16);
-            Objects(selectorOrigin, "marker", 16);
+            // Markers 11 and 12 stand at the edges of the radar and of the selector, which give their sizes (radarSize).
+            foreach (var (origin, size) in new[] { (radarOrigin, 150f), (selectorOrigin, 100f) })
+            {
+                var markers = Objects(origin, "marker", 16);
+                markers[11].transform.localPosition = new Vector3(size, 0f, 0f);
+                markers[12].transform.localPosition = new Vector3(0f, size, 0f);
+            }
             var fv = radar.AddComponent<FieldViewMainMenu>();
             fv.radarOrigin = radarOrigin;
             fv.fldSelectorOrigin = selectorOrigin;
@@ -295,7 +314,10 @@ namespace Host
             d.ContestScreen = Child(ecl, "ContestScreen", typeof(ECLContestScreen));
             d.ContestScreen.GetComponent<ECLContestScreen>().campaignImage = Sprites(5);
             d.ContestInfoScreen = Child(ecl, "ContestInfoScreen", typeof(ECLContestInfoPanel));
-            d.ContestInfoScreen.GetComponent<ECLContestInfoPanel>().prizePoolItem = Template("PrizePoolItem", typeof(ECLPrizePoolItem));
+            var info = d.ContestInfoScreen.GetComponent<ECLContestInfoPanel>();
+            info.prizePoolItem = Template("PrizePoolItem", typeof(ECLPrizePoolItem));
+            info.LeaderboardItemData = LeaderboardItem(Template("LeaderboardItem"));
+            info.userLeaderboardData = LeaderboardItem(Child(d.ContestInfoScreen, "userLeaderboardData"));
             d.WeeklyMonthlyScreen = Child(ecl, "WeeklyMonthlyScreen", typeof(WeeklyMonthlyContestScreen), typeof(WeeklyMonthlyDashboardTabHandler));
             var wm = d.WeeklyMonthlyScreen.GetComponent<WeeklyMonthlyContestScreen>();
             wm.prizeObjectItem = Template("PrizeObjectItem", typeof(ECLPrizePoolItem));
@@ -304,6 +326,14 @@ namespace Host
             var history = Comp<CashLeagueTournamentHistoryHandler>(ecl, "CashLeagueTournamentHistory");
             SetPrivate(history, "detail", Comp<CashLeagueTournamentHistoryDetail>(history.gameObject, "detail"));
             return ecl;
+        }
+
+        // A contest leaderboard row, with the shields of the first three ranks.
+        static ContestInfoLeaderboardItemData LeaderboardItem(GameObject go)
+        {
+            var item = go.AddComponent<ContestInfoLeaderboardItemData>();
+            SetPrivate(item, "Shields", Sprites(3));
+            return item;
         }
 
         // The PvP dashboard (a template the menu instantiates) and the team screens.
@@ -321,7 +351,21 @@ namespace Host
             dash.AddComponent<Text>();
             roles.card = Child(dash, "card", typeof(CardReward));
             roles.oneCard = Child(dash, "oneCard", typeof(CardReward));
-            foreach (var card in new[] { roles.card, roles.oneCard }) card.GetComponent<CardReward>().level = Child(card, "level", typeof(Text));
+            var bags = dash.GetComponent<PvpBagRewardUI>();
+            bags.bagImage = Child(dash, "bagImage", typeof(Image));
+            bags.bagImagePurchased = Child(dash, "bagImagePurchased", typeof(Image));
+            bags.cardReward = Template("CardReward", typeof(CardReward));
+            foreach (var card in new[] { roles.card, roles.oneCard, bags.cardReward }) card.GetComponent<CardReward>().level = Child(card, "level", typeof(Text));
+
+            // The fixture found by matchmaking is the squad screen, shown until its next button leads to the stadium.
+            var fixture = Child(dash, "pvpMatchFixtureScreen", typeof(PvpPlayerCustomization));
+            fixture.SetActive(false);
+            dash.GetComponent<PvPMatchMaking>().pvpMatchFixtureScreen = fixture;
+            var squad = fixture.GetComponent<PvpPlayerCustomization>();
+            squad.yourteam = Enumerable.Range(0, 11).Select(i => ButtonImage(fixture, "your" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
+            squad.oppteam = Enumerable.Range(0, 11).Select(i => ButtonImage(fixture, "opp" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
+            squad.yourTeamProfileImage = Child(fixture, "yourTeamProfileImage", typeof(Image));
+            squad.oppoProfileImage = Child(fixture, "oppoProfileImage", typeof(Image));
             Comp<InstantiateMpTeamSelector>(canvas, "InstantiateMpTeamSelector").mpTeamSelectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
 
             var team = Comp<TeamUIManager>(canvas, "TeamUIManager");
@@ -337,11 +381,16 @@ namespace Host
             var element = team._PlayerScreen.GetComponent<CardElement>();
             element.totalCards = slots;
             element.ftueObject = Child(team._PlayerScreen, "ftueObject", typeof(Animator));
+            (element.minWicketKeeperCount, element.maxWicketKeeperCount) = (minMaxCriteria.minWicketKeeper, minMaxCriteria.maxWicketKeeper);
+            (element.minBatsmanCount, element.maxBatsmanCount) = (minMaxCriteria.minBatsman, minMaxCriteria.maxBatsman);
+            (element.minBowlerCount, element.maxBowlerCount) = (minMaxCriteria.minBowler, minMaxCriteria.maxBowler);
+            (element.minAllRounderCount, element.maxAllRounderCount) = (minMaxCriteria.minAllRounder, minMaxCriteria.maxAllRounder);
             team._PlayerSelectionListPanel = Child(team.gameObject, "_PlayerSelectionListPanel", typeof(CardListScrollView));
             var list = team._PlayerSelectionListPanel.GetComponent<CardListScrollView>();
-            list.cardListItem = Child(team._PlayerSelectionListPanel, "cardListItem", typeof(CardSelection));
+            list.cardListItem = Child(team._PlayerSelectionListPanel, "cardListItem", typeof(CardSelection), typeof(Animator));
             list.cardListItem.SetActive(false);
             list.gridlLayout = Comp<GridLayoutGroup>(team._PlayerSelectionListPanel, "gridlLayout");
+            list.contentObject = list.gridlLayout.gameObject;
             team._CaptainSelectionPanel = Child(team.gameObject, "_CaptainSelectionPanel", typeof(PvPCaptainSelection));
             var captain = team._CaptainSelectionPanel.GetComponent<PvPCaptainSelection>();
             captain.captainCard = Row<CaptainCard>(team._CaptainSelectionPanel, "captainCard", 11);
