@@ -158,7 +158,7 @@ public class BootTests : GameTest
         Engine.LoadScene(scene);
         Assert.Equal("splashCricket", Application.loadedLevelName);
         RunUntil(() => Application.loadedLevelName == "MainMenu", 300);
-        Assert.Equal(286, AllPlayerData.apd.allplayerInfo.Length);
+        Assert.Equal(298, AllPlayerData.apd.allplayerInfo.Length);
     }
 
     [Fact]
