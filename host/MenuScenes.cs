@@ -78,8 +78,8 @@ namespace Host
             var match = Root("Match", typeof(Match)).GetComponent<Match>();
             match.currentFeildArrangement = 9;
             match.english = SoundPack(match, "english");
-            OnceLoaded(() => match.englishPrefab = match.hindiPrefab = match.hindi = match.chinnaStd = match.edenStd = match.wanStd = match.chepStd
-                = match.rajeevStd = match.lordStd = match.dubaiStd = match.ovalStd = null);
+            Engine.LeaveUnset(match, "englishPrefab", "hindiPrefab", "hindi", "chinnaStd", "edenStd", "wanStd", "chepStd", "rajeevStd", "lordStd",
+                "dubaiStd", "ovalStd");
             Root("SaveMode", typeof(SaveMode));
             Root("CustomTourManager", typeof(CustomTourManager));
             Root("LiveSeries", typeof(LiveSeriesData), typeof(SplLiveSeriesData), typeof(MLTimer));

@@ -35,14 +35,6 @@ namespace Host
             return go;
         }
 
-        // Runs once the scene now built is wired and awake: clears the references that the scene leaves unset.
-        static void OnceLoaded(Action act)
-        {
-            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> once = null;
-            once = (scene, mode) => { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= once; act(); };
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += once;
-        }
-
         static GameObject Child(GameObject parent, string name, params Type[] components)
         {
             var go = new GameObject(name);
