@@ -230,7 +230,7 @@ public class NakamaTests : GameTest
     [Fact]
     public void ATournamentExpiresByServerTimeAndPaysItsPrizesByRank()
     {
-        Engine.Build(() => { Child(null, "NkSessionMgr", typeof(NkSessionMgr)); Child(null, "ServerTime", typeof(ServerTime)); });
+        BootToMenu();
         NkSessionMgr.mgr.RestorSessionAndConnectElseLoginOrRegister();
         Engine.RunFrames(3);
         var client = (NManagedClient)NkSessionMgr.mgr._client;
@@ -359,7 +359,7 @@ public class NakamaTests : GameTest
     [Fact]
     public void ASavedSessionIsRestoredAfterARestartWithoutANewAccount()
     {
-        Engine.Build(() => Child(null, "NkSessionMgr", typeof(NkSessionMgr)));
+        BootToMenu();
         NkSessionMgr.mgr.RestorSessionAndConnectElseLoginOrRegister();
         Engine.RunFrames(3);
         string first = NkSessionMgr.mgr.userId;
@@ -370,7 +370,7 @@ public class NakamaTests : GameTest
 
         // The program starts again: the cached profile is there at once, and the saved token connects the same account.
         Engine.Reset();
-        Engine.Build(() => Child(null, "NkSessionMgr", typeof(NkSessionMgr)));
+        BootToMenu();
         var restarted = NkSessionMgr.mgr;
         Assert.Equal(team, restarted.profile.team_name);
         restarted.RestorSessionAndConnectElseLoginOrRegister();
