@@ -31,7 +31,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         static List<Component> building;
         static string pendingScene;
-        static bool inFrame;
+        static bool inFrame, loading;
         internal static bool CreatingAsset;
         internal static float LevelLoadTime;
         public static string ActiveScene { get; private set; } = "";
@@ -264,19 +264,29 @@ namespace UnityEngine
         // ---- scenes ----
         public static void LoadScene(string name)
         {
-            if (inFrame) { pendingScene = name; return; }
+            if (inFrame || loading) { pendingScene = name; return; }
             DoLoadScene(name);
         }
 
+        // A scene asked for while another is being built (from an Awake) loads once that one is done.
         static void DoLoadScene(string name)
         {
-            pendingScene = null;
-            foreach (var go in objects.ToArray())
-                if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) go.DestroyNow();
-            ActiveScene = name;
-            LevelLoadTime = Time.time;
-            Build(() => { if (SceneTable != null) SceneTable(name); else Debug.LogError("Scene '" + name + "' couldn't be loaded: no scene table"); });
-            SceneManagement.SceneManager.RaiseLoaded(name);
+            for (pendingScene = name; pendingScene != null;)
+            {
+                name = pendingScene;
+                pendingScene = null;
+                loading = true;
+                try
+                {
+                    foreach (var go in objects.ToArray())
+                        if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) go.DestroyNow();
+                    ActiveScene = name;
+                    LevelLoadTime = Time.time;
+                    Build(() => { if (SceneTable != null) SceneTable(name); else Debug.LogError("Scene '" + name + "' couldn't be loaded: no scene table"); });
+                }
+                finally { loading = false; }
+                SceneManagement.SceneManager.RaiseLoaded(name);
+            }
         }
 
         // Runs `make`, deferring Awake until every object it adds is built and its references are wired, as a scene load does.
