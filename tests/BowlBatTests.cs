@@ -12,9 +12,9 @@ public class BowlBatTests : GameTest
 
     // Boots to the main menu, sets up a quick two-over match as the menu does, plays the opening cut scenes with the
     // user batting or bowling, and skips the innings' cut scenes. The innings then waits for its first ball.
-    static Innings StartQuickMatch(bool userBats)
+    internal static Innings StartQuickMatch(bool userBats, int overs = 2)
     {
-        OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
+        OpenMatch(GameMode.quick, Mode.FULLGAME, overs);
         StartMatch(userBats);
         CutSceneManager.csm.resetCutScenesAndManager(true);
         Innings innings = Match.mmd.currentInnings;
@@ -24,11 +24,11 @@ public class BowlBatTests : GameTest
     }
 
     // The bowler's animation reaches the run-up and then the release, as the animator does in the game.
-    static void RunUpAndRelease()
+    internal static void RunUpAndRelease(int runUpFrames = 2)
     {
         Player bowler = BowlerManager.bm.currentBowler;
         bowler.animator.Play(BowlingAction.currentAction.animationStateName);
-        Engine.RunFrames(2);
+        Engine.RunFrames(runUpFrames);
         bowler.animator.Play("BallLeftHand");
         Engine.RunFrames(1);
     }
@@ -152,6 +152,73 @@ public class BowlBatTests : GameTest
         Engine.RunFrames(1);
         Assert.Null(ss.maxScoreShot);
         Assert.Equal(played.shotName, bc.selectedShotName);
+    }
+
+    [Fact]
+    public void J6_AStraightBallTheBatsmanLeavesHitsTheStumpsAndTheWicketIsRecorded()
+    {
+        Innings innings = StartQuickMatch(userBats: false);
+        TestScenarios.instance.disableBattingAI = true;
+        Assert.Equal(BowlingAI.bAI.fastestBallSpeed, Mathf.Clamp(BowlerManager.bm.currentBowler.info.ability.maxBowlingSpeed, 10f, 40f));
+        BowlingUser.bUI.setBouncePosition(0.25f, 5f);
+        BowlingUser.bUI.bowlBtn();
+        RunUpAndRelease();
+
+        // The engine reports the stumps in the ball's way: the wicket breaks and the keeper ends the ball.
+        RunUntil(() => BallInformationHolder.ballInfo.ballchar.isWicket, 100);
+        BallChar bc = BallInformationHolder.ballInfo.ballchar;
+        Assert.Equal(OUT_TYPE.BOLD, bc.outType);
+        Assert.False(BallInformationHolder.ballInfo.isBallHitOnBatsmanBody);
+        Assert.True(WicketCollider.wcl.wickets.GetCurrentAnimatorStateInfo(0).IsName("WicketBreakCenter"));
+        Player batsman = innings.battingTeam.currentBatsman;
+        RunUntil(() => innings.wicketsFallen == 1, 400);
+        Assert.Equal(1, innings.wicketsFallen);
+        Assert.True(batsman.isOut);
+        Assert.StartsWith("b ", batsman.battingStatus);
+        Assert.Same(bc, innings.overManager.lastBall);
+    }
+
+    [Fact]
+    public void J7_ABallMetByTheBatRunsToAFielderAndTheRunsAreRecorded()
+    {
+        Innings innings = StartQuickMatch(userBats: true, overs: 5);
+        BallInformationHolder ball = BallInformationHolder.ballInfo;
+        PowerMeter.pm.setFill(0.3f);
+        // A straight drive along the ground at each ball until one is met by the bat.
+        for (int n = 0; n < 8 && !(ball.ballchar != null && ball.ballchar.isStruckByBat && !ball.Snick); n++)
+        {
+            RunUntil(() => innings.inningStates == InningStates.bowlerRuning, 1500);
+            RunUpAndRelease();
+            Engine.RunFrames(10);
+            UnityEngine.Object.FindObjectOfType<Swipe>().swipe(600f, 400f, 600f, 250f);
+            RunUntil(() => ball.ballchar.isStruckByBat || innings.inningStates != InningStates.ballDelivered, 200);
+        }
+        BallChar bc = ball.ballchar;
+        Assert.True(bc.isStruckByBat);
+        Assert.Equal(InningStates.ballHitTravelling, innings.inningStates);
+        int runsBefore = innings.overManager.totalRuns;
+
+        // Off the bat in the straight drive's direction, at the shot's force scaled by the power meter.
+        ShotBase shot = ShotSelector.ss.maxScoreShot;
+        Vector3 v = ball.ballPath.velocity;
+        AssertNear(shot.maxForce * PowerMeter.pm.clampPoints[(int)PowerMeter.pm.powerType], v.magnitude, 0.01f);
+        Assert.True(v.z < 0f);
+        Assert.Equal(v.magnitude, ball.forceMagnitude);
+        Assert.False(bc.isWideBall);
+        Player fielder = FieldManager.fm.closestP;
+        Assert.NotNull(fielder);
+
+        // The ball flies on its path to the fielder; one run is called and completed.
+        Engine.RunFrames(10);
+        Vector3 expected;
+        FieldManager.fm.predictBall(ball.ballPath.startPosition, v, ball.timeInFlightSinceHit, out expected, out _, out _);
+        AssertNear(expected, ball.transform.position, 0.01f);
+        BatsmanInputProcessor.bip.runBtn();
+        RunUntil(() => innings.inningStates == InningStates.beginState || innings.overManager.lastBall == bc, 1500);
+        RunUntil(() => innings.overManager.lastBall == bc, 300);
+        Assert.Same(bc, innings.overManager.lastBall);
+        Assert.Equal(runsBefore + bc.getScore(), innings.overManager.totalRuns);
+        Assert.Same(fielder, bc.fieldedBy);
     }
 
     // ---------- the rules of bowling ----------
@@ -445,14 +512,19 @@ public class BowlBatTests : GameTest
         Assert.True(ball.isBallSwipedInAllowedRange());
 
         // In a Test match confidence caps the power: under 0.8 of it, no more than 0.7.
+        // The confidence is the striker's own.
         Match.mmd.gameMode.mode = Mode.TEST;
-        ConfidenceController.instance.confidence = 0.75f;
+        Player striker = Match.mmd.currentInnings.battingTeam.currentBatsman;
+        striker.currentConfidence = 0.75f;
+        Engine.RunFrames(1);
         pm.setFill(0.95f);
         AssertNear(0.7f, pm.fillAmount);
-        ConfidenceController.instance.confidence = 0.85f;
+        striker.currentConfidence = 0.85f;
+        Engine.RunFrames(1);
         pm.setFill(0.95f);
         AssertNear(0.8f, pm.fillAmount);
-        ConfidenceController.instance.confidence = 0.95f;
+        striker.currentConfidence = 0.95f;
+        Engine.RunFrames(1);
         pm.setFill(0.95f);
         AssertNear(0.95f, pm.fillAmount);
         Match.mmd.gameMode.mode = Mode.FULLGAME;

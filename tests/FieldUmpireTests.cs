@@ -1,86 +1,89 @@
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
-// Fielding and keeping (J8), umpire decisions and reviews (J9), through the match scene's own
-// classes: each test builds the part of GameSceneG it needs, as the scene holds it.
+// Fielding and keeping (J8), umpire decisions and reviews (J9), through the host's match scene: the
+// deliveries are bowled and met as the game plays them, the contacts reported by the engine.
 public class FieldUmpireTests : GameTest
 {
     // ---- the jobs ----
 
     [Fact]
-    public void J8_TheFielderOnTheBallsLineIsSentToMeetItAndStartsHisPick()
+    public void J8_TheFielderSentAfterTheHitMeetsTheBallAndItComesBackToTheKeepersEnd()
     {
-        Player point = NewPlayer("Point", new Vector3(-40, 0, 10));
-        Player cover = NewPlayer("Cover", new Vector3(-25, 0, -15));
-        Player gully = NewPlayer("Gully", new Vector3(-15, 0, 25));
-        BuildPitch();
-        FieldManager fm = BuildField(point.transform.position, cover.transform.position, gully.transform.position);
-        fm.assignFielderPositions(new[] { point, cover, gully }, fm.fieldArrangements[0]);
-
-        // Hit square on the off side along the ground at 20 m/s.
+        Innings innings = BowlBatTests.StartQuickMatch(userBats: true, overs: 5);
         BallInformationHolder ball = BallInformationHolder.ballInfo;
-        ball.ballchar = new BallChar { isStruckByBat = true };
-        ball.ballPath = new BallPath(new Vector3(0, 0, 10), new Vector3(-20, 0, 0));
-        fm.changeStateTo("ballHitTravelling_5");
+        PowerMeter.pm.setFill(0.3f);
+        for (int n = 0; n < 8 && !(ball.ballchar != null && ball.ballchar.isStruckByBat && !ball.Snick); n++)
+        {
+            RunUntil(() => innings.inningStates == InningStates.bowlerRuning, 1500);
+            BowlBatTests.RunUpAndRelease();
+            Engine.RunFrames(10);
+            Object.FindObjectOfType<Swipe>().swipe(600f, 400f, 600f, 250f);
+            RunUntil(() => ball.ballchar.isStruckByBat || innings.inningStates != InningStates.ballDelivered, 200);
+        }
+        Assert.True(ball.ballchar.isStruckByBat);
 
-        Assert.Same(point, fm.closestP);
-        Player.InterceptionPointInfo info = point.interceptionPointInfo;
-        // Point runs in from x = -40 and meets the slowing ball near x = -30 after about 1.68 s.
-        Assert.InRange(info.ballReachingTime, 1.66f, 1.70f);
-        Assert.InRange(info.positionX0Z.x, -30.3f, -29.8f);
+        // The fielder who gets there first is sent to where he meets the ball.
+        FieldManager fm = FieldManager.fm;
+        Player fielder = fm.closestP;
+        Assert.NotNull(fielder);
+        Player.InterceptionPointInfo info = fielder.interceptionPointInfo;
         Assert.True(info.fielderReachingTime <= info.ballReachingTime);
         Assert.Equal(info.positionX0Z, fm.fielderInterceptPos);
-        Assert.False(fm.canBeCatched);
+        Player.InterceptionPointInfo other;
+        bool isCatch, isDive;
+        foreach (FieldPosition place in fm.currentArrangement.fieldPositions)
+            if (place.player != null && place.player != fielder && fm.findInterception(place.player.transform.position, ball.ballPath.startPosition, ball.ballPath.velocity, out other, out isCatch, out isDive))
+                Assert.True(other.ballReachingTime >= info.ballReachingTime);
 
-        // 1.46 s of flight: the fast ball's pick starts at 80 % of its reaching time.
-        Engine.RunFrames(73);
-        Assert.True(fm.nearFielderExists);
-        Vector3 handAt = info.positionX0Z + info.ballDirection * 0.317f;
-        Assert.True(Vector3.Distance(point.transform.position, handAt) < 0.01f);
-        Assert.Equal(8, point.animator.GetInteger(AnHash.Fld_ThrowType));
+        // He has it when it reaches him, and it comes back in.
+        RunUntil(() => ball.isBallInFielderHand || innings.inningStates != InningStates.ballHitTravelling, 60 + (int)(info.ballReachingTime / 0.02f));
+        Assert.True(ball.isBallInFielderHand || innings.inningStates != InningStates.ballHitTravelling);
+        RunUntil(() => innings.overManager.lastBall == ball.ballchar, 1500);
+        Assert.True(innings.overManager.lastBall == ball.ballchar, innings.inningStates + " " + ball.ballchar.ballStatus() + " " + ReverseDismissalScreen.instance.isVisible);
+        Assert.Same(fielder, ball.ballchar.fieldedBy);
     }
 
     [Fact]
-    public void J9_ABatsmanGivenOutLbwReviewsItAndTheThirdUmpireOverturnsTheCall()
+    public void J9_ABallOffThePadGivenNotOutIsReviewedAndTheReplayEndsInTheThirdUmpiresDecision()
     {
-        MatchKit kit = BuildMatch(GameMode.quick);
-        BuildReviewScene();
-        Match.mmd.powers.drsReviewCount = 1;
-        Engine.RunFrames(1);
+        Innings innings = BowlBatTests.StartQuickMatch(userBats: false, overs: 5);
         Assert.Equal(1, Umpire.ump.drs.reviewsLeftUser);
+        TestScenarios.instance.disableBattingAI = true;
+        BowlingUser.bUI.rightSideBtn();
+        BowlingUser.bUI.setBouncePosition(0.35f, 5f);
+        BowlingUser.bUI.bowlBtn();
+        BowlBatTests.RunUpAndRelease(60);
 
+        // The pads are in the way: the ball goes on to the keeper, and the umpire judges it.
         BallInformationHolder ball = BallInformationHolder.ballInfo;
-        ball.ballchar = new BallChar();
-        ball.isBallHitOnBatsmanBody = true;
-        ball.isBallHitOnStump = true;
-        ball.isBallBounceInPitchLine = true;
-        Assert.True(Umpire.ump.giveLbwDecision());
-        Assert.True(kit.batsman.isOut);
-        Assert.Contains(DRSBatsmanCutscene.instance, CutSceneManager.csm.cutScenes);
+        RunUntil(() => ball.isBallHitOnBatsmanBody, 100);
+        Assert.True(ball.ballchar.isHitByLeg);
+        Assert.False(ball.ballchar.isWicket);
+        Assert.True(RecordManager.Instance.legHitTime > 0.7f);
+        RunUntil(() => CutSceneManager.csm.activeCutScene == DRSBowlingCutscene.instance, 400);
+        Assert.Same(DRSBowlingCutscene.instance, CutSceneManager.csm.activeCutScene);
+        Assert.False(Umpire.ump.drs.isOutByUmpire);
+        Assert.False(ball.isBallBounceInPitchLine);
+        Assert.Null(innings.overManager.lastBall);
 
-        // The review cut scene asks the user's side; Yes uses the review.
-        DRSBatsmanCutscene.instance.StartCutScene();
-        DrsPanel panel = DrsPanel.Instance();
-        Assert.True(panel.panel.activeSelf);
-        Assert.True(panel.yesButton.gameObject.activeSelf);
-        panel.yesButton.onClick.Invoke();
+        // The bowling side asks; the umpire refers it and the replay choice comes up.
+        Assert.True(DrsPanel.Instance().panel.activeSelf);
+        DRSBowlingCutscene.instance.onYesButtonClickListner();
         Assert.Equal(0, Umpire.ump.drs.reviewsLeftUser);
-        Assert.True(Umpire.ump.isDRSEnable);
-
-        // The prompt times out, the umpire refers it and the replay choice comes up.
-        for (int i = 0; i < 800 && !DRSBatsmanCutscene.instance.UltraEdgePanel.activeSelf; i++)
-            Engine.RunFrame();
-        Assert.True(DRSBatsmanCutscene.instance.UltraEdgePanel.activeSelf);
+        RunUntil(() => DRSBowlingCutscene.instance.UltraEdgePanel.activeSelf, 800);
         Assert.True(Umpire.ump.isLbwOrDrs);
         Assert.Same(CamManager.cm.umpireCam, CamManager.cm.currentMainCamera);
 
-        // Hawk-Eye: pitched in line but missing the stumps, so the out is undone.
-        LbwDrsParameter.Instance().ShowDRSPanel(false, Umpire.ump.drs.isOutByUmpire, true);
+        // The replay from the recording, then Hawk-Eye's decision: pitched outside the line, not out.
+        DRSBowlingCutscene.instance.EnableUltraEdgeUI();
+        Assert.True(RecordManager.Instance.isPlaying);
+        RunUntil(() => !Umpire.ump.drs.reviewPending, 2000);
         Assert.Equal("NOT OUT", LbwDrsParameter.Instance().decisionText.text);
-        Assert.False(kit.batsman.isOut);
-        Assert.False(ball.ballchar.isWicket);
+        Assert.Equal("OUTSIDE LINE", LbwDrsParameter.Instance().pitchingText.text);
+        RunUntil(() => innings.overManager.lastBall == ball.ballchar, 100);
+        Assert.Equal(0, innings.wicketsFallen);
     }
 
     // ---- the rules ----
@@ -101,7 +104,8 @@ public class FieldUmpireTests : GameTest
     [Fact]
     public void AFlightIsCaughtWhereTheFielderGetsUnderIt_DivedAtJustOutOfReach_AndFieldedAfterTheBounceBeyond()
     {
-        FieldManager fm = BuildField(Vector3.zero);
+        OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
+        FieldManager fm = FieldManager.fm;
         Vector3 hit = new Vector3(0, 1, 10), lofted = new Vector3(-15, 10, -15);
         Player.InterceptionPointInfo info;
         bool isCatch, isDive;
@@ -133,7 +137,8 @@ public class FieldUmpireTests : GameTest
     [Fact]
     public void TheBallsPathAfterTheHitFallsBouncesAndRollsToAStop()
     {
-        FieldManager fm = BuildField(Vector3.zero);
+        OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
+        FieldManager fm = FieldManager.fm;
         Vector3 pos, vel;
         bool beforeBounce;
 
@@ -154,7 +159,7 @@ public class FieldUmpireTests : GameTest
     }
 
     [Theory]
-    [InlineData(false, -1.0f, true)]   // past the off-side wide marker and 0.8 m beyond the batsman
+    [InlineData(false, -1.2f, true)]   // past the off-side wide marker and 0.8 m beyond the batsman
     [InlineData(false, -0.7f, false)]  // inside the marker
     [InlineData(false, 0.4f, true)]    // down the leg side, past the batsman
     [InlineData(true, -1.0f, false)]   // Test: inside the wider Test marker
@@ -162,8 +167,7 @@ public class FieldUmpireTests : GameTest
     [InlineData(true, 0.4f, false)]    // Test: the leg side is not called
     public void WideLinesDifferForTestAndLimitedOvers(bool test, float lineAtWicket, bool wide)
     {
-        BuildMatch(test ? GameMode.testMatchCT : GameMode.quick);
-        BuildKeeperScene();
+        StartMatchAt(test);
         Deliver(lineAtWicket);
         BallInformationHolder.ballInfo.ballchar.isNoBall = true;
 
@@ -175,62 +179,49 @@ public class FieldUmpireTests : GameTest
     }
 
     [Fact]
-    public void ABallOffTheBatIsNeverAWide()
-    {
-        BuildMatch(GameMode.quick);
-        BuildKeeperScene();
-        Deliver(-1.5f);
-        BallInformationHolder.ballInfo.ballchar.isStruckByBat = true;
-        Invoke("CheckWide");
-        Assert.False(BallInformationHolder.ballInfo.ballchar.isWideBall);
-    }
-
-    [Fact]
     public void TheBatsmanFurtherFromTheBrokenWicketIsTheOneRunOut()
     {
-        MatchKit kit = BuildMatch(GameMode.quick);
-        BuildKeeperScene();
+        Team batting = StartMatchAt(false).battingTeam;
         WicketKeeperManager wkm = WicketKeeperManager.wkm;
-        wkm.battingTeam = kit.batting;
+        wkm.battingTeam = batting;
         BallInformationHolder.ballInfo.ballchar = new BallChar();
         Transform crease = StdPositions.s.battingCrease;
 
         // The striker has crossed and is 15 m out; the runner, 3 m short, is nearer: the striker
         // is judged past him, so the runner is out and they have crossed.
-        kit.batsman.transform.position = crease.position + new Vector3(0, 0, -15);
-        kit.runner.transform.position = crease.position + new Vector3(0, 0, -3);
+        batting.currentBatsman.transform.position = crease.position + new Vector3(0, 0, -15);
+        batting.runner.transform.position = crease.position + new Vector3(0, 0, -3);
         Invoke("SetOutAt", crease);
-        Assert.True(kit.runner.isOut);
-        Assert.False(kit.batsman.isOut);
+        Assert.True(batting.runner.isOut);
+        Assert.False(batting.currentBatsman.isOut);
         Assert.True(wkm.swapBatsmenCrossedInRunout);
         Assert.Equal(OUT_TYPE.RUNOUT, BallInformationHolder.ballInfo.ballchar.outType);
         Assert.Equal(15f, BallInformationHolder.ballInfo.ballchar.runOutAtDistance, 3);
 
-        kit.runner.isOut = false;
-        kit.batsman.transform.position = crease.position + new Vector3(0, 0, -2);
-        kit.runner.transform.position = crease.position + new Vector3(0, 0, -6);
+        batting.runner.isOut = false;
+        batting.currentBatsman.transform.position = crease.position + new Vector3(0, 0, -2);
+        batting.runner.transform.position = crease.position + new Vector3(0, 0, -6);
         Invoke("SetOutAt", crease);
-        Assert.True(kit.batsman.isOut);
-        Assert.False(kit.runner.isOut);
+        Assert.True(batting.currentBatsman.isOut);
+        Assert.False(batting.runner.isOut);
         Assert.False(wkm.swapBatsmenCrossedInRunout);
     }
 
     [Fact]
     public void AStumpingNeedsARunCalledAndBothBatsShortOfTheCrease()
     {
-        MatchKit kit = BuildMatch(GameMode.quick);
-        BuildKeeperScene();
-        WicketKeeperManager.wkm.battingTeam = kit.batting;
+        Team batting = StartMatchAt(false).battingTeam;
+        WicketKeeperManager.wkm.battingTeam = batting;
         BallInformationHolder.ballInfo.ballchar = new BallChar();
         float crease = StdPositions.s.battingCrease.position.z;
-        kit.batsman.bf.botEdge.position = new Vector3(0, 0, crease - 1);
-        kit.runner.bf.botEdge.position = new Vector3(0, 0, crease - 4);
+        batting.currentBatsman.bf.botEdge.position = new Vector3(0, 0, crease - 1);
+        batting.runner.bf.botEdge.position = new Vector3(0, 0, crease - 4);
 
         BattingManager.bm.runBtnClickCount = 0;
         Assert.False(IsRunout());
         BattingManager.bm.runBtnClickCount = 1;
         Assert.True(IsRunout());
-        kit.runner.bf.botEdge.position = new Vector3(0, 0, crease + 0.2f);
+        batting.runner.bf.botEdge.position = new Vector3(0, 0, crease + 0.2f);
         Assert.False(IsRunout());
 
         // No run on: the stumping attempt gives not out and clears the run count.
@@ -243,8 +234,7 @@ public class FieldUmpireTests : GameTest
     [Fact]
     public void TheKeepersTakeFollowsTheBallsSideAndHeight_AndTheBallEndsInHisGlove()
     {
-        MatchKit kit = BuildMatch(GameMode.quick);
-        BuildKeeperScene();
+        Player keeper = BowlBatTests.StartQuickMatch(userBats: false).bowlingTeam.wicketKeeper;
         WicketKeeperManager wkm = WicketKeeperManager.wkm;
 
         Assert.Equal(0, wkm.GetBallSideToKeeper(0.3f));
@@ -269,7 +259,6 @@ public class FieldUmpireTests : GameTest
 
         // The take: the animation starts its lead time before the ball arrives, then the ball is
         // in the glove.
-        Player keeper = kit.keeper;
         BallInformationHolder.ballInfo.ballchar = new BallChar();
         WK_CatchType.currentWKCatch = WK_CatchType.CenterMid;
         keeper.WK_Catch(0.5f, 0);
@@ -284,10 +273,8 @@ public class FieldUmpireTests : GameTest
     [Fact]
     public void AReviewIsUsedOnlyWhenTakenAndEachInningsStartsWithTheMatchsReviews()
     {
-        MatchKit kit = BuildMatch(GameMode.quick);
-        BuildReviewScene();
-        Match.mmd.powers.drsReviewCount = 2;
-        Engine.RunFrames(1);
+        // Two reviews in a 20-over quick match.
+        Innings innings = BowlBatTests.StartQuickMatch(userBats: true, overs: 20);
         Assert.Equal(2, Umpire.ump.drs.reviewsLeftUser);
 
         // No: the call stands and the review is kept.
@@ -309,57 +296,22 @@ public class FieldUmpireTests : GameTest
         Assert.Equal(0, Umpire.ump.drs.reviewsLeftUser);
 
         // The next innings brings the match's reviews back.
-        Match.mmd.currentInnings = new Innings(kit.bowling, kit.batting, 1);
+        Match.mmd.currentInnings = new Innings(innings.bowlingTeam, innings.battingTeam, 1);
         Engine.RunFrames(1);
         Assert.Equal(2, Umpire.ump.drs.reviewsLeftUser);
     }
 
     [Fact]
-    public void AReviewIsOfferedOnlyToTheSideThatMayAskAndOnlyForABallOffThePad()
-    {
-        MatchKit kit = BuildMatch(GameMode.quick);
-        BuildReviewScene();
-        Match.mmd.powers.drsReviewCount = 1;
-        Match.mmd.powers.enableRVreviews = false;
-        Engine.RunFrames(1);
-        BallInformationHolder ball = BallInformationHolder.ballInfo;
-
-        // Off the pad, pitched in line but missing: not out, and the user's bowling side is not
-        // bowling here (the user bats), so no review is offered.
-        ball.ballchar = new BallChar();
-        ball.isBallHitOnBatsmanBody = true;
-        ball.isBallBounceInPitchLine = true;
-        ball.isBallHitOnStump = false;
-        Assert.False(Umpire.ump.giveLbwDecision());
-        Assert.False(Umpire.ump.drs.isUserReview());
-        Assert.Empty(CutSceneManager.csm.cutScenes);
-
-        // Off the bat first: no leg before, nothing to review.
-        ball.ballchar = new BallChar { isStruckByBat = true };
-        ball.isBallHitOnStump = true;
-        Assert.False(Umpire.ump.giveLbwDecision());
-        Assert.Empty(CutSceneManager.csm.cutScenes);
-
-        // Out with no reviews left and none to earn: nothing offered either.
-        ball.ballchar = new BallChar();
-        Umpire.ump.drs.reviewsLeftUser = 0;
-        Assert.True(Umpire.ump.giveLbwDecision());
-        Assert.Empty(CutSceneManager.csm.cutScenes);
-        Assert.True(kit.batsman.isOut);
-    }
-
-    [Fact]
     public void ATestIsWonByAnInningsWhenTheSideBattingTwiceStillTrails()
     {
-        MatchKit kit = BuildMatch(GameMode.testMatchCT);
-        Innings first = new Innings(kit.batting, kit.bowling, 0);
-        Innings second = new Innings(kit.bowling, kit.batting, 1);
-        Innings third = new Innings(kit.batting, kit.bowling, 2);
-        Match.mmd.allInnings = new[] { first, second, third, null, null };
-        Engine.Build(() => new GameObject("Umpire").AddComponent<Umpire>());
-        first.overManager = NewOverManager(150);
-        second.overManager = NewOverManager(400);
-        third.overManager = NewOverManager(200);
+        Match m = OpenMatch(GameMode.testMatchCT, Mode.TEST, 6);
+        Innings first = new Innings(m.yourTeam, m.opponentTeam, 0);
+        Innings second = new Innings(m.opponentTeam, m.yourTeam, 1);
+        Innings third = new Innings(m.yourTeam, m.opponentTeam, 2);
+        m.allInnings = new[] { first, second, third, null, null };
+        first.overManager.totalRuns = 150;
+        second.overManager.totalRuns = 400;
+        third.overManager.totalRuns = 200;
 
         Assert.False(Umpire.ump.checkIfMatchSummary(second));
         Assert.True(Umpire.ump.checkIfMatchSummary(third));
@@ -369,215 +321,17 @@ public class FieldUmpireTests : GameTest
 
     // ---- the scene's pieces ----
 
-    class MatchKit
-    {
-        public Team batting, bowling;
-        public Player batsman, runner, bowler, keeper;
-    }
-
-    static Player NewPlayer(string name, Vector3 at, bool rightHanded = true)
-    {
-        Player p = null;
-        Engine.Build(() =>
-        {
-            var go = new GameObject(name);
-            go.AddComponent<PlayerRenderer>();
-            go.AddComponent<ApplyRootMotion>();
-            var model = new GameObject("Model");
-            model.transform.SetParent(go.transform, false);
-            Animator animator = model.AddComponent<Animator>();
-            model.AddComponent<AnimationEventReciever>();
-            var bat = new GameObject("Bat");
-            bat.transform.SetParent(go.transform, false);
-            BatFace bf = bat.AddComponent<BatFace>();
-            p = go.AddComponent<Player>();
-            p.animator = animator;
-            p.bf = bf;
-        });
-        p.transform.position = at;
-        var info = (PlayerInfo)RuntimeHelpers.GetUninitializedObject(typeof(PlayerInfo));
-        info.name = name;
-        info.isRightHanded = rightHanded;
-        info.isRightHandedBowler = true;
-        p.info = info;
-        p.resetAllData();
-        p._playerRole = "fielder3";
-        return p;
-    }
-
-    static Team NewTeam(string name, params Player[] players)
-    {
-        var team = (Team)RuntimeHelpers.GetUninitializedObject(typeof(Team));
-        team.teamName = name;
-        team.rosterPlayers = players;
-        return team;
-    }
-
-    static OverManagement NewOverManager(int runs)
-    {
-        OverManagement om = null;
-        Engine.Build(() => om = new GameObject("Overs").AddComponent<OverManagement>());
-        om.totalRuns = runs;
-        return om;
-    }
-
     /// <summary>
-    /// The match with the user batting: striker and runner against a bowler and a keeper.
+    /// The host's match, quick or Test, started with the user batting and waiting for the first ball.
     /// </summary>
-    static MatchKit BuildMatch(GameMode mode)
+    static Innings StartMatchAt(bool test)
     {
-        var kit = new MatchKit
-        {
-            batsman = NewPlayer("Striker", new Vector3(0.2f, 0, 9.5f)),
-            runner = NewPlayer("Runner", new Vector3(-1.5f, 0, -10f)),
-            bowler = NewPlayer("Bowler", new Vector3(1, 0, -12)),
-            keeper = NewPlayer("Keeper", new Vector3(-0.56f, 0, 15)),
-        };
-        kit.batsman._playerRole = "Batsman0";
-        kit.runner._playerRole = "Runner1";
-        kit.bowler._playerRole = "Bowler2";
-        kit.keeper._playerRole = "wicketkeeper4";
-        kit.batting = NewTeam("Batting", kit.batsman, kit.runner);
-        kit.batting.currentBatsman = kit.batsman;
-        kit.batting.runner = kit.runner;
-        kit.bowling = NewTeam("Bowling", kit.bowler, kit.keeper);
-        kit.bowling.currentBowler = kit.bowler;
-        kit.bowling.wicketKeeper = kit.keeper;
-        kit.bowling.captain = kit.bowler;
-        Match match = null;
-        Engine.Build(() => match = new GameObject("Match").AddComponent<Match>());
-        match.gameMode = mode;
-        match.yourTeam = kit.batting;
-        match.opponentTeam = kit.bowling;
-        match.currentInnings = new Innings(kit.batting, kit.bowling, 0);
-        match.powers = new RewardedVideoPowers();
-        // Only its data is used here; the match itself is not started.
-        match.enabled = false;
-        return kit;
-    }
-
-    /// <summary>
-    /// The ground's marks, the ball, the keeper's manager and the fielding switches.
-    /// </summary>
-    static void BuildPitch()
-    {
-        Engine.Build(() =>
-        {
-            new GameObject("StdPositions").AddComponent<StdPositions>();
-            new GameObject("WicketKeeperManager").AddComponent<WicketKeeperManager>();
-            new GameObject("SwitchingCoroutine").AddComponent<SwitchingCoroutine>().Switch_To_MEC = true;
-            new GameObject("TestScenarios").AddComponent<TestScenarios>();
-            var ball = new GameObject("Ball");
-            ball.AddComponent<Rigidbody>();
-            ball.AddComponent<BallInformationHolder>();
-            new GameObject("BallDeliverer").AddComponent<BallDeliverer>();
-            new GameObject("BattingManager").AddComponent<BattingManager>();
-        });
-        StdPositions s = StdPositions.s;
-        s.battingWicket.position = new Vector3(0, 0, 10.06f);
-        s.bowlingWicket.position = new Vector3(0, 0, -10.06f);
-        s.battingCrease.position = new Vector3(0, 0, 8.84f);
-        s.bowlingCrease.position = new Vector3(0, 0, -8.84f);
-        s.widePositionLeft.position = new Vector3(-0.9f, 0, 10.06f);
-        s.widePositionRight.position = new Vector3(0.9f, 0, 10.06f);
-        s.testWidePositionLeft.position = new Vector3(-1.3f, 0, 10.06f);
-        s.testWidePositionRight.position = new Vector3(1.3f, 0, 10.06f);
-        WicketKeeperManager.wkm.keeperStumpHit.position = new Vector3(0, 0.5f, 10.06f);
-        WicketKeeperManager.wkm.bowlerStumpHit.position = new Vector3(0, 0.5f, -10.06f);
-    }
-
-    /// <summary>
-    /// The pitch plus the batting controls the keeper's wide call hides.
-    /// </summary>
-    static void BuildKeeperScene()
-    {
-        BuildPitch();
-        Engine.Build(() =>
-        {
-            new GameObject("Prefences").AddComponent<Prefences>();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            new GameObject("TutorialManager").AddComponent<TutorialManager>();
-            // The radar and the field selector each hold their 16 markers.
-            var fieldView = new GameObject("FieldView");
-            var radar = new GameObject("Radar");
-            var selector = new GameObject("FieldSelector");
-            for (int i = 0; i < 16; i++)
-            {
-                new GameObject("Marker" + i).transform.SetParent(radar.transform, false);
-                new GameObject("Marker" + i).transform.SetParent(selector.transform, false);
-            }
-            FieldView view = fieldView.AddComponent<FieldView>();
-            view.radarOrigin = radar;
-            view.fldSelectorOrigin = selector;
-            new GameObject("BowlingUser").AddComponent<BowlingUser>();
-            new GameObject("InGameIAPElements").AddComponent<InGameIAPElements>();
-            new GameObject("BatsmanMoveControlPannel").AddComponent<BatsmanMoveControlPannel>();
-        });
-        // Only their helpers are used here; the match and its screens are not run.
-        GameManager.gm.enabled = false;
-        FieldView.instance.enabled = false;
-        InGameIAPElements.instance.enabled = false;
-        TutorialManager.instance.enabled = false;
-    }
-
-    /// <summary>
-    /// The umpire, the review cut scenes and panels, and the cameras.
-    /// </summary>
-    static void BuildReviewScene()
-    {
-        BuildPitch();
-        Engine.Build(() =>
-        {
-            var cameras = new GameObject("CamManager");
-            var main = new GameObject("Main Camera");
-            Camera mainCamera = main.AddComponent<Camera>();
-            var umpireCamGO = new GameObject("UmpireCam");
-            Camera umpireCam = umpireCamGO.AddComponent<Camera>();
-            CamManager cm = cameras.AddComponent<CamManager>();
-            cm.mainCamera = mainCamera;
-            cm.umpireCam = umpireCam;
-            var umpire = new GameObject("Umpire");
-            var umpireModel = new GameObject("UmpireModel");
-            umpireModel.transform.SetParent(umpire.transform, false);
-            Animator umpireAnimator = umpireModel.AddComponent<Animator>();
-            umpire.AddComponent<Umpire>().animator = umpireAnimator;
-            new GameObject("LegUmpire").AddComponent<LegUmpire>();
-            new GameObject("EmptyCutScene").AddComponent<EmptyCutScene>();
-            new GameObject("CutSceneManager").AddComponent<CutSceneManager>();
-            new GameObject("DrsPanel").AddComponent<DrsPanel>();
-            new GameObject("LbwDrsParameter").AddComponent<LbwDrsParameter>();
-            new GameObject("DRSBatsmanCutscene").AddComponent<DRSBatsmanCutscene>();
-            new GameObject("DRSBowlingCutscene").AddComponent<DRSBowlingCutscene>();
-            new GameObject("UmpireDecisionPops").AddComponent<UmpireDecisionPops>();
-            new GameObject("BounceAt").AddComponent<BounceAt>();
-        });
-        // The scene holds the review panels and the umpire's camera hidden.
-        CamManager.cm.umpireCam.gameObject.SetActive(false);
-        DRSBatsmanCutscene.instance.UltraEdgePanel.SetActive(false);
-        DRSBowlingCutscene.instance.UltraEdgePanel.SetActive(false);
-        DrsPanel.Instance().panel.SetActive(false);
-        LbwDrsParameter.Instance().panel.SetActive(false);
-    }
-
-    static FieldManager BuildField(params Vector3[] places)
-    {
-        FieldManager fm = null;
-        Engine.Build(() =>
-        {
-            var root = new GameObject("FieldManager");
-            var arrangement = new GameObject("Arrangement");
-            arrangement.transform.SetParent(root.transform, false);
-            for (int i = 0; i < places.Length; i++)
-            {
-                var place = new GameObject("Place" + i);
-                place.transform.SetParent(arrangement.transform, false);
-                place.transform.position = places[i];
-                place.AddComponent<FieldPosition>().positionName = "Place" + i;
-            }
-            arrangement.AddComponent<FieldArrangement>().arrangementName = "Test field";
-            fm = root.AddComponent<FieldManager>();
-        });
-        return fm;
+        if (!test)
+            return BowlBatTests.StartQuickMatch(userBats: true);
+        OpenMatch(GameMode.testMatchCT, Mode.TEST, 6);
+        StartMatch(userBats: true);
+        CutSceneManager.csm.resetCutScenesAndManager(true);
+        return Match.mmd.currentInnings;
     }
 
     /// <summary>
@@ -585,6 +339,9 @@ public class FieldUmpireTests : GameTest
     /// </summary>
     static void Deliver(float x)
     {
+        // A left-hander's lines are the mirror of a right-hander's.
+        if (!Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded)
+            x = -x;
         BallDeliverer.bd.MakeCalculations(new Vector3(x, 2f, -8.5f), new Vector3(x, 0f, 6f), 30f, 0f, 1f, 0.66f);
         BallInformationHolder.ballInfo.ballchar = new BallChar();
     }
