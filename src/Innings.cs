@@ -1007,6 +1007,11 @@ public class Innings
         {
             return Mathf.Min(all, powers.availableWickets + powers.timesAwardedEarnWicket);
         }
+        // A PvP match's wickets (the server's) hold for the opponent's side as well.
+        if (isAIBatting && PvPManager.instance.isUserPlayingPvPMode && powers != null && powers.availableWickets > 0 && powers.availableWickets < 10)
+        {
+            return Mathf.Min(all, powers.availableWickets);
+        }
         return all;
     }
 

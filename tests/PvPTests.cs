@@ -166,6 +166,8 @@ public class PvPTests : GameTest, IAsyncLifetime
         Assert.Equal(found.pvpMatch.noOfWickets, m.currentInnings.maxWickets());
         AutoPlayInnings();
         RunUntil(() => m.currentInnings == m.allInnings[1], 5);
+        Assert.True(m.currentInnings.isAIBatting);
+        Assert.Equal(found.pvpMatch.noOfWickets, m.currentInnings.maxWickets());
         InningSummary.instance.continueButton();
         AutoPlayInnings();
         RunUntil(() => PvpResultScreen.instance.matchResultResponse != null, "the result post");
