@@ -223,7 +223,7 @@ public class MatchTests : GameTest
         if (chase >= m.target)
         {
             Assert.Equal("LOST", MatchSummary.ms.result);
-            Assert.Equal(m.opponentTeam.fullName.ToUpper() + " WON BY " + (10 - second.wicketsFallen) + " WICKETS", MatchSummary.ms.resultMessage);
+            Assert.Equal(m.opponentTeam.fullName.ToUpper() + " WON BY " + (10 - second.wicketsFallen) + (second.wicketsFallen == 9 ? " WICKET" : " WICKETS"), MatchSummary.ms.resultMessage);
         }
         else if (chase == m.target - 1)
         {
@@ -232,7 +232,7 @@ public class MatchTests : GameTest
         else
         {
             Assert.Equal("WON", MatchSummary.ms.result);
-            Assert.Equal(m.yourTeam.fullName.ToUpper() + " WON BY " + (m.target - 1 - chase) + " RUNS", MatchSummary.ms.resultMessage);
+            Assert.Equal(m.yourTeam.fullName.ToUpper() + " WON BY " + (m.target - 1 - chase) + (m.target - 1 - chase == 1 ? " RUN" : " RUNS"), MatchSummary.ms.resultMessage);
         }
         Assert.NotNull(MatchSummary.ms.manOfTheMatch);
 
