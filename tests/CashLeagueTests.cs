@@ -35,6 +35,16 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         RunUntil(() => Contests.hasLockingInformation && CLLoginManager.hasCampaignData, "the lock and the campaigns");
     }
 
+    // The social page's code, typed into the lock: the signed-in player is registered and logged in.
+    static void UnlockWithTheSocialPagesCode()
+    {
+        LoginManager.GetAccessCode();
+        RunUntil(() => LoginManager.AccessCode != "def", "the access code");
+        LoginManager.Txt_accessCode.text = LoginManager.AccessCode;
+        LoginManager.OnClickUnlock();
+        RunUntil(() => LoginManager.isUserLoggedInCL, "the log-in");
+    }
+
     static CashLeagueApiHandler Api { get { return CashLeagueApiHandler.instance; } }
     static CashLeagueContestHandler Contests { get { return CashLeagueContestHandler.instance; } }
     static CLLoginManager LoginManager { get { return CLLoginManager.instance; } }
@@ -111,11 +121,7 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.False(LoginManager.isUserLoggedInCL);
 
         // The social page's code unlocks: the player is registered and logged in, and the button opens the dashboard.
-        LoginManager.GetAccessCode();
-        RunUntil(() => LoginManager.AccessCode != "def", "the access code");
-        LoginManager.Txt_accessCode.text = LoginManager.AccessCode;
-        LoginManager.OnClickUnlock();
-        RunUntil(() => LoginManager.isUserLoggedInCL, "the log-in");
+        UnlockWithTheSocialPagesCode();
         Assert.True(LoginManager.SuccessPopup.activeSelf);
         LoginManager.EClandGoogleSignIn();
         RunUntil(() => ECLDashboard.instance.CampaignScreen.activeInHierarchy, "the dashboard");
@@ -288,12 +294,12 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
     {
         BootWithCampaigns();
         var api = Api;
-        var (ann, _) = Login(api, "g-ann", "Ann", CodeFor(api, "g-ann"));
+        LoginManager.EClandGoogleSignIn();
+        RunUntil(() => Contests.userLoginProfile.googleplayProfileID != "", "the sign-in");
+        UnlockWithTheSocialPagesCode();
         var (bob, _) = Login(api, "g-bob", "Bob", CodeFor(api, "g-bob"));
-        var a = ann.Result.payload;
+        var a = Contests.userProfile.Result.payload;
         var b = bob.Result.payload;
-        Contests.userProfile = ann;
-        LoginManager.isUserLoggedInCL = true;
 
         var (credited, _) = Call<CashLeagueUpdateReferralRewardRoot>(api, (y, n) => api.CashLeagueUpdateReferralReward(b.googleplayProfileID, a.googleplayProfileID, a.referCode, b.userID, b.access_token, y, n));
         Assert.Equal(GameServer.Server.CashLeagueGame.ReferralReward, credited.Result.payload.referralRewardAmount);
@@ -308,13 +314,11 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.Equal(10, Wallet.GetCurrentBalance());
         Assert.Equal("₹10", Wallet.Txt_referralWinnings.text);
 
-        Wallet.confirmationPanel.SetActive(false);
-        Wallet.transactionDetailsPanel.SetActive(false);
         Wallet.Txt_upiId.text = "ann@upi";
         Wallet.Txt_withdrawAmount.text = "6";
         Wallet.OnClickWithdraw();
         RunUntil(() => Wallet.confirmationPanel.activeSelf, "the UPI check");
-        Assert.Equal("Ann", Wallet.Txt_beneficiaryName.text);
+        Assert.Equal(a.googleplayProfileName, Wallet.Txt_beneficiaryName.text);
         Wallet.OnClickConfirmPayment();
         RunUntil(() => Wallet.transactionDetailsPanel.activeSelf, "the payout");
         Assert.Equal("SUCCESS", Wallet.Txt_transactionStatus.text);
