@@ -183,6 +183,8 @@ public class BowlBatTests : GameTest
     {
         Innings innings = StartQuickMatch(userBats: true, overs: 5);
         BallInformationHolder ball = BallInformationHolder.ballInfo;
+        // The same balls and shots each run: an edge would be caught behind.
+        UnityEngine.Random.InitState(3);
         PowerMeter.pm.setFill(0.3f);
         // A straight drive along the ground at each ball until one is met by the bat.
         for (int n = 0; n < 8 && !(ball.ballchar != null && ball.ballchar.isStruckByBat && !ball.Snick); n++)

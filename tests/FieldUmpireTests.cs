@@ -13,6 +13,8 @@ public class FieldUmpireTests : GameTest
     {
         Innings innings = BowlBatTests.StartQuickMatch(userBats: true, overs: 5);
         BallInformationHolder ball = BallInformationHolder.ballInfo;
+        // The same balls and shots each run: an edge would be caught behind.
+        UnityEngine.Random.InitState(3);
         PowerMeter.pm.setFill(0.3f);
         for (int n = 0; n < 8 && !(ball.ballchar != null && ball.ballchar.isStruckByBat && !ball.Snick); n++)
         {
@@ -50,6 +52,7 @@ public class FieldUmpireTests : GameTest
     {
         Innings innings = BowlBatTests.StartQuickMatch(userBats: false, overs: 5);
         Assert.Equal(1, Umpire.ump.drs.reviewsLeftUser);
+        UnityEngine.Random.InitState(3);
         TestScenarios.instance.disableBattingAI = true;
         BowlingUser.bUI.rightSideBtn();
         BowlingUser.bUI.setBouncePosition(0.35f, 5f);
