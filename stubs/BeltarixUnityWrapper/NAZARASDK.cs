@@ -53,7 +53,9 @@ namespace BeltarixUnityWrapper
                 if (request.result == UnityWebRequest.Result.Success)
                     try { answer = JObject.Parse(request.downloadHandler.text); } catch (JsonException) { }
                 if (answer == null) Print(path + " failed: " + (request.error ?? "not JSON"));
-                reply(answer, answer == null ? null : request.downloadHandler.text);
+                // As the engine does with a callback's exception: logged, the frame goes on.
+                try { reply(answer, answer == null ? null : request.downloadHandler.text); }
+                catch (Exception e) { Debug.LogException(e); }
             };
         }
 
