@@ -27,12 +27,9 @@ namespace Host
             Single<InventoryData>("InventoryData");
             Single<LiveSeriesData>("LiveSeriesData", typeof(SplLiveSeriesData), typeof(MLTimer));
             Single<CustomTourManager>("CustomTourManager");
-            Single<WTCManager>("WTCManager");
             var cash = Single<CashLeagueContestHandler>("CashLeagueManager", typeof(CashLeagueApiHandler));
             if (((Sprite[])typeof(CashLeagueContestHandler).GetField("campaignSprites", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cash)).Length < 5)
                 SetPrivate(cash, "campaignSprites", Sprites(5));
-            var tournaments = Single<TournamentManager>("TournamentManager");
-            if (!tournaments.tournamentConfigFile) tournaments.tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
             var clips = Single<SfxClips>("SfxClips");
             if (clips.Drums.Length == 0) clips.Drums = new[] { Clip("Drum") };
             var sfx = Single<SfxPlayer>("SfxPlayer");

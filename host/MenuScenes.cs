@@ -101,8 +101,9 @@ namespace Host
             foreach (var t in new[] { typeof(SessionStartEndCallScript), typeof(CoinManagement), typeof(MyFbManager), typeof(BlackScreen), typeof(CustomTimer),
                          typeof(CLLoginManager), typeof(WalletManager), typeof(ECLLoadingScreen), typeof(PvpLoadingScreen) })
                 Root(t.Name, t);
-            Root("TournamentManager", typeof(TournamentManager)).GetComponent<TournamentManager>().tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
-            Root("WTCManager", typeof(WTCManager));
+            // Built by the first menu only and kept for the whole game (DontDestroy), so a match's result reaches them.
+            Single<TournamentManager>("TournamentManager", typeof(DontDestroy)).tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+            Single<WTCManager>("WTCManager", typeof(DontDestroy));
             Root("GameApisHandler", typeof(PvPApisHandler));
             var cash = Root("CashLeagueManager", typeof(CashLeagueApiHandler), typeof(CashLeagueContestHandler));
             SetPrivate(cash.GetComponent<CashLeagueContestHandler>(), "campaignSprites", Sprites(5));
@@ -157,7 +158,7 @@ namespace Host
             gs.gameModeLayout = Buttons(settings, "gameModeLayout", 2);
 
             var teamItem = Template("TeamItem", typeof(Image), typeof(Button));
-            Child(teamItem, "Text", typeof(Text));
+            Child(teamItem, "TeamName", typeof(Text));
             var teamSel = Child(canvas, "TeamSelectionScreen", typeof(TeamSelectionScreen));
             var ts = teamSel.GetComponent<TeamSelectionScreen>();
             ts.ssvYourTeam = Comp<SnappScrollingVertical>(teamSel, "ssvYourTeam");
@@ -203,8 +204,14 @@ namespace Host
             // Tournaments: the list, its match list and one card per configured tournament.
             var tourScreen = Child(canvas, "TournamentModeScreen", typeof(TournamentScrollView));
             var tsv = tourScreen.GetComponent<TournamentScrollView>();
-            tsv.tournamentTeamSelectionScreen = Child(tourScreen, "tournamentTeamSelectionScreen");
+            tsv.tournamentTeamSelectionScreen = Child(tourScreen, "tournamentTeamSelectionScreen", typeof(TournamentTeamSelectionScreen));
             tsv.matchSelectScreen = Child(tourScreen, "matchSelectScreen");
+            var tts = tsv.tournamentTeamSelectionScreen.GetComponent<TournamentTeamSelectionScreen>();
+            tts.matchSelectScreen = tsv.matchSelectScreen;
+            tts.overLayout = Buttons(tts.gameObject, "overLayout", 4);
+            tts.difficultyLayout = Buttons(tts.gameObject, "difficultyLayout", 3);
+            tts.sScrollV = Comp<SnappScrollingVertical>(tts.gameObject, "sScrollV");
+            tts.sScrollV.panPrefab = teamItem;
             tsv.tournametPreview = Comp<TournamentPreviewHandler>(tourScreen, "tournametPreview");
             tsv.ssv = Comp<SnapScrolling>(tourScreen, "ssv");
             var matchList = Comp<TournamentMatchSelectionScrollView>(tsv.matchSelectScreen, "TournamentMatchSelection");
@@ -212,15 +219,28 @@ namespace Host
             matchList.teamPoint = Template("TeamPoints", typeof(TeamPoints));
             int tournaments = JsonUtility.FromJson<TournamentsCount>(Resources.Load<TextAsset>("TournamentData").text)?.tournaments?.Length ?? 0;
             var tournamentItems = Row<Tournament>(tsv.ssv.gameObject, "Tournament", tournaments).Select(t => t.gameObject).ToArray();
+            // Off until TournamentScrollView fills them, so each card's Start sees its own tournament.
+            foreach (var card in tournamentItems) card.SetActive(false);
 
             // Custom tours: the five screens, the dashboard's three series cards and the match list's templates.
             var custom = Child(canvas, "CustomTourScreen", typeof(CustomTourUI));
             var ctu = custom.GetComponent<CustomTourUI>();
-            ctu.teamSelectionScreen = Child(custom, "teamSelectionScreen");
+            ctu.teamSelectionScreen = teamSel;
             ctu.seriesSettingsScreen = Child(custom, "seriesSettingsScreen", typeof(CustomTourSeriesSettings));
+            var css = ctu.seriesSettingsScreen.GetComponent<CustomTourSeriesSettings>();
+            css.odiLayout = Buttons(ctu.seriesSettingsScreen, "odiLayout", 5);
+            css.t20Layout = Buttons(ctu.seriesSettingsScreen, "t20Layout", 5);
+            css.testLayout = Buttons(ctu.seriesSettingsScreen, "testLayout", 5);
+            css.odiToggle = SeriesToggle(ctu.seriesSettingsScreen, "odiToggle", css.OnClickOdiToggle);
+            css.t20Toggle = SeriesToggle(ctu.seriesSettingsScreen, "t20Toggle", css.OnClickT20Toggle);
+            css.testToggle = SeriesToggle(ctu.seriesSettingsScreen, "testToggle", css.OnClickTestToggle);
             ctu.tourDashboardScreen = Child(custom, "tourDashboardScreen", typeof(CustomTourDashboard));
             ctu.matchSelectionScreen = Child(custom, "matchSelectionScreen", typeof(CustomTourMatchSelection));
-            ctu.matchSettingScreen = Child(custom, "matchSettingScreen");
+            ctu.matchSettingScreen = Child(custom, "matchSettingScreen", typeof(SeriesMatchSettings));
+            var sms = ctu.matchSettingScreen.GetComponent<SeriesMatchSettings>();
+            sms.overLayout = Buttons(ctu.matchSettingScreen, "overLayout", 5);
+            sms.difficultyLayout = Buttons(ctu.matchSettingScreen, "difficultyLayout", 3);
+            sms.gameModeLayout = Buttons(ctu.matchSettingScreen, "gameModeLayout", 2);
             var dashboard = ctu.tourDashboard = ctu.tourDashboardScreen.GetComponent<CustomTourDashboard>();
             dashboard.odiSeriesGo = Comp<CustomSeriesItem>(ctu.tourDashboardScreen, "odiSeries");
             dashboard.t20SeriesGo = Comp<CustomSeriesItem>(ctu.tourDashboardScreen, "t20Series");
@@ -235,16 +255,37 @@ namespace Host
             wsh.SeriesSelectionScreen = Child(wtc, "SeriesSelectionScreen", typeof(WTCSeriesSelectionUI));
             wsh.seriesFormatSettingScreen = Child(wtc, "seriesFormatSettingScreen", typeof(WTCSeriesFormatSettings));
             wsh.matchSelectionScreen = Child(wtc, "matchSelectionScreen");
+            var wsf = wsh.seriesFormatSettingScreen.GetComponent<WTCSeriesFormatSettings>();
+            wsf.overLayout = Buttons(wsh.seriesFormatSettingScreen, "overLayout", 5);
+            wsf.difficultyLayout = Buttons(wsh.seriesFormatSettingScreen, "difficultyLayout", 3);
+            wsf.matchesLayout = Buttons(wsh.seriesFormatSettingScreen, "matchesLayout", 4);
             var wss = wsh.SeriesSelectionScreen.GetComponent<WTCSeriesSelectionUI>();
+            wss.gridLayout = Comp<GridLayoutGroup>(wsh.SeriesSelectionScreen, "scrollContent");
+            wss.scrollContent = (RectTransform)wss.gridLayout.transform;
             wss.item = Template("WTCSeries", typeof(WTCSeriesUI));
+            var seriesPlay = Child(wss.item, "playButton", typeof(Image), typeof(Button));
+            Child(seriesPlay, "Text", typeof(Text));
+            wss.item.GetComponent<WTCSeriesUI>().playButton = seriesPlay.GetComponent<Button>();
             wss.teamPoint = Template("WTCTeamPoints", typeof(WTCTeamPoints));
             wss.horizontalListScroll = Comp<ScrollAutoAdjust>(wsh.SeriesSelectionScreen, "horizontalListScroll");
 
-            // Live events: the live screen and button, and the special-live screen with its offline (1) and online (2) images.
+            // The captains' showcase of the series settings: two players of the pool and the preview's two places.
+            var pool = new GameObject("PlayerGOholder");
+            for (int i = 0; i < 2; i++) NewPlayer(pool, "Player" + i);
+            pool.AddComponent<PlayerGOholder>();
+            var preview = Root("PlayerRenderTextureMenu", typeof(PlayerRenderTextureMenu)).GetComponent<PlayerRenderTextureMenu>();
+            preview.child = Child(preview.gameObject, "child");
+            preview.idle1 = Child(preview.child, "idle1").transform;
+            preview.idle2 = Child(preview.child, "idle2").transform;
+
+            // Live events: the live screen and button, and the special-live screen with its offline (1) and online (2) images,
+            // both hidden until their buttons open them (their data comes from the server meanwhile).
             var live = Child(canvas, "LiveModeScreen", typeof(LiveEventsUI));
+            live.SetActive(false);
             var liveButton = Child(canvas, "LiveModeButton", typeof(LiveButtonData));
             var splLive = Child(canvas, "SplLiveModeScreen", typeof(SplLiveSeriesUI));
             Objects(splLive, "image", 3);
+            splLive.SetActive(false);
 
             var ecl = CashDashboard(canvas);
             var pvpPrefab = PvPDashboard(canvas);
@@ -264,6 +305,8 @@ namespace Host
             lgm.customTourScreen = custom;
             lgm.wtcScreen = wtc;
             lgm.liveModeScreen = live;
+            lgm.EventDataScreen = Child(live, "EventDataScreen");
+            lgm.EventDataScreen.SetActive(false);
             lgm.liveModeButtonGo = liveButton;
             lgm.splLiveModeScreen = splLive;
             lgm.eclDashboardScreen = ecl;
@@ -280,6 +323,15 @@ namespace Host
         }
 
         [Serializable] class TournamentsCount { public TournamentConfig[] tournaments; }
+
+        // A series format's toggle, on, that tells the series settings when it is switched.
+        static Toggle SeriesToggle(GameObject parent, string name, UnityEngine.Events.UnityAction onSwitch)
+        {
+            var toggle = Comp<Toggle>(parent, name);
+            toggle.SetIsOnWithoutNotify(true);
+            toggle.onValueChanged.AddListener(on => onSwitch());
+            return toggle;
+        }
 
         // The cash league: the dashboard with its four screens, the hall of fame and the history.
         static GameObject CashDashboard(GameObject canvas)

@@ -285,6 +285,15 @@ public class LoadGameMenu : MonoBehaviour
         teamDataArray = AllTeamData.atd.testModeTeams;
         showScreen(customTourScreen);
         CustomTourUI.instance.loadTourMode(calledFromGameScene);
+        // No tour to go on with: a new one starts from its team selection.
+        if (CustomTourUI.instance.currentlyVisibleScreen == null)
+        {
+            backFromScreen = "CustomTourDashboard";
+            teamSelectionLoadedFromMenu = false;
+            CustomTourUI.instance.showScreen(CustomTourUI.instance.teamSelectionScreen);
+            TeamSelectionScreen.instance.show(teamDataArray);
+            ma.showPlayers();
+        }
     }
 
     public void backFromCustomTour(bool fromSeries)
@@ -295,6 +304,28 @@ public class LoadGameMenu : MonoBehaviour
             ma.hidePlayers();
         }
         showScreen(mainMenuScreen);
+    }
+
+    /// <summary>
+    /// Opens the Test championship: a saved one goes on, else a new one starts for this team.
+    /// </summary>
+    public void wtcButton(string userTeamName)
+    {
+        playButtonSound();
+        showScreen(wtcScreen);
+        WTCScreensHandler.instance.OpenWTC(userTeamName);
+    }
+
+    public void liveModeButton()
+    {
+        playButtonSound();
+        showScreen(liveModeScreen);
+    }
+
+    public void splLiveModeButton()
+    {
+        playButtonSound();
+        showScreen(splLiveModeScreen);
     }
 
     public void gotoECLDashboard()

@@ -185,6 +185,7 @@ public class MatchSummary : MonoBehaviour
         if (TournamentManager.instance != null && TournamentManager.instance.isTournamentModeActive) TournamentManager.instance.currentTournamentConfig.setUserMatchResult(result == "TIE", result == "WON");
         if (WTCManager.instance != null && WTCManager.instance.isUserPlayingWTCMode) WTCManager.instance.setMatchResult(result == "TIE", result == "DRAW", result == "WON");
         if (LiveSeriesData.instance != null && LiveSeriesData.instance.isUserPlayingLiveEventMode) LiveSeriesData.instance.saveLiveGameResult(LiveSeriesData.instance.selectedSeriesName, LiveSeriesData.instance.selectedMatchName, result);
+        if (SplLiveSeriesData.instance != null && SplLiveSeriesData.instance.isUserPlayingSplLiveMode) SplLiveSeriesData.instance.saveLiveGameResult(SplLiveSeriesData.instance.selectedSeriesName, SplLiveSeriesData.instance.selectedMatchName, result);
         SaveMode.instance.clearSavedMatch();
         MyDebug._log("MatchSummary: " + resultMessage + ", man of the match " + (manOfTheMatch != null ? manOfTheMatch.info.name : "-"));
 

@@ -66,6 +66,19 @@ public class StadiumSelectionScreen : MonoBehaviour
         Match.mmd.stadiumPitchCondition = PitchType.allPitches[pitchIndex];
         Match.mmd.stadiumMatchCondition = MatchTime.allPitches[matchTimeIndex];
         Match.mmd.isNightMode = Match.mmd.stadiumMatchCondition.isNightMode();
+        // The custom tour's series and the tournament keep the ground for their matches.
+        if (CustomTourManager.ctm != null && CustomTourManager.ctm.isUserPlayingCustomTour && CustomTourManager.ctm.selectedSeries != null)
+        {
+            CustomTourManager.ctm.selectedSeries.selectedStadiumName = StadiumName.allStadiums[stadiumIndex];
+            CustomTourManager.ctm.selectedSeries.stadiumPitchCondition = PitchType.allPitches[pitchIndex];
+            CustomTourManager.ctm.selectedSeries.stadiumMatchCondition = MatchTime.allPitches[matchTimeIndex];
+        }
+        else if (TournamentManager.instance != null && TournamentManager.instance.isTournamentModeActive)
+        {
+            TournamentManager.instance.currentTournamentConfig.selectedStadiumName = StadiumName.allStadiums[stadiumIndex];
+            TournamentManager.instance.currentTournamentConfig.stadiumPitchCondition = PitchType.allPitches[pitchIndex];
+            TournamentManager.instance.currentTournamentConfig.stadiumMatchCondition = MatchTime.allPitches[matchTimeIndex];
+        }
         hide();
         if (LoadGameMenu.instance.stadiumSelectedAction != null)
         {

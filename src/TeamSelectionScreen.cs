@@ -77,6 +77,12 @@ public class TeamSelectionScreen : MonoBehaviour
         Match.mmd.yourTeam = teams[yourTeamSelectedID];
         Match.mmd.opponentTeam = teams[opponentTeamSelectedID];
         gameObject.SetActive(false);
+        // The custom tour's team selection goes on to its series settings.
+        if (LoadGameMenu.instance.backFromScreen == "CustomTourDashboard")
+        {
+            CustomTourUI.instance.loadSeriesSettings();
+            return;
+        }
         LoadGameMenu.instance.loadSquadScreen();
     }
 

@@ -210,8 +210,22 @@ namespace UnityEngine
             {
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = true; p.Writable = true;
+                // A field holding an engine object keeps a reference to it (its instance id), not a copy of the object.
+                Type item = p.PropertyType.IsArray ? p.PropertyType.GetElementType() : (p.PropertyType.IsGenericType ? p.PropertyType.GetGenericArguments()[0] : null);
+                if (typeof(Object).IsAssignableFrom(p.PropertyType)) p.Converter = Reference.instance;
+                else if (item != null && typeof(Object).IsAssignableFrom(item)) p.ItemConverter = Reference.instance;
                 return p;
             }
+        }
+        class Reference : JsonConverter
+        {
+            public static readonly Reference instance = new Reference();
+            public override bool CanConvert(Type t) { return typeof(Object).IsAssignableFrom(t); }
+            public override void WriteJson(JsonWriter w, object v, JsonSerializer s)
+            {
+                w.WriteStartObject(); w.WritePropertyName("instanceID"); w.WriteValue(v is Object o ? o.GetInstanceID() : 0); w.WriteEndObject();
+            }
+            public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s) { r.Skip(); return existing; }
         }
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings
         {
