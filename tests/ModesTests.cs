@@ -52,15 +52,11 @@ public class ModesTests : GameTest
         return tm;
     }
 
-    // The tournament cards of the menu, one per configured tournament, filled by TournamentScrollView.
+    // The tournament cards of the menu, one per configured tournament, filled by TournamentScrollView as the menu opens them.
     static Tournament[] Cards(TournamentManager tm)
     {
-        TournamentScrollView tsv = TournamentScrollView.instance != null ? TournamentScrollView.instance : Make<TournamentScrollView>("TournamentScrollView");
-        GameObject[] items = new GameObject[tm.allTournamentsConfig.Length];
-        for (int i = 0; i < items.Length; i++)
-            items[i] = Make<Tournament>("Card" + i).gameObject;
-        tsv.InitializeNewItem(items);
-        return items.Select(g => g.GetComponent<Tournament>()).ToArray();
+        Run("frames 1", "call LoadGameMenu.TournamentModeButton");
+        return TournamentScrollView.instance.tempTournaments.ToArray();
     }
 
     static TournamentMatchSelectionScrollView MatchList()
@@ -120,7 +116,86 @@ public class ModesTests : GameTest
         }
     }
 
+    // ---------- a mode's match from the menu ----------
+
+    // The squad is confirmed, the stadium chosen (with any screens between) and the match scene opens.
+    static void SquadStadiumAndMatch(params string[] between)
+    {
+        string log = Run(new[] { "call PlayerCustomization.next" }.Concat(between).Concat(new[] { "call StadiumSelectionScreen.confirm" }).ToArray());
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 300);
+        Assert.True(Engine.ActiveScene == "GameSceneG", log);
+    }
+
+    // The innings in play scores these singles, then loses all ten wickets bowled; the next one comes in.
+    static void AllOut(int runs)
+    {
+        Innings innings = Match.mmd.currentInnings;
+        for (int i = 0; i < runs + 10; i++)
+        {
+            BallChar bc = innings.overManager.getNewBall();
+            bc.runScore = i < runs ? 1 : 0;
+            bc.isStruckByBat = i < runs;
+            bc.isWicket = i >= runs;
+            bc.outType = OUT_TYPE.BOLD;
+            innings.recordDelivery(bc, false);
+        }
+        Assert.True(innings.checkInningsComplete());
+        Engine.RunFrames(1);
+        CutSceneManager.csm.resetCutScenesAndManager(true);
+    }
+
+    // The summary's next button through the scorecards, back to the main menu.
+    static void BackToMenu()
+    {
+        for (int i = 0; i < 5 && Engine.ActiveScene == "GameSceneG"; i++)
+            MatchSummary.ms.nextButton();
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && LoadGameMenu.instance != null, 100);
+        Assert.Equal("MainMenu", Engine.ActiveScene);
+        Engine.RunFrames(1);
+    }
+
     // ---------- J13 tournament ----------
+
+    [Fact]
+    public void J13_TournamentFromTheMenu_ResultInTheTable_NextFixtureSimulated_LockedCardExplains()
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        Run("frames 1", "call LoadGameMenu.TournamentModeButton", "frames 1");
+        List<Tournament> cards = TournamentScrollView.instance.tempTournaments;
+        Assert.Equal(("PLAY", "LOCKED"), (cards[0].statusText.text, cards[1].statusText.text));
+        cards[1].selectButton.onClick.Invoke();
+        Assert.True(TournamentScrollView.instance.tournametPreview.gameObject.activeSelf);
+        Assert.Equal(cards[1].description, TournamentScrollView.instance.tournametPreview.descriptionText.text);
+
+        cards[0].selectButton.onClick.Invoke();
+        Run("frames 1", "call TournamentTeamSelectionScreen.overLayout.ButtonClick 0", "call TournamentTeamSelectionScreen.next", "frames 1");
+        CurrentTournamentConfig cfg = TournamentManager.instance.currentTournamentConfig;
+        string user = cfg.userTeam.teamName;
+        TournamentMatchSelectionScrollView.instance.matchViews.Single(v => v.isMatchActive).btn.onClick.Invoke();
+        SquadStadiumAndMatch();
+        Assert.Equal(2, Match.mmd.noOfOvers);
+        StartMatch(userBats: true);
+        AllOut(1);
+        AllOut(0);
+        Assert.Equal("WON", MatchSummary.ms.result);
+        BackToMenu();
+
+        Run("call LoadGameMenu.TournamentModeButton", "frames 1");
+        cfg = TournamentManager.instance.currentTournamentConfig;
+        TeamPointData row = cfg.teamPoints.Single(p => p.teamName == user);
+        Assert.Equal((1, 1, 2), (row.matchesPlayed, row.matchesWon, row.teamPoints));
+        Assert.True(row.netRunRate > 0);
+        Assert.Equal(StadiumName.allStadiums[0].name, cfg.selectedStadiumName.name);
+
+        // The user's next match: the other teams' fixture before it is played out as it starts.
+        TournamentMatch next = TournamentMatchSelectionScrollView.instance.matchViews.Single(v => v.isMatchActive);
+        int before = Enumerable.Range(0, next.index).Last(i => !cfg.isUserMatch(cfg.matcheData[i]));
+        Assert.False(cfg.matcheData[before].isMatchCompleted);
+        next.btn.onClick.Invoke();
+        Assert.True(cfg.matcheData[before].isMatchCompleted);
+        Assert.NotNull(cfg.matcheData[before].winningTeam);
+    }
 
     [Fact]
     public void J13_Tournament_FixturesGroupsPointsAndSimulatedAiMatch()
@@ -392,6 +467,41 @@ public class ModesTests : GameTest
         Assert.False(ctm.customTour.isCompleted);
     }
 
+    [Fact]
+    public void J14_CustomTourFromTheMenu_OdiSeriesOfThree_MatchOneRecorded_TestSeriesLockedThenPlayable()
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        Run("frames 1", "call LoadGameMenu.customTourButton false");
+        Assert.Same(LoadGameMenu.instance.teamSelectionScreen, CustomTourUI.instance.currentlyVisibleScreen);
+        Run("call TeamSelectionScreen.next", "set CustomTourSeriesSettings.t20Toggle.isOn false", "call CustomTourUI.goToTourDashBoard");
+        CustomSeries odi = CustomTourManager.ctm.customTour.customSeries[0];
+        Assert.Equal((3, 0), (odi.totalMatches, CustomTourManager.ctm.customTour.customSeries[1].totalMatches));
+        Run("call CustomTourDashboard.onClickTestSeries");
+        Assert.Contains("to unlock", NotificationMessage.nm.messageText.text);
+
+        Run("call CustomTourDashboard.onClickOdiSeries", "call CustomTourUI.loadMatchSelection", "frames 1", "call CustomTourMatch.btn.onClick.Invoke");
+        SquadStadiumAndMatch();
+        Assert.Equal(50, Match.mmd.noOfOvers);
+        StartMatch(userBats: true);
+        AllOut(1);
+        AllOut(0);
+        BackToMenu();
+        Run("call LoadGameMenu.customTourButton false");
+        odi = CustomTourManager.ctm.customTour.customSeries[0];
+        Assert.Same(CustomTourUI.instance.matchSelectionScreen, CustomTourUI.instance.currentlyVisibleScreen);
+        Assert.Equal(("won", 1, 0), (odi.seriesMatches[0].result, odi.matchesWon, odi.matchesLose));
+        Assert.False(odi.seriesMatches[1].isLocked);
+
+        // A new tour of a Test series alone: its first match starts.
+        Run("call CustomTourUI.startNewTour", "frames 1", "call TeamSelectionScreen.next", "frames 1", "set CustomTourSeriesSettings.odiToggle.isOn false",
+            "set CustomTourSeriesSettings.t20Toggle.isOn false", "call CustomTourUI.goToTourDashBoard", "frames 1", "call CustomTourDashboard.onClickTestSeries",
+            "frames 1", "call CustomTourUI.loadMatchSelection", "frames 1", "call CustomTourMatch.btn.onClick.Invoke", "frames 1");
+        SquadStadiumAndMatch();
+        Assert.Equal(Mode.TEST, Match.mmd.gameMode.mode);
+        Assert.Same(CustomTourManager.ctm.customTour.customSeries[2], CustomTourManager.ctm.selectedSeries);
+    }
+
     // ---------- J15 WTC ----------
 
     static WTCManager Wtc()
@@ -492,6 +602,40 @@ public class ModesTests : GameTest
         Assert.Equal("IND", final.winningTeam);
     }
 
+    [Fact]
+    public void J15_WtcFromTheMenu_MatchMovesProgressAndTable_LockedSeriesShut()
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        Run("frames 1", "call LoadGameMenu.wtcButton IND", "frames 1", "call WTCSeriesSelectionUI.SwitchMatchListView");
+        WTCSeriesUI[] mine = WTCSeriesSelectionUI.instance.scrollContent.GetComponentsInChildren<WTCSeriesUI>();
+        Assert.Equal("PLAY", mine[0].seriesStatusText.text);
+        Assert.All(mine.Skip(1), c => Assert.Equal("LOCKED", c.seriesStatusText.text));
+        Assert.False(mine[1].playButton.gameObject.activeSelf);
+
+        Run("call WTCSeriesUI.playButton.onClick.Invoke", "call WTCSeriesFormatSettings.matchesLayout.ButtonClick 0",
+            "call WTCSeriesFormatSettings.GOTOMatchSelectionScreen", "call WTCScreensHandler.PlayCurrentMatch");
+        SquadStadiumAndMatch();
+        string opponent = Match.mmd.opponentTeam.teamName;
+        int progress = WTCManager.instance.wtcTour.progress;
+        int opponentPoints = WTCManager.instance.wtcTour.wtcTeams.Single(t => t.teamName == opponent).points;
+        StartMatch(userBats: true);
+        AllOut(1);
+        AllOut(2);
+        AllOut(0);
+        Assert.Equal("LOST", MatchSummary.ms.result);
+        BackToMenu();
+
+        Run("call LoadGameMenu.wtcButton IND");
+        WTCTour tour = WTCManager.instance.wtcTour;
+        Assert.Equal(progress + 1, tour.progress);
+        WTCTeam ind = tour.wtcTeams.Single(t => t.teamName == "IND");
+        Assert.Equal((1, 1, 0), (ind.played, ind.losses, ind.points));
+        Assert.Equal(opponentPoints + WTCManager.pointsForWin, tour.wtcTeams.Single(t => t.teamName == opponent).points);
+        Assert.False(tour.selectedSeries.seriesMatches[1].isLocked);
+        Assert.Equal(tour.wtcTeams.Count, WTCSeriesSelectionUI.instance.PoolContent.transform.childCount);
+    }
+
     // ---------- J16 live events ----------
 
     [Fact]
@@ -553,6 +697,45 @@ public class ModesTests : GameTest
             splUi.refreshUI(0);
             Assert.Contains("EXPIRED", splUi.matchListText.text.Split('\n')[0]);
             Assert.Contains("LIVE", splUi.matchListText.text.Split('\n')[1]);
+        }
+        finally
+        {
+            await server.StopAsync();
+        }
+    }
+
+    [Fact]
+    public async Task J16_LiveAndSpecialLiveMatchesFromTheMenu_EachSavesItsOwnResult_UpcomingRefused()
+    {
+        var server = await GameServerStandIn.StartAsync();
+        try
+        {
+            BootToMenu();
+            Prefences.p.IsFTUE = false;
+            RunUntil(() => LiveSeriesData.instance.isEventsDataAvailable, "the live schedule");
+            Run("frames 1", "call LoadGameMenu.liveModeButton", "call LiveEventsUI.selectMatch 2", "call LiveEventsUI.playSelectedMatch");
+            Assert.Equal("This match is not live yet.", ModalPanel.Instance().question.text);
+            ModalPanel.Instance().ClosePanel();
+            Run("call LiveEventsUI.selectMatch 1", "call LiveEventsUI.playSelectedMatch", "frames 1");
+            SquadStadiumAndMatch("call LoadGameMenu.gameSettingNext");
+            StartMatch(userBats: true);
+            AllOut(1);
+            AllOut(0);
+            BackToMenu();
+
+            Run("call LoadGameMenu.splLiveModeButton");
+            RunUntil(() => SplLiveSeriesData.instance.isSplEventsDataAvailable, "the special schedule");
+            Run("frames 1", "call SplLiveSeriesUI.selectMatch 1", "call SplLiveSeriesUI.playSelectedMatch", "frames 1");
+            SquadStadiumAndMatch("call LoadGameMenu.gameSettingNext");
+            StartMatch(userBats: true);
+            AllOut(1);
+            AllOut(1);
+            BackToMenu();
+
+            LiveSeriesData live = LiveSeriesData.instance;
+            SplLiveSeriesData spl = SplLiveSeriesData.instance;
+            Assert.Equal("WON", live.getLiveGameResult(live.allLiveEventInfo[0].name, live.allLiveEventInfo[0].Matches[1].Name));
+            Assert.Equal("TIE", spl.getLiveGameResult(spl.allSplLiveEventInfo[0].name, spl.allSplLiveEventInfo[0].Matches[1].Name));
         }
         finally
         {
