@@ -166,6 +166,7 @@ public class Innings
         {
             battingTeam.battingInnings2 = this;
         }
+        if (!isAIBatting && ContestScoreCounter.instance != null) ContestScoreCounter.instance.Init();
 
         if (!resume)
         {
@@ -353,6 +354,10 @@ public class Innings
         // a rewarded video waits for his answer first.
         if (pendingBall != null)
         {
+            if (Umpire.ump.drs.reviewPending)
+            {
+                return;
+            }
             BallChar bc = pendingBall;
             if (bc.isWicket && !isAIBatting && !saveWicketOffered && ReverseDismissalScreen.instance.canUserSaveWickets())
             {
@@ -440,6 +445,7 @@ public class Innings
         MyDebug._log("Innings::ChangeState() " + inningStates + " -> " + newState + " by " + sender);
         inningStates = newState;
         InningStates.deltaStateTime = 0;
+        if (!isAIBatting && ContestScoreCounter.instance != null) ContestScoreCounter.instance.SetState(newState);
 
         switch (newState)
         {
@@ -674,6 +680,7 @@ public class Innings
 
         striker.addPlayedBall(bc);
         overManager.UpdateBall(bc, isSimulation);
+        if (!isAIBatting && ContestScoreCounter.instance != null) ContestScoreCounter.instance.UpdateScore(bc);
         // After UpdateBall a completed over has opened the next, so a maiden is credited here.
         bool overEnded = overManager.currentOver.balls.Count == 0;
         bowler.addBowledBallAndWicketsTaken(bc, overManager);
@@ -859,6 +866,8 @@ public class Innings
             {
                 AdSystem.instance.atAdSpot("OverComplete", AdSystem.modeSuffix(), null);
             }
+            // Hawk-Eye traces the over just bowled.
+            csm.addCutScene(HawkEyeCutScene.instance);
             csm.addCutScene(CurrentBolwerStatsCutScene.instance);
             queueSessionCutScene();
         }
