@@ -188,7 +188,7 @@ namespace UnityEngine
         static bool IsSerializableClass(Type t)
         {
             return t.IsClass && !t.IsAbstract && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
-                && t.IsSerializable && !t.IsGenericType;
+                && t.IsSerializable && t.GetConstructor(Type.EmptyTypes) != null && !t.IsGenericType;
         }
 
         // Strings, arrays, lists and [Serializable] classes of a serialized field are never null in the engine.
@@ -204,8 +204,7 @@ namespace UnityEngine
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
                 else if (IsSerializableClass(t) && t != target.GetType())
                 {
-                    // The engine makes one without calling a constructor when the class has no parameterless one.
-                    object value = t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                    object value = Activator.CreateInstance(t);
                     ApplySerializedDefaults(value, depth + 1);
                     f.SetValue(target, value);
                 }
