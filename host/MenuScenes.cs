@@ -287,7 +287,7 @@ namespace Host
             // The captains' showcase of the series settings: two players of the pool and the preview's two places.
             var pool = new GameObject("PlayerGOholder");
             // Each holds a player's details, as the scene's players do (the showcase gives them the captains' looks).
-            for (int i = 0; i < 2; i++) NewPlayer(pool, "Player" + i).info = AllPlayerData.allPlayerInfos.Values.First().getCopy();
+            for (int i = 0; i < 2; i++) NewPlayer(pool, "Player" + i).info = AllPlayerData.allPlayerInfos.Values.FirstOrDefault()?.getCopy();
             pool.AddComponent<PlayerGOholder>();
             var preview = Root("PlayerRenderTextureMenu", typeof(PlayerRenderTextureMenu)).GetComponent<PlayerRenderTextureMenu>();
             preview.child = Child(preview.gameObject, "child");
