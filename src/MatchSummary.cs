@@ -200,6 +200,7 @@ public class MatchSummary : MonoBehaviour
         if (TournamentManager.instance != null && TournamentManager.instance.isTournamentModeActive) TournamentManager.instance.currentTournamentConfig.setUserMatchResult(result == "TIE", result == "WON");
         if (WTCManager.instance != null && WTCManager.instance.isUserPlayingWTCMode) WTCManager.instance.setMatchResult(result == "TIE", result == "DRAW", result == "WON");
         if (LiveSeriesData.instance != null && LiveSeriesData.instance.isUserPlayingLiveEventMode) LiveSeriesData.instance.saveLiveGameResult(LiveSeriesData.instance.selectedSeriesName, LiveSeriesData.instance.selectedMatchName, result);
+        if (SplLiveSeriesData.instance != null && SplLiveSeriesData.instance.isUserPlayingSplLiveMode) SplLiveSeriesData.instance.saveLiveGameResult(SplLiveSeriesData.instance.selectedSeriesName, SplLiveSeriesData.instance.selectedMatchName, result);
         if (PvPManager.instance.isUserPlayingPvPMode) PvpResultScreen.instance.PostMatchResult(result);
         if (CashLeagueContestHandler.instance != null && CashLeagueContestHandler.instance.isECLModePlaying) eclResultScreen.SetActive(true);
         SaveMode.instance.clearSavedMatch();
