@@ -187,10 +187,7 @@ namespace Host
 
             // The player model the menu's field places point at.
             Root("MenuPlayer", typeof(PlayerRenderer), typeof(Player));
-            // The PvP squads' players, fitted to their cards by PVPFixture.
-            var holder = new GameObject("PlayerGOholder");
-            for (int i = 0; i < 22; i++) NewPlayer(holder, "Player" + i);
-            holder.AddComponent<PlayerGOholder>();
+            // Fits the PvP squads' players (the pool's, below) to their cards.
             Root("PVPFixture", typeof(PVPFixture));
 
             // The menu's field plans, the match's (FieldViewMainMenu steps through the limited-overs ones, 0..Length-16).
@@ -284,11 +281,15 @@ namespace Host
             wss.teamPoint = Template("WTCTeamPoints", typeof(WTCTeamPoints));
             wss.horizontalListScroll = Comp<ScrollAutoAdjust>(wsh.SeriesSelectionScreen, "horizontalListScroll");
 
-            // The captains' showcase of the series settings: two players of the pool and the preview's two places.
+            // The captains' showcase of the series settings: two players of the pool and the preview's two places. The pool
+            // holds eleven a side, the PvP squads' players.
             var pool = new GameObject("PlayerGOholder");
             // Each holds a player's details, as the scene's players do (the showcase gives them the captains' looks).
-            for (int i = 0; i < 2; i++) NewPlayer(pool, "Player" + i).info = AllPlayerData.allPlayerInfos.Values.FirstOrDefault()?.getCopy();
+            for (int i = 0; i < 22; i++) NewPlayer(pool, "Player" + i).info = AllPlayerData.allPlayerInfos.Values.FirstOrDefault()?.getCopy();
             pool.AddComponent<PlayerGOholder>();
+            // The showcases take their two players from the pool when they open (setPlayers).
+            Engine.LeaveUnset(sms, "p1", "p2");
+            Engine.LeaveUnset(wsf, "p1", "p2");
             var preview = Root("PlayerRenderTextureMenu", typeof(PlayerRenderTextureMenu)).GetComponent<PlayerRenderTextureMenu>();
             preview.child = Child(preview.gameObject, "child");
             preview.idle1 = Child(preview.child, "idle1").transform;

@@ -147,6 +147,7 @@ public class PvPTests : GameTest, IAsyncLifetime
         Assert.True(PvPMatchMaking.inst.pvpMatchFixtureScreen.activeSelf);
         Assert.Equal("Computer XI", PvpPlayerCustomization.pc.oppoTeamName.text);
         Assert.Equal(found.oppStrategy.team.Length, PvpPlayerCustomization.pc.oppteam.Count(b => b.p != null));
+        Assert.Equal(11, Match.mmd.yourTeam.rosterPlayers.Count(p => p.playerCard != null));   // fitted to their cards
         PvpPlayerCustomization.pc.next();
         Assert.False(PvPMatchMaking.inst.pvpMatchFixtureScreen.activeSelf);
         StadiumSelectionScreen.instance.confirm();
