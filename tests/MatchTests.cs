@@ -517,6 +517,32 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void TheRewardedReviewButtonReachesTheBowlingSidesReviewOnScreen()
+    {
+        // Two overs give no review, so a ball off the pad that the user bowled offers the rewarded one.
+        BowlBatTests.StartQuickMatch(userBats: false);
+        TestScenarios.instance.disableBattingAI = true;
+        BowlingUser.bUI.rightSideBtn();
+        BowlingUser.bUI.setBouncePosition(0.35f, 5f);
+        BowlingUser.bUI.bowlBtn();
+        BowlBatTests.RunUpAndRelease(60);
+        RunUntil(() => CutSceneManager.csm.activeCutScene == DRSBowlingCutscene.instance, 500);
+        GameObject rewarded = DrsPanel.Instance().rewardedReviewButton;
+        Assert.True(rewarded.activeSelf);
+        // Offline, the tap is answered by the bowling side's review, which the alert's OK declines at once.
+        NetworkReachability reach = Application.internetReachability;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            rewarded.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            ModalPanel.Instance().yesButton.onClick.Invoke();
+        }
+        finally { Application.internetReachability = reach; }
+        Assert.True(DRSBowlingCutscene.instance.cutSceneEnded);
+        Assert.False(DRSBatsmanCutscene.instance.cutSceneEnded);
+    }
+
+    [Fact]
     public void AnOverEndAsksTheModesOverCompleteSpotExceptOfflineInTheTutorialOrMultiplayer()
     {
         OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
