@@ -12,12 +12,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from an empty engine with its own saved-data folder and the host's scene table.
+// Each test starts from an empty engine, its Random at one seed, with its own saved-data folder and the host's scene table.
 public abstract class GameTest : IDisposable
 {
     protected GameTest()
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(0);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
         PlayerPrefs.Reload();
         Host.Scenes.Install();
