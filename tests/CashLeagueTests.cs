@@ -191,16 +191,6 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.Equal(score, Api.cashLeagueLeaderboard.Result.payload.leaderboardData[0].score);
     }
 
-    // Auto-plays the current innings to its end, as the pause menu's "Autoplay Innings" does once its video is watched.
-    static void AutoPlayInnings()
-    {
-        CutSceneManager.csm.resetCutScenesAndManager(true);
-        Innings innings = Match.mmd.currentInnings;
-        AutoPlayScreen.instance.callback_rewardedAutoplayInning();
-        RunUntil(() => innings.isComplete, 1500);
-        Assert.True(innings.isComplete);
-    }
-
     // ---- the five campaign scores: the result screen's count and the server's count agree ----
     [Fact]
     public void CampaignScores_CountRunsSixesFoursSinglesAndTheBestPartnership()

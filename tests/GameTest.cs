@@ -138,6 +138,17 @@ public abstract class GameTest : IDisposable
         Assert.Same(TossCutScene.instance, CutSceneManager.csm.activeCutScene);
     }
 
+    // Auto-plays the current innings to its end, as the pause menu's "Autoplay Innings" does once its video is watched.
+    protected static Innings AutoPlayInnings()
+    {
+        CutSceneManager.csm.resetCutScenesAndManager(true);
+        Innings innings = Match.mmd.currentInnings;
+        AutoPlayScreen.instance.callback_rewardedAutoplayInning();
+        RunUntil(() => innings.isComplete, 1500);
+        Assert.True(innings.isComplete);
+        return innings;
+    }
+
     // Plays the opening cut scenes with the user choosing to bat or bowl, until the match starts.
     protected static Innings StartMatch(bool userBats)
     {

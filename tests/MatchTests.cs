@@ -17,17 +17,6 @@ public class MatchTests : GameTest
         CutSceneManager.csm.resetCutScenesAndManager(true);
     }
 
-    // Auto-plays the current innings to its end, as the pause menu's "Autoplay Innings" does once its video is watched.
-    static Innings AutoPlayInnings()
-    {
-        SkipCutScenes();
-        Innings innings = Match.mmd.currentInnings;
-        AutoPlayScreen.instance.callback_rewardedAutoplayInning();
-        RunUntil(() => innings.isComplete, 1500);
-        Assert.True(innings.isComplete);
-        return innings;
-    }
-
     static BallChar Ball(Innings innings, int runs = 0, bool boundary = false)
     {
         BallChar bc = innings.overManager.getNewBall();

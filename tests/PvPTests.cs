@@ -79,16 +79,6 @@ public class PvPTests : GameTest, IAsyncLifetime
         Engine.RunFrames(3);
     }
 
-    // Auto-plays the current innings to its end, as the pause menu's "Autoplay Innings" does once its video is watched.
-    static void AutoPlayInnings()
-    {
-        CutSceneManager.csm.resetCutScenesAndManager(true);
-        Innings innings = Match.mmd.currentInnings;
-        AutoPlayScreen.instance.callback_rewardedAutoplayInning();
-        RunUntil(() => innings.isComplete, 1500);
-        Assert.True(innings.isComplete);
-    }
-
     [Fact]
     public void PvPCareer_RegistersBuildsATeamFindsAnOpponentAndPostsTheResult()
     {
