@@ -140,6 +140,8 @@ namespace Host
             ecl.rankText = Row<Text>(ecl.gameObject, "rankText", 3);
             ecl.scoreText = Row<Text>(ecl.gameObject, "scoreText", 3);
             ecl.winningAmountText = Row<Text>(ecl.gameObject, "winningAmountText", 3);
+            ecl.NoRecordImage = Objects(ecl.gameObject, "NoRecordImage", 3);
+            ecl.userDataInLeaderBoard = Objects(ecl.gameObject, "userDataInLeaderBoard", 3);
             ecl.infoPrizeObject = Hidden(ecl, "infoPrizeObject", typeof(InfoPrizePoolItem));
             SetPrivate(ecl, "LeaderboardItemData", LeaderboardItem(Template("LeaderboardItem")));
             summary.eclResultScreen = ecl.gameObject;

@@ -181,6 +181,7 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         // At the end the result screen shows the contest score and posts it; the contest's leaderboard shows it.
         RunUntil(() => ECLResultScreen.instance != null && Api.cashLeagueScorePost.Result.payload.leaderboardUserData?.Length > 0, "the score post");
         Assert.Equal(score + (score > 1 ? " RUNS" : " RUN"), ECLResultScreen.instance.userYourScoreText.text);
+        Assert.Equal("#1", ECLResultScreen.instance.rankText[1].text);
         var mine = Api.cashLeagueScorePost.Result.payload.leaderboardUserData[1];
         Assert.Equal(1, mine.rank);
         Assert.Equal(score, mine.score);
