@@ -35,13 +35,11 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         RunUntil(() => Contests.hasLockingInformation && CLLoginManager.hasCampaignData, "the lock and the campaigns");
     }
 
-    // The social page's code, typed into the lock: the signed-in player is registered and logged in.
+    // The lock's social page: its access code, fetched while the browser is open, is applied when the player comes back.
     static void UnlockWithTheSocialPagesCode()
     {
-        LoginManager.GetAccessCode();
-        RunUntil(() => LoginManager.AccessCode != "def", "the access code");
-        LoginManager.Txt_accessCode.text = LoginManager.AccessCode;
-        LoginManager.OnClickUnlock();
+        RunUntil(() => LoginManager.lockPanel.activeSelf && LoginManager.Txt_notification.text.Contains("don't have access code"), "the lock");
+        LoginManager.OnOpenSocialPage(0);
         RunUntil(() => LoginManager.isUserLoggedInCL, "the log-in");
     }
 
@@ -119,6 +117,7 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         LoginManager.OnClickUnlock();
         RunUntil(() => LoginManager.txtPopupErrorHeading.text == WebRequestConstants.invalid_code_heading, "the invalid code pop-up");
         Assert.False(LoginManager.isUserLoggedInCL);
+        LoginManager.OnClickRetry();
 
         // The social page's code unlocks: the player is registered and logged in, and the button opens the dashboard.
         UnlockWithTheSocialPagesCode();

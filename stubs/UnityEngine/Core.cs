@@ -87,7 +87,7 @@ namespace UnityEngine
         public static int loadedLevel { get { return Array.IndexOf(Engine.BuildScenes, Engine.ActiveScene); } }
         public static void LoadLevel(string name) { Engine.LoadScene(name); }
         public static void LoadLevel(int index) { Engine.LoadScene(Engine.BuildScenes[index]); }
-        public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
+        public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); Engine.ActivityStarted(); }   // the browser covers the player
         public static void Quit() { quitting?.Invoke(); Debug.Log("Application.Quit"); }
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod)
