@@ -55,17 +55,17 @@ public class AdSystem : MonoBehaviour
 
     /// <summary>
     /// The current match's mode suffix (AdSpotName) for the spots that a mode names, e.g. "_Quick"; "" where no mode applies
-    /// (multiplayer and live-event matches).
+    /// (multiplayer and live-event matches). Modes are told by name, since a resumed match holds its saved copy of its mode.
     /// </summary>
     public static string modeSuffix()
     {
         Match m = Match.mmd;
         if (m == null || m.gameMode == null || m.isMultiplayerMatch || (LiveSeriesData.instance != null && LiveSeriesData.instance.isUserPlayingLiveEventMode))
             return "";
-        if (m.gameMode == GameMode.ecl) return AdSpotName._ECL;
+        if (m.gameMode.name == GameMode.ecl.name) return AdSpotName._ECL;
         if (PvPManager.instance != null && PvPManager.instance.isUserPlayingPvPMode) return AdSpotName._Career;
-        if (m.gameMode == GameMode.quick) return AdSpotName._Quick;
-        if (m.gameMode == TournamentMatchSelectionScrollView.tournamentMode) return AdSpotName._Tour;
+        if (m.gameMode.name == GameMode.quick.name) return AdSpotName._Quick;
+        if (m.gameMode.name == TournamentMatchSelectionScrollView.tournamentMode.name) return AdSpotName._Tour;
         if (WTCManager.instance != null && WTCManager.instance.isUserPlayingWTCMode) return AdSpotName._WTC;
         if (m.gameMode.mode == Mode.TEST) return AdSpotName._Test;
         if (CustomTourManager.ctm != null && CustomTourManager.ctm.isUserPlayingCustomTour) return AdSpotName._Tour;

@@ -106,6 +106,7 @@ public class MatchTests : GameTest
         Assert.Equal(runs, m.yourTeam.rosterPlayers.Select(p => p.runsScored));
         Assert.Equal(bowled, m.opponentTeam.rosterPlayers.Select(p => p.totalValidBallsBowled));
         Assert.Equal(target, m.target);
+        Assert.Equal(AdSpotName._Quick, AdSystem.modeSuffix());
 
         AutoPlayInnings();
         RunUntil(() => GameManager.gm.currentState == GameManager.matchOver, 5);
