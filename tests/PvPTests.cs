@@ -10,6 +10,7 @@ using Xunit;
 public class PvPTests : GameTest, IAsyncLifetime
 {
     GameServerStandIn server;
+    readonly string userName = Environment.GetEnvironmentVariable("GAME_USER_NAME"), userId = Environment.GetEnvironmentVariable("GAME_USER_ID");
 
     public async Task InitializeAsync()
     {
@@ -19,6 +20,8 @@ public class PvPTests : GameTest, IAsyncLifetime
     public async Task DisposeAsync()
     {
         await server.StopAsync();
+        Environment.SetEnvironmentVariable("GAME_USER_NAME", userName);
+        Environment.SetEnvironmentVariable("GAME_USER_ID", userId);
     }
 
     // ---- the menu's PvP screens, from the program's own start ----
@@ -27,9 +30,7 @@ public class PvPTests : GameTest, IAsyncLifetime
     {
         BootToMenu();
         Prefences.p.IsFTUE = false;
-        PvPManager.instance.isUserPlayingPvPMode = true;
         Login(googleId, name);
-        LoadGameMenu.instance.showPvPDashBoardScreen();
         Engine.RunFrames(2);
     }
 
@@ -37,10 +38,15 @@ public class PvPTests : GameTest, IAsyncLifetime
     static PvPManager Manager { get { return PvPManager.instance; } }
     static Text ModalQuestion { get { return ModalPanel.Instance().question; } }
 
+    // The platform's sign-in takes the device's user (GAME_USER_ID, GAME_USER_NAME). The menu signs in 0.2 s after it opens; once
+    // that login is done the player taps the PvP button, whose handler signs in to Google Play and the server if it needs to.
     static void Login(string googleId, string name)
     {
-        Manager.userProfileForLogin = new RegisterationRequest { userType = "registered", name = name, googleId = googleId };
-        Manager.StartCoroutine(Manager.loginOrRegister());
+        Environment.SetEnvironmentVariable("GAME_USER_ID", googleId);
+        Environment.SetEnvironmentVariable("GAME_USER_NAME", name);
+        Run("frames 30");
+        RunUntil(() => !Manager.isDataRetrieving, "the sign-in at start");
+        Run("call PlayServicesScript.PvpAndGoogleSignIn", "frames 2");
         RunUntil(() => !Manager.isDataRetrieving, "the login");
         Assert.Null(Manager.lastError);
         Assert.NotNull(Manager.selfProfile);
@@ -303,6 +309,7 @@ public class PvPTests : GameTest, IAsyncLifetime
         Assert.Null(LoadPvPDashBoardScreen.inst.leaderboardInfo);
 
         // Matchmaking without a saved team is refused by the server as well as by the play button.
+        Run("call PlayServicesScript.SignOut");   // the player signs out and in again for a new session
         Login("g-errors", "Error Player");
         var (match, noTeam) = Call<MatchMakingInfo>((ok, err) => Api.sendMatchMakingRequest(Manager.selfProfile.userid, Manager.selfProfile.access_token, ok, err));
         Assert.Null(match);
