@@ -32,6 +32,8 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         CLLoginManager.isLockingEnabled = true;
         BootToMenu();
         Prefences.p.IsFTUE = false;
+        // The menu signs in by itself 0.2 s after it opens, before the player taps anything.
+        Engine.RunFrames(30);
         RunUntil(() => Contests.hasLockingInformation && CLLoginManager.hasCampaignData, "the lock and the campaigns");
     }
 
