@@ -119,7 +119,9 @@ namespace Host
             login.ErrorPopup = Hidden(login, "ErrorPopup");
             login.SuccessPopup = Hidden(login, "SuccessPopup");
             // Built by the first menu only and kept for the whole game (DontDestroy), so a match's result reaches them.
-            Single<TournamentManager>("TournamentManager", typeof(DontDestroy)).tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+            var tm = Single<TournamentManager>("TournamentManager", typeof(DontDestroy));
+            tm.tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+            Engine.LeaveUnset(tm, "currentTournament");
             Single<WTCManager>("WTCManager", typeof(DontDestroy));
             Root("GameApisHandler", typeof(PvPApisHandler));
             var reward = Root("ContestRewardNotification", typeof(ContestRewardNotification));
@@ -224,6 +226,8 @@ namespace Host
             tts.difficultyLayout = Buttons(tts.gameObject, "difficultyLayout", 3);
             tts.sScrollV = Comp<SnappScrollingVertical>(tts.gameObject, "sScrollV");
             tts.sScrollV.panPrefab = teamItem;
+            tts.sScrollV.panOffset = 5;
+            tts.sScrollV.snapSpeed = 10;
             tsv.tournametPreview = Comp<TournamentPreviewHandler>(tourScreen, "tournametPreview");
             tsv.ssv = Comp<SnapScrolling>(tourScreen, "ssv");
             var matchList = Comp<TournamentMatchSelectionScrollView>(tsv.matchSelectScreen, "TournamentMatchSelection");

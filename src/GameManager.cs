@@ -56,10 +56,11 @@ public class GameManager : MonoBehaviour
         // Parts of the scene read the current innings every frame, so one exists from the start.
         Match.mmd.firstload();
 
+        // A resumed match has had its toss already; its saved state is laid back into Match.mmd first. With no save, a new match starts.
+        if (SaveMode.instance.isUserPlayingSaveMode && !SaveMode.instance.loadSavedMatch())
+            SaveMode.instance.isUserPlayingSaveMode = false;
         if (SaveMode.instance.isUserPlayingSaveMode)
         {
-            // A resumed match has had its toss already; its saved state is laid back into Match.mmd first.
-            SaveMode.instance.loadSavedMatch();
             startMatch();
         }
         else

@@ -204,6 +204,7 @@ public class MatchSummary : MonoBehaviour
         if (PvPManager.instance.isUserPlayingPvPMode) PvpResultScreen.instance.PostMatchResult(result);
         if (CashLeagueContestHandler.instance != null && CashLeagueContestHandler.instance.isECLModePlaying) eclResultScreen.SetActive(true);
         SaveMode.instance.clearSavedMatch();
+        SaveMode.instance.isUserPlayingSaveMode = false;
         MyDebug._log("MatchSummary: " + resultMessage + ", man of the match " + (manOfTheMatch != null ? manOfTheMatch.info.name : "-"));
 
         resultText.text = resultMessage;

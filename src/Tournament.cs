@@ -249,6 +249,7 @@ public class Tournament : MonoBehaviour {
 		matcheData = TournamentManager.instance.currentTournamentConfig.matcheData;
 		qtrMatcheData = TournamentManager.instance.currentTournamentConfig.qtrMatcheData;
 		semiMatcheData = TournamentManager.instance.currentTournamentConfig.semiFinalMatcheData;
+		finalMatcheData = TournamentManager.instance.currentTournamentConfig.finalMatcheData;
 		matches = TournamentManager.instance.currentTournamentConfig.matches;
 
 		teamPoints = TournamentManager.instance.currentTournamentConfig.teamPoints;
@@ -258,9 +259,7 @@ public class Tournament : MonoBehaviour {
 		activateSemiFinals = TournamentManager.instance.currentTournamentConfig.activateSemiFinals;
 		isSemiFinalsGenerated = TournamentManager.instance.currentTournamentConfig.isSemiFinalsGenerated;
 		activateFinals = TournamentManager.instance.currentTournamentConfig.activateFinals;
-		// This assigns isSemiFinalsGenerated a second time, and isFinalsGenerated and
-		// finalMatcheData are never copied, so they keep their earlier values.
-		isSemiFinalsGenerated = TournamentManager.instance.currentTournamentConfig.isSemiFinalsGenerated;
+		isFinalsGenerated = TournamentManager.instance.currentTournamentConfig.isFinalsGenerated;
 		isActiveQualifier1 = TournamentManager.instance.currentTournamentConfig.isActiveQualifier1;
 		isQualifierGenerator1 = TournamentManager.instance.currentTournamentConfig.isQualifierGenerator1;
 		tournamentQualifierGroup1 = TournamentManager.instance.currentTournamentConfig.tournamentQualifierGroup1;

@@ -146,7 +146,7 @@ public class TournamentScrollView : MonoBehaviour {
                     t.isSemiFinalsGenerated = config.isSemiFinalsGenerated;
 
                     t.activateFinals = config.activateFinals;
-                    t.isSemiFinalsGenerated = config.isSemiFinalsGenerated;
+                    t.isFinalsGenerated = config.isFinalsGenerated;
 
                     t.isActiveQualifier1 = config.isActiveQualifier1;
                     t.isQualifierGenerator1 = config.isQualifierGenerator1;
@@ -273,7 +273,7 @@ public class TournamentScrollView : MonoBehaviour {
         TournamentManager.instance.currentTournamentConfig.isSemiFinalsGenerated = t.isSemiFinalsGenerated;
 
         TournamentManager.instance.currentTournamentConfig.activateFinals = t.activateFinals;
-        TournamentManager.instance.currentTournamentConfig.isSemiFinalsGenerated = t.isSemiFinalsGenerated;
+        TournamentManager.instance.currentTournamentConfig.isFinalsGenerated = t.isFinalsGenerated;
 
         TournamentManager.instance.currentTournamentConfig.matches = t.matches;
 
