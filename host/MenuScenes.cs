@@ -183,7 +183,9 @@ namespace Host
             }
 
             Comp<InstantiateStadiumSelection>(canvas, "InstantiateStadiumSelection").stadiumSelectionPrefab = Template("StadiumSelectionScreen", typeof(StadiumSelectionScreen));
-            Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
+            var strategy = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
+            strategy.GetComponent<TeamStrategyScreen>().confirmTeamGO = Child(strategy, "confirmTeamGO", typeof(BounceEffectUI));
+            Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = strategy;
 
             // The player model the menu's field places point at.
             Root("MenuPlayer", typeof(PlayerRenderer), typeof(Player));
@@ -428,7 +430,22 @@ namespace Host
             squad.oppteam = Enumerable.Range(0, 11).Select(i => ButtonImage(fixture, "opp" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
             squad.yourTeamProfileImage = Child(fixture, "yourTeamProfileImage", typeof(Image));
             squad.oppoProfileImage = Child(fixture, "oppoProfileImage", typeof(Image));
-            Comp<InstantiateMpTeamSelector>(canvas, "InstantiateMpTeamSelector").mpTeamSelectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
+            // The multiplayer team selector: a row a player (made from playerItem), and the logo picker's table, a row a logo.
+            var selectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
+            var selector = selectorPrefab.GetComponent<MpTeamSelector>();
+            selector.confirmTeamGO = Child(selectorPrefab, "confirmTeamGO", typeof(BounceEffectUI));
+            selector.playerItem = Template("MpPlayerItem", typeof(Image), typeof(Button));
+            Child(selector.playerItem, "Text", typeof(Text));
+            var logoDialog = Child(selectorPrefab, "LogoSelectorDialog", typeof(LogoSelectorDialog), typeof(Table));
+            var logoTable = logoDialog.GetComponent<Table>();
+            logoDialog.GetComponent<LogoSelectorDialog>().logoTable = logoTable;
+            logoTable.images = Row<ImageRow>(logoDialog, "imageRow", LogoUtil.getLogos().Length);
+            foreach (var r in logoTable.images) r.images = Row<Image>(r.gameObject, "image", 3);
+            logoTable.texts = Row<TextRow>(logoDialog, "textRow", logoTable.images.Length);
+            foreach (var r in logoTable.texts) r.texts = Row<Text>(r.gameObject, "text", 1);
+            logoDialog.SetActive(false);
+            selector.logoSelectorDialog = logoDialog.GetComponent<LogoSelectorDialog>();
+            Comp<InstantiateMpTeamSelector>(canvas, "InstantiateMpTeamSelector").mpTeamSelectorPrefab = selectorPrefab;
 
             var team = Comp<TeamUIManager>(canvas, "TeamUIManager");
             team._PlayerScreen = Child(team.gameObject, "_PlayerScreen", typeof(CardElement));

@@ -59,7 +59,8 @@ public class LoadMPDashBoardScreen : MonoBehaviour
                 NkSessionMgr.mgr.RestorSessionAndConnectElseLoginOrRegister();
             }
             StartCoroutine(refreshWhenConnected());
-            MpMainMenuFTUE.instance.showJoinBtnRoom();
+            // The guide starts at the team; the team selector goes on to the rooms once it is saved.
+            MpMainMenuFTUE.instance.showEditTeamBtn();
         }
         else
         {
@@ -103,6 +104,12 @@ public class LoadMPDashBoardScreen : MonoBehaviour
         currentScreen = screenNames.JOINROOM;
         MPJoinRoomScreen.instance.show();
         MpMainMenuFTUE.instance.joinRoomBtnClicked();
+    }
+
+    public void editTeamBtn()
+    {
+        MpMainMenuFTUE.instance.editTeamBtnClicked();
+        InstantiateMpTeamSelector.instance.InstantiatePrefab().show();
     }
 
     public void statsBtn()

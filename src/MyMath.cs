@@ -249,9 +249,7 @@ public class MyMath {
 
     public static int getIndexOf(object[] arr, object searchItem, int defaultIndex = -1) {
         for (int i = 0; i < arr.Length; i++) {
-            // == on object compares references, so equal strings or boxed values from different
-            // instances do not match.
-            if (arr[i] == searchItem) {
+            if (Equals(arr[i], searchItem)) {
                 return i;
             }
         }

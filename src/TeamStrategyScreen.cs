@@ -43,6 +43,8 @@ public class TeamStrategyScreen : MonoBehaviour
     public StrategyBowler selectedBowler;
 
     UnityAction onConfirm;
+    // The multiplayer team's strategy, whose steps the multiplayer guide shows.
+    bool isMultiplayerTeam;
 
     void Awake()
     {
@@ -53,10 +55,11 @@ public class TeamStrategyScreen : MonoBehaviour
     /// Shows the strategy of this team: its roster order and its bowlers, each with the field
     /// arrangement the field manager starts with.
     /// </summary>
-    public void show(Team team, UnityAction onConfirm)
+    public void show(Team team, UnityAction onConfirm, bool isMultiplayerTeam = false)
     {
         this.team = team;
         this.onConfirm = onConfirm;
+        this.isMultiplayerTeam = isMultiplayerTeam;
         battingOrder = new List<PlayerInfo>(team.rosterPlayerInfos);
         bowlers.Clear();
         foreach (string keyName in team.bowlingOrder)
@@ -81,6 +84,40 @@ public class TeamStrategyScreen : MonoBehaviour
     {
         selectedBowler = bowlers[index];
         FieldViewMainMenu.instance.showFieldRadar(selectedBowler.fieldPlan);
+        if (isMultiplayerTeam)
+        {
+            MpMainMenuFTUE.instance.fieldSelectionBtnClicked();
+        }
+    }
+
+    /// <summary>
+    /// A batsman dragged from one place of the batting order and dropped at another.
+    /// </summary>
+    public void moveBatsman(int from, int to)
+    {
+        PlayerInfo p = battingOrder[from];
+        battingOrder.RemoveAt(from);
+        battingOrder.Insert(to, p);
+        if (isMultiplayerTeam && !MpMainMenuFTUE.instance.mpTSBatsman_OnlyOnce)
+        {
+            MpMainMenuFTUE.instance.mpTSBatsman_OnlyOnce = true;
+            MpMainMenuFTUE.instance.batsmanReorderingDone();
+            MpMainMenuFTUE.instance.showFieldSelectionBtn();
+        }
+    }
+
+    /// <summary>
+    /// A bowler dragged from one place of the bowling order and dropped at another.
+    /// </summary>
+    public void moveBowler(int from, int to)
+    {
+        StrategyBowler b = bowlers[from];
+        bowlers.RemoveAt(from);
+        bowlers.Insert(to, b);
+        if (isMultiplayerTeam)
+        {
+            MpMainMenuFTUE.instance.fieldSelectionBtnClicked();
+        }
     }
 
     public void confirmTeam()
@@ -104,6 +141,10 @@ public class TeamStrategyScreen : MonoBehaviour
             Match.mmd.currentFeildArrangement = bowlers[0].fieldPlan;
         }
         gameObject.SetActive(false);
+        if (isMultiplayerTeam)
+        {
+            MpMainMenuFTUE.instance.setStrategyClicked();
+        }
         if (onConfirm != null)
         {
             onConfirm();
