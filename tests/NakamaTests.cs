@@ -181,7 +181,106 @@ public class NakamaTests : GameTest
         Assert.Null(NkSessionMgr.mgr._session);
     }
 
+    [Fact]
+    public void ANewPlayerBuildsHisTeamOnTheTeamScreenAndFindsItAfterARestart()
+    {
+        BootToMenu();
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.editTeamBtn();
+        Engine.RunFrames(3);
+        var selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        Assert.Equal(TeamStrategy.getDefaultStrategy().team, selector.selectedPlayers.Select(p => p.keyName));
+
+        // The name, typed in its field; the logo, from the picker.
+        selector.teamNameInput.ActivateInputField();
+        selector.teamNameInput.text = "Blue Tigers";
+        selector.teamNameInput.DeactivateInputField();
+        selector.editLogoBtn();
+        selector.logoSelectorDialog.selectLogoButton(2);
+        string logo = selector.logoSelectorDialog.logoNames[2];
+        Engine.RunFrames(3);
+
+        // A batsman swapped by hand, then auto select's XI; its strategy: batting and bowling order, the first bowler's field.
+        selector.selectPlayer(selector.players.FindIndex(p => p.keyName == "ADevacich"));
+        selector.selectPlayer(selector.players.FindIndex(p => p.keyName == "AUS4"));
+        Assert.Contains("AUS4", selector.selectedPlayers.Select(p => p.keyName));
+        selector.autoSelect();
+        Assert.True(minMaxCriteria.isTeamOk(selector.selectedPlayers.ToArray()));
+        selector.confirmTeam();
+        var strategy = TeamStrategyScreen.instance;
+        strategy.moveBatsman(0, 10);
+        strategy.moveBowler(2, 0);
+        strategy.selectBowler(0);
+        FieldViewMainMenu.instance.changeFieldNext_();
+        FieldViewMainMenu.instance.hideFieldRadar();
+        var batting = strategy.battingOrder.Select(p => p.keyName).ToList();
+        var bowling = strategy.bowlers.Select(b => b.keyName).ToList();
+        int field = strategy.bowlers[0].fieldPlan;
+        strategy.confirmTeam();
+        Engine.RunFrames(3);
+        Assert.False(selector.gameObject.activeSelf);
+
+        // The program starts again: the team screen opens on that team, and a joined tournament's leaderboard shows its name.
+        Engine.Reset();
+        BootToMenu();
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.editTeamBtn();
+        Engine.RunFrames(3);
+        selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        Assert.Equal("Blue Tigers", selector.teamNameInput.text);
+        Assert.Equal(logo, selector.teamLogo.sprite.name);
+        Assert.Equal(batting, selector.selectedPlayers.Select(p => p.keyName));
+        Assert.Equal(bowling, selector.teamStrategy.bowling_order);
+        Assert.Equal(field, selector.teamStrategy.field_arrangement[0]);
+        selector.hide();
+        LoadMPDashBoardScreen.instance.joinRoomBtn();
+        Engine.RunFrames(3);
+        MPRoomScrollView.instance.items[0].joinRoomBtn.onClick.Invoke();
+        RunUntil(() => MPLeaderBoardScreen.instance != null && MPLeaderBoardScreen.instance.gameObject.activeSelf, 4000);
+        MPLeaderBoardScreen.instance.leaderBoardBtn();
+        Assert.Contains(MPLeaderBoardScreen.instance.allILeaderBoardItems, i => i.GetComponent<MPLeaderBoardItem>().nameText.text == "BLUE TIGERS");
+        Assert.Equal(batting, InstantiateMPJoinTournamentScreen.instance.InstantiatePrefab().tournament.strategy.Single(s => !s.is_bot).team);
+    }
+
     // ---- the rules ----
+    [Fact]
+    public void APickThatBreaksTheTeamRulesIsRefused()
+    {
+        BootToMenu();
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.editTeamBtn();
+        Engine.RunFrames(3);
+        var selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        Func<string, int> index = key => selector.players.FindIndex(p => p.keyName == key);
+        Func<List<string>> xi = () => selector.selectedPlayers.Select(p => p.keyName).ToList();
+        var team = xi();
+
+        // The default XI (a keeper, 4 batsmen, 5 bowlers, an all-rounder) takes no twelfth.
+        selector.selectPlayer(index("ARayudu"));
+        Assert.Equal(team, xi());
+        Assert.Equal("YOU CAN SELECT ONLY 11 PLAYERS", NotificationMessage.nm.messageText.text);
+        // With a batsman out, a sixth bowler is over the bowlers' maximum.
+        selector.selectPlayer(index("ADevacich"));
+        selector.selectPlayer(index("AUS8"));
+        Assert.Equal(10, xi().Count);
+        // Without the keeper, the last two places can't both go to batsmen: the second one would leave no keeper.
+        selector.selectPlayer(index("WPSaha1"));
+        selector.selectPlayer(index("AUS1"));
+        selector.selectPlayer(index("AUS2"));
+        Assert.Equal(10, xi().Count);
+        Assert.DoesNotContain("AUS2", xi());
+
+        // Ten can't be confirmed; the keeper completes the XI, which goes on to the strategy screen.
+        selector.confirmTeam();
+        Assert.True(TeamStrategyScreen.instance == null || !TeamStrategyScreen.instance.gameObject.activeSelf);
+        selector.selectPlayer(index("AUS5"));
+        selector.confirmTeam();
+        Assert.True(TeamStrategyScreen.instance.gameObject.activeSelf);
+    }
+
     [Fact]
     public void RankGoesByPointsThenNetRunRateAndMatchesLeftCountTheUnplayed()
     {
