@@ -203,6 +203,7 @@ public class MatchSummary : MonoBehaviour
         if (SplLiveSeriesData.instance != null && SplLiveSeriesData.instance.isUserPlayingSplLiveMode) SplLiveSeriesData.instance.saveLiveGameResult(SplLiveSeriesData.instance.selectedSeriesName, SplLiveSeriesData.instance.selectedMatchName, result);
         if (PvPManager.instance.isUserPlayingPvPMode) PvpResultScreen.instance.PostMatchResult(result);
         if (CashLeagueContestHandler.instance != null && CashLeagueContestHandler.instance.isECLModePlaying) eclResultScreen.SetActive(true);
+        if (m.isMultiplayerMatch) postMultiplayerResult();
         SaveMode.instance.clearSavedMatch();
         MyDebug._log("MatchSummary: " + resultMessage + ", man of the match " + (manOfTheMatch != null ? manOfTheMatch.info.name : "-"));
 
@@ -239,6 +240,20 @@ public class MatchSummary : MonoBehaviour
                 CommentryAudio.ca.MatchOverTie();
             }
         }
+    }
+
+    /// <summary>
+    /// A tournament match's result goes to its leaderboard, and the match no longer counts as started (else the next dashboard
+    /// visit would post it as a forfeit).
+    /// </summary>
+    void postMultiplayerResult()
+    {
+        Match m = Match.mmd;
+        PostToLeaderboard post = PostToLeaderboard.getNewInstance(m, result == "WON" ? "win" : result == "LOST" ? "lose" : "tie");
+        GameRPCs.instance.RPC_PostToLeaderboard(NkSessionMgr.mgr._client, post, (MpTournament tournament) => m.mpTournament = tournament,
+            (error) => MyDebug._logError("MatchSummary: post error " + error.Message), null);
+        PlayerPrefs.DeleteKey("MultiplayerMatchStarted.matchId");
+        PlayerPrefs.DeleteKey("MultiplayerMatchStarted.tournamentId");
     }
 
     /// <summary>

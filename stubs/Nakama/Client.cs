@@ -1,5 +1,6 @@
 // Stand-in for the old Nakama client API: INClient, NClient, NManagedClient, sessions, errors and the socket events.
-// It talks to the in-process server in Server.cs instead of a Nakama server over the network.
+// It talks to the in-process server in Server.cs instead of a Nakama server over the network; with no network
+// (Application.internetReachability, the GAME_REACHABILITY setting) its log-in and connect fail as a real client's do.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -139,8 +140,12 @@ namespace Nakama
             Authenticate((NAuthenticateMessage)message, true, callback, errback);
         }
 
+        // Without a network the server's host name can't be resolved.
+        static bool Offline { get { return UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable; } }
+
         void Authenticate(NAuthenticateMessage m, bool create, Action<INSession> callback, Action<INError> errback)
         {
+            if (Offline) { errback?.Invoke(new NError(ErrorCode.RuntimeException, "NameResolutionFailure")); return; }
             string token;
             try { token = NakamaServer.Instance.Authenticate(m.Kind, m.Id, m.Secret, create); }
             catch (NakamaException e) { errback?.Invoke(new NError(e.Code, e.Message)); return; }
@@ -152,7 +157,7 @@ namespace Nakama
         public void Connect(INSession session, Action<bool> callback)
         {
             var server = NakamaServer.Instance;
-            string userId = session == null ? null : server.CheckToken(session.Token);
+            string userId = session == null || Offline ? null : server.CheckToken(session.Token);
             if (userId != null)
             {
                 if (ConnectedTo != null) ConnectedTo.Disconnect(this, false);
