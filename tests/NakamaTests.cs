@@ -181,6 +181,125 @@ public class NakamaTests : GameTest
         Assert.Null(NkSessionMgr.mgr._session);
     }
 
+    // The player's fixtures in the classic room (2 overs, three bots), as the dashboard opens them after joining.
+    static List<MPFixtureItem> JoinClassicRoomFixtures()
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.joinRoomBtn();
+        Engine.RunFrames(3);
+        MPRoomScrollView.instance.items[0].joinRoomBtn.onClick.Invoke();
+        RunUntil(() => MPLeaderBoardScreen.instance != null && MPLeaderBoardScreen.instance.gameObject.activeSelf, 4000);
+        MPLeaderBoardScreen.instance.fixtureBtn();
+        return MPLeaderBoardScreen.instance.allFixturesItems.Where(f => f.activeSelf).Select(f => f.GetComponent<MPFixtureItem>()).ToList();
+    }
+
+    // The dashboard again from the menu, and the tournament's screen from its row.
+    static MPLeaderBoardScreen ReopenTournament()
+    {
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && LoadMPDashBoardScreen.instance != null, 300);
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        MPUserTournamentStatus.instance.mpTournamentItems[0].GetComponent<MPUserTournamentStatusItem>().btn.onClick.Invoke();
+        Engine.RunFrames(5);
+        return MPLeaderBoardScreen.instance;
+    }
+
+    [Fact]
+    public void AFixturePlayedFromItsPlayButtonShowsBothScoresAndThePlayersPoints()
+    {
+        var fixtures = JoinClassicRoomFixtures();
+        string me = NkSessionMgr.mgr.userId;
+        Assert.All(fixtures, f => Assert.Equal(f.matchData.user_id == me, f.playBtn.gameObject.activeSelf));
+        var fixture = fixtures[0];
+        string matchId = fixture.matchData.match_id;
+        var opponent = fixture.tournament.getStrategy(fixture.matchData.ai_id);
+
+        // The player's XI against the opponent's strategy, over the room's overs; the match is marked started.
+        fixture.playBtn.onClick.Invoke();
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 100);
+        Match m = Match.mmd;
+        Assert.True(m.isMultiplayerMatch);
+        Assert.Equal(2, m.noOfOvers);
+        Assert.Equal(opponent.team_name, m.opponentTeam.teamName);
+        Assert.Equal(opponent.team, m.opponentTeam.rosterPlayerInfos.Select(p => p.keyName).ToList());
+        Assert.Equal(TeamStrategy.getDefaultStrategy().team, m.yourTeam.rosterPlayerInfos.Select(p => p.keyName).ToList());
+        StartMatch(true);
+        Assert.Equal(matchId, PlayerPrefs.GetString("MultiplayerMatchStarted.matchId"));
+        AutoPlayInnings();
+        RunUntil(() => m.currentInnings == m.allInnings[1], 5);
+        InningSummary.instance.continueButton();
+        AutoPlayInnings();
+        RunUntil(() => MatchSummary.ms.screenPanel.activeSelf, 200);
+        Assert.False(PlayerPrefs.HasKey("MultiplayerMatchStarted.matchId"));
+        var mine = m.yourTeam.battingInnings1.overManager;
+        var theirs = m.opponentTeam.battingInnings1.overManager;
+        string result = MatchSummary.ms.result;
+        int sixes = m.yourTeam.rosterPlayers.Sum(p => p.inningPairData.Sum(d => d.sixesHit));
+        for (int i = 0; i < 5 && Engine.ActiveScene == "GameSceneG"; i++)
+            MatchSummary.ms.nextButton();
+
+        // Back on the dashboard: the fixture's scores and result, the leaderboard's points, the career's sixes.
+        var board = ReopenTournament();
+        var row = board.allILeaderBoardItems.Select(i => i.GetComponent<MPLeaderBoardItem>()).Single(r => r.leaderboardData.user_id == me);
+        Assert.Equal("1", row.playedText.text);
+        Assert.Equal(result == "WON" ? "2" : result == "TIE" ? "1" : "0", row.poinstText.text);
+        board.fixtureBtn();
+        var played = board.allFixturesItems.Select(f => f.GetComponent<MPFixtureItem>()).First(f => f.matchData.match_id == matchId);
+        Assert.Equal(mine.totalRuns + " (" + mine.TotalBallsBowled / 6 + "." + mine.TotalBallsBowled % 6 + ")", played.userScoreText.text);
+        Assert.Equal(theirs.totalRuns + " (" + theirs.TotalBallsBowled / 6 + "." + theirs.TotalBallsBowled % 6 + ")", played.aiScoreText.text);
+        Assert.Equal(result == "WON" ? m.yourTeam.teamName.ToUpper() + " WON" : result == "LOST" ? opponent.team_name.ToUpper() + " WON" : "TIED", played.resultText.text);
+        Assert.False(played.playBtn.gameObject.activeSelf);
+        UserHistory stats = null;
+        DataStorage.fetchUserStats(NkSessionMgr.mgr._client, me, s => stats = s, e => { });
+        Engine.RunFrames(2);
+        Assert.Equal(sixes, stats.stats.no_of_6s);
+    }
+
+    [Fact]
+    public void AFixtureLeftMidMatchIsPostedAsAForfeitAtTheNextDashboardVisit()
+    {
+        var fixture = JoinClassicRoomFixtures()[1];
+        string matchId = fixture.matchData.match_id;
+        fixture.playBtn.onClick.Invoke();
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 100);
+        StartMatch(true);
+        PauseMenu.pm.pauseBtn();
+        PauseMenu.pm.mainMenuBtn(false);
+
+        var board = ReopenTournament();
+        Assert.False(PlayerPrefs.HasKey("MultiplayerMatchStarted.matchId"));
+        var row = board.allILeaderBoardItems.Select(i => i.GetComponent<MPLeaderBoardItem>()).Single(r => r.leaderboardData.user_id == NkSessionMgr.mgr.userId);
+        Assert.Equal("1", row.loseText.text);
+        board.fixtureBtn();
+        var left = board.allFixturesItems.Select(f => f.GetComponent<MPFixtureItem>()).First(f => f.matchData.match_id == matchId);
+        Assert.Equal("forfeited", left.matchData.status);
+        Assert.Equal("0 (0.0)", left.userScoreText.text);
+        Assert.False(left.playBtn.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void OfflineTheDashboardShowsTheConnectionError()
+    {
+        var reachability = Application.internetReachability;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            BootToMenu();
+            LoadMPDashBoardScreen.instance.show(true);
+            Engine.RunFrames(10);
+            Assert.True(ModalPanel.Instance().modalPanelObject.activeSelf);
+            Assert.Equal("Connection Error", ModalPanel.Instance().title.text);
+            Assert.Null(NkSessionMgr.mgr._session);
+        }
+        finally
+        {
+            Application.internetReachability = reachability;
+        }
+    }
+
     // ---- the rules ----
     [Fact]
     public void RankGoesByPointsThenNetRunRateAndMatchesLeftCountTheUnplayed()
