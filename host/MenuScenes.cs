@@ -296,12 +296,13 @@ namespace Host
             preview.idle2 = Child(preview.child, "idle2").transform;
 
             // Live events: the live screen and button, and the special-live screen with its offline (1) and online (2) images,
-            // both hidden until their buttons open them (their data comes from the server meanwhile).
+            // both hidden until their buttons open them (their data comes from the server meanwhile). Image 1 starts hidden: the
+            // data's arrival shows it and draws the first series.
             var live = Child(canvas, "LiveModeScreen", typeof(LiveEventsUI));
             live.SetActive(false);
             var liveButton = Child(canvas, "LiveModeButton", typeof(LiveButtonData));
             var splLive = Child(canvas, "SplLiveModeScreen", typeof(SplLiveSeriesUI));
-            Objects(splLive, "image", 3);
+            Objects(splLive, "image", 3)[1].SetActive(false);
             splLive.SetActive(false);
 
             var ecl = CashDashboard(canvas);
@@ -401,9 +402,14 @@ namespace Host
         // The PvP dashboard (a template the menu instantiates) and the team screens.
         static GameObject PvPDashboard(GameObject canvas)
         {
-            var dash = Template("PvPDashBoard", typeof(LoadPvPDashBoardScreen), typeof(PvPMatchMaking), typeof(PvPStore), typeof(PvPCricketBags),
+            var dash = Template("PvPDashBoard", typeof(LoadPvPDashBoardScreen), typeof(PvPMatchMaking), typeof(PvPCricketBags),
                 typeof(PvPReferralBonusScreen), typeof(PvpBagRewardUI), typeof(PvPRoleBasedhandler));
             dash.GetComponent<LoadPvPDashBoardScreen>().noOfCoins = Child(dash, "noOfCoins", typeof(Text));
+            // The store screen, hidden until opened, with the store one level under it (its back button hides that parent).
+            var store = Child(dash, "storeScreen");
+            Child(store, "PvPStore", typeof(PvPStore));
+            store.SetActive(false);
+            dash.GetComponent<LoadPvPDashBoardScreen>().storeScreen = store;
             var roles = dash.GetComponent<PvPRoleBasedhandler>();
             roles.content = Objects(dash, "content", 4);
             roles.roleBasedCard = Objects(dash, "roleBasedCard", 4);

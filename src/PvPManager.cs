@@ -165,6 +165,8 @@ public class PvPManager : MonoBehaviour
             teamCaptain = gameData.strategy.captain;
             if (EnergySystemHandler.instance != null)
                 EnergySystemHandler.instance.SetEnergy(gameData.metadata.energySystem);
+            if (LoadPvPDashBoardScreen.inst != null)
+                LoadPvPDashBoardScreen.inst.RefreshDashboard();
         }, e => { if (e.isError) lastError = e; }));
     }
 

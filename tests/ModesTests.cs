@@ -725,7 +725,9 @@ public class ModesTests : GameTest
 
             Run("call LoadGameMenu.splLiveModeButton");
             RunUntil(() => SplLiveSeriesData.instance.isSplEventsDataAvailable, "the special schedule");
-            Run("frames 1", "call SplLiveSeriesUI.selectMatch 1", "call SplLiveSeriesUI.playSelectedMatch", "frames 1");
+            Run("frames 1");
+            Assert.Equal("ASIA SPECIAL CUP", SplLiveSeriesUI.instance.seriesNameText.text);
+            Run("call SplLiveSeriesUI.selectMatch 1", "call SplLiveSeriesUI.playSelectedMatch", "frames 1");
             SquadStadiumAndMatch("call LoadGameMenu.gameSettingNext");
             StartMatch(userBats: true);
             AllOut(1);

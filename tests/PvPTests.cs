@@ -98,6 +98,14 @@ public class PvPTests : GameTest, IAsyncLifetime
         Assert.Equal("City League", Manager.ls.currentLeague.name);
         Assert.Null(Manager.gameData.strategy.team);
         Assert.Equal(5, EnergySystemHandler.instance.energySystem.availableEnergy);
+        Assert.Equal("5", LoadPvPDashBoardScreen.inst.energyText.text);
+        Assert.Equal("City League", LoadPvPDashBoardScreen.inst.leagueName.text);
+
+        // The store, and back to the dashboard.
+        LoadPvPDashBoardScreen.inst.GoToStoreScreen();
+        RunUntil(() => PvPStore.instance.noOfCoinsText.text == "500", "the coin packs");
+        PvPStore.instance.OnBackBtn();
+        Assert.True(LoadPvPDashBoardScreen.inst.gameObject.activeInHierarchy);
 
         // The team: one keeper, four batsmen, four bowlers and two all-rounders, picked on the team screen.
         OpenTeamScreen();
