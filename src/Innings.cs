@@ -948,15 +948,16 @@ public class Innings
             {
                 bc.runScore = result;
                 bc.isStruckByBat = result > 0;
-                if (result == 4)
+                if (result == 6)
                 {
                     bc.reachedBoundary = true;
+                }
+                else if (result > 0)
+                {
+                    // Every other scoring ball runs along the ground, a four to the rope.
+                    bc.reachedBoundary = result == 4;
                     bc.hasBounced = true;
                     bc.numberOfTimesBounced = 1;
-                }
-                else if (result == 6)
-                {
-                    bc.reachedBoundary = true;
                 }
             }
         }

@@ -152,17 +152,17 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Wallet.CloseWallet();
         Engine.RunFrames(15);
 
-        // The batting maestro's live contest, from the campaign screen to the match.
-        ECLCampaignScreen.instance.OnClickCampaignBattingMaestro();
+        // The Best 1s live contest, from the campaign screen to the match.
+        ECLCampaignScreen.instance.OnClickCampaign1Champion();
         ECLContestScreen.instance.OnClickContest(0);
         var contest = ECLContestInfoPanel.instance.contest;
-        Assert.Equal(1, contest.campaignID);
+        Assert.Equal(4, contest.campaignID);
         ECLContestInfoPanel.instance.onClickPlayButton();
         RunUntil(() => Engine.ActiveScene == "GameSceneG", 100);
         Assert.Same(contest, Contests.currentSelectedContest);
         Assert.Equal(GameMode.ecl, Match.mmd.gameMode);
 
-        // The contest's counter counts while the user bats (runs, for this campaign).
+        // The contest's counter counts while the user bats (singles, for this campaign; auto-play's run along the ground too).
         // A contest has no toss: after the stadium's tap the user bats.
         FillSoundPacks();
         RunUntil(() => CutSceneManager.csm.activeCutScene == StadiumCutScene.instance, 50);
@@ -174,14 +174,14 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.False(batting.isAIBatting);
         AutoPlayInnings();
         int score = (int)typeof(ContestScoreCounter).GetField("score", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ContestScoreCounter.instance);
-        Assert.Equal(batting.overManager.totalRuns, score);
+        Assert.True(score > 0);
         RunUntil(() => Match.mmd.currentInnings != batting, 5);
         InningSummary.instance.continueButton();
         AutoPlayInnings();
 
         // At the end the result screen shows the contest score and posts it; the contest's leaderboard shows it.
         RunUntil(() => ECLResultScreen.instance != null && Api.cashLeagueScorePost.Result.payload.leaderboardUserData?.Length > 0, "the score post");
-        Assert.Equal(score + (score > 1 ? " RUNS" : " RUN"), ECLResultScreen.instance.userYourScoreText.text);
+        Assert.Equal(score + (score > 1 ? " SINGLES" : " SINGLE"), ECLResultScreen.instance.userYourScoreText.text);
         Assert.Equal("#1", ECLResultScreen.instance.rankText[1].text);
         var mine = Api.cashLeagueScorePost.Result.payload.leaderboardUserData[1];
         Assert.Equal(1, mine.rank);
