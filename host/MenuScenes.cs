@@ -377,9 +377,14 @@ namespace Host
             var wm = d.WeeklyMonthlyScreen.GetComponent<WeeklyMonthlyContestScreen>();
             wm.prizeObjectItem = Template("PrizeObjectItem", typeof(ECLPrizePoolItem));
             wm.pointObjectItem = Template("PointObjectItem", typeof(ECLPointListDataItem));
-            // Each leaderboard's rows sit in its own list (list/viewport/content), which its tab shows or hides.
-            wm.weeklyLeaderboardContentObject = Child(Child(Child(d.WeeklyMonthlyScreen, "weeklyList"), "viewport"), "content");
-            wm.monthlyLeaderboardContentObject = Child(Child(Child(d.WeeklyMonthlyScreen, "monthlyList"), "viewport"), "content");
+            // Each leaderboard's rows sit in its own list (list/viewport/content), which its tab shows or hides, beside its "no
+            // leaderboard" message (list/noLeaderboard/text), which the rows hide.
+            var weeklyList = Child(d.WeeklyMonthlyScreen, "weeklyList");
+            var monthlyList = Child(d.WeeklyMonthlyScreen, "monthlyList");
+            wm.weeklyLeaderboardContentObject = Child(Child(weeklyList, "viewport"), "content");
+            wm.monthlyLeaderboardContentObject = Child(Child(monthlyList, "viewport"), "content");
+            wm.weeklyNoLeaderboardobject = Comp<Text>(Child(weeklyList, "noLeaderboard"), "text");
+            wm.monthlyNoLeaderboardobject = Comp<Text>(Child(monthlyList, "noLeaderboard"), "text");
             wm.leaderboardItemData = LeaderboardItem(Template("WeeklyMonthlyLeaderboardItem"));
             wm.userWeeklyLeaderboardData = LeaderboardItem(Child(d.WeeklyMonthlyScreen, "userWeeklyLeaderboardData"));
             wm.userMonthlyLeaderboardData = LeaderboardItem(Child(d.WeeklyMonthlyScreen, "userMonthlyLeaderboardData"));

@@ -191,6 +191,18 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         RunUntil(() => Api.cashLeagueLeaderboard.Result.payload.leaderboardData?.Count > 0, "the leaderboard");
         Assert.Equal(me.googleplayProfileName, Api.cashLeagueLeaderboard.Result.payload.leaderboardData[0].name);
         Assert.Equal(score, Api.cashLeagueLeaderboard.Result.payload.leaderboardData[0].score);
+
+        // Back in the menu, the cash league's button opens the dashboard; the weekly and monthly boards both show the points.
+        for (int i = 0; i < 5 && Engine.ActiveScene == "GameSceneG"; i++) MatchSummary.ms.nextButton();
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && LoadGameMenu.instance != null, 100);
+        LoginManager.EClandGoogleSignIn();
+        RunUntil(() => ECLDashboard.instance.CampaignScreen.activeInHierarchy, "the dashboard");
+        ECLDashboard.instance.EnableWeeklyMonthlyScreen();
+        var boards = WeeklyMonthlyContestScreen.instance;
+        RunUntil(() => boards.weeklyLeaderboardContentObject.transform.childCount > 0, "the weekly board");
+        boards.OnMonthlyBttnClick();
+        RunUntil(() => boards.monthlyLeaderboardContentObject.transform.childCount > 0, "the monthly board");
+        Assert.True(boards.monthlyLeaderboardContentObject.activeInHierarchy);
     }
 
     // ---- the five campaign scores: the result screen's count and the server's count agree ----
