@@ -46,7 +46,7 @@ public class SaveMode : MonoBehaviour
     }
 
     /// <summary>
-    /// A mode's entry (quick match, tournament, custom tour, WTC, live, special live): its match is
+    /// A mode's entry (quick match, tournament, custom tour, WTC, live, special live, a multiplayer fixture): its match is
     /// saved under key, and every mode's flag is cleared for the entry to set its own.
     /// </summary>
     public static void enterMode(string key)
@@ -57,6 +57,7 @@ public class SaveMode : MonoBehaviour
         if (WTCManager.instance != null) WTCManager.instance.isUserPlayingWTCMode = false;
         if (LiveSeriesData.instance != null) LiveSeriesData.instance.isUserPlayingLiveEventMode = false;
         if (SplLiveSeriesData.instance != null) SplLiveSeriesData.instance.isUserPlayingSplLiveMode = false;
+        if (Match.mmd != null) Match.mmd.isMultiplayerMatch = false;
     }
 
     /// <summary>
