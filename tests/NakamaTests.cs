@@ -278,6 +278,11 @@ public class NakamaTests : GameTest
         Assert.Equal("forfeited", left.matchData.status);
         Assert.Equal("0 (0.0)", left.userScoreText.text);
         Assert.False(left.playBtn.gameObject.activeSelf);
+
+        // Another mode's start is not a multiplayer match.
+        board.closePanel();
+        LoadGameMenu.instance.quickMatchButton();
+        Assert.False(Match.mmd.isMultiplayerMatch);
     }
 
     [Fact]
