@@ -113,6 +113,15 @@ public class MatchTests : GameTest
         Assert.StartsWith(firstScore + " (", MatchSummary.ms.yourTeamScore.text);
         Assert.Contains("TOTAL: " + firstScore, MatchSummary.ms.battingScoreCard.runsOverText.text);
         Assert.False(RSManager.ContainsKey(SaveMode.QuickMatchUniqueKey));
+
+        // Done with, the resumed match leaves no resume behind: a tournament match starts new, from its stadium and toss.
+        Run("call MatchSummary.ms.nextButton", "call MatchSummary.ms.nextButton", "frames 2", "call LoadGameMenu.TournamentModeButton", "frames 1",
+            "call Tournament[0].selectButton.onClick.Invoke", "frames 1", "call TournamentTeamSelectionScreen.overLayout.ButtonClick 0",
+            "call TournamentTeamSelectionScreen.next", "frames 1");
+        TournamentMatchSelectionScrollView.instance.matchViews.Single(v => v.isMatchActive).btn.onClick.Invoke();
+        Run("call PlayerCustomization.next", "call StadiumSelectionScreen.confirm");
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 300);
+        Assert.Equal(0, StartMatch(userBats: true).inningIndex);
     }
 
     [Fact]
@@ -417,19 +426,33 @@ public class MatchTests : GameTest
             Assert.True(BowlingAI.bAI.SetNoBall);
             Assert.False(ForcedFreeHit.FFH.FreeHitPanel.activeSelf);
 
-            // Save a wicket: online with no ad the save is granted, and the next dismissal does not count.
+            // Save a wicket: the user leaves the balls until one gets him out, and the save is offered before the wicket
+            // counts (the no-ball's is turned down: it won't count). Online with no ad the save is granted, and that dismissal
+            // does not count.
             BeltarixUnityWrapper.NAZARASDK.Mediation.TestClearAds();
-            Assert.True(ReverseDismissalScreen.instance.canUserSaveWickets());
-            ReverseDismissalScreen.instance.show();
-            ReverseDismissalScreen.instance.saveWicketButton();
-            Engine.RunFrames(1);
-            Assert.True(powers.hasSaveWicket);
-            Assert.False(ReverseDismissalScreen.instance.isVisible);
+            for (int n = 0; n < 20; n++)
+            {
+                RunUntil(() => innings.inningStates == InningStates.bowlerRuning || ReverseDismissalScreen.instance.isVisible, 1500);
+                if (ReverseDismissalScreen.instance.isVisible)
+                {
+                    BallChar ball = BallInformationHolder.ballInfo.ballchar;
+                    if (!ball.isNoBall && !ball.isFreeHit) break;
+                    ReverseDismissalScreen.instance.backButton();
+                    continue;
+                }
+                BowlBatTests.RunUpAndRelease();
+                RunUntil(() => innings.inningStates == InningStates.beginState, 1500);
+            }
+            Assert.True(ReverseDismissalScreen.instance.isVisible);
             Player striker = innings.battingTeam.currentBatsman;
-            innings.recordDelivery(Bowled(innings), false);
+            Assert.True(BallInformationHolder.ballInfo.ballchar.isWicket);
+            ReverseDismissalScreen.instance.saveWicketButton();
+            Engine.RunFrames(2);
+            Assert.False(ReverseDismissalScreen.instance.isVisible);
             Assert.Equal(0, innings.wicketsFallen);
             Assert.False(striker.isOut);
             Assert.False(powers.hasSaveWicket);
+            Assert.Equal(1, powers.timesAwardedSaveWicket);
             // Only one save a match here: a second is refused.
             Assert.False(ReverseDismissalScreen.instance.canUserSaveWickets());
             ReverseDismissalScreen.instance.callback_rewardedSaveWicket();

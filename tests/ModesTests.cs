@@ -92,13 +92,13 @@ public class ModesTests : GameTest
         return null;
     }
 
-    // Plays the tournament to its end: the user's matches end as given, the others are simulated.
-    static void PlayOut(CurrentTournamentConfig cfg, bool userWins)
+    // Plays the tournament to its end (or to the user's final): the user's matches end as given, the others are simulated.
+    static void PlayOut(CurrentTournamentConfig cfg, bool userWins, bool toTheFinal = false)
     {
         for (int guard = 0; guard < 200; guard++)
         {
             int next = cfg.advanceToUserMatch();
-            if (next < 0) break;
+            if (next < 0 || (toTheFinal && cfg.getStageName(next) == "FINAL")) break;
             cfg.simulateMatchesBefore(next);
             cfg.currentMatchIndex = next;
             cfg.setUserMatchResult(false, userWins, userWins ? new RunRateInfo(100, 130, 60, 60) : new RunRateInfo(130, 100, 60, 60));
@@ -169,9 +169,13 @@ public class ModesTests : GameTest
         Assert.Equal(cards[1].description, TournamentScrollView.instance.tournametPreview.descriptionText.text);
 
         cards[0].selectButton.onClick.Invoke();
-        Run("frames 1", "call TournamentTeamSelectionScreen.overLayout.ButtonClick 0", "call TournamentTeamSelectionScreen.next", "frames 1");
+        // The team list's scroll button moves the choice on to the next team.
+        string first = TournamentManager.instance.currentTournamentConfig.userTeam.teamName;
+        Run("frames 1", "call TournamentTeamSelectionScreen.scrollDownBtn", "frames 20");
         CurrentTournamentConfig cfg = TournamentManager.instance.currentTournamentConfig;
         string user = cfg.userTeam.teamName;
+        Assert.NotEqual(first, user);
+        Run("call TournamentTeamSelectionScreen.overLayout.ButtonClick 0", "call TournamentTeamSelectionScreen.next", "frames 1");
         TournamentMatchSelectionScrollView.instance.matchViews.Single(v => v.isMatchActive).btn.onClick.Invoke();
         SquadStadiumAndMatch();
         Assert.Equal(2, Match.mmd.noOfOvers);
@@ -301,14 +305,33 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J13_Stages_GroupsSendBestTwoToSemis_WinnersToFinal_CupAndManOfTournament()
+    public void J13_Stages_GroupsSendBestTwoToSemis_WinnersToFinal_FinalFromTheMenu_CupAndManOfTournament()
     {
         BootToMenu();
+        Prefences.p.IsFTUE = false;
         UnityEngine.Random.InitState(7);
         TournamentManager tm = Manager();
         CurrentTournamentConfig cfg = Open(tm, Cards(tm)[0], "IND");
         MatchList().InitializeList(cfg.matchesCount);
-        PlayOut(cfg, true);
+        PlayOut(cfg, true, toTheFinal: true);
+        tm.saveCurrentTournamentConfig();
+
+        // The final is played as the game plays it: the saved cup opened from the menu, the match, the return to the menu.
+        Run("call LoadGameMenu.TournamentModeButton", "frames 1");
+        TournamentMatch final = TournamentMatchSelectionScrollView.instance.matchViews.Single(v => v.isMatchActive);
+        Assert.Equal("FINAL", tm.currentTournamentConfig.getStageName(final.index));
+        final.btn.onClick.Invoke();
+        SquadStadiumAndMatch();
+        StartMatch(userBats: true);
+        AllOut(1);
+        AllOut(0);
+        Assert.Equal("WON", MatchSummary.ms.result);
+        BackToMenu();
+        Run("call LoadGameMenu.TournamentModeButton", "frames 1");
+        Assert.Equal(("PLAY AGAIN", "PLAY"), (TournamentScrollView.instance.tempTournaments[0].statusText.text, TournamentScrollView.instance.tempTournaments[1].statusText.text));
+        Run("call Tournament[0].selectButton.onClick.Invoke", "frames 1");
+        cfg = tm.currentTournamentConfig;
+        Assert.StartsWith("IND WON THE ASIAN CUP\nMAN OF THE TOURNAMENT: Player ", TournamentMatchSelectionScrollView.instance.resultText.text);
 
         Assert.Equal(cfg.matchesCount, cfg.getAllMatches().Count);
         Assert.Equal(2, cfg.semiFinalMatcheData.Count);
@@ -319,7 +342,6 @@ public class ModesTests : GameTest
         var semiWinners = cfg.semiFinalMatcheData.Select(m => m.winningTeam.teamName).ToList();
         Assert.Equal(semiWinners, new[] { cfg.finalMatcheData.TeamA.teamName, cfg.finalMatcheData.TeamB.teamName });
         Assert.True(cfg.isTournamentWon);
-        Assert.False(cfg.isTournamentActive);
         Assert.True(tm.tournamentWonInLastMatch);
         Assert.Equal(0, PlayerPrefs.GetInt("ASIAN CUP"));
 
