@@ -600,6 +600,7 @@ public class NakamaTests : GameTest
         Engine.RunFrames(3);
         Assert.Equal(first, restarted.userId);
         Assert.NotNull(restarted._session);
+        Assert.NotEqual("Connection lost", ModalPanel.Instance().title.text);
         var device = NakamaServer.Instance.FindUser(first).Devices.Single();
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, device);
 

@@ -160,7 +160,8 @@ namespace Nakama
             string userId = session == null || Offline ? null : server.CheckToken(session.Token);
             if (userId != null)
             {
-                if (ConnectedTo != null) ConnectedTo.Disconnect(this, false);
+                // A connect on a connected client replaces its socket; only a socket left on another server is closed.
+                if (ConnectedTo != null && ConnectedTo != server) ConnectedTo.Disconnect(this, false);
                 ConnectedUserId = userId;
                 ConnectedTo = server;
                 server.Connect(this);
