@@ -36,6 +36,11 @@ public class BattingManager : MonoBehaviour
 	/// </summary>
 	public int runsCompleted;
 
+	/// <summary>
+	/// A run called during a run: the batsmen set off on it when they reach the crease.
+	/// </summary>
+	public bool nextRunCalled;
+
 	float speedMultiplier = 1f;
 
 	void Awake()
@@ -52,6 +57,15 @@ public class BattingManager : MonoBehaviour
 			isRunCanceled = false;
 			runBtnClickCount = 0;
 			runsCompleted = 0;
+			nextRunCalled = false;
+		}
+		else if (nextRunCalled && !takingRun && ballInPlay)
+		{
+			// At the crease the batsmen stop turning and set off on the run called.
+			nextRunCalled = false;
+			striker.cancelGoToPosition();
+			runner.cancelGoToPosition();
+			takeRun(speedMultiplier);
 		}
 	}
 
@@ -63,6 +77,18 @@ public class BattingManager : MonoBehaviour
 	Player runner
 	{
 		get { return Match.mmd.currentInnings.battingTeam.runner; }
+	}
+
+	/// <summary>
+	/// The ball is live: delivered and not yet dead (no wicket, no umpire's signal, no next ball).
+	/// </summary>
+	bool ballInPlay
+	{
+		get
+		{
+			string state = Match.mmd.currentInnings.inningStates;
+			return (state == InningStates.ballDelivered || state == InningStates.ballHitTravelling || state == InningStates.ballReturningBack) && !BallInformationHolder.ballInfo.ballchar.isWicket;
+		}
 	}
 
 	bool rightSide
@@ -81,12 +107,13 @@ public class BattingManager : MonoBehaviour
 
 	/// <summary>
 	/// Calls a run at the given running speed (1 normal, more with the speed boost). A call while
-	/// the batsmen are still running is ignored.
+	/// the batsmen are still running calls the next run.
 	/// </summary>
 	public void takeRun(float speedMultiplier)
 	{
 		if (takingRun)
 		{
+			nextRunCalled = !isRunCanceled;
 			return;
 		}
 		this.speedMultiplier = speedMultiplier;
@@ -134,7 +161,8 @@ public class BattingManager : MonoBehaviour
 	void onRunEnded()
 	{
 		takingRun = false;
-		if (!isRunCanceled)
+		// A run finished after the ball is dead (a catch, a run-out, a boundary) doesn't count.
+		if (!isRunCanceled && ballInPlay)
 		{
 			runsCompleted++;
 			BallInformationHolder.ballInfo.ballchar.runScore = runsCompleted;

@@ -583,12 +583,16 @@ public class Innings
             striker.playerRole = "Batsman0";
         }
         striker.assignAnimatorRole("Batsman0");
-        striker.goToPositionInstantly(StdPositions.s.batsmanPos.position, StdPositions.s.bowlingWicket.position);
+        // Each ball starts at the guard, a side-step undone; a left-hander's is mirrored.
+        Vector3 guard = BattingManager.bm.battingPosition.position = StdPositions.s.batsmanPos.position;
+        striker.goToPositionInstantly(striker.info.isRightHanded ? guard : MyMath.setX(guard, -guard.x), StdPositions.s.bowlingWicket.position);
         if (battingTeam.runner.playerRole != "Runner1")
         {
             battingTeam.runner.playerRole = "Runner1";
         }
         battingTeam.runner.assignAnimatorRole("Runner1");
+        // No run yet: a crease left targeted from the last ball would hold the run button off.
+        striker.targetCrease = battingTeam.runner.targetCrease = null;
         FieldManager.fm.assignFielderPositions(bowlingTeam.rosterPlayers, FieldManager.fm.currentArrangement);
         FieldManager.fm.changeStateTo(InningStates.beginState);
 
@@ -666,6 +670,11 @@ public class Innings
         {
             Match.mmd.powers.hasSaveWicket = false;
             cancelWicket(bc);
+        }
+        // A catch scores no runs, even those completed while the ball was in the air.
+        if (bc.isWicket && bc.outType == OUT_TYPE.CATCH)
+        {
+            bc.runScore = 0;
         }
 
         Player outPlayer = null;

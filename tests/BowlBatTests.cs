@@ -33,6 +33,17 @@ public class BowlBatTests : GameTest
         Engine.RunFrames(1);
     }
 
+    // A straight drive with the user batting: the AI bowler's ball released, the swipe, then the run button.
+    static void Drive(float power)
+    {
+        PowerMeter.pm.setFill(power);
+        RunUpAndRelease();
+        Engine.RunFrames(10);
+        UnityEngine.Object.FindObjectOfType<Swipe>().swipe(600f, 400f, 600f, 250f);
+        Engine.RunFrames(50);
+        BatsmanInputProcessor.bip.runBtn();
+    }
+
     static void AssertNear(float expected, float actual, float tolerance = 0.001f)
     {
         Assert.True(Math.Abs(expected - actual) <= tolerance, "expected " + expected + ", got " + actual);
@@ -152,6 +163,22 @@ public class BowlBatTests : GameTest
         Engine.RunFrames(1);
         Assert.Null(ss.maxScoreShot);
         Assert.Equal(played.shotName, bc.selectedShotName);
+    }
+
+    [Fact]
+    public void J8_ALoftedDriveThatIsCaughtIsAWicketWithNoRuns()
+    {
+        Innings innings = StartQuickMatch(userBats: true, overs: 5);
+        // Lofted straight to long-on, who takes it after the batsmen have run one.
+        Drive(0.6f);
+        BallChar bc = BallInformationHolder.ballInfo.ballchar;
+        RunUntil(() => ReverseDismissalScreen.instance.isVisible, 1500);
+        Assert.Equal(OUT_TYPE.CATCH, bc.outType);
+        ReverseDismissalScreen.instance.backButton();
+        RunUntil(() => innings.overManager.lastBall == bc, 300);
+        Assert.Equal("W", bc.ballStatus());
+        Assert.Equal(0, innings.overManager.totalRuns);
+        Assert.Equal(1, innings.wicketsFallen);
     }
 
     [Fact]
@@ -533,47 +560,63 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
-    public void OneCallIsASingleAndTheSecondTakesThemBackForTwo()
+    public void J7_EachBallStartsAtTheStrikersOwnGuardEvenAfterASideStep()
     {
-        Innings innings = StartQuickMatch(userBats: false);
-        BattingManager bm = BattingManager.bm;
-        Player striker = innings.battingTeam.currentBatsman, runner = innings.battingTeam.runner;
-        Vector3 strikerHome = striker.transform.position;
+        Innings innings = StartQuickMatch(userBats: true);
+        Player striker = innings.battingTeam.currentBatsman;
+        // The opener is a left-hander: his guard is the right-hander's mirrored.
+        Assert.False(striker.info.isRightHanded);
+        AssertNear(new Vector3(-0.3f, 0f, 9.3f), striker.transform.position);
 
-        bm.takeRun(1f);
+        // A side-step to the left carries him 0.4 m across; the next ball starts at the guard again.
+        BatsmanMoveControlPannel.bmc.LeftBtn();
+        Engine.RunFrames(60);
+        AssertNear(-0.7f, striker.transform.position.x);
+        AssertNear(-0.7f, BattingManager.bm.actual.position.x);
+        RunUpAndRelease();
+        BallChar first = BallInformationHolder.ballInfo.ballchar;
+        RunUntil(() => innings.overManager.lastBall == first && innings.inningStates == InningStates.bowlerRuning, 1500);
+        Assert.Equal(InningStates.bowlerRuning, innings.inningStates);
+        Player next = innings.battingTeam.currentBatsman;
+        AssertNear(new Vector3(next.info.isRightHanded ? 0.3f : -0.3f, 0f, 9.3f), next.transform.position);
+        AssertNear(0.3f, BattingManager.bm.battingPosition.position.x);
+    }
+
+    [Fact]
+    public void J7_ARunCalledDuringARunIsTheNextRun_ACancelledOneDoesntCount()
+    {
+        // The same balls and shots each run: a straight drive into the outfield.
+        UnityEngine.Random.InitState(8);
+        Innings innings = StartQuickMatch(userBats: true, overs: 5);
+        BattingManager bm = BattingManager.bm;
+        Player striker = innings.battingTeam.currentBatsman;
+
+        Drive(0.6f);
+        BallChar bc = BallInformationHolder.ballInfo.ballchar;
         Assert.True(bm.takingRun);
         Assert.True(bm.onlySingleRun);
-        Assert.False(bm.onlyDoubleRun);
-        Assert.Equal(1, bm.runBtnClickCount);
-        // A call while running is not a second run.
-        bm.takeRun(1f);
-        Assert.Equal(1, bm.runBtnClickCount);
-        RunUntil(() => !bm.takingRun, 300);
-        Assert.False(bm.takingRun);
-        Assert.Equal(1, bm.runsCompleted);
-        Assert.Equal(1, BallInformationHolder.ballInfo.ballchar.runScore);
-        // The striker is at the bowling end, the runner at the batting end.
+        // A second press while running calls the second run: they set off on it at the crease.
+        Engine.RunFrames(20);
+        BatsmanInputProcessor.bip.runBtn();
+        RunUntil(() => bm.runsCompleted == 1, 300);
         Assert.True(striker.transform.position.z < StdPositions.s.bowlingCrease.position.z);
-        Assert.True(runner.transform.position.z > StdPositions.s.battingCrease.position.z);
-
-        // The second call is the second run: back to where they began.
-        bm.takeRun(1f);
+        Engine.RunFrames(1);
+        Assert.True(bm.takingRun);
         Assert.True(bm.onlyDoubleRun);
-        Assert.False(bm.onlySingleRun);
-        RunUntil(() => !bm.takingRun, 300);
-        Assert.Equal(2, BallInformationHolder.ballInfo.ballchar.runScore);
+        RunUntil(() => innings.overManager.lastBall == bc, 1500);
+        Assert.Equal("2", bc.ballStatus());
+        Assert.Equal(2, innings.overManager.totalRuns);
         Assert.True(striker.transform.position.z > StdPositions.s.battingCrease.position.z);
 
-        // A third run called and cancelled: they turn back and it doesn't count.
-        bm.takeRun(1f);
-        Assert.True(bm.onlySingleRun);
+        // On the next ball a run called and cancelled: they turn back and it doesn't count.
+        RunUntil(() => innings.inningStates == InningStates.bowlerRuning, 1500);
+        Drive(0.3f);
         Engine.RunFrames(10);
-        bm.cancelRun();
+        BatsmanInputProcessor.bip.cancelRunBtn();
         Assert.True(bm.isRunCanceled);
         RunUntil(() => !bm.takingRun, 300);
-        Assert.Equal(2, BallInformationHolder.ballInfo.ballchar.runScore);
+        Assert.Equal(0, bm.runsCompleted);
         Assert.True(striker.transform.position.z > StdPositions.s.battingCrease.position.z);
-        Assert.Equal(3, bm.runBtnClickCount);
 
         // With the ball in a fielder's hand 10 m from the keeper a throw takes under a run's time: no next run.
         BallInformationHolder ball = BallInformationHolder.ballInfo;
