@@ -119,7 +119,9 @@ namespace Host
             login.ErrorPopup = Hidden(login, "ErrorPopup");
             login.SuccessPopup = Hidden(login, "SuccessPopup");
             // Built by the first menu only and kept for the whole game (DontDestroy), so a match's result reaches them.
-            Single<TournamentManager>("TournamentManager", typeof(DontDestroy)).tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+            var tm = Single<TournamentManager>("TournamentManager", typeof(DontDestroy));
+            tm.tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
+            Engine.LeaveUnset(tm, "currentTournament");
             Single<WTCManager>("WTCManager", typeof(DontDestroy));
             Root("GameApisHandler", typeof(PvPApisHandler));
             var reward = Root("ContestRewardNotification", typeof(ContestRewardNotification));
@@ -183,7 +185,9 @@ namespace Host
             }
 
             Comp<InstantiateStadiumSelection>(canvas, "InstantiateStadiumSelection").stadiumSelectionPrefab = Template("StadiumSelectionScreen", typeof(StadiumSelectionScreen));
-            Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
+            var strategy = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
+            strategy.GetComponent<TeamStrategyScreen>().confirmTeamGO = Child(strategy, "confirmTeamGO", typeof(BounceEffectUI));
+            Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = strategy;
 
             // The player model the menu's field places point at.
             Root("MenuPlayer", typeof(PlayerRenderer), typeof(Player));
@@ -224,6 +228,8 @@ namespace Host
             tts.difficultyLayout = Buttons(tts.gameObject, "difficultyLayout", 3);
             tts.sScrollV = Comp<SnappScrollingVertical>(tts.gameObject, "sScrollV");
             tts.sScrollV.panPrefab = teamItem;
+            tts.sScrollV.panOffset = 5;
+            tts.sScrollV.snapSpeed = 10;
             tsv.tournametPreview = Comp<TournamentPreviewHandler>(tourScreen, "tournametPreview");
             tsv.ssv = Comp<SnapScrolling>(tourScreen, "ssv");
             var matchList = Comp<TournamentMatchSelectionScrollView>(tsv.matchSelectScreen, "TournamentMatchSelection");
@@ -296,12 +302,13 @@ namespace Host
             preview.idle2 = Child(preview.child, "idle2").transform;
 
             // Live events: the live screen and button, and the special-live screen with its offline (1) and online (2) images,
-            // both hidden until their buttons open them (their data comes from the server meanwhile).
+            // both hidden until their buttons open them (their data comes from the server meanwhile). Image 1 starts hidden: the
+            // data's arrival shows it and draws the first series.
             var live = Child(canvas, "LiveModeScreen", typeof(LiveEventsUI));
             live.SetActive(false);
             var liveButton = Child(canvas, "LiveModeButton", typeof(LiveButtonData));
             var splLive = Child(canvas, "SplLiveModeScreen", typeof(SplLiveSeriesUI));
-            Objects(splLive, "image", 3);
+            Objects(splLive, "image", 3)[1].SetActive(false);
             splLive.SetActive(false);
 
             var ecl = CashDashboard(canvas);
@@ -376,9 +383,14 @@ namespace Host
             var wm = d.WeeklyMonthlyScreen.GetComponent<WeeklyMonthlyContestScreen>();
             wm.prizeObjectItem = Template("PrizeObjectItem", typeof(ECLPrizePoolItem));
             wm.pointObjectItem = Template("PointObjectItem", typeof(ECLPointListDataItem));
-            // Each leaderboard's rows sit in its own list (list/viewport/content), which its tab shows or hides.
-            wm.weeklyLeaderboardContentObject = Child(Child(Child(d.WeeklyMonthlyScreen, "weeklyList"), "viewport"), "content");
-            wm.monthlyLeaderboardContentObject = Child(Child(Child(d.WeeklyMonthlyScreen, "monthlyList"), "viewport"), "content");
+            // Each leaderboard's rows sit in its own list (list/viewport/content), which its tab shows or hides, beside its "no
+            // leaderboard" message (list/noLeaderboard/text), which the rows hide.
+            var weeklyList = Child(d.WeeklyMonthlyScreen, "weeklyList");
+            var monthlyList = Child(d.WeeklyMonthlyScreen, "monthlyList");
+            wm.weeklyLeaderboardContentObject = Child(Child(weeklyList, "viewport"), "content");
+            wm.monthlyLeaderboardContentObject = Child(Child(monthlyList, "viewport"), "content");
+            wm.weeklyNoLeaderboardobject = Comp<Text>(Child(weeklyList, "noLeaderboard"), "text");
+            wm.monthlyNoLeaderboardobject = Comp<Text>(Child(monthlyList, "noLeaderboard"), "text");
             wm.leaderboardItemData = LeaderboardItem(Template("WeeklyMonthlyLeaderboardItem"));
             wm.userWeeklyLeaderboardData = LeaderboardItem(Child(d.WeeklyMonthlyScreen, "userWeeklyLeaderboardData"));
             wm.userMonthlyLeaderboardData = LeaderboardItem(Child(d.WeeklyMonthlyScreen, "userMonthlyLeaderboardData"));
@@ -401,9 +413,14 @@ namespace Host
         // The PvP dashboard (a template the menu instantiates) and the team screens.
         static GameObject PvPDashboard(GameObject canvas)
         {
-            var dash = Template("PvPDashBoard", typeof(LoadPvPDashBoardScreen), typeof(PvPMatchMaking), typeof(PvPStore), typeof(PvPCricketBags),
+            var dash = Template("PvPDashBoard", typeof(LoadPvPDashBoardScreen), typeof(PvPMatchMaking), typeof(PvPCricketBags),
                 typeof(PvPReferralBonusScreen), typeof(PvpBagRewardUI), typeof(PvPRoleBasedhandler));
             dash.GetComponent<LoadPvPDashBoardScreen>().noOfCoins = Child(dash, "noOfCoins", typeof(Text));
+            // The store screen, hidden until opened, with the store one level under it (its back button hides that parent).
+            var store = Child(dash, "storeScreen");
+            Child(store, "PvPStore", typeof(PvPStore));
+            store.SetActive(false);
+            dash.GetComponent<LoadPvPDashBoardScreen>().storeScreen = store;
             var roles = dash.GetComponent<PvPRoleBasedhandler>();
             roles.content = Objects(dash, "content", 4);
             roles.roleBasedCard = Objects(dash, "roleBasedCard", 4);
@@ -428,7 +445,22 @@ namespace Host
             squad.oppteam = Enumerable.Range(0, 11).Select(i => ButtonImage(fixture, "opp" + i).gameObject.AddComponent<EditPlayerBtn>()).ToArray();
             squad.yourTeamProfileImage = Child(fixture, "yourTeamProfileImage", typeof(Image));
             squad.oppoProfileImage = Child(fixture, "oppoProfileImage", typeof(Image));
-            Comp<InstantiateMpTeamSelector>(canvas, "InstantiateMpTeamSelector").mpTeamSelectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
+            // The multiplayer team selector: a row a player (made from playerItem), and the logo picker's table, a row a logo.
+            var selectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
+            var selector = selectorPrefab.GetComponent<MpTeamSelector>();
+            selector.confirmTeamGO = Child(selectorPrefab, "confirmTeamGO", typeof(BounceEffectUI));
+            selector.playerItem = Template("MpPlayerItem", typeof(Image), typeof(Button));
+            Child(selector.playerItem, "Text", typeof(Text));
+            var logoDialog = Child(selectorPrefab, "LogoSelectorDialog", typeof(LogoSelectorDialog), typeof(Table));
+            var logoTable = logoDialog.GetComponent<Table>();
+            logoDialog.GetComponent<LogoSelectorDialog>().logoTable = logoTable;
+            logoTable.images = Row<ImageRow>(logoDialog, "imageRow", LogoUtil.getLogos().Length);
+            foreach (var r in logoTable.images) r.images = Row<Image>(r.gameObject, "image", 3);
+            logoTable.texts = Row<TextRow>(logoDialog, "textRow", logoTable.images.Length);
+            foreach (var r in logoTable.texts) r.texts = Row<Text>(r.gameObject, "text", 1);
+            logoDialog.SetActive(false);
+            selector.logoSelectorDialog = logoDialog.GetComponent<LogoSelectorDialog>();
+            Comp<InstantiateMpTeamSelector>(canvas, "InstantiateMpTeamSelector").mpTeamSelectorPrefab = selectorPrefab;
 
             var team = Comp<TeamUIManager>(canvas, "TeamUIManager");
             team._PlayerScreen = Child(team.gameObject, "_PlayerScreen", typeof(CardElement));

@@ -181,7 +181,230 @@ public class NakamaTests : GameTest
         Assert.Null(NkSessionMgr.mgr._session);
     }
 
+    [Fact]
+    public void ANewPlayerBuildsHisTeamOnTheTeamScreenAndFindsItAfterARestart()
+    {
+        BootToMenu();
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.editTeamBtn();
+        Engine.RunFrames(3);
+        var selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        Assert.Equal(TeamStrategy.getDefaultStrategy().team, selector.selectedPlayers.Select(p => p.keyName));
+
+        // The name, typed in its field; the logo, from the picker.
+        selector.teamNameInput.ActivateInputField();
+        selector.teamNameInput.text = "Blue Tigers";
+        selector.teamNameInput.DeactivateInputField();
+        selector.editLogoBtn();
+        selector.logoSelectorDialog.selectLogoButton(2);
+        string logo = selector.logoSelectorDialog.logoNames[2];
+        Engine.RunFrames(3);
+
+        // A batsman swapped by hand, then auto select's XI; its strategy: batting and bowling order, the first bowler's field.
+        selector.selectPlayer(selector.players.FindIndex(p => p.keyName == "ADevacich"));
+        selector.selectPlayer(selector.players.FindIndex(p => p.keyName == "AUS4"));
+        Assert.Contains("AUS4", selector.selectedPlayers.Select(p => p.keyName));
+        selector.autoSelect();
+        Assert.True(minMaxCriteria.isTeamOk(selector.selectedPlayers.ToArray()));
+        selector.confirmTeam();
+        var strategy = TeamStrategyScreen.instance;
+        strategy.moveBatsman(0, 10);
+        strategy.moveBowler(2, 0);
+        strategy.selectBowler(0);
+        FieldViewMainMenu.instance.changeFieldNext_();
+        FieldViewMainMenu.instance.hideFieldRadar();
+        var batting = strategy.battingOrder.Select(p => p.keyName).ToList();
+        var bowling = strategy.bowlers.Select(b => b.keyName).ToList();
+        int field = strategy.bowlers[0].fieldPlan;
+        strategy.confirmTeam();
+        Engine.RunFrames(3);
+        Assert.False(selector.gameObject.activeSelf);
+
+        // The program starts again: the team screen opens on that team, and a joined tournament's leaderboard shows its name.
+        Engine.Reset();
+        BootToMenu();
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.editTeamBtn();
+        Engine.RunFrames(3);
+        selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        Assert.Equal("Blue Tigers", selector.teamNameInput.text);
+        Assert.Equal(logo, selector.teamLogo.sprite.name);
+        Assert.Equal(batting, selector.selectedPlayers.Select(p => p.keyName));
+        Assert.Equal(bowling, selector.teamStrategy.bowling_order);
+        Assert.Equal(field, selector.teamStrategy.field_arrangement[0]);
+        selector.hide();
+        LoadMPDashBoardScreen.instance.joinRoomBtn();
+        Engine.RunFrames(3);
+        MPRoomScrollView.instance.items[0].joinRoomBtn.onClick.Invoke();
+        RunUntil(() => MPLeaderBoardScreen.instance != null && MPLeaderBoardScreen.instance.gameObject.activeSelf, 4000);
+        MPLeaderBoardScreen.instance.leaderBoardBtn();
+        Assert.Contains(MPLeaderBoardScreen.instance.allILeaderBoardItems, i => i.GetComponent<MPLeaderBoardItem>().nameText.text == "BLUE TIGERS");
+        Assert.Equal(batting, InstantiateMPJoinTournamentScreen.instance.InstantiatePrefab().tournament.strategy.Single(s => !s.is_bot).team);
+    }
+
+    // The player's fixtures in the classic room (2 overs, three bots), as the dashboard opens them after joining.
+    static List<MPFixtureItem> JoinClassicRoomFixtures()
+    {
+        BootToMenu();
+        Prefences.p.IsFTUE = false;
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.joinRoomBtn();
+        Engine.RunFrames(3);
+        MPRoomScrollView.instance.items[0].joinRoomBtn.onClick.Invoke();
+        RunUntil(() => MPLeaderBoardScreen.instance != null && MPLeaderBoardScreen.instance.gameObject.activeSelf, 4000);
+        MPLeaderBoardScreen.instance.fixtureBtn();
+        return MPLeaderBoardScreen.instance.allFixturesItems.Where(f => f.activeSelf).Select(f => f.GetComponent<MPFixtureItem>()).ToList();
+    }
+
+    // The dashboard again from the menu, and the tournament's screen from its row.
+    static MPLeaderBoardScreen ReopenTournament()
+    {
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && LoadMPDashBoardScreen.instance != null, 300);
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        MPUserTournamentStatus.instance.mpTournamentItems[0].GetComponent<MPUserTournamentStatusItem>().btn.onClick.Invoke();
+        Engine.RunFrames(5);
+        return MPLeaderBoardScreen.instance;
+    }
+
+    [Fact]
+    public void AFixturePlayedFromItsPlayButtonShowsBothScoresAndThePlayersPoints()
+    {
+        var fixtures = JoinClassicRoomFixtures();
+        string me = NkSessionMgr.mgr.userId;
+        Assert.All(fixtures, f => Assert.Equal(f.matchData.user_id == me, f.playBtn.gameObject.activeSelf));
+        var fixture = fixtures[0];
+        string matchId = fixture.matchData.match_id;
+        var opponent = fixture.tournament.getStrategy(fixture.matchData.ai_id);
+
+        // The player's XI against the opponent's strategy, over the room's overs; the match is marked started.
+        fixture.playBtn.onClick.Invoke();
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 100);
+        Match m = Match.mmd;
+        Assert.True(m.isMultiplayerMatch);
+        Assert.Equal(2, m.noOfOvers);
+        Assert.Equal(opponent.team_name, m.opponentTeam.teamName);
+        Assert.Equal(opponent.team, m.opponentTeam.rosterPlayerInfos.Select(p => p.keyName).ToList());
+        Assert.Equal(TeamStrategy.getDefaultStrategy().team, m.yourTeam.rosterPlayerInfos.Select(p => p.keyName).ToList());
+        StartMatch(true);
+        Assert.Equal(matchId, PlayerPrefs.GetString("MultiplayerMatchStarted.matchId"));
+        AutoPlayInnings();
+        RunUntil(() => m.currentInnings == m.allInnings[1], 5);
+        InningSummary.instance.continueButton();
+        AutoPlayInnings();
+        RunUntil(() => MatchSummary.ms.screenPanel.activeSelf, 200);
+        Assert.False(PlayerPrefs.HasKey("MultiplayerMatchStarted.matchId"));
+        var mine = m.yourTeam.battingInnings1.overManager;
+        var theirs = m.opponentTeam.battingInnings1.overManager;
+        string result = MatchSummary.ms.result;
+        int sixes = m.yourTeam.rosterPlayers.Sum(p => p.inningPairData.Sum(d => d.sixesHit));
+        for (int i = 0; i < 5 && Engine.ActiveScene == "GameSceneG"; i++)
+            MatchSummary.ms.nextButton();
+
+        // Back on the dashboard: the fixture's scores and result, the leaderboard's points, the career's sixes.
+        var board = ReopenTournament();
+        var row = board.allILeaderBoardItems.Select(i => i.GetComponent<MPLeaderBoardItem>()).Single(r => r.leaderboardData.user_id == me);
+        Assert.Equal("1", row.playedText.text);
+        Assert.Equal(result == "WON" ? "2" : result == "TIE" ? "1" : "0", row.poinstText.text);
+        board.fixtureBtn();
+        var played = board.allFixturesItems.Select(f => f.GetComponent<MPFixtureItem>()).First(f => f.matchData.match_id == matchId);
+        Assert.Equal(mine.totalRuns + " (" + mine.TotalBallsBowled / 6 + "." + mine.TotalBallsBowled % 6 + ")", played.userScoreText.text);
+        Assert.Equal(theirs.totalRuns + " (" + theirs.TotalBallsBowled / 6 + "." + theirs.TotalBallsBowled % 6 + ")", played.aiScoreText.text);
+        Assert.Equal(result == "WON" ? m.yourTeam.teamName.ToUpper() + " WON" : result == "LOST" ? opponent.team_name.ToUpper() + " WON" : "TIED", played.resultText.text);
+        Assert.False(played.playBtn.gameObject.activeSelf);
+        UserHistory stats = null;
+        DataStorage.fetchUserStats(NkSessionMgr.mgr._client, me, s => stats = s, e => { });
+        Engine.RunFrames(2);
+        Assert.Equal(sixes, stats.stats.no_of_6s);
+    }
+
+    [Fact]
+    public void AFixtureLeftMidMatchIsPostedAsAForfeitAtTheNextDashboardVisit()
+    {
+        var fixture = JoinClassicRoomFixtures()[1];
+        string matchId = fixture.matchData.match_id;
+        fixture.playBtn.onClick.Invoke();
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 100);
+        StartMatch(true);
+        PauseMenu.pm.pauseBtn();
+        PauseMenu.pm.mainMenuBtn(false);
+
+        var board = ReopenTournament();
+        Assert.False(PlayerPrefs.HasKey("MultiplayerMatchStarted.matchId"));
+        var row = board.allILeaderBoardItems.Select(i => i.GetComponent<MPLeaderBoardItem>()).Single(r => r.leaderboardData.user_id == NkSessionMgr.mgr.userId);
+        Assert.Equal("1", row.loseText.text);
+        board.fixtureBtn();
+        var left = board.allFixturesItems.Select(f => f.GetComponent<MPFixtureItem>()).First(f => f.matchData.match_id == matchId);
+        Assert.Equal("forfeited", left.matchData.status);
+        Assert.Equal("0 (0.0)", left.userScoreText.text);
+        Assert.False(left.playBtn.gameObject.activeSelf);
+
+        // Another mode's start is not a multiplayer match.
+        board.closePanel();
+        LoadGameMenu.instance.quickMatchButton();
+        Assert.False(Match.mmd.isMultiplayerMatch);
+    }
+
+    [Fact]
+    public void OfflineTheDashboardShowsTheConnectionError()
+    {
+        var reachability = Application.internetReachability;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            BootToMenu();
+            LoadMPDashBoardScreen.instance.show(true);
+            Engine.RunFrames(10);
+            Assert.True(ModalPanel.Instance().modalPanelObject.activeSelf);
+            Assert.Equal("Connection Error", ModalPanel.Instance().title.text);
+            Assert.Null(NkSessionMgr.mgr._session);
+        }
+        finally
+        {
+            Application.internetReachability = reachability;
+        }
+    }
+
     // ---- the rules ----
+    [Fact]
+    public void APickThatBreaksTheTeamRulesIsRefused()
+    {
+        BootToMenu();
+        LoadMPDashBoardScreen.instance.show(true);
+        Engine.RunFrames(10);
+        LoadMPDashBoardScreen.instance.editTeamBtn();
+        Engine.RunFrames(3);
+        var selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        Func<string, int> index = key => selector.players.FindIndex(p => p.keyName == key);
+        Func<List<string>> xi = () => selector.selectedPlayers.Select(p => p.keyName).ToList();
+        var team = xi();
+
+        // The default XI (a keeper, 4 batsmen, 5 bowlers, an all-rounder) takes no twelfth.
+        selector.selectPlayer(index("ARayudu"));
+        Assert.Equal(team, xi());
+        Assert.Equal("YOU CAN SELECT ONLY 11 PLAYERS", NotificationMessage.nm.messageText.text);
+        // With a batsman out, a sixth bowler is over the bowlers' maximum.
+        selector.selectPlayer(index("ADevacich"));
+        selector.selectPlayer(index("AUS8"));
+        Assert.Equal(10, xi().Count);
+        // Without the keeper, the last two places can't both go to batsmen: the second one would leave no keeper.
+        selector.selectPlayer(index("WPSaha1"));
+        selector.selectPlayer(index("AUS1"));
+        selector.selectPlayer(index("AUS2"));
+        Assert.Equal(10, xi().Count);
+        Assert.DoesNotContain("AUS2", xi());
+
+        // Ten can't be confirmed; the keeper completes the XI, which goes on to the strategy screen.
+        selector.confirmTeam();
+        Assert.True(TeamStrategyScreen.instance == null || !TeamStrategyScreen.instance.gameObject.activeSelf);
+        selector.selectPlayer(index("AUS5"));
+        selector.confirmTeam();
+        Assert.True(TeamStrategyScreen.instance.gameObject.activeSelf);
+    }
+
     [Fact]
     public void RankGoesByPointsThenNetRunRateAndMatchesLeftCountTheUnplayed()
     {
