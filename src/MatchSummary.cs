@@ -205,6 +205,7 @@ public class MatchSummary : MonoBehaviour
         if (CashLeagueContestHandler.instance != null && CashLeagueContestHandler.instance.isECLModePlaying) eclResultScreen.SetActive(true);
         if (m.isMultiplayerMatch) postMultiplayerResult();
         SaveMode.instance.clearSavedMatch();
+        SaveMode.instance.isUserPlayingSaveMode = false;
         MyDebug._log("MatchSummary: " + resultMessage + ", man of the match " + (manOfTheMatch != null ? manOfTheMatch.info.name : "-"));
 
         resultText.text = resultMessage;
