@@ -35,7 +35,9 @@ namespace Host
             var sfx = Single<SfxPlayer>("SfxPlayer");
             sfx.AudioSourceCacheSize = Math.Max(sfx.AudioSourceCacheSize, 2);
             Single<CommentryAudio>("CommentryAudio", typeof(AudioSource));
-            Single<CrowdSoundModulator>("CrowdSoundModulator", typeof(AudioSource));
+            // The crowd's three loops, each playing a blank placeholder clip.
+            var crowd = Single<CrowdSoundModulator>("CrowdSoundModulator", typeof(AudioSource));
+            if (crowd.bgSound == null) (crowd.bgSound, crowd.foreGroundSound, crowd.chirp) = (Loop(crowd, "bgSound"), Loop(crowd, "foreGroundSound"), Loop(crowd, "chirp"));
             Root("ModalPanel", typeof(ModalPanel));
 
             // The match's managers and screens.
@@ -528,6 +530,13 @@ namespace Host
         }
 
         static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }
+
+        static AudioSource Loop(Component owner, string name)
+        {
+            var source = Child(owner, name, typeof(AudioSource)).GetComponent<AudioSource>();
+            (source.clip, source.loop) = (Clip(name), true);
+            return source;
+        }
 
         // The live singleton of type T, or a new root holding it (and the extra components).
         static T Single<T>(string name, params Type[] extra) where T : Component

@@ -351,6 +351,7 @@ public class MatchTests : GameTest
         innings.ballCommentary(runOut);
         Assert.Contains(buffer.Last(), pack.BattingRunOut);
         Assert.Equal(0.45f, CrowdSoundModulator.csm.enthusiasmTarget);
+        Assert.True(CrowdSoundModulator.csm.bgSound.isPlaying);
     }
 
     [Fact]
