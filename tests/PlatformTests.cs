@@ -24,6 +24,7 @@ public class PlatformTests : GameTest
         NAZARASDK.Mediation.TestClearAds();
         NAZARASDK.Analytics.Recorded.Clear();
         Facebook.Unity.FB.LogOut();
+        Environment.SetEnvironmentVariable("GAME_FB_FRIENDS", null);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Social.Active = null;
     }
@@ -125,8 +126,8 @@ public class PlatformTests : GameTest
             BootToMenu();
             MyFBConsole fb = MyFBConsole.mFB;
 
-            // Facebook: the first log-in pays the splash scene's coins once; a share that posts pays 50; an invite with no friend
-            // chosen pays nothing.
+            // Facebook: the first log-in pays the splash scene's coins once; a share that posts pays 50; an invite pays 3 for each
+            // friend the user picks.
             int loggedIn = 0, invited = 0;
             fb.FBLoginBtn(() => loggedIn++);
             Assert.True(Facebook.Unity.FB.IsLoggedIn);
@@ -138,9 +139,10 @@ public class PlatformTests : GameTest
             Assert.Equal(50, PlayerPrefs.GetInt("coins"));
             fb.postOnWall("Epic Cricket", "I won");
             Assert.Equal(100, PlayerPrefs.GetInt("coins"));
+            Environment.SetEnvironmentVariable("GAME_FB_FRIENDS", "friend-1,friend-2");
             fb.Invite(() => invited++);
             Assert.Equal(1, invited);
-            Assert.Equal(100, PlayerPrefs.GetInt("coins"));
+            Assert.Equal(106, PlayerPrefs.GetInt("coins"));
 
             // The cash league's share button posts and closes its panel.
             ECLSharePanel sharePanel = UnityEngine.Object.FindObjectOfType<ECLSharePanel>();

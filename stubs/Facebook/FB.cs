@@ -1,9 +1,11 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity: FB, AccessToken, the result types, HttpMethod). Nothing leaves this
 // machine: log-in succeeds at once as the local user that GAME_USER_NAME and GAME_USER_ID name; the graph answers "/me" and
-// "me/picture" for that user; an app request (invite) dialog closes with no friend chosen (there are none here); a link or
-// feed share is recorded, printed and reported as posted. Callbacks run at once.
+// "me/picture" for that user; in an app request (invite) dialog the local user picks the friends that GAME_FB_FRIENDS names
+// (comma-separated ids, none by default: the dialog then closes with no friend chosen); a link or feed share is recorded, printed
+// and reported as posted. Callbacks run at once.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -100,8 +102,14 @@ namespace Facebook.Unity
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null,
             int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
-            Debug.Log("[facebook stand-in] app request \"" + title + "\": " + message + " (no friends here; closed without recipients)");
-            if (callback != null) callback(new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" });
+            // The friends the local user picks, within the dialog's exclusions and limit.
+            var picked = (Environment.GetEnvironmentVariable("GAME_FB_FRIENDS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+                .Except(excludeIds ?? new string[0]).Take(maxRecipients ?? int.MaxValue).ToArray();
+            Debug.Log("[facebook stand-in] app request \"" + title + "\": " + message + " to " + (picked.Length == 0 ? "no friend (closed without recipients)" : string.Join(", ", picked)));
+            var r = picked.Length == 0 ? new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" }
+                : new Result { To = picked, RawResult = "{\"request\":\"" + Guid.NewGuid().ToString("N").Substring(0, 15) + "\",\"to\":\"" + string.Join(",", picked) + "\"}" };
+            if (!IsLoggedIn) r = new Result { Error = "Not logged in" };
+            if (callback != null) callback(r);
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoUrl = null, FacebookDelegate<IShareResult> callback = null)
