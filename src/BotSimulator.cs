@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the bots' tournament matches. A bot's matches fall due one after another across the tournament (its k-th match at
-/// start + k * duration / players, by server time); each due match is simulated and posted to the leaderboard.
+/// start + k * duration / players, by server time); each due match is simulated and posted to the leaderboard, and the
+/// player's tournament list is drawn again with the posted result.
 /// </summary>
 public static class BotSimulator
 {
@@ -70,6 +71,7 @@ public static class BotSimulator
                     tournaments[i] = updated;
                 }
             }
+            MPUserTournamentStatus.instance.generateView();
         }, (error) =>
         {
             MyDebug._logError("BotSimulator:: post error " + error.Message);

@@ -27,7 +27,7 @@ public class MPUserTournamentStatus : MonoBehaviour
         fetchTournamentHistory();
     }
     
-    private void generateView()
+    public void generateView()
     {
         // Items beyond the pool size are not drawn; the second loop indexes the pool directly and
         // throws if the total exceeds mpTournamentItems.Length.

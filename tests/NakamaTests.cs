@@ -147,6 +147,14 @@ public class NakamaTests : GameTest
         var mine = MPUserTournamentStatus.instance.mpTournamentItems[0].GetComponent<MPUserTournamentStatusItem>();
         Assert.Equal("RESUME", mine.resumePlayText.text);
         Assert.Equal("12", mine.leftMatchesText.text);
+
+        // A quarter of the tournaments later by the server's clock, each bot's first match is due: back on the dashboard the list
+        // shows the bots' posted results at once.
+        NakamaServer.Instance.ClockOffsetMs = 6 * 3600 * 1000 + 1000;
+        Engine.RunFrames(50);
+        dashboard.show(false);
+        RunUntil(() => MPUserTournamentStatus.instance.activeTournaments.All(t => t.matches.Count(m => m.leaderboard_updated) == 3), 100);
+        Assert.Equal(3, mine.tournament.leaderboard.Sum(r => r.played));
         dashboard.joinRoomBtn();
         Engine.RunFrames(3);
         Assert.Equal(new[] { "JOIN", "LOCKED", "LOCKED" }, rooms.Select(r => r.texts[3].text).ToArray());
