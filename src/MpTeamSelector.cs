@@ -69,11 +69,10 @@ public class MpTeamSelector : MonoBehaviour
             selectedPlayers.Clear();
             foreach (string keyName in teamStrategy.team)
             {
-                PlayerInfo p = players.Find(x => x.keyName == keyName);
-                if (p != null) selectedPlayers.Add(p);
+                selectedPlayers.Add(players.Find(x => x.keyName == keyName));
             }
             refreshSelection();
-        }, error => Debug.LogError("MpTeamSelector: fetchTeamAndStrategy " + error.Message));
+        }, error => MyDebug._logError("MpTeamSelector: fetchTeamAndStrategy " + error.Message));
         MpMainMenuFTUE.instance.showEditTeam();
     }
 
@@ -90,7 +89,6 @@ public class MpTeamSelector : MonoBehaviour
             NkSessionMgr.mgr.profile.Dirty();
         }, delegate (INError error)
         {
-            teamNameInput.text = NkSessionMgr.mgr.profile.team_name;
             NotificationMessage.nm.ComeAndShow("TEAM NAME NOT SAVED: " + error.Message.ToUpper());
         });
         MpMainMenuFTUE.instance.editTeamDone();
@@ -191,8 +189,6 @@ public class MpTeamSelector : MonoBehaviour
 
     void refreshSelection()
     {
-        for (int i = 0; i < players.Count; i++)
-            playerTexts[i].color = selectedPlayers.Contains(players[i]) ? Color.green : Color.white;
         selectedCountText.text = selectedPlayers.Count + "/" + minMaxCriteria.teamSize + "  WK " + count(selectedPlayers, "KEEPER") + "  BAT "
             + count(selectedPlayers, "BATSMAN") + "  BOWL " + count(selectedPlayers, "BOWLER") + "  AR " + count(selectedPlayers, "ALL_ROUNDER");
     }
@@ -222,7 +218,7 @@ public class MpTeamSelector : MonoBehaviour
         foreach (TeamStrategyScreen.StrategyBowler bowler in TeamStrategyScreen.instance.bowlers)
         {
             int i = teamStrategy.bowling_order.IndexOf(bowler.keyName);
-            if (i >= 0 && i < teamStrategy.field_arrangement.Count)
+            if (i >= 0)
                 bowler.fieldPlan = teamStrategy.field_arrangement[i];
         }
         if (!MpMainMenuFTUE.instance.mpTSBatsman_OnlyOnce)
