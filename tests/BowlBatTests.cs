@@ -628,4 +628,20 @@ public class BowlBatTests : GameTest
         Assert.True(bm.isNextRunPossible);
         ball.isBallInFielderHand = false;
     }
+
+    [Fact]
+    public void ARunOutOnTheSecondRunCountsOnlyTheFirst()
+    {
+        UnityEngine.Random.InitState(2);
+        Innings innings = StartQuickMatch(userBats: true, overs: 5);
+        Drive(0.3f);
+        BallChar bc = BallInformationHolder.ballInfo.ballchar;
+        Engine.RunFrames(20);
+        BatsmanInputProcessor.bip.runBtn();
+        RunUntil(() => bc.isWicket, 1500);
+        Assert.Equal(OUT_TYPE.RUNOUT, bc.outType);
+        // The batsmen's run ending after the wicket doesn't add to the ball.
+        Engine.RunFrames(300);
+        Assert.Equal(1, bc.runScore);
+    }
 }
