@@ -164,7 +164,6 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
 
         // The contest's counter counts while the user bats (singles, for this campaign; auto-play's run along the ground too).
         // A contest has no toss: after the stadium's tap the user bats.
-        FillSoundPacks();
         RunUntil(() => CutSceneManager.csm.activeCutScene == StadiumCutScene.instance, 50);
         Input.mouseButtonsUp.Add(0);
         Engine.RunFrames(1);

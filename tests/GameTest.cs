@@ -108,25 +108,6 @@ public abstract class GameTest : IDisposable
         return m;
     }
 
-    // The commentary and drum clips the scene's sound packs hold.
-    protected static void FillSoundPacks()
-    {
-        if (CommentryAudio.ca.commentaryPack == null)
-            CommentryAudio.ca.commentaryPack = new GameObject("CommentaryPack").AddComponent<CommentrySoundPack>();
-        CommentrySoundPack pack = CommentryAudio.ca.commentaryPack;
-        foreach (FieldInfo f in typeof(CommentrySoundPack).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.FieldType == typeof(AudioClip[]))
-                f.SetValue(pack, new[] { Resources.Load<AudioClip>(f.Name + "1"), Resources.Load<AudioClip>(f.Name + "2") });
-            else if (f.FieldType == typeof(AudioClip) && f.GetValue(pack) == null)
-                f.SetValue(pack, Resources.Load<AudioClip>(f.Name));
-        }
-        MultiAudioClips welcome = new MultiAudioClips();
-        welcome.audioClip = new[] { Resources.Load<AudioClip>("Welcome1"), Resources.Load<AudioClip>("Welcome2") };
-        pack.StadiumRoamWelcome = new[] { welcome };
-        SfxClips.sp.Drums = new[] { Resources.Load<AudioClip>("Drum") };
-    }
-
     // Ends the stadium fly-by with a tap and runs until the toss screen is up.
     protected static void TapThroughStadium()
     {
@@ -153,7 +134,6 @@ public abstract class GameTest : IDisposable
     // Plays the opening cut scenes with the user choosing to bat or bowl, until the match starts.
     protected static Innings StartMatch(bool userBats)
     {
-        FillSoundPacks();
         TapThroughStadium();
         if (userBats) Toss_Controller.instance.selectBattingBtn(); else Toss_Controller.instance.selectBowlingBtn();
         RunUntil(() => GameManager.gm.currentState == GameManager.matchRunning, 200);

@@ -161,7 +161,6 @@ public class MatchTests : GameTest
     public void J3_TheTossIsCalledWonOrLostAndBatOrBowlDecidesWhoBatsFirst()
     {
         Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
-        FillSoundPacks();
         TapThroughStadium();
         Toss_Controller toss = Toss_Controller.instance;
         Engine.RunFrames(150);
@@ -368,7 +367,6 @@ public class MatchTests : GameTest
     {
         OpenMatch(GameMode.quick, Mode.FULLGAME, 2, tutorial: true);
         Assert.True(TutorialManager.IsFTUEActive);
-        FillSoundPacks();
 
         // On a first match the game asks whether to play the tutorial, and waits for the answer.
         Engine.RunFrames(1);

@@ -137,7 +137,7 @@ public class PlatformTests : GameTest
             fb.FBLoginBtn(() => loggedIn++);
             Assert.Equal(2, loggedIn);
             Assert.Equal(50, PlayerPrefs.GetInt("coins"));
-            fb.postOnWall("Epic Cricket", "I won");
+            fb.postOnWall("A cricket game", "I won");
             Assert.Equal(100, PlayerPrefs.GetInt("coins"));
             Environment.SetEnvironmentVariable("GAME_FB_FRIENDS", "friend-1,friend-2");
             fb.Invite(() => invited++);
