@@ -632,7 +632,7 @@ public class BowlBatTests : GameTest
     [Fact]
     public void ARunOutOnTheSecondRunCountsOnlyTheFirst()
     {
-        UnityEngine.Random.InitState(2);
+        UnityEngine.Random.InitState(1);
         Innings innings = StartQuickMatch(userBats: true, overs: 5);
         Drive(0.3f);
         BallChar bc = BallInformationHolder.ballInfo.ballchar;

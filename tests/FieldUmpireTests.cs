@@ -307,7 +307,7 @@ public class FieldUmpireTests : GameTest
     [Fact]
     public void ATestIsWonByAnInningsWhenTheSideBattingTwiceStillTrails()
     {
-        Match m = OpenMatch(GameMode.testMatchCT, Mode.TEST, 6);
+        Match m = OpenMatch(GameMode.testMatchCT, Mode.TEST, 90);
         Innings first = new Innings(m.yourTeam, m.opponentTeam, 0);
         Innings second = new Innings(m.opponentTeam, m.yourTeam, 1);
         Innings third = new Innings(m.yourTeam, m.opponentTeam, 2);
@@ -331,7 +331,7 @@ public class FieldUmpireTests : GameTest
     {
         if (!test)
             return BowlBatTests.StartQuickMatch(userBats: true);
-        OpenMatch(GameMode.testMatchCT, Mode.TEST, 6);
+        OpenMatch(GameMode.testMatchCT, Mode.TEST, 90);
         StartMatch(userBats: true);
         CutSceneManager.csm.resetCutScenesAndManager(true);
         return Match.mmd.currentInnings;

@@ -81,31 +81,26 @@ public abstract class GameTest : IDisposable
         Assert.Equal("MainMenu", Engine.ActiveScene);
     }
 
-    // Sets a match up as the menu does and opens the match scene (its objects built and awake, no frame run yet).
+    // Sets a match up through the menu's screens, as a player who has done the tutorial (or, with tutorial, a new player,
+    // whose first match is the tutorial) does, and runs until the match scene is open: a quick match with these overs
+    // and mode, on EASY, or a Test, the custom tour's Test series.
     protected static Match OpenMatch(GameMode mode, Mode kind, int overs, bool tutorial = false)
     {
         BootToMenu();
-        Prefences.p.IsFTUE = tutorial;
-        Prefences.p.IsBattingTutorial = false;
-        Prefences.p.IsBowlingTutorial = false;
-        Engine.LoadScene("GameSceneG");
-        Match m = Match.mmd;
-        m.yourTeam = AllTeamData.atd.allTeams[0];
-        m.opponentTeam = AllTeamData.atd.allTeams[1];
-        m.gameMode = mode;
-        m.gameMode.mode = kind;
-        m.noOfOvers = overs;
-        m.difficulty = "EASY";
-        m.gameMode.difficultyD = Difficulty.getDifficulty("EASY", m.gameMode.allowedDifficulties);
-        int i = Array.IndexOf(mode.allowedOvers, overs);
-        m.overLimitPerBowler = i >= 0 ? mode.maxOversPerBowler[i] : overs;
-        m.stadiumName = StadiumName.MELBOURNE;
-        m.stadiumPitchCondition = PitchType.FLAT;
-        m.stadiumMatchCondition = MatchTime.DAY;
-        m.isNightMode = false;
-        m.isMultiplayerMatch = false;
-        SaveMode.instance.isUserPlayingSaveMode = false;
-        return m;
+        if (!tutorial) Prefences.p.IsFTUE = false;
+        string log = kind == Mode.TEST ?
+            Run("frames 1", "call LoadGameMenu.customTourButton false", "call TeamSelectionScreen.next", "set CustomTourSeriesSettings.odiToggle.isOn false",
+                "set CustomTourSeriesSettings.t20Toggle.isOn false", "call CustomTourUI.goToTourDashBoard", "frames 1", "call CustomTourDashboard.onClickTestSeries",
+                "frames 1", "call CustomTourUI.loadMatchSelection", "frames 1", "call CustomTourMatch.btn.onClick.Invoke", "frames 1",
+                "call PlayerCustomization.next", "call StadiumSelectionScreen.confirm") :
+            Run("call LoadGameMenu.quickMatchButton", "call TeamSelectionScreen.next", "call PlayerCustomization.next",
+                "call GameSettingScreen.overLayout.ButtonClick " + Array.IndexOf(mode.allowedOvers, overs), "call GameSettingScreen.difficultyLayout.ButtonClick 0",
+                "call GameSettingScreen.gameModeLayout.ButtonClick " + Array.IndexOf(mode.allowedModes, kind), "call LoadGameMenu.gameSettingNext",
+                "call StadiumSelectionScreen.confirm");
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 300);
+        Assert.True(Engine.ActiveScene == "GameSceneG", log);
+        Assert.Equal((kind, overs), (Match.mmd.gameMode.mode, Match.mmd.noOfOvers));
+        return Match.mmd;
     }
 
     // Ends the stadium fly-by with a tap and runs until the toss screen is up.

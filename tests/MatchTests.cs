@@ -39,22 +39,10 @@ public class MatchTests : GameTest
         return bc;
     }
 
-    // A quick match set up from the menu with its first choices (2 overs), its match scene opened.
-    static Match QuickMatchFromMenu()
-    {
-        BootToMenu();
-        Prefences.p.IsFTUE = false;
-        Run("call LoadGameMenu.quickMatchButton", "call TeamSelectionScreen.next", "call PlayerCustomization.next",
-            "call GameSettingScreen.overLayout.ButtonClick 0", "call LoadGameMenu.gameSettingNext", "call StadiumSelectionScreen.confirm");
-        RunUntil(() => Engine.ActiveScene == "GameSceneG", 300);
-        Assert.Equal("GameSceneG", Engine.ActiveScene);
-        return Match.mmd;
-    }
-
     // Plays the first innings of a quick match from the menu; the match is saved as the second starts.
     static Match QuickMatchAtTheInningsChange(bool userBats)
     {
-        Match m = QuickMatchFromMenu();
+        Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
         StartMatch(userBats);
         AutoPlayInnings();
         RunUntil(() => m.currentInnings == m.allInnings[1], 5);
@@ -741,26 +729,28 @@ public class MatchTests : GameTest
     [Fact]
     public void ATestMatchStopsForItsSessionsAndDaysAndIsDrawnWhenItsDaysRunOut()
     {
-        // Six overs a day: a session is two overs.
-        Match m = OpenMatch(GameMode.testMatchCT, Mode.TEST, 6);
+        // Ninety overs a day: a session is thirty overs.
+        Match m = OpenMatch(GameMode.testMatchCT, Mode.TEST, 90);
         Innings innings = StartMatch(userBats: true);
         SkipCutScenes();
 
-        // Ten overs can't be auto-played with fewer than ten left in the day.
-        AutoPlayScreen.instance.show();
-        Assert.False(AutoPlayScreen.instance.autoPlay10ButtonGO.activeSelf);
-        AutoPlayScreen.instance.hide();
-
-        for (int over = 1; over <= 6; over++)
+        for (int over = 1; over <= 90; over++)
         {
+            // Ten overs can't be auto-played with fewer than ten left in the day.
+            if (over == 85)
+            {
+                AutoPlayScreen.instance.show();
+                Assert.False(AutoPlayScreen.instance.autoPlay10ButtonGO.activeSelf);
+                AutoPlayScreen.instance.hide();
+            }
             for (int ball = 0; ball < 6; ball++)
                 innings.completeDelivery(Ball(innings));
-            bool sessionEnd = over % 2 == 0;
+            bool sessionEnd = over % 30 == 0;
             Assert.Equal(sessionEnd, CutSceneManager.csm.containsInQueue(InningDayCutScene.instance));
             if (sessionEnd)
             {
-                Assert.Equal(over / 2, InningDayCutScene.instance.screenToShow);
-                Assert.Equal(over == 6, DaySystem.isDayOver());
+                Assert.Equal(over / 30, InningDayCutScene.instance.screenToShow);
+                Assert.Equal(over == 90, DaySystem.isDayOver());
                 SkipCutScenes();
                 CutSceneManager.csm.addCutScene(InningDayCutScene.instance);
                 RunUntil(() => InningSummary.dayStatusInstance.panel.activeSelf, 5);
@@ -775,18 +765,14 @@ public class MatchTests : GameTest
         Assert.False(innings.checkInningsComplete());
 
         // A Test lasts five days: after the third it goes on, after the fifth it is drawn.
-        for (int ball = 0; ball < 12 * 6; ball++)
+        for (int ball = 0; ball < 180 * 6; ball++)
             innings.recordDelivery(Ball(innings), false);
         Assert.False(innings.checkInningsComplete());
-        for (int ball = 0; ball < 12 * 6; ball++)
+        for (int ball = 0; ball < 180 * 6; ball++)
             innings.recordDelivery(Ball(innings), false);
 
-        // The match is a custom tour's Test: a draw goes into the series as a tie, not a loss.
+        // The match is the custom tour's Test: a draw goes into the series as a tie, not a loss.
         CustomTourManager ctm = CustomTourManager.ctm;
-        ctm.setupTeamInTour("IND", "AUS");
-        ctm.setupSeriesSettings(0, -1, 1, true);
-        ctm.selectedSeries = ctm.customTour.customSeries[2];
-        ctm.isUserPlayingCustomTour = true;
         Assert.True(innings.checkInningsComplete());
         Assert.Equal("time", innings.endReason);
         Assert.Equal("DRAW", MatchSummary.ms.result);
