@@ -769,38 +769,23 @@ public class ModesTests : GameTest
 
     // ---------- J17 save and resume ----------
 
-    // A custom tour's first ODI match, left part-way and saved as the match scene saves it.
-    static CustomTourMatch SavedTourMatch(out SaveMode sm)
+    // A custom tour's first ODI from the menu, left for the menu by the pause screen after its first innings (the match is
+    // saved as the second starts), then the custom tour again: its match card offers the match. Gives the saved summary.
+    static CustomTourMatch SavedTourMatch(out string saved)
     {
         BootToMenu();
-        sm = SaveMode.instance != null ? SaveMode.instance : Make<SaveMode>("SaveMode");
-        CustomTourManager ctm = TourManager();
-        ctm.setupTeamInTour("IND", "AUS");
-        ctm.setupSeriesSettings(0, -1, -1, true);
-        CustomSeries odi = ctm.customTour.customSeries[0];
-        odi.selectedStadiumName = new StadiumName();
-        odi.stadiumPitchCondition = GameMode.quick.defaultPitchType;
-        odi.stadiumMatchCondition = GameMode.quick.defaultMatchTime;
-        ctm.selectedSeries = odi;
-        ctm.updateMatchStatus(odi, 0, true, false, false);
-
+        Prefences.p.IsFTUE = false;
+        Run("frames 1", "call LoadGameMenu.customTourButton false", "call TeamSelectionScreen.next", "call CustomTourUI.goToTourDashBoard",
+            "call CustomTourDashboard.onClickOdiSeries", "call CustomTourUI.loadMatchSelection", "frames 1", "call CustomTourMatch.btn.onClick.Invoke");
+        SquadStadiumAndMatch();
+        StartMatch(userBats: true);
+        AllOut(1);
         Match m = Match.mmd;
-        m.yourTeam = TeamOf("IND");
-        m.opponentTeam = TeamOf("AUS");
-        m.noOfOvers = 5;
-        m.difficulty = "HARD";
-        m.target = 123;
-        SaveMode.currentMatchKey = SaveMode.CustomTourMatchUniqueKey;
-        RSManager.Serialize(m, SaveMode.currentMatchKey);
-        PlayerPrefs.SetString(SaveMode.currentMatchKey + "_versionnumber", Application.version);
-        PlayerPrefs.SetString(SaveMode.currentMatchKey + "_info", "IND|AUS|45|2|4.3|first|Eden Gardens");
-        m.noOfOvers = 20; m.target = 0; m.difficulty = "EASY"; m.yourTeam = TeamOf("PAK");
-
-        CustomTourMatch card = Make<CustomTourMatch>("Match 1");
-        card.index = 0;
-        card.isMatchUnlocked = true;
-        card.isMatchActive = true;
-        Engine.RunFrames(1);
+        saved = m.opponentTeam.teamName + " v " + m.yourTeam.teamName + " : " + m.opponentTeam.teamName + " 0/0 (TRG :" + m.target + ")";
+        Run("call PauseMenu.pauseBtn", "call PauseMenu.mainMenuBtn false");
+        RunUntil(() => Engine.ActiveScene == "MainMenu" && LoadGameMenu.instance != null, 50);
+        Run("frames 1", "call LoadGameMenu.customTourButton false", "frames 1");
+        CustomTourMatch card = CustomTourMatchSelection.instance.gridLayout.GetComponentsInChildren<CustomTourMatch>()[0];
         Assert.Equal("RESUME", card.statusText.text);
         return card;
     }
@@ -808,36 +793,37 @@ public class ModesTests : GameTest
     [Fact]
     public void J17_SavedMatch_OfferedForResume_AndResumed()
     {
-        CustomTourMatch card = SavedTourMatch(out SaveMode sm);
+        CustomTourMatch card = SavedTourMatch(out string saved);
         card.btn.onClick.Invoke();
         ModalPanel mp = ModalPanel.Instance();
         Assert.True(mp.modalPanelObject.activeSelf);
-        Assert.Contains("IND v AUS : IND 45/2 (4.3)", mp.question.text);
-        Assert.Equal("4.3", sm.getSavedMatchData(SaveMode.currentMatchKey + "_info")[4]);
+        Assert.Contains(saved, mp.question.text);
 
         mp.yesButton.onClick.Invoke();
-        Assert.True(sm.isUserPlayingSaveMode);
-        Assert.True(RSManager.ContainsKey(SaveMode.CustomTourMatchUniqueKey));
-        // The match scene takes the saved match back before it starts.
-        Assert.True(sm.loadSavedMatch());
-        Assert.Equal((5, 123, "HARD", "IND"), (Match.mmd.noOfOvers, Match.mmd.target, Match.mmd.difficulty, Match.mmd.yourTeam.teamName));
+        Assert.True(SaveMode.instance.isUserPlayingSaveMode);
+        // The match scene takes the saved match back: its second innings, after the first's 1 for 10.
+        RunUntil(() => Engine.ActiveScene == "GameSceneG" && GameManager.gm.currentState == GameManager.matchRunning, 300);
+        Innings first = Match.mmd.allInnings[0];
+        Assert.Equal((1, 1, 10), (Match.mmd.currentInnings.inningIndex, first.overManager.totalRuns, first.wicketsFallen));
+        Assert.Contains("(TRG :" + Match.mmd.target + ")", saved);
     }
 
     [Fact]
     public void J17_SavedMatch_Discarded_NewMatchStartsInItsPlace()
     {
-        CustomTourMatch card = SavedTourMatch(out SaveMode sm);
+        CustomTourMatch card = SavedTourMatch(out _);
         card.btn.onClick.Invoke();
         ModalPanel.Instance().noButton.onClick.Invoke();
         Assert.False(RSManager.ContainsKey(SaveMode.CustomTourMatchUniqueKey));
         Assert.False(PlayerPrefs.HasKey(SaveMode.CustomTourMatchUniqueKey + "_info"));
         Assert.False(PlayerPrefs.HasKey(SaveMode.CustomTourMatchUniqueKey + "_versionnumber"));
-        Assert.False(sm.isUserPlayingSaveMode);
-        Assert.False(sm.loadSavedMatch());
-        // The new match is set up from the series, the tour's teams again.
-        Assert.Equal("IND", Match.mmd.yourTeam.teamName);
+        Assert.False(SaveMode.instance.isUserPlayingSaveMode);
+        // The new match is set up from the series, the tour's teams again, and starts from its stadium and toss.
+        Assert.Equal(CustomTourManager.ctm.customTour.yourTeam, Match.mmd.yourTeam.teamName);
         Assert.Same(CustomTourManager.ctm.selectedSeries.gameMode, Match.mmd.gameMode);
         Assert.True(CustomTourManager.ctm.selectedSeries.seriesMatches[0].isActive);
+        RunUntil(() => Engine.ActiveScene == "GameSceneG", 300);
+        Assert.Equal(0, StartMatch(userBats: true).inningIndex);
     }
 
     [Fact]
