@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The game's modes: tournaments (J13), custom tours (J14), the Test championship (J15), live events (J16), save and resume (J17).
@@ -12,73 +10,19 @@ public class ModesTests : GameTest
 {
     // ---------- helpers ----------
 
-    static T Find<T>() where T : Component
-    {
-        return Engine.AllComponents(typeof(T)).OfType<T>().FirstOrDefault();
-    }
-
-    // Builds an object as a scene would (its reference fields given live or blank objects) and wakes it.
-    static T Make<T>(string name) where T : Component
-    {
-        T c = null;
-        Engine.Build(() => { c = new GameObject(name).AddComponent<T>(); });
-        return c;
-    }
-
-    static T FindOrMake<T>(string name) where T : Component
-    {
-        T found = Find<T>();
-        return found != null ? found : Make<T>(name);
-    }
-
-    // A list item prefab holding the component that the list reads from each clone.
-    static GameObject Prefab<T>(string name) where T : Component
-    {
-        T c = Make<T>(name);
-        return c.gameObject;
-    }
-
-    static Team TeamOf(string shortName)
-    {
-        return AllTeamData.atd.getTeamFromShortName(shortName);
-    }
-
-    static TournamentManager Manager()
-    {
-        TournamentManager tm = TournamentManager.instance != null ? TournamentManager.instance : Make<TournamentManager>("TournamentManager");
-        if (tm.tournamentConfigFile == null || string.IsNullOrEmpty(tm.tournamentConfigFile.text))
-            tm.tournamentConfigFile = Resources.Load<TextAsset>("TournamentData");
-        tm.Initialise();
-        return tm;
-    }
-
     // The tournament cards of the menu, one per configured tournament, filled by TournamentScrollView as the menu opens them.
-    static Tournament[] Cards(TournamentManager tm)
+    static Tournament[] Cards()
     {
-        Run("frames 1", "call LoadGameMenu.TournamentModeButton");
+        Run("frames 1", "call LoadGameMenu.TournamentModeButton", "frames 1");
         return TournamentScrollView.instance.tempTournaments.ToArray();
     }
 
-    static TournamentMatchSelectionScrollView MatchList()
+    // Opens a tournament for the team its list offers first, as the card, the overs and the team screen's next do.
+    static CurrentTournamentConfig Open(Tournament card)
     {
-        TournamentMatchSelectionScrollView v = TournamentMatchSelectionScrollView.instance != null ? TournamentMatchSelectionScrollView.instance : Make<TournamentMatchSelectionScrollView>("MatchSelection");
-        if (v.item.GetComponent<TournamentMatch>() == null) v.item = Prefab<TournamentMatch>("MatchItem");
-        if (v.teamPoint.GetComponent<TeamPoints>() == null) v.teamPoint = Prefab<TeamPoints>("TeamPointRow");
-        return v;
-    }
-
-    // Opens a tournament for the user's team, as the card and the team selection screen do.
-    static CurrentTournamentConfig Open(TournamentManager tm, Tournament card, string userTeam)
-    {
-        card.isTournamentActive = true;
-        tm.selectedTournemtIdentifier(card);
-        tm.currentTournament = card;
-        CurrentTournamentConfig cfg = tm.currentTournamentConfig;
-        cfg.userTeam = TeamOf(userTeam);
-        cfg.difficulty = "EASY";
-        cfg.oversInMatch = cfg.overLimit[0];
-        cfg.tournamentTeams.RemoveAll(t => t.teamName == userTeam);
-        return cfg;
+        card.selectButton.onClick.Invoke();
+        Run("frames 20", "call TournamentTeamSelectionScreen.overLayout.ButtonClick 0", "call TournamentTeamSelectionScreen.next", "frames 1");
+        return TournamentManager.instance.currentTournamentConfig;
     }
 
     static GroupTeam Standing(CurrentTournamentConfig cfg, string team)
@@ -102,17 +46,6 @@ public class ModesTests : GameTest
             cfg.simulateMatchesBefore(next);
             cfg.currentMatchIndex = next;
             cfg.setUserMatchResult(false, userWins, userWins ? new RunRateInfo(100, 130, 60, 60) : new RunRateInfo(130, 100, 60, 60));
-        }
-    }
-
-    // Runs frames until the condition holds (an answer from the server on another thread), for at most the given seconds.
-    static void WaitUntil(Func<bool> done, int seconds = 15)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            Engine.RunFrames(1);
-            Thread.Sleep(2);
         }
     }
 
@@ -205,23 +138,19 @@ public class ModesTests : GameTest
     public void J13_Tournament_FixturesGroupsPointsAndSimulatedAiMatch()
     {
         BootToMenu();
-        TournamentManager tm = Manager();
-        string[] names = tm.allTournamentsConfig.Select(c => c.name).ToArray();
+        Tournament[] cards = Cards();
+        string[] names = TournamentManager.instance.allTournamentsConfig.Select(c => c.name).ToArray();
         Assert.Contains("ASIAN CUP", names);
         Assert.Contains("INDIA T20 LEAGUE", names);
-
-        Tournament[] cards = Cards(tm);
-        Engine.RunFrames(1);
         Assert.Equal("PLAY", cards[0].statusText.text);
         Assert.Equal("LOCKED", cards[1].statusText.text);
 
-        CurrentTournamentConfig cfg = Open(tm, cards[0], "IND");
+        CurrentTournamentConfig cfg = Open(cards[0]);
         Assert.Equal(2, cfg.tournamentPoolGroup.Length);
         Assert.All(cfg.tournamentPoolGroup, g => Assert.Equal(3, g.teams.Count));
         Assert.Equal(6, cfg.matcheData.Count);
 
-        TournamentMatchSelectionScrollView list = MatchList();
-        list.InitializeList(cfg.matchesCount);
+        TournamentMatchSelectionScrollView list = TournamentMatchSelectionScrollView.instance;
         Assert.Equal(6, list.matchViews.Count);
         TournamentMatch open = Assert.Single(list.matchViews, v => v.isMatchActive);
         Assert.True(open.isUserMatch);
@@ -240,7 +169,7 @@ public class ModesTests : GameTest
         cfg.currentMatchIndex = next;
         cfg.setUserMatchResult(false, true, new RunRateInfo(100, 120, 60, 60));
         list.UpdatePointsTable();
-        TeamPointData ind = cfg.teamPoints.Single(p => p.teamName == "IND");
+        TeamPointData ind = cfg.teamPoints.Single(p => p.teamName == cfg.userTeam.teamName);
         Assert.Equal(1, ind.matchesPlayed);
         Assert.Equal(1, ind.matchesWon);
         Assert.Equal(2, ind.teamPoints);
@@ -276,8 +205,7 @@ public class ModesTests : GameTest
     public void J13_Points_WinTwoTieOneLossNone_RankedByPoints_NetRunRatePerBall()
     {
         BootToMenu();
-        TournamentManager tm = Manager();
-        CurrentTournamentConfig cfg = Open(tm, Cards(tm)[0], "IND");
+        CurrentTournamentConfig cfg = Open(Cards()[0]);
         Group a = cfg.tournamentPoolGroup[0];
         string[] t = a.teams.Select(x => x.teamName).ToArray();
         MatchData Between(string x, string y) => cfg.matcheData.First(m => (m.TeamA.teamName == x && m.TeamB.teamName == y) || (m.TeamA.teamName == y && m.TeamB.teamName == x));
@@ -310,9 +238,9 @@ public class ModesTests : GameTest
         BootToMenu();
         Prefences.p.IsFTUE = false;
         UnityEngine.Random.InitState(7);
-        TournamentManager tm = Manager();
-        CurrentTournamentConfig cfg = Open(tm, Cards(tm)[0], "IND");
-        MatchList().InitializeList(cfg.matchesCount);
+        TournamentManager tm = TournamentManager.instance;
+        CurrentTournamentConfig cfg = Open(Cards()[0]);
+        string user = cfg.userTeam.teamName;
         PlayOut(cfg, true, toTheFinal: true);
         tm.saveCurrentTournamentConfig();
 
@@ -331,7 +259,7 @@ public class ModesTests : GameTest
         Assert.Equal(("PLAY AGAIN", "PLAY"), (TournamentScrollView.instance.tempTournaments[0].statusText.text, TournamentScrollView.instance.tempTournaments[1].statusText.text));
         Run("call Tournament[0].selectButton.onClick.Invoke", "frames 1");
         cfg = tm.currentTournamentConfig;
-        Assert.StartsWith("IND WON THE ASIAN CUP\nMAN OF THE TOURNAMENT: Player ", TournamentMatchSelectionScrollView.instance.resultText.text);
+        Assert.StartsWith(user + " WON THE ASIAN CUP\nMAN OF THE TOURNAMENT: Player ", TournamentMatchSelectionScrollView.instance.resultText.text);
 
         Assert.Equal(cfg.matchesCount, cfg.getAllMatches().Count);
         Assert.Equal(2, cfg.semiFinalMatcheData.Count);
@@ -364,10 +292,7 @@ public class ModesTests : GameTest
     {
         BootToMenu();
         UnityEngine.Random.InitState(3);
-        TournamentManager tm = Manager();
-        Tournament[] cards = Cards(tm);
-        CurrentTournamentConfig cfg = Open(tm, cards[0], "IND");
-        MatchList().InitializeList(cfg.matchesCount);
+        CurrentTournamentConfig cfg = Open(Cards()[0]);
         PlayOut(cfg, false);
 
         Assert.True(cfg.isUserEliminated);
@@ -377,9 +302,8 @@ public class ModesTests : GameTest
         Assert.DoesNotContain(cfg.semiFinalMatcheData, m => cfg.isUserMatch(m));
 
         // A lost run is started afresh when the card is opened again.
-        tm.saveCurrentTournamentConfig();
-        cards = Cards(tm);
-        CurrentTournamentConfig again = Open(tm, cards[0], "IND");
+        TournamentManager.instance.saveCurrentTournamentConfig();
+        CurrentTournamentConfig again = Open(Cards()[0]);
         Assert.Equal(1, again.currentStage);
         Assert.DoesNotContain(again.matcheData, m => m.isMatchCompleted);
         Assert.Equal(0, PlayerPrefs.GetInt("ASIAN CUP"));
@@ -389,21 +313,20 @@ public class ModesTests : GameTest
     public void J13_Unlocks_WinOpensTheNext_BoughtNextPassesItOn()
     {
         BootToMenu();
-        TournamentManager tm = Manager();
-        Tournament[] cards = Cards(tm);
+        Tournament[] cards = Cards();
         Assert.True(cards[0].lockedUnlockedStatus);
         Assert.False(cards[1].lockedUnlockedStatus);
         Assert.False(cards[2].lockedUnlockedStatus);
 
-        CurrentTournamentConfig cfg = Open(tm, cards[0], "IND");
+        CurrentTournamentConfig cfg = Open(cards[0]);
         cfg.isTournamentWon = true;
-        tm.saveCurrentTournamentConfig();
-        cards = Cards(tm);
+        TournamentManager.instance.saveCurrentTournamentConfig();
+        cards = Cards();
         Assert.True(cards[1].lockedUnlockedStatus);
         Assert.False(cards[2].lockedUnlockedStatus);
 
         PlayerPrefs.SetString("CHAMPIONS CUPpurchased", "true");
-        cards = Cards(tm);
+        cards = Cards();
         Assert.True(cards[1].isPurchased);
         Assert.True(cards[2].lockedUnlockedStatus);
         Assert.False(cards[3].lockedUnlockedStatus);
@@ -411,21 +334,13 @@ public class ModesTests : GameTest
 
     // ---------- J14 custom tour ----------
 
-    static CustomTourManager TourManager()
-    {
-        CustomTourManager ctm = CustomTourManager.ctm != null ? CustomTourManager.ctm : Make<CustomTourManager>("CustomTourManager");
-        Match.mmd.yourTeam = TeamOf("IND");
-        Match.mmd.opponentTeam = TeamOf("AUS");
-        return ctm;
-    }
-
     [Fact]
     public void J14_CustomTour_ResultsMoveTheSeriesOn_ForfeitScoresTheRestLost()
     {
         BootToMenu();
-        CustomTourManager ctm = TourManager();
+        Run("frames 1", "call LoadGameMenu.customTourButton false", "call TeamSelectionScreen.next");
+        CustomTourManager ctm = CustomTourManager.ctm;
         int odiWinsBefore = CustomTourManager.ctd.totalWinOneDaySeries;
-        ctm.setupTeamInTour("IND", "AUS");
         ctm.setupSeriesSettings(0, -1, 1, true);
         CustomSeries odi = ctm.customTour.customSeries[0], t20 = ctm.customTour.customSeries[1], test = ctm.customTour.customSeries[2];
         Assert.Equal((3, 0, 2), (odi.totalMatches, t20.totalMatches, test.totalMatches));
@@ -449,7 +364,6 @@ public class ModesTests : GameTest
         // Forfeit: the saved match of the tour goes and every match left is lost.
         ctm.selectedSeries = test;
         RSManager.Serialize(new RunRateInfo(1, 2, 3, 4), SaveMode.CustomTourMatchUniqueKey);
-        if (CustomTourUI.instance == null) Make<CustomTourUI>("CustomTourUI");
         ctm.deleteSeriesData(test);
         Assert.True(ModalPanel.Instance().modalPanelObject.activeSelf);
         ModalPanel.Instance().yesButton.onClick.Invoke();
@@ -470,8 +384,8 @@ public class ModesTests : GameTest
     public void J14_SeriesRules_FirstNonEmptyOpens_TieWhenWinsEqualLosses_NextNonEmptyUnlocks()
     {
         BootToMenu();
-        CustomTourManager ctm = TourManager();
-        ctm.setupTeamInTour("IND", "AUS");
+        Run("frames 1", "call LoadGameMenu.customTourButton false", "call TeamSelectionScreen.next");
+        CustomTourManager ctm = CustomTourManager.ctm;
         ctm.setupSeriesSettings(-1, 0, 0, true);
         CustomSeries odi = ctm.customTour.customSeries[0], t20 = ctm.customTour.customSeries[1], test = ctm.customTour.customSeries[2];
         Assert.Equal(0, odi.totalMatches);
@@ -526,13 +440,6 @@ public class ModesTests : GameTest
 
     // ---------- J15 WTC ----------
 
-    static WTCManager Wtc()
-    {
-        WTCManager wm = WTCManager.instance != null ? WTCManager.instance : Make<WTCManager>("WTCManager");
-        PlayerPrefs.DeleteKey(WTCManager.key);
-        return wm;
-    }
-
     static void PlayUserSeries(WTCManager wm, WTCSeries s, bool win)
     {
         wm.wtcTour.selectedSeries = s;
@@ -544,7 +451,7 @@ public class ModesTests : GameTest
     public void J15_WTC_SeriesListFormatsPointsTable_ProgressSavedAndReadBack()
     {
         BootToMenu();
-        WTCManager wm = Wtc();
+        WTCManager wm = WTCManager.instance;
         wm.startNewTour("IND");
         int n = wm.wtcTeamNames.Length;
         Assert.Equal(n * (n - 1) / 2 + 1, wm.wtcTour.wtcSeries.Count);
@@ -566,9 +473,7 @@ public class ModesTests : GameTest
         Assert.True(wm.wtcTour.wtcTeams.Zip(wm.wtcTour.wtcTeams.Skip(1), (x, y) => x.points >= y.points).All(b => b));
 
         // The list and the table come up.
-        WTCSeriesSelectionUI ui = WTCSeriesSelectionUI.instance != null ? WTCSeriesSelectionUI.instance : Make<WTCSeriesSelectionUI>("WTCSeriesSelection");
-        if (ui.item.GetComponent<WTCSeriesUI>() == null) ui.item = Prefab<WTCSeriesUI>("SeriesItem");
-        if (ui.teamPoint.GetComponent<WTCTeamPoints>() == null) ui.teamPoint = Prefab<WTCTeamPoints>("WTCTeamRow");
+        WTCSeriesSelectionUI ui = WTCSeriesSelectionUI.instance;
         ui.GeneratePointsTable();
         Assert.Equal(n, ui.PoolContent.transform.childCount);
         Assert.Equal(wm.wtcTour.wtcTeams[0].teamName, ui.PoolContent.transform.GetChild(0).GetComponent<WTCTeamPoints>().teanName.text);
@@ -595,7 +500,7 @@ public class ModesTests : GameTest
     {
         BootToMenu();
         UnityEngine.Random.InitState(11);
-        WTCManager wm = Wtc();
+        WTCManager wm = WTCManager.instance;
         wm.startNewTour("IND");
         WTCSeries first = wm.wtcTour.wtcSeries.First(s => !s.isLocked && s.isUserSeries);
         wm.wtcTour.selectedSeries = first;
@@ -666,59 +571,46 @@ public class ModesTests : GameTest
         var server = await GameServerStandIn.StartAsync();
         try
         {
-            LiveSeriesData lsd = null; SplLiveSeriesData spl = null;
-            Engine.Build(() =>
-            {
-                lsd = new GameObject("LiveSeriesData").AddComponent<LiveSeriesData>();
-                spl = new GameObject("SplLiveSeriesData").AddComponent<SplLiveSeriesData>();
-            });
-            WaitUntil(() => lsd.isEventsDataAvailable);
-            Assert.True(lsd.isEventsDataAvailable);
+            BootToMenu();
+            LiveSeriesData lsd = LiveSeriesData.instance;
+            RunUntil(() => lsd.isEventsDataAvailable, "the live schedule");
             Assert.True((DateTime.Now - lsd.serverDateTime).Duration() < TimeSpan.FromMinutes(2));
             Match_local[] matches = lsd.allLiveEventInfo[0].Matches;
             Assert.Equal((true, false), (matches[0].isExpired, matches[0].isAvailable));
             Assert.Equal((false, true), (matches[1].isExpired, matches[1].isAvailable));
             Assert.Equal((false, false), (matches[2].isExpired, matches[2].isAvailable));
 
-            LiveEventsUI ui = Make<LiveEventsUI>("LiveEventsUI");
-            LiveButtonData button = Make<LiveButtonData>("LiveButton");
-            ui.showSeries(0);
+            // The special events: asked for when their screen opens.
+            Run("frames 1", "call LoadGameMenu.splLiveModeButton");
+            RunUntil(() => SplLiveSeriesData.instance.isSplEventsDataAvailable, "the special schedule");
+            Run("frames 1");
+            Assert.Contains("EXPIRED", SplLiveSeriesUI.instance.matchListText.text.Split('\n')[0]);
+            Assert.Contains("LIVE", SplLiveSeriesUI.instance.matchListText.text.Split('\n')[1]);
+
+            Run("call LoadGameMenu.liveModeButton");
+            LiveEventsUI ui = LiveEventsUI.instance;
             string[] lines = ui.matchListText.text.Split('\n');
             Assert.Contains("EXPIRED", lines[0]);
             Assert.Contains("LIVE", lines[1]);
             Assert.Contains("STARTS IN", lines[2]);
-            button.showEarliestMatch();
-            Assert.Equal(matches[2].Team1 + " v " + matches[2].Team2, button.teamsText.text);
-            Assert.StartsWith("STARTS IN", button.statusText.text);
+            Assert.Equal(matches[2].Team1 + " v " + matches[2].Team2, LiveButtonData.instance.teamsText.text);
+            Assert.StartsWith("STARTS IN", LiveButtonData.instance.statusText.text);
 
             // Four hours on the server's clock (one minute a timer tick): the live match has expired.
-            for (int i = 0; i < 240; i++) lsd.addTimeSpan();
-            ui.updateEndsInTimeForActiveSeries(lsd.allLiveEventInfo[0]);
+            MLTimer.instance.award(240, false);
             Assert.True(matches[1].isExpired);
             Assert.Contains("EXPIRED", ui.matchListText.text.Split('\n')[1]);
 
-            // The server's time, as the timer asks for it.
+            // The server's time, as the timer asks for it when the app is back in the foreground.
             DateTime fixedNow = new DateTime(2030, 5, 6, 16, 7, 59);
             GameServer.Server.LiveNow = () => fixedNow;
             try
             {
-                // MLTimer is internal to the game: it is reached by name, as the scene holds it.
-                Type timerType = typeof(LiveSeriesData).Assembly.GetType("MLTimer");
-                var timer = (MonoBehaviour)new GameObject("MLTimer-" + Guid.NewGuid().ToString("N")).AddComponent(timerType);
-                timer.StartCoroutine((System.Collections.IEnumerator)timerType.GetMethod("getServerTime").Invoke(timer, null));
-                WaitUntil(() => lsd.serverDateTime == new DateTime(2030, 5, 6, 16, 7, 0));
-                Assert.Equal(new DateTime(2030, 5, 6, 16, 7, 0), lsd.serverDateTime);
+                Engine.SendApplicationMessage("OnApplicationPause", false);
+                RunUntil(() => lsd.serverDateTime == new DateTime(2030, 5, 6, 16, 7, 0), "the server's time");
                 Assert.Equal(TimeSpan.Zero, lsd.timeSinceLastRequest);
             }
             finally { GameServer.Server.LiveNow = () => DateTime.Now; }
-
-            // The special events: asked for when their screen opens.
-            SplLiveSeriesUI splUi = Make<SplLiveSeriesUI>("SplLiveSeriesUI");
-            WaitUntil(() => spl.isSplEventsDataAvailable);
-            Assert.True(spl.isSplEventsDataAvailable);
-            splUi.refreshUI(0);
-            Assert.Contains("EXPIRED", splUi.matchListText.text.Split('\n')[0]);
-            Assert.Contains("LIVE", splUi.matchListText.text.Split('\n')[1]);
         }
         finally
         {
