@@ -1,9 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -53,21 +51,6 @@ public abstract class GameTest : IDisposable
             Engine.RunFrame();
             Thread.Sleep(1);
         }
-    }
-
-    // An object with its components, under the parent if one is given.
-    protected static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        foreach (var t in components) go.AddComponent(t);
-        return go;
-    }
-
-    // count children of the parent, named name0, name1 …, each holding a T.
-    protected static T[] Children<T>(GameObject parent, string name, int count) where T : Component
-    {
-        return Enumerable.Range(0, count).Select(i => Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
     }
 
     // ---------- the program's own way into a match ----------
