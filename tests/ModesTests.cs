@@ -325,7 +325,7 @@ public class ModesTests : GameTest
         Assert.True(cards[1].lockedUnlockedStatus);
         Assert.False(cards[2].lockedUnlockedStatus);
 
-        PlayerPrefs.SetString("CHAMPIONS CUPpurchased", "true");
+        Prime31.GoogleIAB.TestCompletePurchase("com.nordaro.epiccricket.championscup");
         cards = Cards();
         Assert.True(cards[1].isPurchased);
         Assert.True(cards[2].lockedUnlockedStatus);
