@@ -10,7 +10,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from an empty engine, its Random at one seed, with its own saved-data folder and the host's scene table.
+// Each test starts from an empty engine, its Random at one seed, with its own saved-data folder, no purchases and the host's scene table.
 public abstract class GameTest : IDisposable
 {
     protected GameTest()
@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
         UnityEngine.Random.InitState(0);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
         PlayerPrefs.Reload();
+        Prime31.GoogleIAB.TestForgetPurchases();
         Host.Scenes.Install();
     }
 
