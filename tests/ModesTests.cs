@@ -451,19 +451,17 @@ public class ModesTests : GameTest
     public void J15_WTC_SeriesListFormatsPointsTable_ProgressSavedAndReadBack()
     {
         BootToMenu();
+        Prefences.p.IsFTUE = false;
+        // A new championship for IND from the menu; the first series' format: three matches.
+        Run("frames 1", "call LoadGameMenu.wtcButton IND", "frames 1", "call WTCSeriesSelectionUI.SwitchMatchListView", "call WTCSeriesUI.playButton.onClick.Invoke",
+            "call WTCSeriesFormatSettings.matchesLayout.ButtonClick 1", "call WTCSeriesFormatSettings.GOTOMatchSelectionScreen");
         WTCManager wm = WTCManager.instance;
-        wm.startNewTour("IND");
         int n = wm.wtcTeamNames.Length;
         Assert.Equal(n * (n - 1) / 2 + 1, wm.wtcTour.wtcSeries.Count);
         WTCSeries first = wm.wtcTour.wtcSeries.First(s => s.teamA.teamName == "IND" || s.teamB.teamName == "IND");
         Assert.False(first.isLocked);
         Assert.All(wm.wtcTour.wtcSeries.TakeWhile(s => s != first), s => Assert.True(s.isCompleted));
-
-        // Format: three matches in the series.
-        wm.wtcTour.selectedSeries = first;
-        first.totalMatches = wm.allowedMatches[1];
-        first.seriesMatches = wm.GetMatchList(first.totalMatches);
-        first.seriesMatches[0].isLocked = false;
+        Assert.Same(first, wm.wtcTour.selectedSeries);
         PlayUserSeries(wm, first, true);
         Assert.True(first.isSeriestWon);
         Assert.Equal("IND", first.winningTeam);
@@ -472,12 +470,11 @@ public class ModesTests : GameTest
         Assert.Equal(Enumerable.Range(1, n), wm.wtcTour.wtcTeams.Select(t => t.rank));
         Assert.True(wm.wtcTour.wtcTeams.Zip(wm.wtcTour.wtcTeams.Skip(1), (x, y) => x.points >= y.points).All(b => b));
 
-        // The list and the table come up.
+        // The list and the table come up as the menu opens them again.
+        Run("call LoadGameMenu.wtcButton IND", "frames 1");
         WTCSeriesSelectionUI ui = WTCSeriesSelectionUI.instance;
-        ui.GeneratePointsTable();
         Assert.Equal(n, ui.PoolContent.transform.childCount);
         Assert.Equal(wm.wtcTour.wtcTeams[0].teamName, ui.PoolContent.transform.GetChild(0).GetComponent<WTCTeamPoints>().teanName.text);
-        ui.GenerateSeriesList();
         Transform last = ui.gridLayout.transform.GetChild(ui.gridLayout.transform.childCount - 1);
         Assert.Equal("TBD", last.GetComponent<WTCSeriesUI>().vsText.text);
 
