@@ -189,15 +189,21 @@ public class NakamaTests : GameTest
         Assert.Null(NkSessionMgr.mgr._session);
     }
 
-    [Fact]
-    public void ANewPlayerBuildsHisTeamOnTheTeamScreenAndFindsItAfterARestart()
+    // The program started, the multiplayer dashboard opened from the menu and its edit-team button tapped.
+    static MpTeamSelector TeamScreenFromTheMenu()
     {
         BootToMenu();
         LoadMPDashBoardScreen.instance.show(true);
         Engine.RunFrames(10);
         LoadMPDashBoardScreen.instance.editTeamBtn();
         Engine.RunFrames(3);
-        var selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        return InstantiateMpTeamSelector.instance.InstantiatePrefab();
+    }
+
+    [Fact]
+    public void ANewPlayerBuildsHisTeamOnTheTeamScreenAndFindsItAfterARestart()
+    {
+        var selector = TeamScreenFromTheMenu();
         Assert.Equal(TeamStrategy.getDefaultStrategy().team, selector.selectedPlayers.Select(p => p.keyName));
 
         // The name, typed in its field; the logo, from the picker.
@@ -231,12 +237,7 @@ public class NakamaTests : GameTest
 
         // The program starts again: the team screen opens on that team, and a joined tournament's leaderboard shows its name.
         Engine.Reset();
-        BootToMenu();
-        LoadMPDashBoardScreen.instance.show(true);
-        Engine.RunFrames(10);
-        LoadMPDashBoardScreen.instance.editTeamBtn();
-        Engine.RunFrames(3);
-        selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        selector = TeamScreenFromTheMenu();
         Assert.Equal("Blue Tigers", selector.teamNameInput.text);
         Assert.Equal(logo, selector.teamLogo.sprite.name);
         Assert.Equal(batting, selector.selectedPlayers.Select(p => p.keyName));
@@ -380,12 +381,7 @@ public class NakamaTests : GameTest
     [Fact]
     public void APickThatBreaksTheTeamRulesIsRefused()
     {
-        BootToMenu();
-        LoadMPDashBoardScreen.instance.show(true);
-        Engine.RunFrames(10);
-        LoadMPDashBoardScreen.instance.editTeamBtn();
-        Engine.RunFrames(3);
-        var selector = InstantiateMpTeamSelector.instance.InstantiatePrefab();
+        var selector = TeamScreenFromTheMenu();
         Func<string, int> index = key => selector.players.FindIndex(p => p.keyName == key);
         Func<List<string>> xi = () => selector.selectedPlayers.Select(p => p.keyName).ToList();
         var team = xi();
