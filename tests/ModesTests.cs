@@ -87,6 +87,16 @@ public class ModesTests : GameTest
         Engine.RunFrames(1);
     }
 
+    // The user bats first, then bowls the other side out short of his total: a win, and back to the menu.
+    static void WinAndBackToMenu()
+    {
+        StartMatch(userBats: true);
+        AllOut(1);
+        AllOut(0);
+        Assert.Equal("WON", MatchSummary.ms.result);
+        BackToMenu();
+    }
+
     // ---------- J13 tournament ----------
 
     [Fact]
@@ -112,11 +122,7 @@ public class ModesTests : GameTest
         TournamentMatchSelectionScrollView.instance.matchViews.Single(v => v.isMatchActive).btn.onClick.Invoke();
         SquadStadiumAndMatch();
         Assert.Equal(2, Match.mmd.noOfOvers);
-        StartMatch(userBats: true);
-        AllOut(1);
-        AllOut(0);
-        Assert.Equal("WON", MatchSummary.ms.result);
-        BackToMenu();
+        WinAndBackToMenu();
 
         Run("call LoadGameMenu.TournamentModeButton", "frames 1");
         cfg = TournamentManager.instance.currentTournamentConfig;
@@ -250,11 +256,7 @@ public class ModesTests : GameTest
         Assert.Equal("FINAL", tm.currentTournamentConfig.getStageName(final.index));
         final.btn.onClick.Invoke();
         SquadStadiumAndMatch();
-        StartMatch(userBats: true);
-        AllOut(1);
-        AllOut(0);
-        Assert.Equal("WON", MatchSummary.ms.result);
-        BackToMenu();
+        WinAndBackToMenu();
         Run("call LoadGameMenu.TournamentModeButton", "frames 1");
         Assert.Equal(("PLAY AGAIN", "PLAY"), (TournamentScrollView.instance.tempTournaments[0].statusText.text, TournamentScrollView.instance.tempTournaments[1].statusText.text));
         Run("call Tournament[0].selectButton.onClick.Invoke", "frames 1");
