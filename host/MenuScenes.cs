@@ -187,6 +187,7 @@ namespace Host
             Comp<InstantiateStadiumSelection>(canvas, "InstantiateStadiumSelection").stadiumSelectionPrefab = Template("StadiumSelectionScreen", typeof(StadiumSelectionScreen));
             var strategy = Template("TeamStrategyScreen", typeof(TeamStrategyScreen));
             strategy.GetComponent<TeamStrategyScreen>().confirmTeamGO = Child(strategy, "confirmTeamGO", typeof(BounceEffectUI));
+            strategy.GetComponent<TeamStrategyScreen>().ftueBG = Hidden(strategy.transform, "ftueBG", typeof(Image)).GetComponent<Image>();
             Comp<InstantiateTeamStrategyScreen>(canvas, "InstantiateTeamStrategyScreen").teamStrategyScreenPrefab = strategy;
 
             // The player model the menu's field places point at.
@@ -449,6 +450,7 @@ namespace Host
             var selectorPrefab = Template("MpTeamSelector", typeof(MpTeamSelector));
             var selector = selectorPrefab.GetComponent<MpTeamSelector>();
             selector.confirmTeamGO = Child(selectorPrefab, "confirmTeamGO", typeof(BounceEffectUI));
+            selector.ftueBG = Hidden(selector, "ftueBG");
             selector.playerItem = Template("MpPlayerItem", typeof(Image), typeof(Button));
             Child(selector.playerItem, "Text", typeof(Text));
             var logoDialog = Child(selectorPrefab, "LogoSelectorDialog", typeof(LogoSelectorDialog), typeof(Table));
@@ -517,10 +519,13 @@ namespace Host
             board.allILeaderBoardItems = Row<MPLeaderBoardItem>(boardPrefab, "leaderBoardItem", 4).Select(i => i.gameObject).ToArray();
             board.allFixturesItems = Row<MPFixtureItem>(boardPrefab, "fixtureItem", 12).Select(i => i.gameObject).ToArray();
             board.ftueFixtureItem = Child(boardPrefab, "ftueFixtureItem", typeof(MPFixtureItem));
+            board.ftueBG = Hidden(board, "ftueBG");
             var roomItem = Template("MPRoomItem", typeof(MPRoomItems));
             roomItem.GetComponent<MPRoomItems>().texts = Row<Text>(roomItem, "text", 5);
 
             var dash = Root("MPDashBoard", typeof(LoadMPDashBoardScreen), typeof(MPWallet), typeof(MpMainMenuFTUE), typeof(NakamaManager));
+            // The guide's backdrops start hidden; its steps turn them on.
+            dash.GetComponent<LoadMPDashBoardScreen>().ftueBG = Hidden(dash.transform, "ftueBG");
             var status = Comp<MPUserTournamentStatus>(dash, "MPUserTournamentStatus");
             var items = Row<MPUserTournamentStatusItem>(status.gameObject, "tournamentItem", 8);
             foreach (var item in items) item.timerUI = Comp<TimerUI>(item.gameObject, "timerUI");
@@ -530,7 +535,9 @@ namespace Host
             stats.subTopBarText = Row<Text>(stats.gameObject, "top", 2);
             stats.midPanelText = Row<Text>(stats.gameObject, "mid", 4);
             stats.bottomBarText = Row<Text>(stats.gameObject, "bottom", 5);
-            Comp<MPRoomScrollView>(dash, "MPJoinRoomScreen", typeof(MPJoinRoomScreen), typeof(MPTournamentRoomConfig)).mpRoomItem = roomItem;
+            var rooms = Comp<MPRoomScrollView>(dash, "MPJoinRoomScreen", typeof(MPJoinRoomScreen), typeof(MPTournamentRoomConfig));
+            rooms.mpRoomItem = roomItem;
+            rooms.ftueBG = Hidden(rooms, "ftueBG");
             Comp<InstantiateMPJoinTournamentScreen>(dash, "InstantiateMPJoinTournamentScreen").mpJoinTournamentScreenPrefab = joinPrefab;
             Comp<InstantiateMPLeaderBoardScreen>(dash, "InstantiateMPLeaderBoardScreen").mpLeaderBoardScreenPrefab = boardPrefab;
             // The multiplayer store: its panel lists one card per coin pack (the card is a template of its own, not a child).

@@ -391,6 +391,7 @@ public class MpMainMenuFTUE : MonoBehaviour
     {
         if (IsFTUE)
         {
+            IsFTUE = false;
         }
 
     }

@@ -260,6 +260,9 @@ public class NakamaTests : GameTest
         Prefences.p.IsFTUE = false;
         LoadMPDashBoardScreen.instance.show(true);
         Engine.RunFrames(10);
+        // A new player's first visit starts the guide: the backdrop with the edit-team button lifted above it.
+        Assert.True(LoadMPDashBoardScreen.instance.ftueBG.activeSelf);
+        Assert.Equal(LoadMPDashBoardScreen.instance.ftueParent, LoadMPDashBoardScreen.instance.editTeamGO.transform.parent);
         LoadMPDashBoardScreen.instance.joinRoomBtn();
         Engine.RunFrames(3);
         MPRoomScrollView.instance.items[0].joinRoomBtn.onClick.Invoke();
@@ -313,8 +316,11 @@ public class NakamaTests : GameTest
         for (int i = 0; i < 5 && Engine.ActiveScene == "GameSceneG"; i++)
             MatchSummary.ms.nextButton();
 
-        // Back on the dashboard: the fixture's scores and result, the leaderboard's points, the career's sixes.
+        // Back on the dashboard: the guide ended at the play button, so no backdrop; the fixture's scores and result,
+        // the leaderboard's points, the career's sixes.
         var board = ReopenTournament();
+        Assert.False(LoadMPDashBoardScreen.instance.ftueBG.activeSelf);
+        Assert.NotEqual(LoadMPDashBoardScreen.instance.ftueParent, LoadMPDashBoardScreen.instance.editTeamGO.transform.parent);
         var row = board.allILeaderBoardItems.Select(i => i.GetComponent<MPLeaderBoardItem>()).Single(r => r.leaderboardData.user_id == me);
         Assert.Equal("1", row.playedText.text);
         Assert.Equal(result == "WON" ? "2" : result == "TIE" ? "1" : "0", row.poinstText.text);
