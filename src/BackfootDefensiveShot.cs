@@ -46,16 +46,19 @@ public class BackfootDefensiveShot : ShotBase
         base.rehreshWontHitFinally();
 
         Vector3 dir = direction;
+        Vector3 cubePos = cube.position;
         // Left-handers mirror the swipe on x so one authored swipe direction serves both stances.
         if (!Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded)
         {
             dir.x = -dir.x;
+            // The bat point is mirrored about the batsman's position, as in setAnimationParameter.
+            cubePos.x = 2f * BattingManager.bm.actual.position.x - cubePos.x;
         }
 
-        Vector3 predictedPos = BallDeliverer.bd.ballPositionAtZ(cube.position.z);
+        Vector3 predictedPos = BallDeliverer.bd.ballPositionAtZ(cubePos.z);
         // Within 0.15 either side of the bat point in x and below 0.5 high, the score is 2.2 times
         // the dot, e.g. dot 0.8 scores 1.76.
-        if (predictedPos.x - cube.position.x < 0.15f && predictedPos.x - cube.position.x > -0.15f && predictedPos.y < 0.5)
+        if (predictedPos.x - cubePos.x < 0.15f && predictedPos.x - cubePos.x > -0.15f && predictedPos.y < 0.5)
         {
             return 2.2f * Vector3.Dot(shotSwipeDirection.normalized, dir.normalized);
         }

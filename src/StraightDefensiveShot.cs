@@ -51,15 +51,18 @@ public class StraightDefensiveShot : ShotBase
 		// scoring.
 		base.rehreshWontHitFinally();
 		Vector3 vector = direction;
+		Vector3 cubePos = cube.position;
 		if (!Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded)
 		{
 			// Mirrors the swipe for a left-handed batter so one swipe direction serves both hands.
 			vector.x = 0f - vector.x;
+			// The bat point is mirrored about the batsman's position, as in setAnimationParameter.
+			cubePos.x = 2f * BattingManager.bm.actual.position.x - cubePos.x;
 		}
-		Vector3 vector2 = BallDeliverer.bd.ballPositionAtZ(cube.position.z);
+		Vector3 vector2 = BallDeliverer.bd.ballPositionAtZ(cubePos.z);
 		// A ball passing within 0.15 of the cube sideways and below 0.5 high more than doubles the
 		// score, e.g. a dot of 0.8 becomes 1.76.
-		if (vector2.x - cube.position.x < 0.15f && vector2.x - cube.position.x > -0.15f && vector2.y < 0.5)
+		if (vector2.x - cubePos.x < 0.15f && vector2.x - cubePos.x > -0.15f && vector2.y < 0.5)
 		{
 			return Vector3.Dot(shotSwipeDirection.normalized, vector.normalized) * 2.2f;
 		}
