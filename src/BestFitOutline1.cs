@@ -91,7 +91,7 @@ public class BestFitOutline1 : BaseMeshEffect
         min_x += left;
         max_x += right;
 
-        int vertCount = vertexList.Count;
+        int vertCount = Mathf.Max(vertexList.Count, 12);
         // Each corner's UV is pulled 19:1 toward this midpoint, so the quad samples a small area
         // near it instead of a whole glyph.
         Vector2 uvCenter = (vertexList[vertCount - 12].uv0 + vertexList[vertCount - 10].uv0) / 2f;
