@@ -40,8 +40,8 @@ public class CLHallOfFame : MonoBehaviour
         // The payload is kept because SetUserStats compares the player's rank against the list
         // length.
         tempHallOfFameData = CashLeagueApiHandler.instance.cashLeagueHallOfFame.Result.payload;
-        // With a null fameHistory this check is false and the code goes on to TopThreePlayers.
-        if (tempHallOfFameData.fameHistory?.Length == 0) {
+        // A null fameHistory is handled the same as an empty one.
+        if (tempHallOfFameData.fameHistory == null || tempHallOfFameData.fameHistory.Length == 0) {
             motivationPanel.Show();
             ResetMedalRanks();
             SetUserStats(tempHallOfFameData.userStats);
@@ -77,7 +77,7 @@ public class CLHallOfFame : MonoBehaviour
             }
             // The separate own-rank row appears only when the player ranks beyond the shown list;
             // rank 0 is never greater, so that row is hidden.
-            if (_userStats.rank > tempHallOfFameData.fameHistory.Length)
+            if (_userStats.rank > (tempHallOfFameData.fameHistory?.Length ?? 0))
             {
                 userStats.gameObject.Show();
                 userStats.Set(_userStats);

@@ -64,7 +64,7 @@ public class ECLCampaignScreen : MonoBehaviour
         this.activeInfo?.OnTap(true);
         AnalyticsEventSystem.instance.ECLHomescreen("Hall_Of_Fame");
         // An empty fame history triggers a fetch; otherwise the cached Hall of Fame is shown.
-        if (CashLeagueApiHandler.instance.cashLeagueHallOfFame.Result.payload.fameHistory.Length == 0) WalletManager.instance.getECLHallOfFameApiCall();
+        if ((CashLeagueApiHandler.instance.cashLeagueHallOfFame.Result.payload.fameHistory?.Length ?? 0) == 0) WalletManager.instance.getECLHallOfFameApiCall();
         else CLHallOfFame.instance.EnableHallOfFame();
     }
 
