@@ -1395,10 +1395,10 @@ public class CashLeagueApiHandler : MonoBehaviour
                 }
                 else
                 {
-                    // On success this wraps the server message with isError true. It is sent after
+                    // On success this wraps the server message with isError false. It is sent after
                     // the data callback, so the caller receives the leaderboard first and this
-                    // error second.
-                    ECLError error = new ECLError(isError: true, data.Result.errorMsg, code: data.Result.errorCode);
+                    // notice second.
+                    ECLError error = new ECLError(isError: false, data.Result.errorMsg, code: data.Result.errorCode);
                     data.ToString();
                     callBack.Invoke(data);
                     eclErrorCallBack.Invoke(error);

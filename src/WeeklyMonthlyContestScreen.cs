@@ -302,6 +302,7 @@ public class WeeklyMonthlyContestScreen : MonoBehaviour
             }
         }, delegate (ECLError isError)
         {
+            if (!isError.isError) return;
             ECLLoadingScreen.instance.Hide();
             // Error code 295 gets the inactive message; any other error gets the fetch-failure
             // text.
