@@ -299,6 +299,12 @@ public class CashLeagueContestHandler : MonoBehaviour
         }, delegate (ECLError isError)
         {
             MyDebug._log("Error in Campaign API  " + isError.errorMsg + " error code " + isError.errorCode);
+            if (!isError.isError) return;
+            ECLLoadingScreen.instance?.Hide();
+            if (goToDashboard)
+            {
+                ModalPanel.Instance().Alert(WebRequestConstants.network_or_server_retry_heading, WebRequestConstants.network_or_server_retry_msg, () => { }, "OK");
+            }
         }));
     }
 
@@ -687,7 +693,7 @@ public class CashLeagueContestHandler : MonoBehaviour
 
     public void ECLLeaderboardApiCall(){
 
-        NoInternetHandler.NoInternetHandlerChoice(ECLLeaderboardApiCall, getLeaderBoard, LoadPvPDashBoardScreen.inst.backToMainMenuBtnClick, "INTERNET ERROR", "INTERNET CONNECTION IS NOT AVAILABLE. ENABLE INTERNET AND RETRY!", true, false);
+        NoInternetHandler.NoInternetHandlerChoice(getLeaderBoard, ECLLeaderboardApiCall, LoadPvPDashBoardScreen.inst.backToMainMenuBtnClick, "INTERNET ERROR", "INTERNET CONNECTION IS NOT AVAILABLE. ENABLE INTERNET AND RETRY!", true, false);
     }
     /// <summary>
     /// CashLeague Leaderboard Api call
@@ -707,6 +713,12 @@ public class CashLeagueContestHandler : MonoBehaviour
             }
         }, delegate (ECLError isError)
         {
+            if (!isError.isError) return;
+            PvpLoadingScreen.instance.Hide();
+            NoInternetHandler.NoResponseHandler(ECLLeaderboardApiCall, () =>
+            {
+                PvpLoadingScreen.instance.Hide();
+            }, WebRequestConstants.network_or_server_retry_heading, WebRequestConstants.network_or_server_retry_msg);
         }));
     }
 
