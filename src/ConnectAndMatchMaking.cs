@@ -182,6 +182,7 @@ public class ConnectAndMatchMaking : MonoBehaviour
             client.Send(builder.Build(),
             (ticket) =>
             {
+                _matchmakeTicket = ticket;
                 Debug.Log("Added to the pool by Matchmaker");
             },
             (error) =>
@@ -198,7 +199,7 @@ public class ConnectAndMatchMaking : MonoBehaviour
         // Reads the second dot-separated segment of the token. It throws if there is no dot, or if
         // the decoded text has fewer than six quote-separated pieces.
         String[] sv = token.Split('.');
-        String base64 = sv[1];
+        String base64 = sv[1].Replace('-', '+').Replace('_', '/');
         // Pads to a multiple of four so FromBase64String accepts it, e.g. length 22 gives 24,
         // adding two '='.
         Double tmpLength = (Math.Ceiling((Double)base64.Length / 4)) * 4;
