@@ -82,13 +82,13 @@ public class ContestScoreCounter : MonoBehaviour {
 					break;
 		}
 
-		// The first ball that beats the best only raises the flag; from then on the best score
-		// follows the live score on every ball, including the pass that uses the current ball.
+		// The first ball that beats the best raises the flag; from then on the best score rises
+		// with the live score whenever the live score is higher, including on the current ball.
 		if(!newBestScore)
 		{
 			newBestScore |= (score > bestScore);
 		}
-		else
+		if(newBestScore && score > bestScore)
 		{
 			bestScore = score;
 			// Writes the new best back to the contest stats so it outlives this component.
@@ -178,17 +178,16 @@ public class ContestScoreCounter : MonoBehaviour {
 			{
 				if(myGroup.alpha < 1)
 				{
-					// With deltaTime as the lerp factor the alpha is set close to the low end each
-					// frame rather than climbing over time; the low end is 0.3 when sound is on
-					// and 0 otherwise.
-					myGroup.alpha = Mathf.Lerp(Prefences.p.IsSoundActive() ? 0.3f:0f, 1, Time.deltaTime);
+					// The alpha climbs from its current value, never below the low end, towards 1
+					// over time; the low end is 0.3 when sound is on and 0 otherwise.
+					myGroup.alpha = Mathf.MoveTowards(Mathf.Max(myGroup.alpha, Prefences.p.IsSoundActive() ? 0.3f:0f), 1, Time.deltaTime);
 				}
 			}
 			else
 			{
 				if(myGroup.alpha > 0)
 				{
-					myGroup.alpha = Mathf.Lerp(1, Prefences.p.IsSoundActive() ? 0.3f:0f,  Time.deltaTime);
+					myGroup.alpha = Mathf.MoveTowards(myGroup.alpha, Prefences.p.IsSoundActive() ? 0.3f:0f,  Time.deltaTime);
 				}
 			}
 		}
