@@ -138,10 +138,10 @@ public class CrowdGenerator : MonoBehaviour
         if (RemovePositioningGizmos) {
 
             if (generatedGizmos) {
-                Destroy(bl);
-                Destroy(br);
-                Destroy(tl);
-                Destroy(tr);
+                if (Application.isPlaying) Destroy(bl); else DestroyImmediate(bl);
+                if (Application.isPlaying) Destroy(br); else DestroyImmediate(br);
+                if (Application.isPlaying) Destroy(tl); else DestroyImmediate(tl);
+                if (Application.isPlaying) Destroy(tr); else DestroyImmediate(tr);
             }
             bl = null;
             br = null;
