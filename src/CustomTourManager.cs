@@ -71,8 +71,8 @@ public class CustomTourManager : MonoBehaviour
             try
             {
                 MyDebug._log("deserialise info" + s);
-                // When parsing fails ctd keeps its earlier value, which can still be null;
-                // saveCustomTour then throws inside its own try and nothing is written.
+                // When parsing fails ctd starts over with zero totals, as on first run, so
+                // saveCustomTour can still write.
                 ctd = Newtonsoft.Json.JsonConvert.DeserializeObject<CustomToursData>(s);
                 this.customTour = ctd.customTour;
                 if (ctd.customTour != null)
@@ -86,6 +86,11 @@ public class CustomTourManager : MonoBehaviour
             catch (System.Exception e)
             {
                 Debug.LogError("Getting exception in json ----" + e.Message);
+                if (ctd == null)
+                {
+                    ctd = new CustomToursData();
+                    ctd.customTour = new CustomTour();
+                }
             }
         }
 
