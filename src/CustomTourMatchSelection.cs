@@ -60,10 +60,11 @@ public class CustomTourMatchSelection : MonoBehaviour
     {
         for (int i = 0; i < gridLayout.transform.childCount; i++)
         {
-            // Destroy takes effect at end of frame, so childCount still includes the old cards
-            // until then; SetContentHeight in the same frame counts them too.
+            // Destroy takes effect at end of frame, so the old cards are detached below to keep
+            // them out of childCount for SetContentHeight in the same frame.
             Destroy(gridLayout.transform.GetChild(i).gameObject);
         }
+        gridLayout.transform.DetachChildren();
     }
 
     public void SetContentHeight()
