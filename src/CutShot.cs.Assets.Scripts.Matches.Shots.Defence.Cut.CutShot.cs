@@ -93,10 +93,8 @@ public class CutShot : ShotBase
 		}
 		Vector3 vector = BallDeliverer.bd.ballPositionAtZ(StdPositions.s.battingCrease.position.z);
 		BallDeliverer.bd.ballPositionAtZ(Match.mmd.currentInnings.battingTeam.currentBatsman.transform.position.x);
-		// Overwrites the x blend set in setAnimationParameter with the distance from the batsman
-		// to the ball at the crease, and writes it to the cached an rather than to
-		// batsmanAnimator.
-		an.SetFloat(AnHash.xPosition, Vector3.Distance(vector, Match.mmd.currentInnings.battingTeam.currentBatsman.transform.position));
+		// Reapplies the x blend fraction computed in setAnimationParameter to batsmanAnimator.
+		batsmanAnimator.SetFloat(AnHash.xPosition, parameter.x);
 		SetShotTrigger(batsmanAnimator, AnHash.hitShot);
 		batsmanAnimator.SetInteger(AnHash.hitShotNumber, shotNumber);
 	}
