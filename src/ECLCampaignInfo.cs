@@ -80,10 +80,10 @@ public class ECLCampaignInfo : MonoBehaviour
         myCanvasGroup.alpha = 0;
 
         btnInfo.interactable = true;
-        // activeInfo may still point at another panel, which is closed here too before the
-        // reference is cleared.
-        ECLCampaignScreen.instance.activeInfo?.OnTap();
-        ECLCampaignScreen.instance.activeInfo = null;
+        // activeInfo may already point at another panel; the reference is cleared only when it
+        // still points at this one.
+        if (ECLCampaignScreen.instance.activeInfo == this)
+            ECLCampaignScreen.instance.activeInfo = null;
         this.gameObject.SetActive(false);
     }
 }
