@@ -164,6 +164,11 @@ public class FieldView : MonoBehaviour
 		if (isZoomed)
 			zoomInRadar();
 
+		// The selector stays open and the game paused when the manual layout is invalid, so the
+		// radar is kept visible.
+		if (isZoomed)
+			return;
+
 		radarRootCanvasG.blocksRaycasts = false;
 		radarRootCanvasG.alpha = 0;
 		TutorialManager.instance.hideRadarZoomInfo();
@@ -329,10 +334,15 @@ public class FieldView : MonoBehaviour
 					selectbtn.GetComponentInChildren<Text>().text = "APPLY";
 				}
 
-				setFielderPositions(FieldManager.fm.activeIndex);
+				// Shows what zoomInRadar applies: the AI's current field, the manual layout or the
+				// chosen preset.
+				int shownIndex = Match.mmd.currentInnings.isAIBowling ? FieldManager.fm.activeIndex
+					: Match.mmd.selectedFieldingType == "manual" ? FieldManager.fm.fieldArrangements.Length - 1
+					: arrangementIndex;
+				setFielderPositions(shownIndex);
 				setBowlerAndKeeper();
 				fieldName.GetComponent<Text>().text =
-					FieldManager.fm.fieldArrangements[FieldManager.fm.activeIndex].arrangementName ?? "";
+					FieldManager.fm.fieldArrangements[shownIndex].arrangementName ?? "";
 
 				var tempColor = fieldRadarImage.color;
 				tempColor.a = 1;
