@@ -174,6 +174,9 @@ public class HawkEyeCutScene : CutScene
             Match.mmd.currentInnings.bowlingTeam.rosterPlayers[i].returnPlayerToStadium();
         }
         Umpire.ump.returnUmpireToStadium();
+        if(Prefences.p.IsRecordingActive())
+        {
+        LegUmpire.legUmp.returnUmpireToStadium();}
         BallInformationHolder.ballInfo.gameObject.SetActive(true);
 
         hasShownCutScene = true;
