@@ -98,10 +98,10 @@ public class HoledSprite2 : BaseMeshEffect
             OnEnable();
             rectToArrays(r);
             triangles[0] = 0;
-            triangles[1] = 0;
-            triangles[2] = 0;
-            triangles[3] = 0;
-            triangles[4] = 0;
+            triangles[1] = 1;
+            triangles[2] = 2;
+            triangles[3] = 2;
+            triangles[4] = 3;
             triangles[5] = 0;
             vh.AddUIVertexStream(uiVert, triangles);
         }
