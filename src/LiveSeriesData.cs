@@ -382,7 +382,7 @@ public class LiveSeriesData : MonoBehaviour {
             Debug.Log("LIVE SEIES" + t);
             Debug.Log("LIVE SEIES " + (t1 - t));
 
-            if (request.isNetworkError)
+            if (request.isNetworkError || request.isHttpError)
             {
                 MyDebug._log("Live Series Data Loading error" + request.error);
             }
@@ -394,10 +394,9 @@ public class LiveSeriesData : MonoBehaviour {
                 // The cached file is read only when the response text is null. A network error
                 // leaves the schedule unloaded and does not read the cache.
                 if(request.downloadHandler.text!= null) {
-                    deserialiseJsonString(request.downloadHandler.text);
-                    // Saved after parsing, so the cache holds the last response text that got
-                    // through deserialiseJsonString.
-                    saveLocalFile(request.downloadHandler.text);
+                    // Saved only when it parsed, so the cache keeps the last readable schedule.
+                    if (deserialiseJsonString(request.downloadHandler.text))
+                        saveLocalFile(request.downloadHandler.text);
                 }
                 else
                 {
@@ -421,14 +420,20 @@ public class LiveSeriesData : MonoBehaviour {
         // Accepts the server certificate only when the platform reports no policy errors.
         return sslPolicyErrors == SslPolicyErrors.None;
     }
-    void deserialiseJsonString(string jsonresponse)
+    bool deserialiseJsonString(string jsonresponse)
     {
+	LiveEventsServerData parsedData = null;
 	try{
-        	lesd_instance	= JsonReader.Deserialize<LiveEventsServerData>(jsonresponse);
+        	parsedData	= JsonReader.Deserialize<LiveEventsServerData>(jsonresponse);
 	}
-	catch(NullReferenceException e)
+	catch(Exception e)
 	{
 	}
+	if (parsedData == null)
+	{
+		return false;
+	}
+	lesd_instance = parsedData;
 	
         // The comparison is exact and case-sensitive, so any other value, including "True", turns
         // the feature off. The constructor default of "true" keeps it on when the field is
@@ -470,11 +475,20 @@ public class LiveSeriesData : MonoBehaviour {
                 // Must run before deleteMatchResultPrefAndSavedData: that cleanup keeps only keys
                 // collected into keysOfAllMatches here, so running it first would wipe every saved
                 // result. refreshAllUI comes last because it reads allLiveEventInfo.
-                parseLocalData();
+                try
+                {
+                    parseLocalData();
+                }
+                catch (Exception)
+                {
+                    isEventsDataAvailable = false;
+                    return false;
+                }
                 deleteMatchResultPrefAndSavedData();
                 refreshAllUI();
             }
         }
+        return true;
     }
 
     void loadLocalFile()
@@ -728,8 +742,8 @@ public class LiveSeriesData : MonoBehaviour {
                 allLiveEventInfo[i].Matches[j].Team1 = lesd_instance.liveMatchesData[i].Match[j].Team1;
                 allLiveEventInfo[i].Matches[j].Team2 = lesd_instance.liveMatchesData[i].Match[j].Team2;
 
-                // If a match date fails to parse it stays DateTime.MinValue. A MinValue EndDate
-                // marks the match expired, and a MinValue StartDate sorts it first.
+                // If a match date fails to parse it stays DateTime.MinValue, and a MinValue StartDate
+                // sorts it first. An EndDate that fails to parse takes the series' end.
                 try
                 {
                     allLiveEventInfo[i].Matches[j].Date = DateTime.ParseExact(lesd_instance.liveMatchesData[i].Match[j].Date, dateformats, System.Globalization.CultureInfo.InvariantCulture);
@@ -753,6 +767,7 @@ public class LiveSeriesData : MonoBehaviour {
                 }
                 catch (FormatException e)
                 {
+                    allLiveEventInfo[i].Matches[j].EndDate = allLiveEventInfo[i].EndDate;
                 }
 
                 allLiveEventInfo[i].Matches[j].GameMode = lesd_instance.liveMatchesData[i].Match[j].GameMode;

@@ -113,7 +113,7 @@ class MLTimer : MonoBehaviour
             www.uploadHandler.contentType = "application/x-www-form-urlencoded";
             yield return www.Send();
 
-            if (www.isNetworkError)
+            if (www.isNetworkError || www.isHttpError)
             {
                 MyDebug._log($"request Error  {www.error}");
             }
@@ -136,7 +136,7 @@ class MLTimer : MonoBehaviour
                         if (!isCallingFromStart)
                             LiveSeriesData.instance.refreshAllUI();
                     }
-                    catch (FormatException)
+                    catch (Exception)
                     {
 
                     }
