@@ -25,7 +25,7 @@ public class MPRoomScrollView : MonoBehaviour
 
     /// <summary>
     /// Reuses existing room items and instantiates only when the list is shorter than the configs.
-    /// Items beyond the new count keep their old data.
+    /// Items beyond the new count are hidden.
     /// </summary>
     public void InitAndPopulateMPRoomItems(List<Config> roomConfigs,bool isCached)
     {
@@ -42,7 +42,12 @@ public class MPRoomScrollView : MonoBehaviour
                 items.Add(temp);
             }
             Debug.Log("SetData " + i);
+            items[i].gameObject.SetActive(true);
             items[i].SetData(roomConfigs[i]);
+        }
+        for (int i = roomConfigs.Count; i < items.Count; i++)
+        {
+            items[i].gameObject.SetActive(false);
         }
     }
 
