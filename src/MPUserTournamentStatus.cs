@@ -29,8 +29,7 @@ public class MPUserTournamentStatus : MonoBehaviour
     
     public void generateView()
     {
-        // Items beyond the pool size are not drawn; the second loop indexes the pool directly and
-        // throws if the total exceeds mpTournamentItems.Length.
+        // Items beyond the pool size are not drawn; both loops stop at mpTournamentItems.Length.
         int countOfItems = activeTournaments.Count + historicalTournaments.Count;
         Debug.Log("::::  generateView" + countOfItems);
 
@@ -48,7 +47,7 @@ public class MPUserTournamentStatus : MonoBehaviour
 
         Debug.Log("DRAW ACTIVE TOURNAMENTS");
         int count1 = 0;
-        for(; count1 < activeTournaments.Count; count1++)
+        for(; count1 < activeTournaments.Count && count1 < mpTournamentItems.Length; count1++)
         {
             Debug.LogError("<<<onGoingTournamentList>>>> ends at   "+activeTournaments[count1].ends_at);
             mpTournamentItems[count1].GetComponent<MPUserTournamentStatusItem>().setData(activeTournaments[count1], "RESUME", Color.white);
@@ -57,7 +56,7 @@ public class MPUserTournamentStatus : MonoBehaviour
 
         Debug.Log("DRAW HISTORY TOURNAMENTS");
         int count2 = 0;
-        for (; count2 < historicalTournaments.Count; count2++)
+        for (; count2 < historicalTournaments.Count && count1 + count2 < mpTournamentItems.Length; count2++)
         {
             
             // History items start right after the active ones: with 2 active, the first finished
@@ -74,10 +73,14 @@ public class MPUserTournamentStatus : MonoBehaviour
     void activeTournamentNamesCallback(List<string>tName)
     {
         Debug.Log("MPUserTournamentStatus:activeTournamentNamesCallback() "+tName.Count);
-        // With no active names the list is not fetched, so activeTournaments keeps its previous
-        // contents.
+        // With no active names the list is not fetched, and activeTournaments is emptied and redrawn.
         if(tName.Count>0)
         DataStorage.fetchMultipleTournaments(NkSessionMgr.mgr._client, tName, activeTournamentsCallback, handlError);
+        else
+        {
+            activeTournaments = new List<MpTournament>();
+            generateView();
+        }
     }
     void activeTournamentsCallback(List<MpTournament> activeTournaments)
     {
