@@ -1,6 +1,7 @@
 using Facebook.Unity;
 using Nakama;
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -120,9 +121,8 @@ public class MPUserTournamentStatusItem : MonoBehaviour
     void loadFixturesScreen(MpTournament mpTournament)
     {
         Debug.LogError("^^^^^^^" + JsonUtility.ToJson(mpTournament));
-        // Uses the first strategy and first match; an empty list there throws before the screen
-        // opens.
-        Debug.LogError(">>>>Load Fixture Screen -----------> id " + mpTournament.tournament_id + " team name " + mpTournament.strategy[0].team_name+"<<<>>>>"+mpTournament.matches[0].match_id);
+        // Uses the first strategy and first match; an empty list there is logged as blank.
+        Debug.LogError(">>>>Load Fixture Screen -----------> id " + mpTournament.tournament_id + " team name " + (mpTournament.strategy.Any() ? mpTournament.strategy[0].team_name : "")+"<<<>>>>"+(mpTournament.matches.Any() ? mpTournament.matches[0].match_id.ToString() : ""));
         InstantiateMPLeaderBoardScreen.instance.InstantiatePrefab(mpTournament, 0);
     }
     public void everyUpdate()
