@@ -146,6 +146,7 @@ public class MPlayerStatsConfig : MonoBehaviour
                 temp.total_winnings, temp.no_of_4s, temp.no_of_6s, temp.no_of_50s, temp.no_of_100s,
                 temp.no_of_wkts, temp.total_games_played, temp.recent_form,
                 temp.temp_winning_streak);
+            data[i].total_tournaments_played = temp.total_tournaments_played;
         }
         instance.mPlayerStatsDataConfig = data;
 
