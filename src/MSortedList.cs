@@ -41,7 +41,7 @@ public class MSortedList {
 		int index = 0;
 		// Finds the first slot whose key is not greater than k, so equal keys go before existing
 		// ones. Example: keys 5,3,MinValue and k=3 give index 1.
-		while (index < size && k < keys [index])
+		while (index < Count && k < keys [index])
 			index++;
 		// Shifts right from the end, dropping whatever was in the last slot.
 		for (int i = size - 1; i > index; i--) {
