@@ -770,11 +770,10 @@ public class MatchProgressMessageGenerator : MonoBehaviour
         }
 
         // Searches from the lowest-placed score upwards for the first slot that is still above the
-        // best score and has a reward of 0 or less. Inside the loop, "runs" refers to the out
-        // string parameter, not the field.
-        for (int i = runs.Length - 1; i >= 0; i--)
+        // best score and has a reward of 0 or less.
+        for (int i = this.runs.Length - 1; i >= 0; i--)
         {
-            if (i <= rewards.Length - 1 && rewards[i] <= 0 && runs[i] > yourBest)
+            if (i <= rewards.Length - 1 && rewards[i] <= 0 && this.runs[i] > yourBest)
             {
                 runs = ((int)this.runs[i] + 1).ToString();
                 message2 = "TO WIN <size=13><color=yellow>₹ " + rewards[i] + "</color></size>";
