@@ -24,6 +24,15 @@ public class MenuProfile : MonoBehaviour
         PlayServicesScript.instance.OnLogout += Instance_OnLogout;
     }
 
+    private void OnDestroy()
+    {
+        if (PlayServicesScript.instance != null)
+        {
+            PlayServicesScript.instance.OnLogin -= Instance_OnLogin;
+            PlayServicesScript.instance.OnLogout -= Instance_OnLogout;
+        }
+    }
+
     private void Instance_OnLogout()
     {
         Debug.Log("ON LOGOUT++++++++");
