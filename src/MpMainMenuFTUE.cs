@@ -254,8 +254,8 @@ public class MpMainMenuFTUE : MonoBehaviour
 
         if (IsFTUE)
         {
-            // The backdrop stays on after the bowling panel is put back, unlike the batting step.
-            TeamStrategyScreen.instance.ftueBG.gameObject.SetActive(true);
+            // The backdrop is turned off as the bowling panel is put back, like the batting step.
+            TeamStrategyScreen.instance.ftueBG.gameObject.SetActive(false);
 
             TeamStrategyScreen.instance.bowlersReOrderPanelGO.transform.SetParent(TeamStrategyScreen.instance.myParentTransform, true);
             CustomPopUp.instance.hide();
