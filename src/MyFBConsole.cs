@@ -301,7 +301,7 @@ public sealed class MyFBConsole : MonoBehaviour
 			return;
 		}
 
-		if (result.Error == null && result.To.Count() > 0)
+		if (result.Error == null && result.To != null && result.To.Count() > 0)
 		{
 			// A response whose "to" field is an empty string pays nothing even though result.To
 			// was non-empty.
