@@ -26,7 +26,7 @@ public class MyMath {
             disc = -disc;
             realPart = (-b) / (2 * a);
             imaginaryPart = System.Math.Sqrt(disc) / (2 * a);
-            Sol = new QuadraticSolution(new QuadraticRoot(realPart, false, imaginaryPart), new QuadraticRoot(realPart, false, imaginaryPart));
+            Sol = new QuadraticSolution(new QuadraticRoot(realPart, false, imaginaryPart), new QuadraticRoot(realPart, false, -imaginaryPart));
         } else {
             //computed x+ = x-
             x1 = (-b + System.Math.Sqrt(disc)) / (2 * a);
@@ -146,8 +146,8 @@ public class MyMath {
         float t = value - index;
         end -= start;
 
-        float pointB = (float)index / (pts.Length - 1) * end;
-        float pointA = (float)(index + 1) / (pts.Length - 1) * end;
+        float pointB = pts[index] * end;
+        float pointA = pts[index + 1] * end;
 
         return Mathf.Lerp(pointB, pointA, t) + start;
     }
