@@ -13,7 +13,7 @@ public static class MyVectorExtensions
     /// Compares squared distance to squared diff, avoiding a square root; diff 2 means within 2
     /// units (sqrMagnitude under 4).
     /// </summary>
-    public static bool LessThan(this Vector3 orig, Vector3 compareTo, float? diff = null) => (orig - compareTo).sqrMagnitude < (diff ?? Mathf.Epsilon) * (diff ?? Mathf.Epsilon);
+    public static bool LessThan(this Vector3 orig, Vector3 compareTo, float? diff = null) => (orig - compareTo).sqrMagnitude < (diff.HasValue ? diff.Value * diff.Value : Mathf.Epsilon);
     /// <summary>
     /// Equal distance gives false here and in LessThan.
     /// </summary>
