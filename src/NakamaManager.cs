@@ -89,7 +89,7 @@ public class NakamaManager : MonoBehaviour
             (session) =>
             {
                 Debug.Log("Player  Logged in successfully");
-                // The socket opens on _client, not on the client passed in.
+                _client = client;
                 _client.Connect(session, (connected) =>
                 {
                     Debug.Log("Socket connected");
@@ -147,6 +147,7 @@ public class NakamaManager : MonoBehaviour
             client.Send(builder.Build(),
             (ticket) =>
             {
+                _matchmakeTicket = ticket;
                 Debug.Log("Added to the pool by Matchmaker");
             },
             (error) =>
@@ -164,7 +165,7 @@ public class NakamaManager : MonoBehaviour
         // characters becomes 24. It throws if the token has no dot or the text has fewer than six
         // quote-separated pieces.
         String[] sv = token.Split('.');
-        String base64 = sv[1];
+        String base64 = sv[1].Replace('-', '+').Replace('_', '/');
         Double tmpLength = (Math.Ceiling((Double)base64.Length / 4)) * 4;
         base64 = base64.PadRight(Convert.ToInt32(tmpLength), '=');
         Byte[] bytes = Convert.FromBase64String(base64);
