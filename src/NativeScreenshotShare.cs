@@ -102,6 +102,7 @@ public class NativeScreenshotShare : MonoBehaviour {
         bgCapturedTexture.Apply();
 
         byte[] bytes = bgCapturedTexture.EncodeToPNG();
+        Destroy(bgCapturedTexture);
         
         try
         {
