@@ -677,7 +677,7 @@ public class NkSessionMgr : MonoBehaviour
 	public string getMatchIdFromMatchToken(string token)
 	{
 		var jsonSeriPart = token.Split('.')[1];
-		var base64Str = jsonSeriPart;
+		var base64Str = jsonSeriPart.Replace('-', '+').Replace('_', '/');
 		// Example: a payload of 22 chars is padded to 24.
 		var totalPaddingNeeded = (Math.Ceiling(base64Str.Length / 4.0) * 4);
 		base64Str = base64Str.PadRight(Convert.ToInt32(totalPaddingNeeded), '=');
