@@ -27,9 +27,8 @@ public class OneShotTimer {
 
   public void update(int deltaSeconds) {
     passedTime += deltaSeconds;
-    // The alarm fires on every update once time runs out, not just once; isCompleted is set but
-    // never checked here.
-    if (passedTime >= countDown) award(false);
+    // The alarm fires once when time runs out; isCompleted prevents it from firing again.
+    if (!isCompleted && passedTime >= countDown) award(false);
     if (everySecondUpdate != null) everySecondUpdate.Invoke();
   }
 
