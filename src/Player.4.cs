@@ -233,16 +233,15 @@ public partial class Player : MonoBehaviour
 
             if (!WicketKeeperManager.wkm.directHit)
             {
-                if (!WicketKeeperManager.wkm.isKeeperStump)
+                if (WicketKeeperManager.wkm.isKeeperStump)
                 {
-                    // These look rotations point from the target toward the fielder, away from the
-                    // keeper or bowler, while the snap at the end faces the target. The
-                    // keeper-stump choice here is also the reverse of the snap's.
-                    transform.rotation = Quaternion.Lerp(startRotation, Quaternion.LookRotation(transform.position - WicketKeeperManager.wkm.keperPosition.position), lerpTime);
+                    // These look rotations turn the fielder toward the keeper or bowler, matching
+                    // the snap at the end.
+                    transform.rotation = Quaternion.Lerp(startRotation, Quaternion.LookRotation(WicketKeeperManager.wkm.keperPosition.position - transform.position), lerpTime);
                 }
                 else
                 {
-                    transform.rotation = Quaternion.Lerp(startRotation, Quaternion.LookRotation(transform.position - BowlerManager.bm.currentBowler.transform.position), lerpTime);
+                    transform.rotation = Quaternion.Lerp(startRotation, Quaternion.LookRotation(BowlerManager.bm.currentBowler.transform.position - transform.position), lerpTime);
                 }
             }
             else
