@@ -51,7 +51,7 @@ public class PlayerWalkinAnimations : MonoBehaviour
             if(Mathf.Abs(striker.transform.position.x - strikerEnd.transform.position.x)>1)
             {
                 // Moves about three units per second, independent of frame rate.
-                striker.transform.Translate(striker.transform.forward * Time.deltaTime*3f);
+                striker.transform.Translate(striker.transform.forward * Time.deltaTime*3f, Space.World);
                 
             }
             else
