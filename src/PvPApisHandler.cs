@@ -1004,9 +1004,11 @@ internal class PvPApisHandler : MonoBehaviour
         if (!webRequest.isNetworkError)
         {
             string strrLeaderboardInfo = "";
-            // Unlike the other methods, parsing here is not inside a try. A malformed body, a
-            // missing PvPResult or a missing "leaderboardInfo" key throws out of the coroutine,
-            // and neither callback runs.
+            // As in the other methods, parsing here is inside a try. A malformed body, a
+            // missing PvPResult or a missing "leaderboardInfo" key is reported as
+            // invalid_Response_JSON_Data.
+            try
+            {
             PvPResultData getLeaderboardRes = JsonConvert.DeserializeObject<PvPResultData>(resData);
             if (getLeaderboardRes.PvPResult.success == "false")
             {
@@ -1033,6 +1035,14 @@ internal class PvPApisHandler : MonoBehaviour
                     callback(null);
                     yield break;
                 }
+            }
+            }
+            catch
+            {
+                pvpError err3 = new pvpError(true, "Response data deserialisation error  ", WebRequestConstants.invalid_Response_JSON_Data);
+                errCallback(err3);
+                callback(null);
+                yield break;
             }
         }
         else
