@@ -125,11 +125,11 @@ public class RecordManager : MonoBehaviour
     {
         this.hasVariableTimeScale = hasVariableTimeScale;
         isPlaying = true;
+        this.playBackTime = playBackTime;
         float frameNoF = getFrameNoFloatFromPlayBackTime(recordElements[0], playBackTime, clipTime);
         foreach (RecordElement element in recordElements)
         {
-            // Passes the field, not the parameter, so the field keeps its previous value; only the
-            // frame index uses the new time.
+            // Passes the field, which now holds the new time, so it matches the frame index.
             element.startPlayBack(this.playBackTime, clipTime, frameNoF);
         }
         gameStateRecorder.StartPlayback();
