@@ -77,8 +77,9 @@ public class ReduceHeirarchy : MonoBehaviour {
 	public IEnumerator renameToMaterial(){
 		Transform[] childs = GetComponentsInChildren<Transform> ();
 		foreach (Transform t in childs) {
-			// Throws if a child has no MeshRenderer.
-			if (t != transform)t.name = t.gameObject.GetComponent<MeshRenderer>().sharedMaterial.name.Replace("stadium", "").Replace("Stadium", "").Replace("1_", "");
+			// Skips children that have no MeshRenderer.
+			MeshRenderer mr = t.gameObject.GetComponent<MeshRenderer>();
+			if (t != transform && mr != null)t.name = mr.sharedMaterial.name.Replace("stadium", "").Replace("Stadium", "").Replace("1_", "");
 		}
 		yield return null;
 	}
