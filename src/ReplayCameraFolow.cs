@@ -899,18 +899,19 @@ public class ReplayCameraFolow : MonoBehaviour
         while (elapsed < duration)
         {
             float x = UnityEngine.Random.Range(minShake.x, maxShake.x) * magnitude;
-            // The vertical offset is sampled between minShake.y and the camera's starting local
-            // height, scaled by magnitude.
-            float y = UnityEngine.Random.Range(minShake.y, originalPos.y) * magnitude;
+            // The vertical offset is sampled between minShake.y and maxShake.y, scaled by
+            // magnitude.
+            float y = UnityEngine.Random.Range(minShake.y, maxShake.y) * magnitude;
 
-            // The shake sets an absolute local position on x and y. It does not add to the current
-            // position, and only z is kept.
-            transform.localPosition = new Vector3(x, y, originalPos.z);
+            // The shake offsets the starting local position on x and y, and z is kept.
+            transform.localPosition = new Vector3(originalPos.x + x, originalPos.y + y, originalPos.z);
 
             elapsed += Time.deltaTime;
 
             yield return null;
         }
+
+        transform.localPosition = originalPos;
     }
 
     /// <summary>
