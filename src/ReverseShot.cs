@@ -102,9 +102,8 @@ public class ReverseShot : ShotBase
 
         Vector3 newAllowedPosition = cube.position - BattingManager.bm.actual.position;
         if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
-            // Unlike the other shots, this mirror flips y, so a left-hander's allowed height is
-            // reflected about the batsman's height.
-            newAllowedPosition.y = -newAllowedPosition.y;
+            // Mirrors the allowed position about the batsman's x for left-handers.
+            newAllowedPosition.x = -newAllowedPosition.x;
         }
         newAllowedPosition += BattingManager.bm.actual.position;
 
