@@ -103,8 +103,8 @@ public class ReverseShotSlower : ShotBase
 
         Vector3 newAllowedPosition = cube.position - BattingManager.bm.actual.position;
         if (Match.mmd.currentInnings.battingTeam.currentBatsman.info.isRightHanded == false) {
-            // Flips y, not x, for left-handers, mirroring height about the batsman.
-            newAllowedPosition.y = -newAllowedPosition.y;
+            // Flips x for left-handers, mirroring the horizontal offset about the batsman.
+            newAllowedPosition.x = -newAllowedPosition.x;
         }
         newAllowedPosition += BattingManager.bm.actual.position;
 
