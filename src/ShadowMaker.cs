@@ -58,6 +58,11 @@ public class ShadowMaker : MonoBehaviour
     {
         instance = this;
     }
+
+    void OnDestroy()
+    {
+        allShadowMakers.Remove(this);
+    }
     void LateUpdate()
     {
         if (Match.mmd.isNightMode)
