@@ -93,6 +93,9 @@ public class ShotSelector : MonoBehaviour
 			BatsmanInputProcessor.bip.isSpecialShotAvailable = false;
 			UnityEngine.Debug.Log("BatsmanInputProcessor.bip.isSpecialShotAvailable");
 			hitSpecialShot(BatsmanInputProcessor.bip.specialShot);
+			BallInformationHolder.ballInfo.ballchar.isBattingAnimationPlayed = true;
+			BallInformationHolder.ballInfo.ballchar.selectedShotName = maxScoreShot.shotName;
+			return true;
 		}
 		else
 		{
@@ -350,7 +353,7 @@ public class ShotSelector : MonoBehaviour
 		}
 		BallInformationHolder.ballInfo.ballPositionWhenSwiped = BallInformationHolder.ballInfo.transform.position;
 		maxScoreShot = s;
-		// 5 keeps the score positive so the feasibility check below passes.
+		// 5 keeps the score positive, marking a shot as chosen.
 		maxShotScore = 5f;
 		s.setAnimationParameter();
 		s.hitball(Match.mmd.currentInnings.battingTeam.currentBatsman.animator);
