@@ -244,7 +244,7 @@ public class SplLiveSeriesData : MonoBehaviour
 
                 yield return request.Send();
 
-                if (request.isNetworkError)
+                if (request.isNetworkError || request.isHttpError)
                 {
                     Debug.Log(request.error);
                 }
@@ -266,14 +266,20 @@ public class SplLiveSeriesData : MonoBehaviour
 
     private void deserialiseJsonString(string jsonresponse)
     {
+        SplLiveEventsServerData parsedData = null;
         try
         {
-            splesd_instance = JsonReader.Deserialize<SplLiveEventsServerData>(jsonresponse);
+            parsedData = JsonReader.Deserialize<SplLiveEventsServerData>(jsonresponse);
         }
-        catch (NullReferenceException)
+        catch (Exception)
         {
             
         }
+        if (parsedData == null)
+        {
+            return;
+        }
+        splesd_instance = parsedData;
         // Only the exact string "true" enables the feature. Any other value, including a different
         // letter case, disables it.
         if (splesd_instance.isSpecialLiveEventFeatureActive == "true")
@@ -285,7 +291,7 @@ public class SplLiveSeriesData : MonoBehaviour
             isSplLiveEventFeatureActive = false;
         }
 
-        if (splesd_instance.specialLiveMatchesData.Count > 0 && isSplLiveEventFeatureActive)
+        if (splesd_instance.specialLiveMatchesData != null && splesd_instance.specialLiveMatchesData.Count > 0 && isSplLiveEventFeatureActive)
         {
             isSplEventsDataAvailable = true;
             try
@@ -298,13 +304,23 @@ public class SplLiveSeriesData : MonoBehaviour
                 // through addTimeSpan.
                 serverDateTime = new DateTime(serverTimeDT.Year, serverTimeDT.Month, serverTimeDT.Day, serverTimeDT.Hour, serverTimeDT.Minute, 0, 0);
             }
-            catch (FormatException)
+            catch (Exception)
             {
+                isSplEventsDataAvailable = false;
+                return;
                 
             }
             // The order matters. parseLocalData fills keysOfAllMatches, which the cleanup uses to
             // decide what to keep, and the UI refresh reads allSplLiveEventInfo built here.
-            parseLocalData();
+            try
+            {
+                parseLocalData();
+            }
+            catch (Exception)
+            {
+                isSplEventsDataAvailable = false;
+                return;
+            }
             deleteMatchResultPrefAndSavedData();
             refreshAllUI();
         }
@@ -503,6 +519,7 @@ public class SplLiveSeriesData : MonoBehaviour
                 }
                 catch (FormatException)
                 {
+                    allSplLiveEventInfo[j].Matches[i].EndDate = allSplLiveEventInfo[j].EndDate;
                     
                 }
                 allSplLiveEventInfo[j].Matches[i].GameMode = splesd_instance.specialLiveMatchesData[j].liveMatch[i].GameMode;
