@@ -28,13 +28,12 @@ public class StadiumScoreBoard : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroying any one board clears the whole registry, so the remaining boards stop receiving
-	/// updates until new boards wake.
+	/// Destroying a board removes only that board from the registry, so the remaining boards keep
+	/// receiving updates.
 	/// </summary>
 	void OnDestroy() {
 		if (allBoards != null) {
-			allBoards.Clear ();
-			allBoards = null;
+			allBoards.Remove (this);
 		}
 	}
 
