@@ -24,6 +24,10 @@ public class TeamUIManager : MonoBehaviour
 
     bool isDataSave;
 
+    string[] savedTeam, savedBowlingOrder;
+    string savedCaptain;
+    bool isStrategyPending;
+
     int goldCount;
 
     Card card;
@@ -375,10 +379,27 @@ public class TeamUIManager : MonoBehaviour
         StartCoroutine(setCardCollection());
     }
 
+    private void restoreStrategy()
+    {
+        if (!isStrategyPending) return;
+        PvPManager.instance.gameData.strategy.bowlingOrder = savedBowlingOrder;
+        PvPManager.instance.gameData.strategy.team = savedTeam;
+        PvPManager.instance.gameData.strategy.captain = savedCaptain;
+        isStrategyPending = false;
+    }
+
     IEnumerator setCardCollection()
     {
         // The local choices are written into gameData.strategy before the request, because
-        // updateTeam sends that object. On success it is replaced by the server's response.
+        // updateTeam sends that object. On success it is replaced by the server's response; if the
+        // user leaves the screen after a failed save, the last saved one is put back.
+        if (!isStrategyPending)
+        {
+            savedBowlingOrder = PvPManager.instance.gameData.strategy.bowlingOrder;
+            savedTeam = PvPManager.instance.gameData.strategy.team;
+            savedCaptain = PvPManager.instance.gameData.strategy.captain;
+            isStrategyPending = true;
+        }
         PvPManager.instance.gameData.strategy.bowlingOrder = PvPManager.instance.selectedBowlerCards.ToArray();
         PvPManager.instance.gameData.strategy.team = PvPManager.instance.selectedCards.ToArray();
         PvPManager.instance.gameData.strategy.captain = PvPManager.instance.teamCaptain;
@@ -405,6 +426,7 @@ public class TeamUIManager : MonoBehaviour
                  // The server's strategy replaces the local one, and teamSkillPoints is taken from
                  // the same response.
                  PvPManager.instance.gameData.strategy = callback;
+                 isStrategyPending = false;
                  string[] names = PvPManager.instance.selectedCards.ToArray();
                  PvPManager.instance.yourTeamCards = PvPManager.instance.getPlayerCardsFromKeynameFromCardCollection(names);
                  PvPManager.instance.setupYourTeam();
@@ -431,6 +453,7 @@ public class TeamUIManager : MonoBehaviour
 
     void HideAllPlayerScreen()
     {
+        restoreStrategy();
         PvpLoadingScreen.instance.Hide();
         LoadPvPDashBoardScreen.inst.currentScreen = screenName.NONE;
         _PlayerScreen.SetActive(false);
