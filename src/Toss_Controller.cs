@@ -219,8 +219,8 @@ public class Toss_Controller : MonoBehaviour
         // is handed to CoinHolder.
         Coin.transform.parent = TossPlayer.rightHandTransform;
         CoinAnimator.enabled = false;
-        Coin.transform.position = Vector3.zero;
-        Coin.transform.rotation = Quaternion.identity;
+        Coin.transform.localPosition = Vector3.zero;
+        Coin.transform.localRotation = Quaternion.identity;
         TosserAnimator.SetTrigger("TossStart");
         UmpireAnimator.SetTrigger("UmpireToss");
         CallerAnimator.SetTrigger("TossCaller");
