@@ -28,8 +28,10 @@ public class TournamentTeamSeletionScrollView : MonoBehaviour {
     }
 
     public void ClearOldElement () {
-        for (int i = 0; i < gridLayout.transform.childCount; i++) {
-            Destroy (gridLayout.transform.GetChild (i).gameObject);
+        for (int i = gridLayout.transform.childCount - 1; i >= 0; i--) {
+            GameObject oldElement = gridLayout.transform.GetChild (i).gameObject;
+            oldElement.transform.SetParent (null);
+            Destroy (oldElement);
         }
     }
 
