@@ -90,7 +90,7 @@ public class WTCSeriesFormatSettings : MonoBehaviour
         p1.playerRenderer.ShowDemobatInHand();
         p2.createPlayer(AllModelDefinations.amd.getModelDefination
                             (AllTeamData.atd.getTestTeamFromShortName(oppoTeamName).
-                            captainPlayerInfo.keyName, AllTeamData.atd.getTestTeamFromShortName(yourTeamName).
+                            captainPlayerInfo.keyName, AllTeamData.atd.getTestTeamFromShortName(oppoTeamName).
                             captainPlayerInfo.modelConfig), AllTeamData.atd.getTestTeamFromShortName(oppoTeamName).captainPlayerInfo.modelConfig);
         p2.animator.SetInteger(AnHash.WalkNumber, 5);
         p2.animator.SetTrigger(AnHash.Play_FreeAnimations);
