@@ -285,7 +285,12 @@ public class WalkinBatsmanCutScene : CutScene
     {
         // _counter is reset only in EndCutScene and resetCutscene, so without a reset the ramp
         // would not replay on the next walk-in.
-        if (_animatorStateInfo.normalizedTime > delayStart && _counter < delayTime + 0.5f)
+        // Before the delay point the batsman stands, so no earlier speed carries over.
+        if (_animatorStateInfo.normalizedTime <= delayStart)
+        {
+            speed[i] = 0f;
+        }
+        else if (_counter < delayTime + 0.5f)
         {
             _counter += Time.deltaTime;
             speed[i] = Mathf.Lerp(0, 0.8f, _counter / delayTime);
