@@ -298,7 +298,7 @@ public class ECLContestInfoPanel : MonoBehaviour
 				BTN_Leaderboard.interactable = true;
 				PvpLoadingScreen.instance.Hide();
 				CashLeagueApiHandler.instance.cashLeagueLeaderboard = callback;
-				if (callback.Result.payload.leaderboardUserData.Count > 0)
+				if (callback.Result.payload.leaderboardUserData.Count > 1)
 				{
 					contest.userStats.userRank = (callback.Result.payload.leaderboardUserData[1] == null) ? 0 : callback.Result.payload.leaderboardUserData[1].rank;
 					contest.userStats.userBestScore = (callback.Result.payload.leaderboardUserData[1] == null) ? 0 : callback.Result.payload.leaderboardUserData[1].score;
@@ -363,7 +363,7 @@ public class ECLContestInfoPanel : MonoBehaviour
 		if (lbData.Result.payload.leaderboardData?.Count > 0)
 		{
 			noLeaderboardobject.Hide();
-			if (lbData.Result.payload.leaderboardUserData.Count > 0)
+			if (lbData.Result.payload.leaderboardUserData.Count > 1)
 			{
 				userLeaderboardData.gameObject.Show();
 				userLeaderboardData.Set(lbData.Result.payload.leaderboardUserData[1].rank, lbData.Result.payload.leaderboardUserData[1].name, lbData.Result.payload.leaderboardUserData[1].score);

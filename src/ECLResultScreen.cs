@@ -291,9 +291,9 @@ public class ECLResultScreen : MonoBehaviour
         }
 
 
-        // This reads index 1 directly, so a payload with fewer than two rows throws here. Slot 1
+        // Index 1 is read only when the payload has at least two rows. Slot 1
         // is the row whose winning amount decides userCanWinText.
-        if (CashLeagueApiHandler.instance.cashLeagueScorePost.Result.payload.leaderboardUserData[1] != null)
+        if (CashLeagueApiHandler.instance.cashLeagueScorePost.Result.payload.leaderboardUserData.Length > 1 && CashLeagueApiHandler.instance.cashLeagueScorePost.Result.payload.leaderboardUserData[1] != null)
         {
             if (setUserProfileData(CashLeagueApiHandler.instance.cashLeagueScorePost.Result.payload.leaderboardUserData[1].winningAmount))
             {
@@ -424,10 +424,9 @@ public class ECLResultScreen : MonoBehaviour
 
     private static void UpdateUserStatsForCurrentSelectedContest(CashLeagueScorePost lbData)
     {
-        if (lbData.Result.payload.leaderboardUserData?.Length > 0)
+        if (lbData.Result.payload.leaderboardUserData?.Length > 1)
         {
-            // This needs at least two rows even though the check only guarantees one. .Value
-            // throws if row 1 is null.
+            // The check guarantees the two rows this needs. .Value throws if row 1 is null.
             CashLeagueContestHandler.instance.currentSelectedContest.userStats.userRank = (lbData.Result.payload.leaderboardUserData[1]?.rank).Value;
             CashLeagueContestHandler.instance.currentSelectedContest.userStats.userBestScore = (lbData.Result.payload.leaderboardUserData[1]?.score).Value;
         }

@@ -375,9 +375,9 @@ public class WeeklyMonthlyContestScreen : MonoBehaviour
                     monthlyNoLeaderboardobject.transform.parent.gameObject.SetActive(false);
             }
 
-            // Reads element 1, so a non-empty list needs at least two entries. With none, the
+            // Reads element 1, so the list needs at least two entries. With fewer, the
             // player is shown with rank 0 and score 0 under their profile name.
-            if (lbData.Result.payload.leaderboardUserData.Count != 0)
+            if (lbData.Result.payload.leaderboardUserData.Count > 1)
             {
                 if (isWeeklyLB)
                 {
