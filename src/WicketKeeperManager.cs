@@ -1886,14 +1886,14 @@ public class WicketKeeperManager : MonoBehaviour
 	{
 		// When another run is possible, the run counts as complete once the striker has reached
 		// either runner temp mark and the runner has reached either batsman temp mark. Lower z
-		// means further along for both checks.
+		// means further along for the striker, and higher z for the runner.
 		if (BattingManager.bm.isNextRunPossible)
 		{
 			if (battingTeam.currentBatsman.transform.position.z <= StdPositions.s.runnerTempPosLeft.position.z || battingTeam.currentBatsman.transform.position.z <= StdPositions.s.runnerTempPosRight.position.z)
 			{
-				if (!(battingTeam.runner.transform.position.z <= StdPositions.s.batsmanTempPosLeft.position.z))
+				if (!(battingTeam.runner.transform.position.z >= StdPositions.s.batsmanTempPosLeft.position.z))
 				{
-					return battingTeam.runner.transform.position.z <= StdPositions.s.batsmanTempPosRight.position.z;
+					return battingTeam.runner.transform.position.z >= StdPositions.s.batsmanTempPosRight.position.z;
 				}
 				return true;
 			}
