@@ -46,21 +46,21 @@ public class ShotSelector : MonoBehaviour
 
 	private Animator batsmanAnimator;
 
-	private Vector3 newVector3_0p1_n1_0 = new Vector3(0.1f, -1f, 0f);
+	private Vector3 helicopterSwipe = new Vector3(0.1f, -1f, 0f);
 
-	private Vector3 newVector3_n0p75_0p5_0 = new Vector3(-0.75f, 0.5f, 0f);
+	private Vector3 reverseSwipe = new Vector3(-0.75f, 0.5f, 0f);
 
-	private Vector3 newVector3_0p5_0p5_0 = new Vector3(0.5f, 0.5f, 0f);
+	private Vector3 scoopSwipe = new Vector3(0.5f, 0.5f, 0f);
 
-	private Vector3 newVector3_n0p5_0p5_0 = new Vector3(-0.5f, 0.5f, 0f);
+	private Vector3 upperCutSwipe = new Vector3(-0.5f, 0.5f, 0f);
 
-	private Vector3 newVector3_n0p1_n1_0 = new Vector3(-0.1f, -1f, 0f);
+	private Vector3 helicopterSwipeLeftHanded = new Vector3(-0.1f, -1f, 0f);
 
-	private Vector3 newVector3_0p75_0p5_0 = new Vector3(0.75f, 0.5f, 0f);
+	private Vector3 reverseSwipeLeftHanded = new Vector3(0.75f, 0.5f, 0f);
 
-	private Vector3 newVector3_n0p5_0p5_0_copy1 = new Vector3(-0.5f, 0.5f, 0f);
+	private Vector3 scoopSwipeLeftHanded = new Vector3(-0.5f, 0.5f, 0f);
 
-	private Vector3 newVector3_0p5_0p5_0_copy2 = new Vector3(0.5f, 0.5f, 0f);
+	private Vector3 upperCutSwipeLeftHanded = new Vector3(0.5f, 0.5f, 0f);
 
 	private void Awake()
 	{
@@ -320,36 +320,36 @@ public class ShotSelector : MonoBehaviour
 		{
 			if (s == helicopterShot)
 			{
-				playerSwipeDirection = newVector3_0p1_n1_0;
+				playerSwipeDirection = helicopterSwipe;
 			}
 			else if (s == reverseShot)
 			{
-				playerSwipeDirection = newVector3_n0p75_0p5_0;
+				playerSwipeDirection = reverseSwipe;
 			}
 			else if (s == scoopShot)
 			{
-				playerSwipeDirection = newVector3_0p5_0p5_0;
+				playerSwipeDirection = scoopSwipe;
 			}
 			else if (s == upperCutShot)
 			{
-				playerSwipeDirection = newVector3_n0p5_0p5_0;
+				playerSwipeDirection = upperCutSwipe;
 			}
 		}
 		else if (s == helicopterShot)
 		{
-			playerSwipeDirection = newVector3_n0p1_n1_0;
+			playerSwipeDirection = helicopterSwipeLeftHanded;
 		}
 		else if (s == reverseShot)
 		{
-			playerSwipeDirection = newVector3_0p75_0p5_0;
+			playerSwipeDirection = reverseSwipeLeftHanded;
 		}
 		else if (s == scoopShot)
 		{
-			playerSwipeDirection = newVector3_n0p5_0p5_0_copy1;
+			playerSwipeDirection = scoopSwipeLeftHanded;
 		}
 		else if (s == upperCutShot)
 		{
-			playerSwipeDirection = newVector3_0p5_0p5_0_copy2;
+			playerSwipeDirection = upperCutSwipeLeftHanded;
 		}
 		BallInformationHolder.ballInfo.ballPositionWhenSwiped = BallInformationHolder.ballInfo.transform.position;
 		maxScoreShot = s;
