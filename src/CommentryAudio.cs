@@ -104,7 +104,7 @@ public class CommentryAudio : MonoBehaviour {
 		umpireAudioSource.Stop ();
 	}
 
-	int k0 = 1;
+	int dotBallTurn = 1;
 	public void dotBall(BallChar bc,BallChar lastBc)
 	{
 		CrowdSoundModulator.csm.SetEnthusiasmTo (0.15f,0.3f);
@@ -112,7 +112,7 @@ public class CommentryAudio : MonoBehaviour {
 				if (!lastBc.isStruckByBat) {
 				// The counter plus a random offset, taken mod 9, picks a case; 5 to 8 say nothing,
 				// so about 4 in 9 misses get no commentary.
-				switch ((++k0+Random.Range(0,9))%9) {
+				switch ((++dotBallTurn+Random.Range(0,9))%9) {
 				case 5:
 				case 6:
 				case 7:
@@ -134,7 +134,7 @@ public class CommentryAudio : MonoBehaviour {
 				} else {
 				// After a ball the batsman struck, cases 4 to 8 are silent, so commentary on a
 				// miss is less likely here.
-				switch ((++k0+Random.Range(0,9))%9) {
+				switch ((++dotBallTurn+Random.Range(0,9))%9) {
 					case 4:
 					case 5:
 					case 6:
@@ -155,7 +155,7 @@ public class CommentryAudio : MonoBehaviour {
 				}
 			} else {
 			// When this ball was struck, only cases 0 and 1 speak, about 2 in 6.
-			switch ((++k0+Random.Range(0,6))%6) {
+			switch ((++dotBallTurn+Random.Range(0,6))%6) {
 			default:
 				playAudio (commentaryPack.ThatsADotBallAgain);
 				break;
@@ -249,14 +249,14 @@ public class CommentryAudio : MonoBehaviour {
 			}
 	}
 
-	int k100 = 3;
+	int fourTurn = 3;
 	public void four(int bounceValue) {
 			CrowdSoundModulator.csm.SetEnthusiasmTo (0.4f, 0.4f);
 			SfxPlayer.sp.playSound (SfxClips.sp.Drums [0],0.6f);
 		if (bounceValue == 1) {
 			// With bounceValue 1, the special boundary line plays only when the counter mod 4 is
 			// 2, about one four in four; every other four gets a generic line.
-			switch ((++k100)%4) {
+			switch ((++fourTurn)%4) {
 			case 2:
 				switch (UnityEngine.Random.Range (0, 2)) {
 				case 0:
@@ -272,81 +272,81 @@ public class CommentryAudio : MonoBehaviour {
 			BattingFour ();
 	}
 
-	int k1;
-	int k2 = 3;
+	int niceFieldingTurn;
+	int niceCatchTurn = 3;
 		public void NiceFielding2Words() {
 			if (Random.Range(0, 4) > 0) {
 				AudioClip[] cs = commentaryPack.NiceFieldingStop2Words;
 				// The counter plus a random offset, mod the length, picks the index and keeps it
 				// in range. An empty array makes this divide by zero.
-				playAudio (cs [(Random.Range (0, commentaryPack.NiceFieldingStop2Words.Length) + ++k1) % commentaryPack.NiceFieldingStop2Words.Length]);
+				playAudio (cs [(Random.Range (0, commentaryPack.NiceFieldingStop2Words.Length) + ++niceFieldingTurn) % commentaryPack.NiceFieldingStop2Words.Length]);
 			}
 		}
 		public void NiceCatchSentence() {
 			if (UnityEngine.Random.Range(0, 4) > 0) {
 				AudioClip[] cs = commentaryPack.NiceCatchSentence;
-				playAudio (cs [(Random.Range (0, commentaryPack.NiceCatchSentence.Length) + ++k2) % commentaryPack.NiceCatchSentence.Length]);
+				playAudio (cs [(Random.Range (0, commentaryPack.NiceCatchSentence.Length) + ++niceCatchTurn) % commentaryPack.NiceCatchSentence.Length]);
 			}
 		}
-		int k3 = 1;
+		int longSentenceEarlyTurn = 1;
 		public void BattingLongSentenceEarly() {
 				AudioClip[] cs = commentaryPack.BattingLongSentenceEarly;
-				playAudio (cs [(Random.Range (0, commentaryPack.BattingLongSentenceEarly.Length) + ++k3) % commentaryPack.BattingLongSentenceEarly.Length]);
+				playAudio (cs [(Random.Range (0, commentaryPack.BattingLongSentenceEarly.Length) + ++longSentenceEarlyTurn) % commentaryPack.BattingLongSentenceEarly.Length]);
 		}
-		int k4 = 1;
+		int longSentenceMidTurn = 1;
 		public void BattingLongSentenceMid2ndInning() {
 				AudioClip[] cs = commentaryPack.BattingLongSentenceMid2ndInning;
-				playAudio (cs [(Random.Range (0, commentaryPack.BattingLongSentenceMid2ndInning.Length) + ++k4) % commentaryPack.BattingLongSentenceMid2ndInning.Length]);
+				playAudio (cs [(Random.Range (0, commentaryPack.BattingLongSentenceMid2ndInning.Length) + ++longSentenceMidTurn) % commentaryPack.BattingLongSentenceMid2ndInning.Length]);
 		}
 		public bool hasBattingLongSentenceEarlyPlayed;
 		public bool hasBBattingLongSentenceMid2ndInningPlayed;
 
-		int k5 = 1;
+		int goodHitNoRunsTurn = 1;
 		public void BattingGoodHitNoRuns() {
 					AudioClip[] cs = commentaryPack.BattingGoodHitNoRuns;
-					playAudio (cs [(Random.Range (0, commentaryPack.BattingGoodHitNoRuns.Length) + ++k5) % commentaryPack.BattingGoodHitNoRuns.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.BattingGoodHitNoRuns.Length) + ++goodHitNoRunsTurn) % commentaryPack.BattingGoodHitNoRuns.Length]);
 		}
-		int k6 = 1;
+		int looseHitNoRunsTurn = 1;
 		public void BattingLooseHitNoRuns() {
 					AudioClip[] cs = commentaryPack.BattingLooseHitNoRuns;
-					playAudio (cs [(Random.Range (0, commentaryPack.BattingLooseHitNoRuns.Length) + ++k6) % commentaryPack.BattingLooseHitNoRuns.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.BattingLooseHitNoRuns.Length) + ++looseHitNoRunsTurn) % commentaryPack.BattingLooseHitNoRuns.Length]);
 		}
 
-		int k7 = 1;
+		int battingFourTurn = 1;
 		public void BattingFour() {
 					AudioClip[] cs = commentaryPack.BattingFour;
-			playAudio (cs [(Random.Range (0, commentaryPack.BattingFour.Length) + ++k7) % commentaryPack.BattingFour.Length]);
+			playAudio (cs [(Random.Range (0, commentaryPack.BattingFour.Length) + ++battingFourTurn) % commentaryPack.BattingFour.Length]);
 		}
 
-		int k8 = 1;
+		int battingSixTurn = 1;
 		public void BattingSix() {
 			CrowdSoundModulator.csm.SetEnthusiasmTo (0.45f, 0.4f);
 			SfxPlayer.sp.playSound (SfxClips.sp.Drums [0],0.7f);
 					AudioClip[] cs = commentaryPack.BattingSix;
-					playAudio (cs [(Random.Range (0, commentaryPack.BattingSix.Length) + ++k8) % commentaryPack.BattingSix.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.BattingSix.Length) + ++battingSixTurn) % commentaryPack.BattingSix.Length]);
 		}
-		int k9 = 1;
+		int runOutAndWelcomeTurn = 1;
 		public void BattingRunOut() {
 					AudioClip[] cs = commentaryPack.BattingRunOut;
-					playAudio (cs [(Random.Range (0, commentaryPack.BattingRunOut.Length) + ++k9) % commentaryPack.BattingRunOut.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.BattingRunOut.Length) + ++runOutAndWelcomeTurn) % commentaryPack.BattingRunOut.Length]);
 		}
-		int k10 = 4;
+		int notPlayedTurn = 4;
 		public void BattingNotPlayed() {
 					AudioClip[] cs = commentaryPack.BattingNotPlayed;
-					playAudio (cs [(Random.Range (0, commentaryPack.BattingNotPlayed.Length) + ++k10) % commentaryPack.BattingNotPlayed.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.BattingNotPlayed.Length) + ++notPlayedTurn) % commentaryPack.BattingNotPlayed.Length]);
 		}
-		int k11 = 4;
+		int singleTurn = 4;
 		public void BattingSingle() {
 					AudioClip[] cs = commentaryPack.BattingSingle;
-					playAudio (cs [(Random.Range (0, commentaryPack.BattingSingle.Length) + ++k11) % commentaryPack.BattingSingle.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.BattingSingle.Length) + ++singleTurn) % commentaryPack.BattingSingle.Length]);
 		}
-		int k12 = 4;
+		int doubleTurn = 4;
 		public void BattingDouble() {
 					AudioClip[] cs = commentaryPack.BattingDouble;
-					playAudio (cs [(Random.Range (0, commentaryPack.BattingDouble.Length) + ++k12) % commentaryPack.BattingDouble.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.BattingDouble.Length) + ++doubleTurn) % commentaryPack.BattingDouble.Length]);
 		}
 
-		int k13 = 5;
+		int allOutTurn = 5;
 		public void InningOverAllOut() {
 			if (Match.mmd.gameMode.mode == Mode.TEST) {
 				// In Test mode the range starts at 1, so element 0 is never chosen and the array
@@ -355,32 +355,32 @@ public class CommentryAudio : MonoBehaviour {
 				return;
 			}
 					AudioClip[] cs = commentaryPack.InningOverAllOut;
-					playAudio (cs [(Random.Range (0, commentaryPack.InningOverAllOut.Length) + ++k13) % commentaryPack.InningOverAllOut.Length]);
+					playAudio (cs [(Random.Range (0, commentaryPack.InningOverAllOut.Length) + ++allOutTurn) % commentaryPack.InningOverAllOut.Length]);
 		}
-	int k14 = 3;
+	int oversFinishedTurn = 3;
 		public void InningOverOversFinished() {
 					AudioClip[] cs = commentaryPack.InningOverOversFinished;
 
 					// The end of an innings clears the queue first, so this line is not delayed
 					// behind older clips.
-					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.InningOverOversFinished.Length) + ++k14) % commentaryPack.InningOverOversFinished.Length]);
+					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.InningOverOversFinished.Length) + ++oversFinishedTurn) % commentaryPack.InningOverOversFinished.Length]);
 		}
 
-	int k15;
+	int matchOverTurn;
 		public void MatchOverWon() {
 					AudioClip[] cs = commentaryPack.MatchOverWin1stBatting;
 
-					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.MatchOverWin1stBatting.Length) + ++k15) % commentaryPack.MatchOverWin1stBatting.Length]);
+					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.MatchOverWin1stBatting.Length) + ++matchOverTurn) % commentaryPack.MatchOverWin1stBatting.Length]);
 		}
 		public void MatchOverLoss() {
 					AudioClip[] cs = commentaryPack.MatchOverLoss1stBatting;
 
-					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.MatchOverLoss1stBatting.Length) + ++k15) % commentaryPack.MatchOverLoss1stBatting.Length]);
+					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.MatchOverLoss1stBatting.Length) + ++matchOverTurn) % commentaryPack.MatchOverLoss1stBatting.Length]);
 		}
 		public void MatchOverTie() {
 					AudioClip[] cs = commentaryPack.MatchOverTie;
 
-					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.MatchOverTie.Length) + ++k15) % commentaryPack.MatchOverTie.Length]);
+					clearBufferAndPlay (cs [(Random.Range (0, commentaryPack.MatchOverTie.Length) + ++matchOverTurn) % commentaryPack.MatchOverTie.Length]);
 		}
 
 		public void StadiumRoamWelcome() {
@@ -388,7 +388,7 @@ public class CommentryAudio : MonoBehaviour {
 
 			// Adding renderedFrameCount changes the pick from one session to the next. During the
 			// tutorial or in NORMAL mode, entry 0 is always used.
-			int no = (Random.Range (0, commentaryPack.StadiumRoamWelcome.Length) + ++k9 + Time.renderedFrameCount) % commentaryPack.StadiumRoamWelcome.Length;
+			int no = (Random.Range (0, commentaryPack.StadiumRoamWelcome.Length) + ++runOutAndWelcomeTurn + Time.renderedFrameCount) % commentaryPack.StadiumRoamWelcome.Length;
 			if (TutorialManager.IsFTUEActive) {
 				no = 0;
 			}
@@ -405,7 +405,7 @@ public class CommentryAudio : MonoBehaviour {
 		public void TeamWalkin() {
 					AudioClip[] cs = commentaryPack.TeamWalkin;
 
-					playAudio(cs [(Random.Range (0, commentaryPack.TeamWalkin.Length) + ++k9 + Time.renderedFrameCount) % commentaryPack.TeamWalkin.Length]);
+					playAudio(cs [(Random.Range (0, commentaryPack.TeamWalkin.Length) + ++runOutAndWelcomeTurn + Time.renderedFrameCount) % commentaryPack.TeamWalkin.Length]);
 		}
 
 	public void beginStateStarted(Innings innings){
