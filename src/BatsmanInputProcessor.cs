@@ -72,14 +72,14 @@ public class BatsmanInputProcessor : MonoBehaviour
 
     private void Precompilation()
     {
-		System.Reflection.MethodInfo[] abc = typeof(BatsmanInputProcessor).GetMethods( System.Reflection.BindingFlags.NonPublic |
+		System.Reflection.MethodInfo[] methods = typeof(BatsmanInputProcessor).GetMethods( System.Reflection.BindingFlags.NonPublic |
 		                                                                               System.Reflection.BindingFlags.Public |
 		                                                                               System.Reflection.BindingFlags.Instance |
 		                                                                               System.Reflection.BindingFlags.DeclaredOnly);
 
-		for (int i = 0; i < abc.Length; i++) 
+		for (int i = 0; i < methods.Length; i++) 
 		{
-			abc[i].MethodHandle.GetFunctionPointer();
+			methods[i].MethodHandle.GetFunctionPointer();
 		}
 	}
 

@@ -1858,21 +1858,19 @@ public class CashLeagueApiHandler : MonoBehaviour
             try
             {
 
-                // The local is named getLockingResult but holds an AccessCodeResult from the
-                // access-code endpoint.
-                AccessCodeResult getLockingResult = JsonConvert.DeserializeObject<AccessCodeResult>(jsonResultRequest);
-                if (!getLockingResult.Result.success)
+                AccessCodeResult accessCodeResult = JsonConvert.DeserializeObject<AccessCodeResult>(jsonResultRequest);
+                if (!accessCodeResult.Result.success)
                 {
-                    ECLError error = new ECLError(isError: true, getLockingResult.Result.errorMsg, code: getLockingResult.Result.errorCode);
+                    ECLError error = new ECLError(isError: true, accessCodeResult.Result.errorMsg, code: accessCodeResult.Result.errorCode);
                     eclErrorCallBack.Invoke(error);
                     AccessCodePayLoad.Invoke(null);
                     yield break;
                 }
                 else
                 {
-                    ECLError error = new ECLError(isError: false, getLockingResult.Result.errorMsg, code: getLockingResult.Result.errorCode);
+                    ECLError error = new ECLError(isError: false, accessCodeResult.Result.errorMsg, code: accessCodeResult.Result.errorCode);
                     eclErrorCallBack.Invoke(error);
-                    AccessCodePayLoad.Invoke(getLockingResult.Result.payload);
+                    AccessCodePayLoad.Invoke(accessCodeResult.Result.payload);
                     yield break;
                 }
             }

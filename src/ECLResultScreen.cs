@@ -831,31 +831,31 @@ public class ECLResultScreen : MonoBehaviour
     void calculateForEvents()
     {
 
-        var xyz = Match.mmd.yourTeam.battingInnings1.overManager;
+        var firstInningsOvers = Match.mmd.yourTeam.battingInnings1.overManager;
         totalOvers = Match.mmd.noOfOvers;
-        balls = xyz.TotalBallsBowled;
-        remOvers = Match.mmd.noOfOvers - xyz.overs.Count;
-        ballsToComplete = xyz.TotalBallsBowled;
-        noOfSix = xyz.Sixes;
-        noOfFour = xyz.Fours;
-        noOfThree = xyz.Triples;
-        noOfThreeAndMore = xyz.TriplesAndMore;
-        upShots = xyz.Up_Shots;
-        downShots = xyz.Down_Shots;
-        leftShots = xyz.Left_Shots;
-        rightShots = xyz.Right_Shots;
-        noOfTwo = xyz.Doubles;
-        noOfOne = xyz.Singles;
-        nobStraffingWasUsed = xyz.NOB_strafeingWasUsed;
+        balls = firstInningsOvers.TotalBallsBowled;
+        remOvers = Match.mmd.noOfOvers - firstInningsOvers.overs.Count;
+        ballsToComplete = firstInningsOvers.TotalBallsBowled;
+        noOfSix = firstInningsOvers.Sixes;
+        noOfFour = firstInningsOvers.Fours;
+        noOfThree = firstInningsOvers.Triples;
+        noOfThreeAndMore = firstInningsOvers.TriplesAndMore;
+        upShots = firstInningsOvers.Up_Shots;
+        downShots = firstInningsOvers.Down_Shots;
+        leftShots = firstInningsOvers.Left_Shots;
+        rightShots = firstInningsOvers.Right_Shots;
+        noOfTwo = firstInningsOvers.Doubles;
+        noOfOne = firstInningsOvers.Singles;
+        nobStraffingWasUsed = firstInningsOvers.NOB_strafeingWasUsed;
         // This value accumulates across calls instead of being replaced, but it only runs once
         // because of eventFiredOnce.
-        nobUsedForPowerBar = xyz.NOB_usedForPowerBar + nobUsedForPowerBar;
-        countForDefensiveShot = xyz.countForDefensiveShots;
-        countForGroundShot = xyz.countForGroundShots;
-        countForLoftedShot = xyz.countForLoftedShots;
+        nobUsedForPowerBar = firstInningsOvers.NOB_usedForPowerBar + nobUsedForPowerBar;
+        countForDefensiveShot = firstInningsOvers.countForDefensiveShots;
+        countForGroundShot = firstInningsOvers.countForGroundShots;
+        countForLoftedShot = firstInningsOvers.countForLoftedShots;
         ballerWhoDismissed = Match.mmd.currentInnings.bowlingTeam.currentBowler.info.fullName;
         dismissalMode = ((int)BallInformationHolder.ballInfo.ballchar.outType == 0) ? "NOT_OUT" : BallInformationHolder.ballInfo.ballchar.outType.ToString();
-        totalRuns = xyz.totalRuns.ToString();
+        totalRuns = firstInningsOvers.totalRuns.ToString();
         difficulty = Match.mmd.gameMode.difficultyD.text;
         seriesLiveEvent = LiveSeriesData.instance.selectedSeriesName;
         matchLiveEvent = LiveSeriesData.instance.selectedMatchName;

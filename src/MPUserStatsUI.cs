@@ -98,7 +98,7 @@ public class MPUserStatsUI : MonoBehaviour
 
     private void setData(UserHistory uHistory) {
         Debug.Log(uHistory.stats.no_of_4s + " " + uHistory.stats.no_of_6s + "  " + uHistory.stats.no_of_wkts);
-        this.getMPUserStats(
+        this.setMPUserStats(
         uHistory.stats.total_winnings,
         uHistory.stats.games_won + " Of " + uHistory.stats.total_games_played,
         (uHistory.stats.total_games_played > 0) ? ((int)((uHistory.stats.games_won * 100) / uHistory.stats.total_games_played)).ToString("F0") + " %" : "",
@@ -190,9 +190,9 @@ public class MPUserStatsUI : MonoBehaviour
 
 
     /// <summary>
-    /// Despite its name, this only stores the values in fields; setData then draws them.
+    /// Stores the values in fields; setData then draws them.
     /// </summary>
-    public void getMPUserStats(
+    public void setMPUserStats(
 
                                 int totalWinCoins,
                                 string gamesWon,

@@ -316,7 +316,7 @@ public class NkSessionMgr : MonoBehaviour
 			});
 	}
 
-	float t10 = 0;
+	float sessionCheckTimer = 0;
 	/// <summary>
 	/// Runs queued client callbacks every frame. Every reconnectTime seconds (2) the session expiry
 	/// is checked, but the result is not used.
@@ -325,14 +325,14 @@ public class NkSessionMgr : MonoBehaviour
 	{
 		((NManagedClient)this._client).ExecuteActions();
 
-		t10 += Time.deltaTime;
-		if (t10 > reconnectTime)
+		sessionCheckTimer += Time.deltaTime;
+		if (sessionCheckTimer > reconnectTime)
 		{
 			if (_session != null)
 			{
 				_session.HasExpired(DateTime.Now);
 			}
-			t10 = 0;
+			sessionCheckTimer = 0;
 		}
 	}
 

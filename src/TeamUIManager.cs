@@ -20,7 +20,7 @@ public class TeamUIManager : MonoBehaviour
     bool callOnce = false;
     bool isWkOK, isBatsmanOk, isBowlerOK, isAllrounderOK, isTeamOK;
 
-    bool isChange, isBowlingChange, isTeamChange, isCaptainChange, finalUpdate;
+    bool isUnchanged, isBowlingChange, isTeamChange, isCaptainChange, finalUpdate;
 
     bool isDataSave;
 
@@ -274,7 +274,7 @@ public class TeamUIManager : MonoBehaviour
         // cards differ from the saved team in content or order, or when the chosen captain differs
         // from the saved one. Otherwise the screen closes straight away.
         if (isUserChangeTeamIncomplete() ||
-            !isUserChangeTeam() ||
+            !isTeamUnchanged() ||
             PvPManager.instance.teamCaptain != PvPManager.instance.gameData.strategy.captain)
         {
             ModalPanel.Instance().Choice("QUITTING WILL DISCARD ALL CHANGES", "QUIT TEAM SELECTION",
@@ -307,11 +307,11 @@ public class TeamUIManager : MonoBehaviour
                 PvPManager.instance.isUserInstallByReferral, false);
         }
     }
-    bool isUserChangeTeam()
+    bool isTeamUnchanged()
     {
         if (!(PvPManager.instance.gameData.strategy != null && PvPManager.instance.gameData.strategy.team != null))
         {
-            isChange = true;
+            isUnchanged = true;
         }
         else
         {
@@ -319,9 +319,9 @@ public class TeamUIManager : MonoBehaviour
             // SequenceEqual compares order as well as content, so the same eleven cards in a
             // different order count as different here. True means the selection equals the saved
             // team; a missing strategy or team also yields true.
-            isChange = team.SequenceEqual(PvPManager.instance.selectedCards);           
+            isUnchanged = team.SequenceEqual(PvPManager.instance.selectedCards);           
         }
-        return isChange;
+        return isUnchanged;
     }
     bool isUserChangeTeamIncomplete()
     {
