@@ -19,7 +19,7 @@ public class AllModelDefinations : MonoBehaviour
 	{
 		// A duplicate instance destroys its whole object, so only the first one survives scene
 		// loads.
-		if ((bool)amd)
+		if (amd)
 		{
 			if (amd != this)
 			{

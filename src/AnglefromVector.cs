@@ -32,7 +32,7 @@ public class AnglefromVector : MonoBehaviour
 
 
         // Heading in degrees from the +z axis; 57.29578 converts radians, e.g. (1,0,1) gives 45.
-        angle  = 57.29578f* Mathf.Atan(pos.x/pos.z);
+        angle  = Mathf.Rad2Deg * Mathf.Atan(pos.x/pos.z);
 
 
         // Quadrant correction maps the result into 0 to 360, e.g. (1,0,-1) gives -45+180=135.

@@ -662,7 +662,7 @@ public class CLLoginManager : MonoBehaviour {
                         // on 1001. Analytics in RetryOrRedirectToMenuOnFailedResponse reports 1001
                         // as network and anything else as server, so these two are swapped in the
                         // report.
-                        case 1001:// Web Request Error Error
+                        case ECLError.NumberError1001:// Web Request Error Error
                             RetryOrRedirectToMenuOnFailedResponse(isSilentCall, 1002, errorCallback.messageHeading, errorCallback.errorMsg);
                             break;
 
@@ -747,7 +747,7 @@ public class CLLoginManager : MonoBehaviour {
         // from a tap.
         if (errorCode != 0 && IsUserAlreadyRegistered(CashLeagueContestHandler.instance.userLoginProfile.googleplayProfileID) && isLockingEnabled && !calledFromSilentApi)
         {
-            if (errorCode == 1001)
+            if (errorCode == ECLError.NumberError1001)
                 AnalyticsEventSystem.instance.ECLLockUsage("Error_Alert_Network");
             else
 				AnalyticsEventSystem.instance.ECLLockUsage("Error_Alert_Server");

@@ -58,7 +58,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             LockingPayload.Invoke(null);
             yield break;
@@ -179,7 +179,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             // Both callback arguments are null on failure, so the caller must null-check the
             // SuccesCodeResponse too.
@@ -275,7 +275,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -362,7 +362,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -442,7 +442,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -519,7 +519,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -594,7 +594,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -673,7 +673,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -747,7 +747,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -822,7 +822,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -911,7 +911,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1004,7 +1004,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1105,7 +1105,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1187,7 +1187,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1275,7 +1275,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1363,7 +1363,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1447,7 +1447,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1524,7 +1524,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1603,7 +1603,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1682,7 +1682,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1764,7 +1764,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             callBack.Invoke(null);
             yield break;
@@ -1838,7 +1838,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            ECLError error = new ECLError(isError: true, "Invalid requst data", code: (long)WebRequestConstants.invalid_Request_Data);
+            ECLError error = new ECLError(isError: true, "Invalid requst data", code: WebRequestConstants.invalid_Request_Data);
             eclErrorCallBack.Invoke(error);
             AccessCodePayLoad.Invoke(null);
             yield break;

@@ -227,7 +227,7 @@ public class CashLeagueContestHandler : MonoBehaviour
                 }
                 switch (ErrorCallback.errorCode)
                 {
-                    case 1001:
+                    case ECLError.NumberError1001:
                     ModalPanel.Instance().Alert(ErrorCallback.messageHeading, ErrorCallback.errorMsg, () => { }, "OK");
                         break;
                 }
@@ -360,7 +360,7 @@ public class CashLeagueContestHandler : MonoBehaviour
                 if(WalletManager.instance.isTapOnRefreshButton){
                     switch (isError.errorCode)
                     {
-                        case 1001:
+                        case ECLError.NumberError1001:
                             PvpLoadingScreen.instance.Hide();
                             ModalPanel.Instance().Alert(isError.messageHeading, isError.errorMsg, () => { WalletManager.instance.isTapOnRefreshButton = false;},"OK");
                             break;
@@ -440,7 +440,7 @@ public class CashLeagueContestHandler : MonoBehaviour
             if(isError.isError && isError.errorCode != 270){
                 switch (isError.errorCode)
                 {
-                    case 1001:
+                    case ECLError.NumberError1001:
                         PvpLoadingScreen.instance.Hide();
                         ModalPanel.Instance().Alert(isError.messageHeading, isError.errorMsg, () => { }, "OK");
                         break;

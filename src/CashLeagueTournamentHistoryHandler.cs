@@ -130,7 +130,7 @@ public class CashLeagueTournamentHistoryHandler : MonoBehaviour
                     {
                         // Error 471 is treated as having no history; closing the alert returns to
                         // the dashboard.
-                        case (long)ECLError.ECLError471:
+                        case ECLError.ECLError471:
                             {
                                 PvpLoadingScreen.instance.Hide();
                                 ModalPanel.Instance().Alert("NO RECORDS FOUND", "You have not played any contests yet.", () =>
@@ -140,7 +140,7 @@ public class CashLeagueTournamentHistoryHandler : MonoBehaviour
                                 break;
                             }
 
-                        case (long)ECLError.NumberError1001:
+                        case ECLError.NumberError1001:
                             {
                                 PvpLoadingScreen.instance.Hide();
                                 ModalPanel.Instance().Alert(isError.messageHeading, isError.errorMsg, () =>

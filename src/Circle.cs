@@ -41,8 +41,8 @@ public class Circle : MonoBehaviour
 		// degrees, so the line is drawn as a diameter.
 		for (int i = 0; i < segments + 1; i++)
 		{
-			x = Mathf.Sin((float)Math.PI / 180f * value) * xradius;
-			y = Mathf.Cos((float)Math.PI / 180f * value) * yradius;
+			x = Mathf.Sin(Mathf.PI / 180f * value) * xradius;
+			y = Mathf.Cos(Mathf.PI / 180f * value) * yradius;
 			line.SetPosition(i, new Vector3(x, y, z));
 			value += 360f / (float)segments;
 		}

@@ -44,7 +44,7 @@ public class CustomTourUI : MonoBehaviour
 			gameObject = showscreen;
 		}
 		// The previous screen must be hidden before the new one is set, or both would stay active.
-		if ((bool)currentlyVisibleScreen)
+		if (currentlyVisibleScreen)
 		{
 			MyDebug._log("currentlyVisible screen in show screen Custom Tour   ====", currentlyVisibleScreen.name);
 			currentlyVisibleScreen.gameObject.SetActive(value: false);
@@ -376,7 +376,7 @@ public class CustomTourUI : MonoBehaviour
 		{
 			backFromMatchSettings();
 		}
-		else if ((bool)matchSelectionScreen)
+		else if (matchSelectionScreen)
 		{
 			// On match selection, an open edit screen or customisation screen is closed before the
 			// screen itself is left.

@@ -458,10 +458,10 @@ public class RewardedVideoPowers
             powers.availableWickets = 10;
             // The fallback gives one power per 10 overs, capped at 2. Example: 15 overs gives 1.5,
             // which truncates to 1, and 50 overs gives 2.
-            powers.noOfWicketExtensions = (int)Mathf.Clamp((float)selectedOvers / (float)10, 0, 2);
+            powers.noOfWicketExtensions = (int)Mathf.Clamp((float)selectedOvers / 10f, 0, 2);
             powers.noOfWicketSaves = 0;
-            powers.noOfForcedNoballs = (int)Mathf.Clamp((float)selectedOvers / (float)10, 0, 2);
-            powers.noOfPerfectOvers = (int)Mathf.Clamp((float)selectedOvers / (float)10, 0, 2);
+            powers.noOfForcedNoballs = (int)Mathf.Clamp((float)selectedOvers / 10f, 0, 2);
+            powers.noOfPerfectOvers = (int)Mathf.Clamp((float)selectedOvers / 10f, 0, 2);
             powers.drsReviewCount = 2;
             powers.enableRVreviews = mode.enableRVreviews;
         }

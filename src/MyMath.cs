@@ -228,7 +228,7 @@ public class MyMath {
 
         // The dot product is used as a cosine, so both vectors must be unit length; the result is
         // in radians, 0 when vector lies in the plane.
-        float angle = (float)Mathf.Acos(Vector3.Dot(vector, normal));
+        float angle = Mathf.Acos(Vector3.Dot(vector, normal));
         return (90 * Mathf.Deg2Rad) - angle;
 
     }

@@ -109,7 +109,7 @@ public partial class Player : MonoBehaviour
 				yield break;
 			}
 		}
-		while (!(Quaternion.Angle(base.transform.rotation, Quaternion.LookRotation(onFinishLookAt - base.transform.position)) * 57.29578f < 10f));
+		while (!(Quaternion.Angle(base.transform.rotation, Quaternion.LookRotation(onFinishLookAt - base.transform.position)) * Mathf.Rad2Deg < 10f));
 		lookAtTargetRoutineEnded(onFinishLookAt);
 	}
 
@@ -130,7 +130,7 @@ public partial class Player : MonoBehaviour
 				yield break;
 			}
 		}
-		while (!(Quaternion.Angle(base.transform.rotation, Quaternion.LookRotation(onFinishLookAt - base.transform.position)) * 57.29578f < 10f));
+		while (!(Quaternion.Angle(base.transform.rotation, Quaternion.LookRotation(onFinishLookAt - base.transform.position)) * Mathf.Rad2Deg < 10f));
 		lookAtTargetRoutineEnded(onFinishLookAt);
 	}
 

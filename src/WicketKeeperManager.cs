@@ -481,7 +481,7 @@ public class WicketKeeperManager : MonoBehaviour
 		tryStumping2 = false;
 		// When the keeper is the closest fielder, he fields the ball instead of returning to the
 		// stumps.
-		if ((bool)FieldManager.fm.closestP && FieldManager.fm.closestP.playerRole != "wicketkeeper4")
+		if (FieldManager.fm.closestP && FieldManager.fm.closestP.playerRole != "wicketkeeper4")
 		{
 			if (tempNum >= 0.25f)
 			{
