@@ -226,6 +226,8 @@ public class NakamaTests : GameTest
         strategy.moveBatsman(0, 10);
         strategy.moveBowler(2, 0);
         strategy.selectBowler(0);
+        // The guide puts the bowling panel back and lifts its dark backdrop off the strategy screen.
+        Assert.False(strategy.ftueBG.gameObject.activeSelf);
         FieldViewMainMenu.instance.changeFieldNext_();
         FieldViewMainMenu.instance.hideFieldRadar();
         var batting = strategy.battingOrder.Select(p => p.keyName).ToList();
