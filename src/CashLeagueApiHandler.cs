@@ -77,8 +77,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         // so it takes the no-internet branch below.
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         // Only transport failures count as network errors here. An HTTP error status with a body
         // still falls into the parse branch. There, a body that is not the expected JSON makes
         // Deserialize throw. An empty body makes it return null, so reading Result throws. Either
@@ -197,8 +196,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         // other calls.
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = webRequest.downloadHandler.text;
+        string jsonResultRequest = webRequest.downloadHandler.text;
         if (webRequest.isNetworkError == false)
         {
             try
@@ -288,8 +286,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -375,8 +372,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -455,8 +451,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         
         if (request.isNetworkError == false)
         {
@@ -532,8 +527,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -607,8 +601,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -686,8 +679,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -760,8 +752,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -835,8 +826,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -924,8 +914,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1019,8 +1008,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         inititePaymentRequest.SetRequestHeader("access_token", accessToken);
         inititePaymentRequest.timeout = 30;
         yield return inititePaymentRequest.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = inititePaymentRequest.downloadHandler.text;
+        string jsonResultRequest = inititePaymentRequest.downloadHandler.text;
         if (inititePaymentRequest.isNetworkError == false)
         {
             // The guard is cleared right after a completed transport, before parsing. A parse
@@ -1118,8 +1106,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         inititePaymentStatusRequest.SetRequestHeader("access_token", accessToken);
         inititePaymentStatusRequest.timeout = 30;
         yield return inititePaymentStatusRequest.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = inititePaymentStatusRequest.downloadHandler.text;
+        string jsonResultRequest = inititePaymentStatusRequest.downloadHandler.text;
         if (inititePaymentStatusRequest.isNetworkError == false)
         {
             // Cleared before parsing, so only the network wait is guarded.
@@ -1200,8 +1187,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", "");
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1288,8 +1274,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1376,8 +1361,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1460,8 +1444,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1537,8 +1520,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1616,8 +1598,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1695,8 +1676,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1777,8 +1757,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", accessToken);
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try
@@ -1851,8 +1830,7 @@ public class CashLeagueApiHandler : MonoBehaviour
         request.SetRequestHeader("access_token", "");
         request.timeout = 30;
         yield return request.SendWebRequest();
-        string jsonResultRequest = "";
-        jsonResultRequest = request.downloadHandler.text;
+        string jsonResultRequest = request.downloadHandler.text;
         if (request.isNetworkError == false)
         {
             try

@@ -498,8 +498,7 @@ public class LiveSeriesData : MonoBehaviour {
         if (liveData_Local_File.Exists)
         {
             StreamReader reader = System.IO.File.OpenText(Application.persistentDataPath + "/Lsldf_EC.txt");
-            string localStoredObject = ""; 
-            localStoredObject = reader.ReadToEnd();
+            string localStoredObject = reader.ReadToEnd();
             reader.Close();
             // Contents of 13 characters or fewer are ignored and not parsed.
             if (localStoredObject.Length > 13)

@@ -97,8 +97,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.timeout = GameAPIs.requestTime;
         // The coroutine pauses here until the request completes or times out.
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         // Only transport failures take the else branch. An HTTP error status such as 404 or 500
         // still comes this way, and its body is parsed as JSON. It then usually lands in the
         // deserialisation error catch rather than the network error branch.
@@ -209,8 +208,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("Content-Type", "application/json");
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrUserProfile = "";
@@ -315,8 +313,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrGameData = "";
@@ -401,8 +398,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrmatchMakingInfo = "";
@@ -490,8 +486,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrCardCollectionData = "";
@@ -578,8 +573,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrLeagueInfo = "";
@@ -664,8 +658,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrCricketBagsInfo = "";
@@ -744,8 +737,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrCoinPacksInfo = "";
@@ -830,8 +822,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrWalletInfo = "";
@@ -916,8 +907,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrCricketBagsInfo = "";
@@ -999,8 +989,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrLeaderboardInfo = "";
@@ -1080,8 +1069,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrUserStatsInfo = "";
@@ -1163,8 +1151,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrGetHistoryMatchesInfo = "";
@@ -1247,8 +1234,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrEnergyInfo = "";
@@ -1349,8 +1335,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrmatchResultRes = "";
@@ -1441,8 +1426,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         // This logs the raw reply at error level on every call, including successful ones, so it
         // shows up as an error in the console and in device logs.
         Debug.LogError("resData TeamUpdate  : " + resData);
@@ -1527,8 +1511,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrresUpgradeCard = "";
@@ -1608,8 +1591,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrreferralInfo = "";
@@ -1691,8 +1673,7 @@ internal class PvPApisHandler : MonoBehaviour
         webRequest.SetRequestHeader("access_token", accessToken);
         webRequest.timeout = GameAPIs.requestTime;
         yield return webRequest.Send();
-        string resData = "";
-        resData = webRequest.downloadHandler.text;
+        string resData = webRequest.downloadHandler.text;
         if (!webRequest.isNetworkError)
         {
             string strrreferralInfo = "";
