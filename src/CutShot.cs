@@ -91,7 +91,6 @@ public class CutShot : ShotBase
 		{
 			batsmanAnimator.speed = 0.7f;
 		}
-		Vector3 vector = BallDeliverer.bd.ballPositionAtZ(StdPositions.s.battingCrease.position.z);
 		BallDeliverer.bd.ballPositionAtZ(Match.mmd.currentInnings.battingTeam.currentBatsman.transform.position.x);
 		// Reapplies the x blend fraction computed in setAnimationParameter to batsmanAnimator.
 		batsmanAnimator.SetFloat(AnHash.xPosition, parameter.x);
