@@ -47,8 +47,8 @@ public class StraightDefensiveShot : ShotBase
 
 	public override float canHitBallScore(BallChar bc, Vector3 direction)
 	{
-		// Calls the override below, which sets wontHitFinally from the bounce position before
-		// scoring.
+		// Refreshes wontHitFinally with the shared reach test before scoring; the override below
+		// is not what runs here.
 		base.rehreshWontHitFinally();
 		Vector3 vector = direction;
 		Vector3 cubePos = cube.position;
