@@ -508,6 +508,15 @@ public class BowlBatTests : GameTest
         shot.cube.position = atBat;
         shot.rehreshWontHitFinally();
         Assert.Equal(Math.Abs(2f * (actual.x - atBat.x)) > 0.2f, shot.wontHitFinally);
+
+        // The reverse shots mirror only the side for a left-hander, not the height: the ball at the bat's point hits.
+        foreach (string name in new[] { "ReverseShot", "ReverseShotSlower" })
+        {
+            ShotBase reverse = ShotSelector.ss.getShotFromName(name);
+            reverse.cube.position = bd.ballPositionAtZ(reverse.cube.position.z);
+            reverse.rehreshWontHitFinally();
+            Assert.False(reverse.wontHitFinally, name + " misses a left-hander's ball at its bat");
+        }
     }
 
     [Fact]
