@@ -1,4 +1,4 @@
-// The match scene ("GameSceneG") of the host's scene table (jobs J3-J12 and the match's PvP, cash-league and platform
+// The match scene ("GameSceneG") of the host's scene table (the match itself and its PvP, cash-league and platform
 // parts). Awake runs in the order the roots are built here.
 using System;
 using System.Collections.Generic;
@@ -168,7 +168,7 @@ namespace Host
             foreach (var c in Engine.AllComponents(typeof(T))) Engine.LeaveUnset((Component)c, fields);
         }
 
-        // ---- the field (J8) and the umpires, reviews and replays (J9) ----
+        // ---- the field and the umpires, reviews and replays ----
         static void Field()
         {
             var fields = new GameObject("FieldManager");
@@ -346,7 +346,7 @@ namespace Host
             return p;
         }
 
-        // ---- bowling (J6) and batting (J7) ----
+        // ---- bowling and batting ----
         static void BowlingAndBatting()
         {
             // The ground runs along z: bowling end negative, batting end positive; x across (a right-hander's off side is -x).
