@@ -382,6 +382,26 @@ public class ModesTests : GameTest
         Assert.Equal(2, saved.customTour.customSeries[2].matchesLose);
     }
 
+    // Stored tour data that no longer parses (a field changed shape between versions): the totals start over and results are still saved.
+    [Fact]
+    public void CustomTour_StoredDataThatDoesNotParse_TotalsStartOver_ResultsStillSaved()
+    {
+        const string stale = "{\"totalPlayedTours\":2,\"customTour\":[{}]}";
+        PlayerPrefs.SetString("customtourdata", stale);
+        CustomTourManager.ctd = null; // the program starts afresh, as on a new launch
+        BootToMenu();
+        Run("frames 1", "call LoadGameMenu.customTourButton false", "call TeamSelectionScreen.next");
+        CustomTourManager ctm = CustomTourManager.ctm;
+        ctm.setupSeriesSettings(0, -1, -1, true);
+        CustomSeries odi = ctm.customTour.customSeries[0];
+        // The first result is stored over the unreadable data; the series won counts in totals that start from zero.
+        ctm.calculateResult(odi, false, true);
+        Assert.NotEqual(stale, PlayerPrefs.GetString("customtourdata"));
+        for (int i = 1; i < 3; i++) { odi.currentMatchIndex = i; ctm.calculateResult(odi, false, true); }
+        var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<CustomToursData>(PlayerPrefs.GetString("customtourdata"));
+        Assert.Equal((1, 3), (saved.totalWinOneDaySeries, saved.customTour.customSeries[0].matchesWon));
+    }
+
     [Fact]
     public void J14_SeriesRules_FirstNonEmptyOpens_TieWhenWinsEqualLosses_NextNonEmptyUnlocks()
     {
