@@ -154,9 +154,16 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
 
         // The Best 1s live contest, from the campaign screen to the match.
         ECLCampaignScreen.instance.OnClickCampaign1Champion();
+        var cached = Api.cashLeagueLeaderboard;
         ECLContestScreen.instance.OnClickContest(0);
         var contest = ECLContestInfoPanel.instance.contest;
         Assert.Equal(4, contest.campaignID);
+        // The panel loads the contest's (still empty) leaderboard and shows no fetch failure.
+        RunUntil(() => Api.cashLeagueLeaderboard != cached, "the contest's leaderboard");
+        var errorObj = (GameObject)typeof(ECLContestInfoPanel).GetField("errorObj", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ECLContestInfoPanel.instance);
+        Assert.False(errorObj.activeSelf);
+        Assert.True(ECLContestInfoPanel.instance.noLeaderboardobject.activeSelf);
+        Assert.NotEqual("UNABLE TO FETCH LEADERBOARD!", NotificationMessage.nm.messageText.text);
         ECLContestInfoPanel.instance.onClickPlayButton();
         RunUntil(() => Engine.ActiveScene == "GameSceneG", 100);
         Assert.Same(contest, Contests.currentSelectedContest);
@@ -186,8 +193,10 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.Equal(1, mine.rank);
         Assert.Equal(score, mine.score);
         Assert.Equal(Api.cashLeagueScorePost.Result.payload.leaderboardData.Length, ECLResultScreen.instance.leaderboardContent.GetComponentsInChildren<ContestInfoLeaderboardItemData>().Length);
-        Contests.getLeaderBoard();
+        // The handler's leaderboard call (behind its internet check) loads it, with no retry dialog.
+        Contests.ECLLeaderboardApiCall();
         RunUntil(() => Api.cashLeagueLeaderboard.Result.payload.leaderboardData?.Count > 0, "the leaderboard");
+        Assert.NotEqual(WebRequestConstants.network_or_server_retry_heading, ModalPanel.Instance().title.text);
         Assert.Equal(me.googleplayProfileName, Api.cashLeagueLeaderboard.Result.payload.leaderboardData[0].name);
         Assert.Equal(score, Api.cashLeagueLeaderboard.Result.payload.leaderboardData[0].score);
 
