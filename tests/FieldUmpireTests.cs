@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -232,6 +233,18 @@ public class FieldUmpireTests : GameTest
         Invoke("CheckStumping2");
         Assert.True(BallInformationHolder.ballInfo.ballchar.isNotRunOut);
         Assert.False(BallInformationHolder.ballInfo.ballchar.isWicket);
+
+        // The deepest fielder holds the ball, so a further run is on. With the striker past his
+        // mark at the far end, the run is made only once the runner, going up the pitch, is past his.
+        Player deep = FieldManager.fm.currentArrangement.fieldPositions.Select(p => p.player).Where(p => p != null)
+            .MaxBy(p => Vector3.Distance(p.transform.position, StdPositions.s.demoPositionForKeeper.position));
+        deep._setBallInfo(BallInformationHolder.ballInfo.transform, deep.transform);
+        Assert.True(BattingManager.bm.isNextRunPossible);
+        batting.currentBatsman.transform.position = new Vector3(1f, 0, -9f);
+        batting.runner.transform.position = new Vector3(-0.6f, 0, 0);
+        Assert.False((bool)Invoke("IsRunCompleted"));
+        batting.runner.transform.position = new Vector3(-0.6f, 0, 9f);
+        Assert.True((bool)Invoke("IsRunCompleted"));
     }
 
     [Fact]
