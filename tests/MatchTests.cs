@@ -348,6 +348,17 @@ public class MatchTests : GameTest
         Assert.Contains(buffer.Last(), pack.BattingRunOut);
         Assert.Equal(0.45f, CrowdSoundModulator.csm.enthusiasmTarget);
         Assert.True(CrowdSoundModulator.csm.bgSound.isPlaying);
+
+        // The over's end brings on Hawk-Eye, which takes the leg umpire off the field and puts him back when tapped away.
+        Vector3 legUmpire = LegUmpire.legUmp.transform.position;
+        while (innings.overManager.currentOver.getCountableDeliveries() > 0) innings.completeDelivery(Ball(innings));
+        RunUntil(() => CutSceneManager.csm.activeCutScene == HawkEyeCutScene.instance, 50);
+        Assert.Equal(new Vector3(1000, 1000, 1000), LegUmpire.legUmp.transform.position);
+        Engine.RunFrames(30);
+        Input.mouseButtonsDown.Add(0);
+        Engine.RunFrames(2);
+        Assert.True(HawkEyeCutScene.instance.hasShownCutScene);
+        Assert.Equal(legUmpire, LegUmpire.legUmp.transform.position);
     }
 
     [Fact]
