@@ -4,7 +4,7 @@ using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 using Xunit;
 
-// J1 (boot to the main menu with the bundled data) and J2 (a quick match set up through the menu), then the data rules
+// The boot to the main menu with the bundled data and a quick match set up through the menu, then the data rules
 // the boot rests on.
 public class BootTests : GameTest
 {

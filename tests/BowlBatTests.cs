@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Bowling (J6): the AI's choice of ball, the user's controls, the run-up and release, the ball's path; batting (J7): the
+// Bowling: the AI's choice of ball, the user's controls, the run-up and release, the ball's path; batting: the
 // swipe and the AI's input, the shot choice, power, running between the wickets. Then the rules they rest on.
 public class BowlBatTests : GameTest
 {
@@ -84,7 +84,7 @@ public class BowlBatTests : GameTest
     // ---------- one test a job ----------
 
     [Fact]
-    public void J6_TheAIPicksEachBallAndTheBowlerDeliversItOnItsPredictedPath()
+    public void TheAIPicksEachBallAndTheBowlerDeliversItOnItsPredictedPath()
     {
         Innings innings = StartQuickMatch(userBats: true);
         Assert.Equal(InningStates.bowlerRuning, innings.inningStates);
@@ -118,7 +118,7 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
-    public void J7_ASwipeReachesTheShotSelectorWhichScoresTheShotsAndPlaysOne()
+    public void ASwipeReachesTheShotSelectorWhichScoresTheShotsAndPlaysOne()
     {
         Innings innings = StartQuickMatch(userBats: true);
         RunUpAndRelease();
@@ -166,7 +166,7 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
-    public void J8_ALoftedDriveThatIsCaughtIsAWicketWithNoRuns()
+    public void ALoftedDriveThatIsCaughtIsAWicketWithNoRuns()
     {
         Innings innings = StartQuickMatch(userBats: true, overs: 5);
         // Lofted straight to long-on, who takes it after the batsmen have run one.
@@ -182,7 +182,7 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
-    public void J6_AStraightBallTheBatsmanLeavesHitsTheStumpsAndTheWicketIsRecorded()
+    public void AStraightBallTheBatsmanLeavesHitsTheStumpsAndTheWicketIsRecorded()
     {
         Innings innings = StartQuickMatch(userBats: false);
         TestScenarios.instance.disableBattingAI = true;
@@ -206,7 +206,7 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
-    public void J7_ABallMetByTheBatRunsToAFielderAndTheRunsAreRecorded()
+    public void ABallMetByTheBatRunsToAFielderAndTheRunsAreRecorded()
     {
         Innings innings = StartQuickMatch(userBats: true, overs: 5);
         BallInformationHolder ball = BallInformationHolder.ballInfo;
@@ -569,7 +569,7 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
-    public void J7_EachBallStartsAtTheStrikersOwnGuardEvenAfterASideStep()
+    public void EachBallStartsAtTheStrikersOwnGuardEvenAfterASideStep()
     {
         Innings innings = StartQuickMatch(userBats: true);
         Player striker = innings.battingTeam.currentBatsman;
@@ -592,7 +592,7 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
-    public void J7_ARunCalledDuringARunIsTheNextRun_ACancelledOneDoesntCount()
+    public void ARunCalledDuringARunIsTheNextRun_ACancelledOneDoesntCount()
     {
         // The same balls and shots each run: a straight drive into the outfield.
         UnityEngine.Random.InitState(8);

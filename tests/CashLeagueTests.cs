@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The cash league (job J20) against the game-server stand-in started in-process: lock and access code, log-in, PIN,
+// The cash league against the game-server stand-in started in-process: lock and access code, log-in, PIN,
 // campaigns and contests, the contest score, its post and the leaderboard.
 public class CashLeagueTests : GameTest, IAsyncLifetime
 {

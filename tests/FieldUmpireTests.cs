@@ -3,14 +3,14 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Fielding and keeping (J8), umpire decisions and reviews (J9), through the host's match scene: the
+// Fielding and keeping, umpire decisions and reviews, through the host's match scene: the
 // deliveries are bowled and met as the game plays them, the contacts reported by the engine.
 public class FieldUmpireTests : GameTest
 {
     // ---- the jobs ----
 
     [Fact]
-    public void J8_TheFielderSentAfterTheHitMeetsTheBallAndItComesBackToTheKeepersEnd()
+    public void TheFielderSentAfterTheHitMeetsTheBallAndItComesBackToTheKeepersEnd()
     {
         Innings innings = BowlBatTests.StartQuickMatch(userBats: true, overs: 5);
         BallInformationHolder ball = BallInformationHolder.ballInfo;
@@ -49,7 +49,7 @@ public class FieldUmpireTests : GameTest
     }
 
     [Fact]
-    public void J9_ABallOffThePadGivenNotOutIsReviewedAndTheReplayEndsInTheThirdUmpiresDecision()
+    public void ABallOffThePadGivenNotOutIsReviewedAndTheReplayEndsInTheThirdUmpiresDecision()
     {
         Innings innings = BowlBatTests.StartQuickMatch(userBats: false, overs: 5);
         Assert.Equal(1, Umpire.ump.drs.reviewsLeftUser);

@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The match: toss (J3), a match played to its result (J4), auto-play and simulated balls (J5), cut scenes, commentary and
-// crowd (J10), the first-match tutorial (J11) and the rewarded-ad powers (J12), then the rules they rest on.
+// The match: toss, a match played to its result, auto-play and simulated balls, cut scenes, commentary and
+// crowd, the first-match tutorial and the rewarded-ad powers, then the rules they rest on.
 public class MatchTests : GameTest
 {
     // ---------- helpers ----------
@@ -63,7 +63,7 @@ public class MatchTests : GameTest
     // ---------- one test a job ----------
 
     [Fact]
-    public void J17_AQuickMatchLeftAtTheInningsChangeIsResumedFromTheMenuWithItsFirstInnings()
+    public void AQuickMatchLeftAtTheInningsChangeIsResumedFromTheMenuWithItsFirstInnings()
     {
         Match m = QuickMatchAtTheInningsChange(userBats: true);
         Innings first = m.allInnings[0];
@@ -146,7 +146,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J3_TheTossIsCalledWonOrLostAndBatOrBowlDecidesWhoBatsFirst()
+    public void TheTossIsCalledWonOrLostAndBatOrBowlDecidesWhoBatsFirst()
     {
         Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
         TapThroughStadium();
@@ -182,7 +182,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J4_AQuickMatchIsPlayedBallByBallToItsResult()
+    public void AQuickMatchIsPlayedBallByBallToItsResult()
     {
         Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 2);
         Innings first = StartMatch(userBats: true);
@@ -233,7 +233,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J5_AutoPlayingSomeOversSimulatesExactlyThoseBallsThenStops()
+    public void AutoPlayingSomeOversSimulatesExactlyThoseBallsThenStops()
     {
         Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 20);
         Innings innings = StartMatch(userBats: true);
@@ -278,7 +278,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J10_CutScenesRunInOrderAndCommentaryAndCrowdFollowTheBall()
+    public void CutScenesRunInOrderAndCommentaryAndCrowdFollowTheBall()
     {
         StringWriter log = new StringWriter();
         TextWriter stdout = Console.Out;
@@ -362,7 +362,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J11_TheTutorialRunsItsStepsWhenItsFlagIsSetAndCanBeSkipped()
+    public void TheTutorialRunsItsStepsWhenItsFlagIsSetAndCanBeSkipped()
     {
         OpenMatch(GameMode.quick, Mode.FULLGAME, 2, tutorial: true);
         Assert.True(TutorialManager.IsFTUEActive);
@@ -399,7 +399,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J12_RewardedPowersAreGrantedOrRefusedAsAdsAndLimitsAllow()
+    public void RewardedPowersAreGrantedOrRefusedAsAdsAndLimitsAllow()
     {
         Match m = OpenMatch(GameMode.quick, Mode.FULLGAME, 5);
         Innings innings = StartMatch(userBats: true);

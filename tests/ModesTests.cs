@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// The game's modes: tournaments (J13), custom tours (J14), the Test championship (J15), live events (J16), save and resume (J17).
+// The game's modes: tournaments, custom tours, the Test championship, live events, save and resume.
 public class ModesTests : GameTest
 {
     // ---------- helpers ----------
@@ -97,10 +97,10 @@ public class ModesTests : GameTest
         BackToMenu();
     }
 
-    // ---------- J13 tournament ----------
+    // ---------- tournament ----------
 
     [Fact]
-    public void J13_TournamentFromTheMenu_ResultInTheTable_NextFixtureSimulated_LockedCardExplains()
+    public void TournamentFromTheMenu_ResultInTheTable_NextFixtureSimulated_LockedCardExplains()
     {
         BootToMenu();
         Prefences.p.IsFTUE = false;
@@ -141,7 +141,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J13_Tournament_FixturesGroupsPointsAndSimulatedAiMatch()
+    public void Tournament_FixturesGroupsPointsAndSimulatedAiMatch()
     {
         BootToMenu();
         Tournament[] cards = Cards();
@@ -187,7 +187,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J13_RoundRobin_EveryPairMeetsPairMatchCountTimes_HomeSideChanging()
+    public void RoundRobin_EveryPairMeetsPairMatchCountTimes_HomeSideChanging()
     {
         var teams = new[] { "A", "B", "C", "D" }.Select(n => new GroupTeam(n)).ToList();
         MatchFixture once = new MatchFixture(teams, 0, 1);
@@ -208,7 +208,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J13_Points_WinTwoTieOneLossNone_RankedByPoints_NetRunRatePerBall()
+    public void Points_WinTwoTieOneLossNone_RankedByPoints_NetRunRatePerBall()
     {
         BootToMenu();
         CurrentTournamentConfig cfg = Open(Cards()[0]);
@@ -239,7 +239,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J13_Stages_GroupsSendBestTwoToSemis_WinnersToFinal_FinalFromTheMenu_CupAndManOfTournament()
+    public void Stages_GroupsSendBestTwoToSemis_WinnersToFinal_FinalFromTheMenu_CupAndManOfTournament()
     {
         BootToMenu();
         Prefences.p.IsFTUE = false;
@@ -290,7 +290,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J13_UserBeatenInTheGroups_IsOut_CupStillDecided_NextOpeningStartsAgain()
+    public void UserBeatenInTheGroups_IsOut_CupStillDecided_NextOpeningStartsAgain()
     {
         BootToMenu();
         UnityEngine.Random.InitState(3);
@@ -312,7 +312,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J13_Unlocks_WinOpensTheNext_BoughtNextPassesItOn()
+    public void Unlocks_WinOpensTheNext_BoughtNextPassesItOn()
     {
         BootToMenu();
         Tournament[] cards = Cards();
@@ -334,10 +334,10 @@ public class ModesTests : GameTest
         Assert.False(cards[3].lockedUnlockedStatus);
     }
 
-    // ---------- J14 custom tour ----------
+    // ---------- custom tour ----------
 
     [Fact]
-    public void J14_CustomTour_ResultsMoveTheSeriesOn_ForfeitScoresTheRestLost()
+    public void CustomTour_ResultsMoveTheSeriesOn_ForfeitScoresTheRestLost()
     {
         BootToMenu();
         Run("frames 1", "call LoadGameMenu.customTourButton false", "call TeamSelectionScreen.next");
@@ -403,7 +403,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J14_SeriesRules_FirstNonEmptyOpens_TieWhenWinsEqualLosses_NextNonEmptyUnlocks()
+    public void SeriesRules_FirstNonEmptyOpens_TieWhenWinsEqualLosses_NextNonEmptyUnlocks()
     {
         BootToMenu();
         Run("frames 1", "call LoadGameMenu.customTourButton false", "call TeamSelectionScreen.next");
@@ -426,7 +426,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J14_CustomTourFromTheMenu_OdiSeriesOfThree_MatchOneRecorded_TestSeriesLockedThenPlayable()
+    public void CustomTourFromTheMenu_OdiSeriesOfThree_MatchOneRecorded_TestSeriesLockedThenPlayable()
     {
         BootToMenu();
         Prefences.p.IsFTUE = false;
@@ -460,7 +460,7 @@ public class ModesTests : GameTest
         Assert.Same(CustomTourManager.ctm.customTour.customSeries[2], CustomTourManager.ctm.selectedSeries);
     }
 
-    // ---------- J15 WTC ----------
+    // ---------- WTC ----------
 
     static void PlayUserSeries(WTCManager wm, WTCSeries s, bool win)
     {
@@ -470,7 +470,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J15_WTC_SeriesListFormatsPointsTable_ProgressSavedAndReadBack()
+    public void WTC_SeriesListFormatsPointsTable_ProgressSavedAndReadBack()
     {
         BootToMenu();
         Prefences.p.IsFTUE = false;
@@ -515,7 +515,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J15_WTCRules_TieAndDrawPoints_LeagueTopTwoMeetInTheFinal()
+    public void WTCRules_TieAndDrawPoints_LeagueTopTwoMeetInTheFinal()
     {
         BootToMenu();
         UnityEngine.Random.InitState(11);
@@ -549,7 +549,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J15_WtcFromTheMenu_MatchMovesProgressAndTable_LockedSeriesShut()
+    public void WtcFromTheMenu_MatchMovesProgressAndTable_LockedSeriesShut()
     {
         BootToMenu();
         Prefences.p.IsFTUE = false;
@@ -582,10 +582,10 @@ public class ModesTests : GameTest
         Assert.Equal(tour.wtcTeams.Count, WTCSeriesSelectionUI.instance.PoolContent.transform.childCount);
     }
 
-    // ---------- J16 live events ----------
+    // ---------- live events ----------
 
     [Fact]
-    public async Task J16_LiveSchedule_FetchedFromServer_AvailableOrExpiredAgainstServerTime()
+    public async Task LiveSchedule_FetchedFromServer_AvailableOrExpiredAgainstServerTime()
     {
         var server = await GameServerStandIn.StartAsync();
         try
@@ -638,7 +638,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public async Task J16_LiveAndSpecialLiveMatchesFromTheMenu_EachSavesItsOwnResult_UpcomingRefused()
+    public async Task LiveAndSpecialLiveMatchesFromTheMenu_EachSavesItsOwnResult_UpcomingRefused()
     {
         var server = await GameServerStandIn.StartAsync();
         try
@@ -678,7 +678,7 @@ public class ModesTests : GameTest
         }
     }
 
-    // ---------- J17 save and resume ----------
+    // ---------- save and resume ----------
 
     // A custom tour's first ODI from the menu, left for the menu by the pause screen after its first innings (the match is
     // saved as the second starts), then the custom tour again: its match card offers the match. Gives the saved summary.
@@ -702,7 +702,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J17_SavedMatch_OfferedForResume_AndResumed()
+    public void SavedMatch_OfferedForResume_AndResumed()
     {
         CustomTourMatch card = SavedTourMatch(out string saved);
         card.btn.onClick.Invoke();
@@ -720,7 +720,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J17_SavedMatch_Discarded_NewMatchStartsInItsPlace()
+    public void SavedMatch_Discarded_NewMatchStartsInItsPlace()
     {
         CustomTourMatch card = SavedTourMatch(out _);
         card.btn.onClick.Invoke();
@@ -738,7 +738,7 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void J17_SavedStore_KeepsSharedObjectsShared_AndSkipsEngineObjects()
+    public void SavedStore_KeepsSharedObjectsShared_AndSkipsEngineObjects()
     {
         var shared = new RunRateInfo(1, 2, 3, 4);
         var pair = new List<RunRateInfo> { shared, shared };

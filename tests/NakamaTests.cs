@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Multiplayer tournaments over the Nakama stand-in (job J19), then the rules they rest on.
+// Multiplayer tournaments over the Nakama stand-in, then the rules they rest on.
 public class NakamaTests : GameTest
 {
     public NakamaTests()

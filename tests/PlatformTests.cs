@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The store (J21), ads (J22), social (J23) and settings, analytics, notifications and connection dialogs (J24), run through the
+// The store, ads, social and settings, analytics, notifications and connection dialogs, run through the
 // game's own classes on the platform stand-ins.
 public class PlatformTests : GameTest
 {
@@ -34,7 +34,7 @@ public class PlatformTests : GameTest
     // ---------- one test per job ----------
 
     [Fact]
-    public void J21_StoreBuysStayUnpaidUntilATestCompletesThePurchase()
+    public void StoreBuysStayUnpaidUntilATestCompletesThePurchase()
     {
         ResetPlatform();
         try
@@ -68,7 +68,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public void J22_AdSpotsShowWhatTheirPatternsAllowAtEachCall()
+    public void AdSpotsShowWhatTheirPatternsAllowAtEachCall()
     {
         ResetPlatform();
         try
@@ -118,7 +118,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public void J23_FacebookSharesAndPlayGamesCloudSaveFromTheMenu()
+    public void FacebookSharesAndPlayGamesCloudSaveFromTheMenu()
     {
         ResetPlatform();
         try
@@ -172,7 +172,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public void J24_SettingsPersistAnalyticsAndNotificationsAreRecordedAndLostConnectionAsks()
+    public void SettingsPersistAnalyticsAndNotificationsAreRecordedAndLostConnectionAsks()
     {
         ResetPlatform();
         try
@@ -218,7 +218,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public async Task J24_ThePublishersUpcomingCampaignsScheduleTheirNotificationAndNoneLeftSchedulesNothing()
+    public async Task ThePublishersUpcomingCampaignsScheduleTheirNotificationAndNoneLeftSchedulesNothing()
     {
         var server = await GameServerStandIn.StartAsync();
         try
@@ -258,7 +258,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public async Task J24_TheHindiPackTappedInTheMenuIsDownloadedKeptAtTheNextStartAndCommentatesTheMatch()
+    public async Task TheHindiPackTappedInTheMenuIsDownloadedKeptAtTheNextStartAndCommentatesTheMatch()
     {
         var server = await GameServerStandIn.StartAsync();
         try

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The PvP career (job J18) against the game-server stand-in started in-process: log in, data, team, upgrades, matches.
+// The PvP career against the game-server stand-in started in-process: log in, data, team, upgrades, matches.
 public class PvPTests : GameTest, IAsyncLifetime
 {
     GameServerStandIn server;

@@ -2,7 +2,7 @@ using simulation;
 using UnityEngine;
 using Xunit;
 
-// J5: simulated balls.
+// Simulated balls.
 public class SimulationTests : GameTest
 {
     [Fact]
