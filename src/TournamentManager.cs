@@ -117,26 +117,28 @@ public class TournamentManager : MonoBehaviour
 
     /// <summary>
     /// Starts from match 0 and walks the rest in order. When a later match names the same player as
-    /// the current leader, its points are added onto match 0's entry, which changes that stored
-    /// data. A different player takes the lead only when that single match's points are higher than
-    /// the leader's running total. The list must not be empty, or index 0 throws.
+    /// the current leader, its points are added to the leader's running total; the stored match
+    /// data is left as it is. A different player takes the lead, with that match's points as his
+    /// total, only when that single match's points are higher than the leader's running total. The
+    /// list must not be empty, or index 0 throws.
     /// </summary>
     public string getManOfTheTournament()
     {
         string manOfTour = currentTournamentConfig.tournamentMatches[0].momPLayerName;
         string tempPlayerName;
-        TournamentMatchData matchMom = currentTournamentConfig.tournamentMatches[0];
+        int momPoints = currentTournamentConfig.tournamentMatches[0].momPoints;
         for (int i = 1; i < currentTournamentConfig.tournamentMatches.Count; i++)
         {
             tempPlayerName = currentTournamentConfig.tournamentMatches[i].momPLayerName;
             TournamentMatchData currentMatch = currentTournamentConfig.tournamentMatches[i];
             if (manOfTour == tempPlayerName)
             {
-                matchMom.momPoints += currentMatch.momPoints;
+                momPoints += currentMatch.momPoints;
             }
-            if (currentMatch.momPoints > matchMom.momPoints)
+            if (currentMatch.momPoints > momPoints)
             {
                 manOfTour = tempPlayerName;
+                momPoints = currentMatch.momPoints;
             }
         }
         return manOfTour;

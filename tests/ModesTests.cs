@@ -276,7 +276,8 @@ public class ModesTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("ASIAN CUP"));
 
         // Man of the tournament: the leader's points add up (50 + 40 beat a single 80), and another
-        // player takes the lead only with more in one match than the leader's total.
+        // player takes the lead only with more in one match than the leader's total, which is then
+        // his; the stored points stay as they were.
         cfg.tournamentMatches = new List<TournamentMatchData>
         {
             new TournamentMatchData { momPLayerName = "X", momPoints = 50 },
@@ -284,8 +285,9 @@ public class ModesTests : GameTest
             new TournamentMatchData { momPLayerName = "Y", momPoints = 80 },
         };
         Assert.Equal("X", tm.getManOfTheTournament());
+        Assert.Equal(50, cfg.tournamentMatches[0].momPoints);
         cfg.tournamentMatches.Add(new TournamentMatchData { momPLayerName = "Z", momPoints = 95 });
-        cfg.tournamentMatches[0].momPoints = 50;
+        cfg.tournamentMatches.Add(new TournamentMatchData { momPLayerName = "W", momPoints = 92 });
         Assert.Equal("Z", tm.getManOfTheTournament());
     }
 
