@@ -66,10 +66,10 @@ class MLTimer : MonoBehaviour
 
     public void Awake()
     {
-        instance = this;
         // add to timer list
         if (MLTimerManager.AddTimer(this))
         {
+            instance = this;
             DontDestroyOnLoad(this);
             DontDestroyOnLoad(this.gameObject);
         }

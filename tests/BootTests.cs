@@ -221,6 +221,7 @@ public static class BootStatics
         ServerDataConfigTeams.serverDataLoadingComplete = false;
         AllPlayerData.allPlayerInfos.Clear();
         AllPlayerData.pvpAllPlayerInfos.Clear();
+        MLTimerManager.allTimers.Clear();
         MEC.Timing.KillCoroutines();
         Debug.Errors.Clear();
     }

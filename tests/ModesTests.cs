@@ -632,6 +632,12 @@ public class ModesTests : GameTest
                 Assert.Equal(TimeSpan.Zero, lsd.timeSinceLastRequest);
             }
             finally { GameServer.Server.LiveNow = () => DateTime.Now; }
+
+            // A second splash scene's timer gives way to the one that runs on.
+            MLTimer timer = MLTimer.instance;
+            Run("scene splashCricket", "frames 1");
+            Assert.True(MLTimer.instance);
+            Assert.Same(timer, MLTimer.instance);
         }
         finally
         {
