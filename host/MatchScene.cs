@@ -509,7 +509,12 @@ namespace Host
             selector.helicopterShot = shots.OfType<HelicopterShot>().First();
             selector.reverseShot = shots.OfType<ReverseShot>().First();
             selector.scoopShot = shots.OfType<ScoopShot>().First();
-            selector.upperCutShot = shots.OfType<UpperCutShot>().First();
+            var upper = shots.OfType<UpperCutShot>().First();
+            selector.upperCutShot = upper;
+            // The upper cut's blend runs from a high bat point to a low one, and it meets the ball at its own point.
+            upper.highUpperCutAnimPerfectBatPosition = Point(upper, "high", -0.4f, 1.6f, 8.9f);
+            upper.lowUpperCutAnimPerfectBatPosition = Point(upper, "low", -0.4f, 0.8f, 8.9f);
+            upper.hitBallAtPosition = upper.cube;
         }
 
         // ---- small helpers ----

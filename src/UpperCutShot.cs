@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Upper cut; the blend takes the raw hit height instead of a fraction between the two reference
-/// positions.
+/// Upper cut; the blend takes the hit height as a fraction between the two reference positions.
 /// </summary>
 public class UpperCutShot : ShotBase
 {
@@ -61,24 +60,24 @@ public class UpperCutShot : ShotBase
 			position.x = 0f - position.x;
 			position += BattingManager.bm.actual.position;
 		}
+		// Mirrored only in x for left-handers, so height is unchanged by handedness.
+		parameter = VectorMath.divideValues(position - highUpperCutAnimPerfectBatPosition.position, lowUpperCutAnimPerfectBatPosition.position - highUpperCutAnimPerfectBatPosition.position);
 		an = Match.mmd.currentInnings.battingTeam.currentBatsman.animator;
-		// Raw world y, mirrored only in x for left-handers, so height is unchanged by handedness.
-		an.SetFloat(AnHash.yPosition, position.y);
+		an.SetFloat(AnHash.yPosition, parameter.y);
 	}
 
 	public override void hitball(Animator batsmanAnimator)
 	{
 		float num = (BallDeliverer.bd.finalBallPosition.position.z - deltaPositionFromFinalPosition - BallInformationHolder.ballInfo.myTransform.position.z) / BallInformationHolder.ballInfo.ballchar.speed;
 		animationSpeedRequiredToHit = timeRequiredToReachClimax / num;
-		// The floor here is 1.5 rather than 0.7, so this stroke never plays slower than one and a
-		// half times normal speed.
-		if (animationSpeedRequiredToHit > 1.5f)
+		// 0.7 is the lowest speed used, as for the other strokes.
+		if (animationSpeedRequiredToHit > 0.7f)
 		{
 			batsmanAnimator.speed = animationSpeedRequiredToHit;
 		}
 		else
 		{
-			batsmanAnimator.speed = 1.5f;
+			batsmanAnimator.speed = 0.7f;
 		}
 		SetShotTrigger(batsmanAnimator, AnHash.hitUpperCut);
 	}

@@ -520,6 +520,24 @@ public class BowlBatTests : GameTest
     }
 
     [Fact]
+    public void TheUpperCutBlendsByHeightBetweenItsBatPointsAndPlaysAtTheSpeedTheBallNeeds()
+    {
+        Innings innings = StartQuickMatch(userBats: true);
+        RunUpAndRelease();
+        BallDeliverer bd = BallDeliverer.bd;
+        UpperCutShot upper = (UpperCutShot)ShotSelector.ss.upperCutShot;
+        Animator an = innings.battingTeam.currentBatsman.animator;
+
+        // The ball is met a quarter of the way down from the high bat point to the low one, and reaches the stroke's
+        // climax at normal speed.
+        upper.hitBallAtPosition.position = Vector3.Lerp(upper.highUpperCutAnimPerfectBatPosition.position, upper.lowUpperCutAnimPerfectBatPosition.position, 0.25f);
+        upper.timeRequiredToReachClimax = (bd.finalBallPosition.position.z - upper.deltaPositionFromFinalPosition - BallInformationHolder.ballInfo.myTransform.position.z) / BallInformationHolder.ballInfo.ballchar.speed;
+        ShotSelector.ss.hitShot(upper, an);
+        AssertNear(0.25f, an.GetFloat(AnHash.yPosition));
+        AssertNear(1f, an.speed);
+    }
+
+    [Fact]
     public void ThePowerMeterSnapsToNineLevelsAndTheLevelSetsTheSwipeWindow()
     {
         StartQuickMatch(userBats: false);

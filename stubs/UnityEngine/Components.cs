@@ -234,6 +234,7 @@ namespace UnityEngine
             float k = dampTime > 0f ? Math.Min(1f, deltaTime / dampTime) : 1f;
             SetValue(id, current + (value - current) * k, AnimatorControllerParameterType.Float);
         }
+        public float GetFloat(int id) { return GetValue(id); }
         public void SetInteger(string name, int value) { SetValue(StringToHash(name), value, AnimatorControllerParameterType.Int); }
         public void SetInteger(int id, int value) { SetValue(id, value, AnimatorControllerParameterType.Int); }
         public int GetInteger(string name) { return (int)GetValue(StringToHash(name)); }
