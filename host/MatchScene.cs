@@ -364,6 +364,7 @@ namespace Host
             s.testWidePositionRight = Point(s, "testWidePositionRight", 1.2f, 0f, 8.84f);
             s.ReleasePos_FastLeft_RightSide = Point(s, "ReleasePos_FastLeft_RightSide", 0.9f, 2.2f, -8.3f);
             s.ReleasePos_FastLeft_LeftSide = Point(s, "ReleasePos_FastLeft_LeftSide", -0.9f, 2.2f, -8.3f);
+            s.ReleasePos_FastRight_RightSide = Point(s, "ReleasePos_FastRight_RightSide", 0.9f, 2.2f, -8.3f);
             s.ReleasePos_FastRight_LeftSide = Point(s, "ReleasePos_FastRight_LeftSide", -0.9f, 2.2f, -8.3f);
             s.ReleasePos_SFastLeft_RightSide = Point(s, "ReleasePos_SFastLeft_RightSide", 0.8f, 2.3f, -8.3f);
             s.ReleasePos_SFastLeft_LeftSide = Point(s, "ReleasePos_SFastLeft_LeftSide", -0.8f, 2.3f, -8.3f);

@@ -166,9 +166,7 @@ public class BowlingAction {
     public static void InitialiseActions()
     {
         fastLeft.releasePositionRightSide = StdPositions.s.ReleasePos_FastLeft_RightSide.position;
-        // fastRight's right-side release point is taken from the FastLeft transform, so both fast
-        // actions share one release point on that side.
-        fastRight.releasePositionRightSide = StdPositions.s.ReleasePos_FastLeft_RightSide.position;
+        fastRight.releasePositionRightSide = StdPositions.s.ReleasePos_FastRight_RightSide.position;
 
         sfastLeft.releasePositionRightSide = StdPositions.s.ReleasePos_SFastLeft_RightSide.position;
         sfastRight.releasePositionRightSide = StdPositions.s.ReleasePos_SFastRight_RightSide.position;

@@ -27,6 +27,7 @@ public class StdPositions : MonoBehaviour
 	[Header("Release points")]
 	public Transform ReleasePos_FastLeft_RightSide;
 	public Transform ReleasePos_FastLeft_LeftSide;
+	public Transform ReleasePos_FastRight_RightSide;
 	public Transform ReleasePos_FastRight_LeftSide;
 	public Transform ReleasePos_SFastLeft_RightSide;
 	public Transform ReleasePos_SFastLeft_LeftSide;
