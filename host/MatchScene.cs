@@ -147,6 +147,9 @@ namespace Host
             ecl.infoPrizeObject = Hidden(ecl, "infoPrizeObject", typeof(InfoPrizePoolItem));
             SetPrivate(ecl, "LeaderboardItemData", LeaderboardItem(Template("LeaderboardItem")));
             summary.eclResultScreen = ecl.gameObject;
+            // The share prompt that the result screen offers for a milestone.
+            var share = Root("ECLShare", typeof(ECLShare));
+            SetPrivate(share.GetComponent<ECLShare>(), "sharePanel", Hidden(share.transform, "sharePanel", typeof(ECLSharePanel)).GetComponent<ECLSharePanel>());
             var note = Root("NotificationMessage", typeof(NotificationMessage)).GetComponent<NotificationMessage>();
             note.animator = Child(note, "animator", typeof(Animator)).GetComponent<Animator>();
             Root("SessionStartEndCallScript", typeof(SessionStartEndCallScript));

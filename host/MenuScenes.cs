@@ -128,7 +128,7 @@ namespace Host
             SetPrivate(reward.GetComponent<ContestRewardNotification>(), "singleRewardPanel", Comp<RewardNotificationPanel>(reward, "singleRewardPanel"));
             SetPrivate(reward.GetComponent<ContestRewardNotification>(), "multiRewardPanel", Comp<RewardNotificationPanel>(reward, "multiRewardPanel"));
             var share = Root("ECLShare", typeof(ECLShare));
-            SetPrivate(share.GetComponent<ECLShare>(), "sharePanel", Comp<ECLSharePanel>(share, "sharePanel"));
+            SetPrivate(share.GetComponent<ECLShare>(), "sharePanel", Hidden(share.transform, "sharePanel", typeof(ECLSharePanel)).GetComponent<ECLSharePanel>());
 
             // Store, settings and play services.
             var store = Root("StoreManager", typeof(StoreManager), typeof(IAPStoreManager));

@@ -510,9 +510,8 @@ public class ECLResultScreen : MonoBehaviour
                  initData(CashLeagueApiHandler.instance.cashLeagueScorePost);
                  AssignUserRankProfile();
 
-                 // This compares the displayed text, which is the score followed by a unit such as
-                 // " RUNS". It therefore only equals "0" if that text was set to exactly "0".
-                 if (userYourScoreText.text == "0")
+                 // A milestone is offered for a score above 0.
+                 if (currentContestScore > 0)
                  {
                      CheckShare(callback.Result.payload.leaderboardUserData);
                  }

@@ -184,6 +184,7 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         RunUntil(() => Match.mmd.currentInnings != batting, 5);
         InningSummary.instance.continueButton();
         AutoPlayInnings();
+        ModalPanel.Instance().yesButton.onClick.Invoke();
 
         // At the end the result screen shows the contest score and posts it; the contest's leaderboard shows it.
         RunUntil(() => ECLResultScreen.instance != null && Api.cashLeagueScorePost.Result.payload.leaderboardUserData?.Length > 0, "the score post");
@@ -193,6 +194,9 @@ public class CashLeagueTests : GameTest, IAsyncLifetime
         Assert.Equal(1, mine.rank);
         Assert.Equal(score, mine.score);
         Assert.Equal(Api.cashLeagueScorePost.Result.payload.leaderboardData.Length, ECLResultScreen.instance.leaderboardContent.GetComponentsInChildren<ContestInfoLeaderboardItemData>().Length);
+        // A first score above 0 is offered for sharing.
+        Engine.RunFrames(30);
+        Assert.True(ECLShare.instance.IsPopupActive);
         // The handler's leaderboard call (behind its internet check) loads it, with no retry dialog.
         Contests.ECLLeaderboardApiCall();
         RunUntil(() => Api.cashLeagueLeaderboard.Result.payload.leaderboardData?.Count > 0, "the leaderboard");

@@ -144,7 +144,9 @@ public class PlatformTests : GameTest
             Assert.Equal(1, invited);
             Assert.Equal(106, PlayerPrefs.GetInt("coins"));
 
-            // The cash league's share button posts and closes its panel.
+            // The cash league's share prompt, once offered, posts from its share button and closes.
+            ECLShare.instance.Show(SharePoint.TOP_3);
+            Engine.RunFrames(30);
             ECLSharePanel sharePanel = UnityEngine.Object.FindObjectOfType<ECLSharePanel>();
             sharePanel.OnClickShare();
             Assert.True(Logged(AnalyticsEventNames.Social_Sharing));
