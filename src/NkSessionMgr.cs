@@ -15,7 +15,7 @@ public class NkSessionMgr : MonoBehaviour
 	public const int ServerPort = 7350;
 	public const string ServerKey = "<server-key>";
 	public const string HttpKey = "<http-key>";
-	const bool ServerSsl = false;
+	const bool ServerSsl = true;
 
 	public INClient _client;
 	public string userId = null;
